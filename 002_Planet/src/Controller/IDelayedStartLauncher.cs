@@ -1,0 +1,15 @@
+using System;
+
+namespace Planet.Controller
+{
+    /// <summary>
+    /// Runs an action after a delay in milliseconds, on the main thread by default and optionally
+    /// repeating.
+    /// </summary>
+    public interface IDelayedStartLauncher
+    {
+        void PerformAction(Action action, long milliseconds = 0, bool inMainThread = true, bool repeat = false);
+
+        void StopAll();
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using protocol;
+
+namespace Planet.Controller.Shared.Windows.DailyBonusWindow
+{
+    /// <summary>
+    /// Daily bonus window.
+    /// </summary>
+    public interface IDailyBonusWindowController : IModalBaseViewController
+    {
+        /// <summary>
+        /// Call before Show so the bonus items are known.
+        /// </summary>
+        void SetShopData(List<pShopItem> bonusItems);
+        /// <summary>
+        /// forceShow defaults to true.
+        /// </summary>
+        void Show(bool forceShow = true);
+        void Update();
+    }
+}

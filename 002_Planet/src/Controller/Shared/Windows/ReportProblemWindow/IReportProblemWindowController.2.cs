@@ -1,0 +1,13 @@
+using Planet.Controller.Shared.Windows.InputWindow;
+
+namespace Planet.Controller.Shared.Windows.ReportProblemWindow
+{
+    public interface IReportProblemWindowController : IInputWindowController
+    {
+        /// <summary>
+        /// initialEmail is shown already filled in; null leaves the field empty.
+        /// </summary>
+        void ShowProblemReport(string initialEmail = null);
+        void ShowUpdateProblem(string initialEmail = null);
+    }
+}

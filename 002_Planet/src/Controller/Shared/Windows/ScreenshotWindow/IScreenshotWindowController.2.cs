@@ -1,0 +1,17 @@
+using System;
+using Planet.Controller.Shared.Windows.InputWindow;
+using Planet.Enums.View;
+using UnityEngine;
+
+namespace Planet.Controller.Shared.Windows.ScreenshotWindow
+{
+    public interface IScreenshotWindowController : IInputWindowController
+    {
+        /// <summary>
+        /// Closed returns the screenshot together with the entered text.
+        /// </summary>
+        event Action<WindowButtonType, string, Texture2D> Closed;
+
+        void Show(Texture2D texture);
+    }
+}

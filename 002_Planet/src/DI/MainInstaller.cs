@@ -1,0 +1,8 @@
+using Zenject;
+
+namespace Planet.DI
+{
+	public partial class MainInstaller : Installer<MainInstaller>
+	{
+	}
+}

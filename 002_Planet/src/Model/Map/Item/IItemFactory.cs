@@ -1,0 +1,164 @@
+using Planet.Enums;
+
+namespace Planet.Model.Map.Item
+{
+	/// <summary>
+	/// Builds one new Item per item kind, one method each; callers pick the kind by the method they
+	/// call rather than by an id, so adding an item means adding a method here and in every
+	/// implementation.
+	/// </summary>
+	public interface IItemFactory
+	{
+		Item CreateApple();
+		Item CreateArrow();
+		Item CreateBedItem();
+		Item CreateBeetroot();
+		Item CreateBeetrootSeeds();
+		Item CreateBeetrootSoup();
+		Item CreateBirchDoorItem();
+		Item CreateBlazePowder();
+		Item CreateBlazeRod();
+		Item CreateBone();
+		Item CreateBow();
+		Item CreateBowl();
+		Item CreateBread();
+		Item CreateBrewingStand();
+		Item CreateBrick();
+		Item CreateBucketEmpty();
+		Item CreateBucketLava();
+		Item CreateBucketMilk();
+		Item CreateBucketWater();
+		Item CreateCake();
+		Item CreateCarrot();
+		Item CreateCauldron();
+		Item CreateChainBoots();
+		Item CreateChainChestPlate();
+		Item CreateChainHelmet();
+		Item CreateChainLeggins();
+		Item CreateClay();
+		Item CreateCoal();
+		Item CreateCookedChicken();
+		Item CreateCookedFish();
+		Item CreateCookedMutton();
+		Item CreateCookedPorkchop();
+		Item CreateCookedPotato();
+		Item CreateCookedRabbit();
+		Item CreateCookie();
+		Item CreateCrossbow();
+		Item CreateDiamondAxe();
+		Item CreateDiamondBoots();
+		Item CreateDiamondChestPlate();
+		Item CreateDiamondHelmet();
+		Item CreateDiamondHoe();
+		Item CreateDiamondIngot();
+		Item CreateDiamondLeggins();
+		Item CreateDiamondPickAxe();
+		Item CreateDiamondShovel();
+		Item CreateDiamondSword();
+		/// <summary>
+		/// One Dye method covers every dye; any colour or variant must be carried elsewhere, such
+		/// as the stack's damage value, since this takes no argument.
+		/// </summary>
+		Item CreateDye();
+		Item CreateEgg();
+		Item CreateElytra();
+		Item CreateFeather();
+		Item CreateFermentedSpiderEye();
+		Item CreateFireball();
+		Item CreateFish();
+		Item CreateFishingRod();
+		Item CreateFlint();
+		Item CreateFlintAndSteel();
+		Item CreateFlowerPot();
+		Item CreateGhastTear();
+		Item CreateGlassBottle();
+		Item CreateGlisteringMelon();
+		Item CreateGlowstoneDust();
+		Item CreateGoldAxe();
+		Item CreateGoldBoots();
+		Item CreateGoldChestPlate();
+		Item CreateGoldenApple();
+		Item CreateGoldenCarrot();
+		Item CreateGoldHelmet();
+		Item CreateGoldHoe();
+		Item CreateGoldIngot();
+		Item CreateGoldLeggins();
+		Item CreateGoldNugget();
+		Item CreateGoldPickAxe();
+		Item CreateGoldShovel();
+		Item CreateGoldSword();
+		Item CreateGunpowder();
+		Item CreateHomePoint();
+		Item CreateIronAxe();
+		Item CreateIronBoots();
+		Item CreateIronChestPlate();
+		Item CreateIronDoorItem();
+		Item CreateIronHelmet();
+		Item CreateIronHoe();
+		Item CreateIronIngot();
+		Item CreateIronLeggins();
+		Item CreateIronPickAxe();
+		Item CreateIronShovel();
+		Item CreateIronSword();
+		Item CreateJungleDoorItem();
+		Item CreateLeatherBoots();
+		Item CreateLeatherChestPlate();
+		Item CreateLeatherHelmet();
+		Item CreateLeatherItem();
+		Item CreateLeatherLeggins();
+		Item CreateMagmaCream();
+		Item CreateMelon();
+		Item CreateMelonSeeds();
+		Item CreateMushroomStew();
+		Item CreateNetherWart();
+		Item CreatePoisonousPotato();
+		Item CreatePotato();
+		/// <summary>
+		/// Potion and Splash each take no argument, so the effect a given potion carries is not
+		/// chosen here.
+		/// </summary>
+		Item CreatePotion();
+		Item CreatePumpkinPie();
+		Item CreatePumpkinSeeds();
+		Item CreateRabbitFoot();
+		Item CreateRabbitHide();
+		Item CreateRabbitStew();
+		Item CreateRawBeef();
+		Item CreateRawChicken();
+		Item CreateRawMutton();
+		Item CreateRawPorkchop();
+		Item CreateRawRabbit();
+		Item CreateRedstoneDust();
+		Item CreateRottenFlesh();
+		Item CreateSeeds();
+		Item CreateShears();
+		Item CreateSign();
+		Item CreateSlimeball();
+		Item CreateSnowball();
+		/// <summary>
+		/// A single SpawnEgg method serves all creatures; which creature it spawns is not set by
+		/// this call.
+		/// </summary>
+		Item CreateSpawnEgg();
+		Item CreateSpiderEye();
+		Item CreateSplash();
+		Item CreateSpruceDoorItem();
+		Item CreateSteak();
+		Item CreateStick();
+		Item CreateStoneAxe();
+		Item CreateStoneHoe();
+		Item CreateStonePickAxe();
+		Item CreateStoneShovel();
+		Item CreateStoneSword();
+		Item CreateString();
+		Item CreateSugar();
+		Item CreateSugarCane();
+		Item CreateWheat();
+		Item CreateWoodAxe();
+		Item CreateWoodDoorItem();
+		Item CreateWoodHoe();
+		Item CreateWoodPickaxe();
+		Item CreateWoodShovel();
+		Item CreateWoodSword();
+	}
+}

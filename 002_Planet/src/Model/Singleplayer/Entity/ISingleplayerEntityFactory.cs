@@ -1,0 +1,13 @@
+using protocol;
+
+namespace Planet.Model.Singleplayer.Entity
+{
+	/// <summary>
+	/// Builds an offline entity from either the protocol type or the local EntityType.
+	/// </summary>
+	public interface ISingleplayerEntityFactory : Zenjector.Interface.IFactory
+	{
+		ISingleplayerEntity CreateEntity(pMapEntityType type);
+		ISingleplayerEntity CreateEntity(Planet.Enums.EntityType entityType);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Planet.Model.Singleplayer.TileEntity
+{
+    /// <summary>
+    /// Implemented by tile entities that update every tick.
+    /// </summary>
+    public interface ITicksUpdatedTileEntity
+    {
+        void Update();
+    }
+}

@@ -1,0 +1,36 @@
+using Planet.Model.Singleplayer.Entity;
+
+namespace Planet.Service.Singleplayer.AITask
+{
+    internal class EntityAIOwnerHurtByTarget : EntityAITarget, IEntityAIOwnerHurtByTarget
+    {
+        private ITameableEntity _tameableEntity;
+        private ILivingEntity _target;
+
+        public override bool ShouldExecute()
+        {
+            // Untamed mobs have no owner to defend, so MobOwner is only read after this check.
+            if (!_tameableEntity.Tame.IsTamed) return false;
+
+            // The owner's revenge target is cached here for StartExecuting, which assigns it
+            // without checking it again.
+            _target = _tameableEntity.Tame.MobOwner.RevengeTarget;
+            return _target != null && IsSuitableTarget(_target, false) && _tameableEntity.ShouldAttackEntity(_target);
+        }
+
+        public override void StartExecuting()
+        {
+            Mob.AttackTarget = _target;
+            base.StartExecuting();
+        }
+
+        public override IEntityAIBase Initialize(IMob mob, float targetDistance, bool shouldCheckSight)
+        {
+            base.Initialize(mob, targetDistance, shouldCheckSight);
+            _tameableEntity = (ITameableEntity) mob;
+            // Set after base initialization so that this mask is the one the task keeps.
+            MutexBits = 1;
+            return this;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Planet.Service.Singleplayer.ChunkContent
+{
+	public abstract class NoiseGenerator
+	{
+	}
+}

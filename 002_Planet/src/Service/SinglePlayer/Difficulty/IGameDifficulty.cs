@@ -1,0 +1,13 @@
+namespace Planet.Service.Singleplayer.Difficulty
+{
+    /// <summary>
+    /// PeacefulMode reflects the current difficulty.
+    /// </summary>
+    public interface IGameDifficulty
+    {
+        DifficultyType CurrentDifficulty { get; }
+        bool PeacefulMode { get; }
+
+        void SetCurrentDifficultyType(DifficultyType type);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Planet.Service.UserInput
+{
+    /// <summary>
+    /// Keyboard input is produced by this factory rather than injected directly.
+    /// </summary>
+    public interface IInputServiceFactory
+    {
+        IKeyboardInputService CreateKeyboardInputService();
+    }
+}

@@ -1,0 +1,54 @@
+using Planet.View.UIRootInheritor;
+using Planet.Enums;
+using Planet.Service.Localization;
+using Planet.View.Shared.Windows.ThreeButtonDialogWindow;
+using UnityEngine;
+using Zenjector.Impl;
+using Zenjector.Module;
+
+namespace Planet.View.Shared.Windows.ThreeButtonsCheckboxDialogWindow
+{
+    /// <summary>
+    /// Three-button dialog with an extra checkbox whose state is read through Value.
+    /// </summary>
+    internal class ThreeButtonsCheckboxDialogWindowView : ThreeButtonsDialogWindowView, IThreeButtonsCheckboxDialogWindowView
+    {
+        [Specify("Checkbox")] private UIToggle _checkbox;
+        [Specify("Checkbox/Label")] private UILabel _checkboxLabel;
+
+        public ThreeButtonsCheckboxDialogWindowView([Resource("Prefabs/View/Shared/Windows/ThreeButtonsCheckboxDialogWindow", ScenePath = "UIRoot/ModalWindowsPanel")] Zenjector.TestableGameObject obj, IUIRootInheritor inheritor, ILocalizationService localizationService)
+            : base(obj, inheritor, localizationService)
+        {
+        }
+
+        public bool Value
+        {
+            get { return _checkbox.value; }
+        }
+
+        public override void SetConfiguration(Configuration configuration)
+        {
+            // The checkbox is shown only when the Checkbox flag is set; the base call then lays
+            // out the buttons.
+            _checkbox.gameObject.SetActive((configuration & Configuration.Checkbox) != 0);
+            base.SetConfiguration(configuration);
+        }
+
+
+        public void SetParameters(string windowName, string messageText, string checkboxText = "",
+            string positiveButton = null, string negativeButton = null, string neutralButton = null)
+        {
+            // Only the negative text is passed on, in the positive slot; the positive, negative
+            // and neutral arguments given here are not used for their own buttons.
+            base.SetParameters(
+                windowName,
+                messageText,
+                negativeButton ?? LangResources.Windows.Cancel,
+                null,
+                null);
+
+            // An empty default leaves the checkbox label blank.
+            _checkboxLabel.text = checkboxText;
+        }
+    }
+}
