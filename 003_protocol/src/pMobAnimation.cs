@@ -36,6 +36,8 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_MOB_ANIMATION2", Value = 13)]
     UNKNOWN_MOB_ANIMATION2 = 13,
     [ProtoEnum(Name = @"UNKNOWN_MOB_ANIMATION3", Value = 14)]
-    UNKNOWN_MOB_ANIMATION3 = 14
+    UNKNOWN_MOB_ANIMATION3 = 14,
+    [ProtoEnum(Name = @"ATTACK", Value = 9)]
+    ATTACK = 9
   }
 }

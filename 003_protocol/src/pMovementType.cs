@@ -31,6 +31,11 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_MOVEMENT_TYPE2", Value = 9)]
     UNKNOWN_MOVEMENT_TYPE2 = 9,
     [ProtoEnum(Name = @"UNKNOWN_MOVEMENT_TYPE3", Value = 10)]
-    UNKNOWN_MOVEMENT_TYPE3 = 10
+    UNKNOWN_MOVEMENT_TYPE3 = 10,
+    /// <summary>
+    /// Flying in creative mode.
+    /// </summary>
+    [ProtoEnum(Name = @"FLYING", Value = 11)]
+    FLYING = 11
   }
 }

@@ -32,6 +32,15 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_PAYABLE_TASK2", Value = 10)]
     UNKNOWN_PAYABLE_TASK2 = 10,
     [ProtoEnum(Name = @"UNKNOWN_PAYABLE_TASK3", Value = 11)]
-    UNKNOWN_PAYABLE_TASK3 = 11
+    UNKNOWN_PAYABLE_TASK3 = 11,
+    /// <summary>
+    /// Tasks that pay for announcing a change of prices or of the item panel.
+    /// </summary>
+    [ProtoEnum(Name = @"PRICE_CHANGE_5_5_18", Value = 12)]
+    PRICE_CHANGE_5_5_18 = 12,
+    [ProtoEnum(Name = @"PRICE_CHANGE_31_5_18", Value = 13)]
+    PRICE_CHANGE_31_5_18 = 13,
+    [ProtoEnum(Name = @"ITEM_PANEL_UPDATE_27_7_18", Value = 14)]
+    ITEM_PANEL_UPDATE_27_7_18 = 14
   }
 }

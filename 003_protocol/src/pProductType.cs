@@ -29,6 +29,11 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_SHOP_ITEM_TYPE4", Value = 8)]
     UNKNOWN_SHOP_ITEM_TYPE4 = 8,
     [ProtoEnum(Name = @"UNKNOWN_SHOP_ITEM_TYPE5", Value = 9)]
-    UNKNOWN_SHOP_ITEM_TYPE5 = 9
+    UNKNOWN_SHOP_ITEM_TYPE5 = 9,
+    /// <summary>
+    /// Buying a chunk to rent.
+    /// </summary>
+    [ProtoEnum(Name = @"BUY_CHUNK", Value = 10)]
+    BUY_CHUNK = 10
   }
 }

@@ -70,7 +70,7 @@ namespace protocol
             // Unlike the other optionals, the fallback here is WEATHER_STATE_NORMAL rather than
             // default(pWeatherState), so setting weatherSpecified = true on an unset field stores
             // NORMAL.
-            get { return _weather ?? pWeatherState.WEATHER_STATE_NORMAL; }
+            get { return _weather ?? pWeatherState.CLEAR; }
             set { _weather = value; }
         }
         [global::System.Xml.Serialization.XmlIgnore]

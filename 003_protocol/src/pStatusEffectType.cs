@@ -57,6 +57,29 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_STATUS_EFFECT4", Value = 22)]
     UNKNOWN_STATUS_EFFECT4 = 22,
     [ProtoEnum(Name = @"UNKNOWN_STATUS_EFFECT5", Value = 23)]
-    UNKNOWN_STATUS_EFFECT5 = 23
+    UNKNOWN_STATUS_EFFECT5 = 23,
+    /// <summary>
+    /// Effects the game shows or counts as negative besides the ones above.
+    /// </summary>
+    [ProtoEnum(Name = @"WARM", Value = 24)]
+    WARM = 24,
+    [ProtoEnum(Name = @"SLOWING", Value = 25)]
+    SLOWING = 25,
+    [ProtoEnum(Name = @"SLOW_FALLING", Value = 26)]
+    SLOW_FALLING = 26,
+    [ProtoEnum(Name = @"ENCHANTED", Value = 27)]
+    ENCHANTED = 27,
+    [ProtoEnum(Name = @"HASTE", Value = 28)]
+    HASTE = 28,
+    [ProtoEnum(Name = @"BOSS", Value = 29)]
+    BOSS = 29,
+    [ProtoEnum(Name = @"WITHER", Value = 30)]
+    WITHER = 30,
+    [ProtoEnum(Name = @"MINING_SPEED_DEBUFF", Value = 31)]
+    MINING_SPEED_DEBUFF = 31,
+    [ProtoEnum(Name = @"PERMAFROST", Value = 32)]
+    PERMAFROST = 32,
+    [ProtoEnum(Name = @"HOLE", Value = 33)]
+    HOLE = 33
   }
 }

@@ -28,6 +28,25 @@ namespace protocol
     [ProtoEnum(Name = @"UNKNOWN_TASK_TYPE3", Value = 10)]
     UNKNOWN_TASK_TYPE3 = 10,
     [ProtoEnum(Name = @"UNKNOWN_TASK_TYPE4", Value = 11)]
-    UNKNOWN_TASK_TYPE4 = 11
+    UNKNOWN_TASK_TYPE4 = 11,
+    /// <summary>
+    /// TT_GENERAL is what an unset type reads as; the others are the task kinds the achievements window groups by.
+    /// </summary>
+    [ProtoEnum(Name = @"TT_GENERAL", Value = 0)]
+    TT_GENERAL = 0,
+    [ProtoEnum(Name = @"FARMER", Value = 12)]
+    FARMER = 12,
+    [ProtoEnum(Name = @"BLOCK_PLACED", Value = 13)]
+    BLOCK_PLACED = 13,
+    [ProtoEnum(Name = @"FEATURE", Value = 14)]
+    FEATURE = 14,
+    [ProtoEnum(Name = @"SURVIVE", Value = 15)]
+    SURVIVE = 15,
+    [ProtoEnum(Name = @"SCRATCH", Value = 16)]
+    SCRATCH = 16,
+    [ProtoEnum(Name = @"MINE_REGION", Value = 17)]
+    MINE_REGION = 17,
+    [ProtoEnum(Name = @"MINE_DEPTH", Value = 18)]
+    MINE_DEPTH = 18
   }
 }

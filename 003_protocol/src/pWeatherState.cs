@@ -15,6 +15,11 @@ namespace protocol
     [ProtoEnum(Name = @"THUNDER", Value = 3)]
     THUNDER = 3,
     [ProtoEnum(Name = @"UNKNOWN_WEATHER_STATE", Value = 4)]
-    UNKNOWN_WEATHER_STATE = 4
+    UNKNOWN_WEATHER_STATE = 4,
+    /// <summary>
+    /// No weather set yet; the client then takes it as clear.
+    /// </summary>
+    [ProtoEnum(Name = @"NONE", Value = 0)]
+    NONE = 0
   }
 }

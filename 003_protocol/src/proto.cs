@@ -392,7 +392,7 @@ namespace protocol
         {
             // Unset reads as US_NONE. A peer that sends US_NONE and one that sends nothing give
             // the same value, and only statusSpecified differs.
-            get { return _status ?? pUserStatus.US_NONE; }
+            get { return _status ?? pUserStatus.STATUS_UNKNOWN; }
             set { _status = value; }
         }
 

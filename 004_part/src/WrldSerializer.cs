@@ -42,13 +42,13 @@ private static void Write(protocol.pRoom a, ProtoBuf.ProtoWriter b)
         // a case both here and in Read, or it throws.
         switch(x3)
         {
-        case protocol.pMapPrivilege.Public: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
-        case protocol.pMapPrivilege.OnlyFriends: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
-        case protocol.pMapPrivilege.OnlyPremium: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
-        case protocol.pMapPrivilege.OnlyMods: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
-        case protocol.pMapPrivilege.OnlyMyself: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
-        case protocol.pMapPrivilege.OnlySpecificUsers: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
-        case protocol.pMapPrivilege.OnlyOwner: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
+        case protocol.pMapPrivilege.ALL: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
+        case protocol.pMapPrivilege.FRIENDS: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE1: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE2: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE3: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE4: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
+        case protocol.pMapPrivilege.OWNER: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x3); break;
         }
     }
@@ -60,13 +60,13 @@ private static void Write(protocol.pRoom a, ProtoBuf.ProtoWriter b)
         // both privileges share one numbering on the wire.
         switch(x4)
         {
-        case protocol.pMapPrivilege.Public: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
-        case protocol.pMapPrivilege.OnlyFriends: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
-        case protocol.pMapPrivilege.OnlyPremium: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
-        case protocol.pMapPrivilege.OnlyMods: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
-        case protocol.pMapPrivilege.OnlyMyself: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
-        case protocol.pMapPrivilege.OnlySpecificUsers: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
-        case protocol.pMapPrivilege.OnlyOwner: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
+        case protocol.pMapPrivilege.ALL: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
+        case protocol.pMapPrivilege.FRIENDS: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE1: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE2: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE3: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE4: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
+        case protocol.pMapPrivilege.OWNER: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x4); break;
         }
     }
@@ -90,7 +90,7 @@ private static void Write(protocol.pRoom a, ProtoBuf.ProtoWriter b)
         // names are used as they stand.
         switch(x7)
         {
-        case protocol.pGameMode.SURVIVIAL: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
+        case protocol.pGameMode.SURVIVAL: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
         case protocol.pGameMode.MANIC_MINER: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
         case protocol.pGameMode.MINICK_MINER: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
         case protocol.pGameMode.PARKOUR: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
@@ -266,9 +266,9 @@ private static void Write(protocol.pRoomDataEvent a, ProtoBuf.ProtoWriter b)
         // Part of day maps DAY to 0 and so on up to DAWN at 3. Any other value throws rather than
         // being written.
         case protocol.pPartOfDay.DAY: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
-        case protocol.pPartOfDay.SUNSET: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.pPartOfDay.EVENING: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
         case protocol.pPartOfDay.NIGHT: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
-        case protocol.pPartOfDay.DAWN: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.pPartOfDay.MORNING: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x2); break;
         }
     }
@@ -280,10 +280,10 @@ private static void Write(protocol.pRoomDataEvent a, ProtoBuf.ProtoWriter b)
         {
         // There is no case writing 0 for weather, so a weather value outside these four throws
         // instead of being written, even with weatherSpecified set.
-        case protocol.pWeatherState.PCLOUDY: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
-        case protocol.pWeatherState.MCLOUDY: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
-        case protocol.pWeatherState.HCLOUDY: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
-        case protocol.pWeatherState.RAIN: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.pWeatherState.CLEAR: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.pWeatherState.UNKNOWN_WEATHER_STATE: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.pWeatherState.THUNDER: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.pWeatherState.PRECIPITATION: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x3); break;
         }
     }
@@ -368,19 +368,19 @@ private static protocol.pRoom Read(protocol.pRoom a, ProtoBuf.ProtoReader b)
         protocol.pMapPrivilege val1;
         switch(num1)
         {
-        case 0: val1 = protocol.pMapPrivilege.Public;
+        case 0: val1 = protocol.pMapPrivilege.ALL;
         break;
-        case 1: val1 = protocol.pMapPrivilege.OnlyFriends;
+        case 1: val1 = protocol.pMapPrivilege.FRIENDS;
         break;
-        case 2: val1 = protocol.pMapPrivilege.OnlyPremium;
+        case 2: val1 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE1;
         break;
-        case 3: val1 = protocol.pMapPrivilege.OnlyMods;
+        case 3: val1 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE2;
         break;
-        case 4: val1 = protocol.pMapPrivilege.OnlyMyself;
+        case 4: val1 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE3;
         break;
-        case 5: val1 = protocol.pMapPrivilege.OnlySpecificUsers;
+        case 5: val1 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE4;
         break;
-        case 6: val1 = protocol.pMapPrivilege.OnlyOwner;
+        case 6: val1 = protocol.pMapPrivilege.OWNER;
         break;
         default: 
         // ThrowEnumException is expected to throw for a number outside 0..6; the default
@@ -402,19 +402,19 @@ private static protocol.pRoom Read(protocol.pRoom a, ProtoBuf.ProtoReader b)
         protocol.pMapPrivilege val2;
         switch(num2)
         {
-        case 0: val2 = protocol.pMapPrivilege.Public;
+        case 0: val2 = protocol.pMapPrivilege.ALL;
         break;
-        case 1: val2 = protocol.pMapPrivilege.OnlyFriends;
+        case 1: val2 = protocol.pMapPrivilege.FRIENDS;
         break;
-        case 2: val2 = protocol.pMapPrivilege.OnlyPremium;
+        case 2: val2 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE1;
         break;
-        case 3: val2 = protocol.pMapPrivilege.OnlyMods;
+        case 3: val2 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE2;
         break;
-        case 4: val2 = protocol.pMapPrivilege.OnlyMyself;
+        case 4: val2 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE3;
         break;
-        case 5: val2 = protocol.pMapPrivilege.OnlySpecificUsers;
+        case 5: val2 = protocol.pMapPrivilege.UNKNOWN_MAP_PRIVILEGE4;
         break;
-        case 6: val2 = protocol.pMapPrivilege.OnlyOwner;
+        case 6: val2 = protocol.pMapPrivilege.OWNER;
         break;
         default: 
         b.ThrowEnumException(typeof(protocol.pMapPrivilege), num2);
@@ -452,7 +452,7 @@ private static protocol.pRoom Read(protocol.pRoom a, ProtoBuf.ProtoReader b)
         protocol.pGameMode val3;
         switch(num3)
         {
-        case 0: val3 = protocol.pGameMode.SURVIVIAL;
+        case 0: val3 = protocol.pGameMode.SURVIVAL;
         break;
         case 1: val3 = protocol.pGameMode.MANIC_MINER;
         break;

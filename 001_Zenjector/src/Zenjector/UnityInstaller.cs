@@ -11,6 +11,8 @@ namespace Zenjector
 	{
 		public override void InstallBindings()
 		{
+			// Built once the installers have run, so the static lookups of Zenjector reach this container.
+			Container.Bind<Zenjector>().ToSelf().AsSingle().NonLazy();
 			// This is the unconditional binding; the [Specify] and [Resource] bindings below
 			// supply TestableGameObject for marked targets.
 			Container.Bind<TestableGameObject>().To<UnityGameObject>().AsCached();

@@ -4,7 +4,6 @@ using AppodealAds.Unity.Common;
 using Planet.Enums;
 using Planet.Tools;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Planet.Ads
 {

@@ -6,18 +6,6 @@ using Planet.Enums.Thread;
 
 namespace Planet.Controller
 {
-	public interface IDelayedStartLauncher
-	{
-		/// <summary>
-		/// Executes the action.
-		/// Accurate for standalone cases such as delay before some async request
-		/// Cannot be used in main thread alone
-		/// </summary>
-		void PerformAction(Action action, long milliseconds = 0, bool inMainThread = true, bool repeat = false);
-
-		void StopAll();
-	}
-
 	public class DelayedStartLauncher : IDelayedStartLauncher
 	{
 		readonly IThreadController _threadController;

@@ -4,7 +4,6 @@ using Planet.Enums.View.Store;
 using Planet.Model.View;
 using Planet.Model.View.Friendship;
 using protocol;
-using protocol.Enum;
 using Zenjector.Interface;
 
 namespace Planet.Controller

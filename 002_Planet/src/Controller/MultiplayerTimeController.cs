@@ -1,6 +1,5 @@
 using Planet.Enums;
 using Planet.Game;
-using Planet.Game.Events;
 using Planet.Tools;
 using protocol;
 using Zenjector.Interface;

@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums;
-using Planet.Game.Events;
 using Planet.Tools;
 using Zenjector.Interface;
 

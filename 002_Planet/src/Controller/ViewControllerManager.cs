@@ -13,7 +13,7 @@ using Planet.Model.View.Friendship;
 using Planet.Service.Friendship;
 using Planet.Service.TopNotification;
 using System.Linq;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.Store;
 using Planet.Enums.View;
 using Planet.Tools;

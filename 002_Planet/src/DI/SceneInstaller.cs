@@ -1,6 +1,3 @@
-using Benchmark.Signals;
-using DungeonState;
-using Planet.UI;
 using UnityEngine;
 using Zenject;
 

@@ -152,73 +152,73 @@ namespace Planet.DI
             // example, "PutBlock" + "SingleplayerCreative" gives "PutBlockSingleplayerCreative". A
             // lookup has to build the same string, and renaming either enum member changes the
             // key.
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.PutBlock.ToString() + GameType.SingleplayerCreative)
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.PUT_BLOCK_ACTION.ToString() + GameType.SingleplayerCreative)
                 .To<CreativePutBlockProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.PutBlock.ToString() + GameType.SingleplayerSurvival)
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.PUT_BLOCK_ACTION.ToString() + GameType.SingleplayerSurvival)
                 .To<SurvivalPutBlockProcess>()
                 .AsSingle();
             Container.Bind<IBaseActionProcess>()
-                .WithId(ActionType.HandAction.ToString() + GameType.SingleplayerCreative)
+                .WithId(ActionType.HAND_ACTION.ToString() + GameType.SingleplayerCreative)
                 .To<CreativeHandActionProcessor>()
                 .AsSingle();
             Container.Bind<IBaseActionProcess>()
-                .WithId(ActionType.HandAction.ToString() + GameType.SingleplayerSurvival)
+                .WithId(ActionType.HAND_ACTION.ToString() + GameType.SingleplayerSurvival)
                 .To<SurvivalHandActionProcessor>()
                 .AsSingle();
             // This id and the ones after it carry no game-type suffix: they are the bare action
             // name and serve both modes.
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.EntityActionCommand.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.ENTITY_COMMAND_ACTION.ToString())
                 .To<EntityCommandActionProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.ApplyItemToBlock.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.APPLY_ITEM_TO_BLOCK_ACTION.ToString())
                 .To<ApplyItemToBlockProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.MoveSlotToSlot.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.MOVE_INVENTORY_ITEM_ACTION.ToString())
                 .To<MoveInventoryItemProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.ChangeArmor.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.CHANGE_ARMOR_ACTION.ToString())
                 .To<ChangeArmorProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.ApplyItemToEntity.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.APPLY_ITEM_TO_ENTITY_ACTION.ToString())
                 .To<ApplyItemToEntityProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.Shoot.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.SHOOT_ACTION.ToString())
                 .To<ShootActionProcess>()
                 .AsSingle();
             // Open and close share one class, but AsCached keeps one instance per bind statement.
             // The OpenBlockEntity and CloseBlockEntity ids therefore each get their own
             // OpenCloseBlockEntityProcess.
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.OpenBlockEntity.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.OPEN_BLOCK_ENTITY_ACTION.ToString())
                 .To<OpenCloseBlockEntityProcess>()
                 .AsCached();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.CloseBlockEntity.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.CLOSE_BLOCK_ENTITY_ACTION.ToString())
                 .To<OpenCloseBlockEntityProcess>()
                 .AsCached();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.PickItem.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.PICK_ITEM_ACTION.ToString())
                 .To<PickItemProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.DropItem.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.DROP_ITEM_ACTION.ToString())
                 .To<DropItemProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.CraftItem.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.CRAFT_ITEM_ACTION.ToString())
                 .To<CraftItemProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.HitEntity.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.HIT_ENTITY_ACTION.ToString())
                 .To<HitEntityProcess>()
                 .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.ConsumeItem.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.CONSUME_HAND_ITEM_ACTION.ToString())
                .To<ConsumeHandItemProcess>()
                .AsSingle();
-            Container.Bind<IBaseActionProcess>().WithId(ActionType.Respawn.ToString())
+            Container.Bind<IBaseActionProcess>().WithId(ActionType.RESPAWN_ACTION.ToString())
                .To<RespawnProcess>()
                .AsSingle();
             Container.Bind<IBaseActionProcess>()
-                .WithId(ActionType.UseBlock.ToString() + GameType.SingleplayerCreative)
+                .WithId(ActionType.USE_BLOCK_ACTION.ToString() + GameType.SingleplayerCreative)
                 .To<CreativeUseBlockProcess>()
                 .AsSingle();
             Container.Bind<IBaseActionProcess>()
-                .WithId(ActionType.UseBlock.ToString() + GameType.SingleplayerSurvival)
+                .WithId(ActionType.USE_BLOCK_ACTION.ToString() + GameType.SingleplayerSurvival)
                 .To<SurvivalUseBlockProcess>()
                 .AsSingle();
 
@@ -234,27 +234,27 @@ namespace Planet.DI
             Container.Bind<IWeatherService>().To<WeatherService>().AsSingle();
 
             // status effects
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Poison.ToString()).To<PoisonEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.POISON.ToString()).To<PoisonEffect>().AsTransient();
             // Keys are StatusEffectType names, and a lookup must pass the same ToString value.
             // Every effect is transient, so each application gets a fresh instance with its own
             // state.
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Strength.ToString()).To<StrengthStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Absorption.ToString()).To<AbsorptionStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.DamageResistance.ToString()).To<DamageResistStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Regeneration.ToString()).To<RegenerationEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Hunger.ToString()).To<HungerEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.STRENGTH.ToString()).To<StrengthStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.ABSORPTION.ToString()).To<AbsorptionStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.DAMAGE_RESISTANCE.ToString()).To<DamageResistStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.REGENERATION.ToString()).To<RegenerationEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.HUNGER.ToString()).To<HungerEffect>().AsTransient();
 
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Healing.ToString()).To<HealingStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Harming.ToString()).To<HarmingStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.NightVision.ToString()).To<NightVisionStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Invisibility.ToString()).To<InvisibilityStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Swiftness.ToString()).To<SwiftnessStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Slowness.ToString()).To<SlownessStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Leaping.ToString()).To<LeapingStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Weakness.ToString()).To<WeaknessStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.FireResistance.ToString()).To<FireResistStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.WaterBreath.ToString()).To<WaterBreathStatusEffect>().AsTransient();
-            Container.Bind<IStatusEffect>().WithId(StatusEffectType.Nausea.ToString()).To<NauseaStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.INSTANT_HEALTH.ToString()).To<HealingStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.INSTANT_DAMAGE.ToString()).To<HarmingStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.NIGHT_VISION.ToString()).To<NightVisionStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.INVISIBILITY.ToString()).To<InvisibilityStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.MOVEMENT_SPEED.ToString()).To<SwiftnessStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.SLOWNESS.ToString()).To<SlownessStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.JUMP_BOOST.ToString()).To<LeapingStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.WEAKNESS.ToString()).To<WeaknessStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.FIRE_RESISTANCE.ToString()).To<FireResistStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.WATER_BREATHING.ToString()).To<WaterBreathStatusEffect>().AsTransient();
+            Container.Bind<IStatusEffect>().WithId(StatusEffectType.NAUSEA.ToString()).To<NauseaStatusEffect>().AsTransient();
 
             //generator
             Container.Bind<IMobGenerator>().WithId(EntityType.Rabbit.ToString()).To<RabbitGenerator>().AsCached();
@@ -317,15 +317,15 @@ namespace Planet.DI
                 .WithArguments(EntityType.OstrichBaby);
 
             // infinity effects
-            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.Invisibility.ToString())
+            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.INVISIBILITY.ToString())
                 .To<InfinityInvisibilityStatusEffect>().AsTransient();
             // These ids match the IStatusEffect bindings above but sit under the
             // InfinityStatusEffect contract, so the two sets do not collide.
-            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.Regeneration.ToString())
+            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.REGENERATION.ToString())
                 .To<InfinityRegenerationStatusEffect>().AsTransient();
-            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.Strength.ToString())
+            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.STRENGTH.ToString())
                 .To<InfinityStrengthStatusEffect>().AsTransient();
-            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.Swiftness.ToString())
+            Container.Bind<InfinityStatusEffect>().WithId(StatusEffectType.MOVEMENT_SPEED.ToString())
                 .To<InfinitySwiftnessStatusEffect>().AsTransient();
 
             // entity processors
@@ -446,8 +446,8 @@ namespace Planet.DI
             Container.Bind<IMobAITaskFactory>().To<MobAITaskFactory>().AsSingle();
 
             // Ids come from protocol enum names, so renaming a member moves the key.
-            Container.Bind<ITileEntityProcessor>().WithId(protocol.pBlockEntityType.Furnace.ToString()).To<FurnaceEntityProcessor>().AsSingle();
-            Container.Bind<ITileEntityProcessor>().WithId(protocol.pBlockEntityType.BrewingStand.ToString()).To<BrewingStandEntityProcessor>().AsSingle();
+            Container.Bind<ITileEntityProcessor>().WithId(protocol.pBlockEntityType.FURNACE.ToString()).To<FurnaceEntityProcessor>().AsSingle();
+            Container.Bind<ITileEntityProcessor>().WithId(protocol.pBlockEntityType.BREWING_STAND.ToString()).To<BrewingStandEntityProcessor>().AsSingle();
             // Unlike its neighbours, this id is a literal string rather than an enum name, so a
             // lookup must use exactly "Inventory".
             Container.Bind<ITileEntityProcessor>().WithId("Inventory").To<InventoryEntityProcessor>().AsSingle();

@@ -37,7 +37,7 @@ namespace Zenjector.Module
 		private readonly IResourceLoader _loader;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Parameter)]
 	public class Resource : Attribute
 	{
 		public Resource(String path)

@@ -10,7 +10,7 @@ namespace Planet.Controller.Account
     using Planet.Controller.Shared.Spinner;
     using Planet.Controller.Shared.Windows.DailyBonusWindow;
     using Planet.Enums;
-    using Planet.Enums.LangResources;
+    using static Planet.Enums.LangResources;
     using Planet.Enums.View;
     using Planet.Model.Options;
     using Planet.Scripts.Enums.View;
@@ -175,7 +175,7 @@ namespace Planet.Controller.Account
                     _isGuest = false;
                     // An email session reuses the stored auth id and key. No password is sent
                     // here.
-                    Login(pCredentialsType.CT_EMAIL);
+                    Login(pCredentialsType.EMAIL);
                     break;
                 case SessionType.None:
                 case SessionType.Guest:
@@ -336,7 +336,7 @@ namespace Planet.Controller.Account
 
         private void FacebookServiceOnFacebookAlreadyLogin()
         {
-            Login(pCredentialsType.CT_FB);
+            Login(pCredentialsType.FACEBOOK);
             // All three Facebook handlers are removed together in each outcome handler, so one
             // login attempt is answered only once.
             _facebookService.FacebookLoginSucceeded -= FacebookServiceOnFacebookLoginSucceeded;
@@ -487,7 +487,7 @@ namespace Planet.Controller.Account
         {
             // Account-update failures are handled separately and never reach the generic switch
             // below. Most of the other errors only show a window for EMAIL_REGISTER_START.
-            if (type == pMessage.Type.UPDATE_USER_ACCOUNT)
+            if (type == pMessage.Type.UPDATE_USER_ACCOUNT_ACTION)
             {
                 _spinnerController.Close(SpinnerPriority.None);
                 ProcessUpdateUserAccountFailed(actionError);
@@ -500,7 +500,7 @@ namespace Planet.Controller.Account
                     _processActionService.CloseSession();
                     break;
                 case ActionError.EMAIL_NOT_CONFIRMED:
-                    if (type == pMessage.Type.EMAIL_REGISTER_START)
+                    if (type == pMessage.Type.REGISTER_ACTION)
                     {
                         _spinnerController.Close(SpinnerPriority.High);
                         _windowsService.MessageWindowController.ShowEmailNotConfirmedErrorMessage();
@@ -509,7 +509,7 @@ namespace Planet.Controller.Account
                     break;
                 case ActionError.UNKNOWN_USER:
                 case ActionError.NO_ACTIVE_EMAIL_CHANGE:
-                    if (type == pMessage.Type.EMAIL_REGISTER_START)
+                    if (type == pMessage.Type.REGISTER_ACTION)
                     {
                         _spinnerController.Close(SpinnerPriority.High);
                         _windowsService.MessageWindowController.ShowInvalidRequestErrorMessage();
@@ -525,7 +525,7 @@ namespace Planet.Controller.Account
                     _windowsService.MessageWindowController.ShowInvalidPasswordErrorMessage();
                     break;
                 case ActionError.INTERNAL_ERROR:
-                    if (type == pMessage.Type.EMAIL_REGISTER_START)
+                    if (type == pMessage.Type.REGISTER_ACTION)
                     {
                         _spinnerController.Close(SpinnerPriority.High);
                         _windowsService.MessageWindowController.ShowInternalServerErrorMessage();
@@ -539,13 +539,13 @@ namespace Planet.Controller.Account
         {
             switch (actionType)
             {
-                case pMessage.Type.CHANGE_PASSWORD:
+                case pMessage.Type.CHANGE_PASSWORD_ACTION:
                     _optionsController.ResetMultipleInputWindowViewModel();
                     _spinnerController.Close(SpinnerPriority.None);
                     _windowsService.MessageWindowController.ShowSuccessfulChangePasswordMessage();
                     _windowsService.MessageWindowController.Closed += ShowSuccessfulChangePasswordMessageOnClosed;
                     break;
-                case pMessage.Type.EMAIL_REGISTER_START:
+                case pMessage.Type.REGISTER_ACTION:
                     _spinnerController.Close(SpinnerPriority.None);
                     _windowsService.MessageWindowController.ShowCheckEmailMessage();
                     _windowsService.MessageWindowController.Closed += CheckEmailMessageOnClosed;
@@ -758,7 +758,7 @@ namespace Planet.Controller.Account
             // from options.
             _optionsService.SetUserAuthId(loginCredentials.id);
             _optionsService.SetUserAuthKey(loginCredentials.auth_key);
-            if (loginCredentials.type == pCredentialsType.CT_FB)
+            if (loginCredentials.type == pCredentialsType.FACEBOOK)
             {
                 _optionsService.SetFacebookId(loginCredentials.fb_id);
             }
@@ -773,14 +773,14 @@ namespace Planet.Controller.Account
             {
                 // Only a login from another session wipes the stored credentials; banned and
                 // removed accounts keep theirs.
-                case pRemoteLogoutReason.RLR_ANOTHER_SESSION:
+                case pRemoteLogoutReason.LOGIN_FROM_ANOTHER_CLIENT:
                     ResetSessionInfo();
                     _windowsService.DialogWindowController.ShowDoubleLoginErrorDialog();
                     break;
-                case pRemoteLogoutReason.RLR_BANNED:
+                case pRemoteLogoutReason.USER_BANNED:
                     _windowsService.DialogWindowController.ShowDeviceBannedErrorDialog();
                     break;
-                case pRemoteLogoutReason.RLR_REMOVED:
+                case pRemoteLogoutReason.USER_REMOVED:
                     _windowsService.DialogWindowController.ShowUserRemovedErrorDialog();
                     break;
                 default:
@@ -951,7 +951,7 @@ namespace Planet.Controller.Account
                 
             // The Facebook id is sent only for CT_FB credentials; every other type passes null.
             _processActionService.LoginAction(type, _optionsService.Options.UserAuthId, _optionsService.Options.UserAuthKey, _optionsService.Options.UniqueIdentifier, 
-                type == pCredentialsType.CT_FB ? _optionsService.Options.FacebookId : null);
+                type == pCredentialsType.FACEBOOK ? _optionsService.Options.FacebookId : null);
         }
 
         private void OnQuitGame()
@@ -1012,7 +1012,7 @@ namespace Planet.Controller.Account
             }
             else
             {
-                Login(pCredentialsType.CT_GUEST);
+                Login(pCredentialsType.GUEST);
             }
         }
 

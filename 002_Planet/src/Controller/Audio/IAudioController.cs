@@ -161,10 +161,6 @@ namespace Planet.Controller.Audio
 		/// </summary>
 		void PlaySlash(Vector3 position = default(Vector3));
 		/// <summary>
-		/// Plays the snowball sound.
-		/// </summary>
-		void PlaySnowball(Vector3 position = default(Vector3));
-		/// <summary>
 		/// Plays the splash potion sound.
 		/// </summary>
 		void PlaySplashPotion(Vector3 position = default(Vector3));
@@ -181,10 +177,6 @@ namespace Planet.Controller.Audio
 		/// </summary>
 		/// <param name="position">Position to play the sound from. If no position is passed, then the positional audio is not used</param>
 		void PlaySuffocation(Vector3? position = null);
-		/// <summary>
-		/// Plays tensioning bow sound.
-		/// </summary>
-		void PlayTensioningBow(Vector3 position = default(Vector3));
 		/// <summary>
 		/// Plays throwing sound.
 		/// </summary>

@@ -114,7 +114,7 @@ case protocol.pMapEntityType.WITCH:
 retval = CreateWitchMob();
 break;
 
-case protocol.pMapEntityType.SNOWBALL_PROJECTILE:
+case protocol.pMapEntityType.SNOWBALL:
 retval = CreateSnowballItem();
 break;
 
@@ -126,11 +126,11 @@ case protocol.pMapEntityType.ARROW:
 retval = CreateArrowItem();
 break;
 
-case protocol.pMapEntityType.LIGHTNING_BOLT:
+case protocol.pMapEntityType.LIGHTNING:
 retval = CreateLightning();
 break;
 
-case protocol.pMapEntityType.GENERIC_POTION:
+case protocol.pMapEntityType.SPLASH_POTION:
 // This returns straight away and skips the shared Initialize and shadow step below, because the
 // splash view is initialized by CreateSplashPotion with an item stack and the message instead.
 return CreateSplashPotion(mapEntity);
@@ -171,7 +171,7 @@ case protocol.pMapEntityType.IRON_GOLEM:
 retval = CreateIronGolem(mapEntity);
 break;
 
-case protocol.pMapEntityType.TNT:
+case protocol.pMapEntityType.PRIMED_TNT:
 retval = CreateTNTItem();
 break;
 
@@ -203,8 +203,8 @@ case protocol.pMapEntityType.BLAZE:
 retval = CreateBlazeMob();
 break;
 
-case protocol.pMapEntityType.GENERIC_FIREBALL:
-case protocol.pMapEntityType.WITHER_SKULL:
+case protocol.pMapEntityType.FIREBALL:
+case protocol.pMapEntityType.GHAST_FIREBALL:
 retval = CreateFireballItem();
 break;
 

@@ -22,8 +22,6 @@ namespace Planet.Controller.Entity
     using Environment;
     using Enums;
     using Enums.View;
-    using Extensions;
-    using Facade.GameTime;
     using Model.Map;
     using Model.Map.Block.Material;
     using Model.Options;
@@ -759,7 +757,7 @@ namespace Planet.Controller.Entity
 
         public void Initialize(bool setDefaultValue = false)
         {
-            LethalDamageType = pDamageType.Generic;
+            LethalDamageType = pDamageType.NONE;
             KillerId = 0;
 
             _player.HorizontalMovementMode = _options.HorizontalMovementMode;
@@ -1173,7 +1171,7 @@ namespace Planet.Controller.Entity
 
         public void UpdateNauseaEffect()
         {
-            _player.StatusEffects.TryGetValue(pStatusEffectType.Nausea, out var statusEffect);
+            _player.StatusEffects.TryGetValue(pStatusEffectType.NAUSEA, out var statusEffect);
             _nauseaStatusEffectView.Update(statusEffect);
         }
 

@@ -113,7 +113,7 @@ namespace Planet.Controller.Environment
 
 		#region [- PROPERTIES -]
 
-		public protocol.pWeatherState CurrentWeatherState { get; private set; } = protocol.pWeatherState.Clear;
+		public protocol.pWeatherState CurrentWeatherState { get; private set; } = protocol.pWeatherState.CLEAR;
 
 		#endregion
 
@@ -157,7 +157,7 @@ namespace Planet.Controller.Environment
 
 			// Clearing the world weather cancels any pending restore, so leaving a
 			// non-precipitating chunk will not bring back old weather.
-			if (weatherState == protocol.pWeatherState.Clear)
+			if (weatherState == protocol.pWeatherState.CLEAR)
 				_needToUpdateWeatherIfPossible = false;
 
 			_worldWeatherState = weatherState;
@@ -165,7 +165,7 @@ namespace Planet.Controller.Environment
 
 		private void OnPrecipitationHeightMapChanged()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			// The height-map event can arrive off the main thread. Mesh and audio work is queued
@@ -186,10 +186,10 @@ namespace Planet.Controller.Environment
 			{
 				// The state is forced to Clear here, but the flag is set so the world state is
 				// restored on a tick after the player leaves this chunk.
-				if (CurrentWeatherState != protocol.pWeatherState.Clear)
+				if (CurrentWeatherState != protocol.pWeatherState.CLEAR)
 				{
-					SetChunkWeatherState(protocol.pWeatherState.Clear);
-					CurrentWeatherState = protocol.pWeatherState.Clear;
+					SetChunkWeatherState(protocol.pWeatherState.CLEAR);
+					CurrentWeatherState = protocol.pWeatherState.CLEAR;
 					_needToUpdateWeatherIfPossible = true;
 				}
 				return;
@@ -200,7 +200,7 @@ namespace Planet.Controller.Environment
 			if (!_needToUpdateWeatherIfPossible)
 			{
 				UpdatePrecipitationMesh();
-				if (CurrentWeatherState == protocol.pWeatherState.Clear)
+				if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 					return;
 
 				PlayRainSound();
@@ -220,7 +220,7 @@ namespace Planet.Controller.Environment
 
 		private void AnimationTextures()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			if (_snowVert.Count > 0)
@@ -372,7 +372,7 @@ namespace Planet.Controller.Environment
 			// state is set to Clear, UpdatePrecipitationMesh returns without doing anything.
 			UpdatePrecipitationMesh();
 
-			CurrentWeatherState = protocol.pWeatherState.Clear;
+			CurrentWeatherState = protocol.pWeatherState.CLEAR;
 
 			_weatherView.SetWeatherState(CurrentWeatherState);
 			OnWeatherChanged(CurrentWeatherState);
@@ -443,7 +443,7 @@ namespace Planet.Controller.Environment
 			// nothing is shown. The flag lets TimeControllerOnTick apply the world state once the
 			// player is back in a chunk that can precipitate.
 			if (!_map.GetChunk(_playerController.ChunkPosition).CanPrecipitate &&
-			    newWeatherState != protocol.pWeatherState.Clear)
+			    newWeatherState != protocol.pWeatherState.CLEAR)
 			{
 				CurrentWeatherState = newWeatherState;
 				_needToUpdateWeatherIfPossible = true;
@@ -452,15 +452,15 @@ namespace Planet.Controller.Environment
 
 			// Going to Clear only starts a fade-out. CurrentWeatherState stays non-Clear until
 			// FadeOutComplete runs, so meshes keep updating during the fade.
-			if (CurrentWeatherState != protocol.pWeatherState.Clear &&
-			    newWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState != protocol.pWeatherState.CLEAR &&
+			    newWeatherState == protocol.pWeatherState.CLEAR)
 			{
 				_weatherView.FadeOut(FadeOutComplete);
 			}
 			else
 			{
-				if (CurrentWeatherState == protocol.pWeatherState.Clear &&
-				    newWeatherState != protocol.pWeatherState.Clear)
+				if (CurrentWeatherState == protocol.pWeatherState.CLEAR &&
+				    newWeatherState != protocol.pWeatherState.CLEAR)
 				{
 					// Rain sound must start before FadeIn. At this point CurrentWeatherState is
 					// still Clear, so PlayRainSound uses the _precipitationRadius from the last
@@ -477,7 +477,7 @@ namespace Planet.Controller.Environment
 
 		private void UpdatePrecipitationMesh()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			ClearMeshData();
@@ -490,7 +490,7 @@ namespace Planet.Controller.Environment
 
 		private void UpdateRainMesh()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			_meshRain.Clear();
@@ -503,7 +503,7 @@ namespace Planet.Controller.Environment
 
 		private void UpdateSnowMesh()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			_meshSnow.Clear();
@@ -516,7 +516,7 @@ namespace Planet.Controller.Environment
 
 		private void UpdateSplashRainMesh()
 		{
-			if (CurrentWeatherState == protocol.pWeatherState.Clear)
+			if (CurrentWeatherState == protocol.pWeatherState.CLEAR)
 				return;
 
 			_splashRainMesh.Clear();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Model.Options;
 using Planet.Model.View.Friendship;

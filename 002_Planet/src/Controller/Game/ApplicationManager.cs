@@ -37,7 +37,6 @@ namespace Planet.Controller.Game
     using Tools;
     using Tools.Extensions;
     using Tools.Map;
-    using Thread;
     using UnityEngine;
     using View;
     using Zenjector.Interface;
@@ -283,7 +282,7 @@ namespace Planet.Controller.Game
                                 // SkipShowingRateUsOnce is set after a session interruption.
                                 RateService.RateUs(() =>
                                 {
-                                    room.game_mode = pGameMode.G_SURVIVAL;
+                                    room.game_mode = pGameMode.SURVIVAL;
                                     room.server_id = mode.ServerId;
                                     ValidateAndStartMultiplayerGame(mode,
                                         room,
@@ -299,7 +298,7 @@ namespace Planet.Controller.Game
                         {
                             RateService.RateUs(() =>
                             {
-                                room.game_mode = pGameMode.G_CREATIVE;
+                                room.game_mode = pGameMode.CREATIVE;
                                 room.server_id = mode.ServerId;
                                 ValidateAndStartMultiplayerGame(mode,
                                     room,
@@ -342,7 +341,7 @@ namespace Planet.Controller.Game
                 return;
             }
 
-            _processActionService.SetupProtocolAction((int) protocol.ActionType.SETUP_PROTOCOL);
+            _processActionService.SetupProtocolAction((int) protocol.pMessage.Type.SETUP_PROTOCOL_ACTION);
         }
 
         #endregion
@@ -460,7 +459,7 @@ namespace Planet.Controller.Game
                     if (!_processActionService.IsOnline && !_processActionService.IsConnecting)
                     {
                         _spinnerController.Show(WaitingType.Connecting, 3, SpinnerPriority.None);
-                        _processActionService.SetupProtocolAction((int) protocol.ActionType.SETUP_PROTOCOL);
+                        _processActionService.SetupProtocolAction((int) protocol.pMessage.Type.SETUP_PROTOCOL_ACTION);
                     }
 
                     break;
@@ -629,7 +628,7 @@ namespace Planet.Controller.Game
 
                 case WindowButtonType.Negative:
                     _spinnerController.Show(WaitingType.Connecting, 3, SpinnerPriority.None);
-                    _processActionService.SetupProtocolAction((int) protocol.ActionType.SETUP_PROTOCOL);
+                    _processActionService.SetupProtocolAction((int) protocol.pMessage.Type.SETUP_PROTOCOL_ACTION);
                     break;
 
                 case WindowButtonType.Neutral:
@@ -944,7 +943,7 @@ namespace Planet.Controller.Game
             // An owned-room survival game with the tutorial enabled runs the tutorial first. The
             // room is kept for PlayOwnedRoomsAfterTutorial.
             if (_optionsService.Options.TutorialEnabled && mode.Type == GlobalGameType.OwnedRooms &&
-                room.game_mode == pGameMode.G_SURVIVAL)
+                room.game_mode == pGameMode.SURVIVAL)
             {
                 _ownedRoomsAfterTutorialInfo = new Couple<GameConfigurationMode, pRoom>(mode, room);
                 PlayTutorial();

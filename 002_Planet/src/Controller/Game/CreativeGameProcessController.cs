@@ -9,7 +9,6 @@ using Planet.Controller.Map;
 using Planet.Controller.Network;
 using Planet.Controller.ProgressBar;
 using Planet.Controller.Shared.Spinner;
-using Planet.Controller.Shared.Windows.TopNotificationDialog;
 using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Model;
@@ -472,7 +471,7 @@ namespace Planet.Controller.Game
 
 		protected override void PlayerControllerOnTransformChanged(PlayerMove move)
 		{
-			move.MovementType = global::protocol.pMovementType.Default;
+			move.MovementType = global::protocol.pMovementType.NONE;
 			base.PlayerControllerOnTransformChanged(move);
 
 			// The chunk position is computed before the ChangedBlock check, but it is used only

@@ -8,12 +8,10 @@ using DG.Tweening;
 using I2.Loc;
 using protocol;
 using Planet.Controller.Audio;
-using Planet.Controller.Canvas;
 using Planet.Controller.Entity;
 using Planet.Controller.Environment;
 using Planet.Controller.Map;
 using Planet.Controller.Network;
-using Planet.Controller.Shop.Screens;
 using Planet.Enums;
 using Planet.Enums.Block;
 using Planet.Enums.Environment;
@@ -51,7 +49,6 @@ using Planet.View.Shared.ToolButton;
 using Planet.Service.TopNotification;
 using Planet.Service.Friendship;
 using Planet.Service.MediaShare;
-using Planet.Context.CanvasController;
 using Planet.Service.Facebook;
 using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Module;
@@ -62,12 +59,10 @@ using Zenjector;
 using Zenjector.Interface;
 using Zenject;
 using Planet.Ads;
-using Planet.Context.General;
 using Planet.Controller.Game.Survival;
 using Planet.Service.Survival;
 using Planet.Model.View.Tutorial;
 using Planet.Model.Options;
-using Planet.Controller.JoyStick;
 using Planet.Service.Facebook.Base;
 
 namespace Planet.Controller.Game
@@ -1371,7 +1366,7 @@ namespace Planet.Controller.Game
 		{
 			switch (blockEntity.type)
 			{
-				case pBlockEntityType.INSCRIPTION:
+				case pBlockEntityType.SIGN:
 					var blockWorldPosition = Chunk.ToWorldPosition(new Vector2i(blockEntity.chunk_position.x, blockEntity.chunk_position.z),
 						TDLBlockParser.ExtractPosition(blockEntity.block_index));
 					var chunklet = Map.GetChunk(new Vector2i(blockEntity.chunk_position.x, blockEntity.chunk_position.z)).Chunklets[blockWorldPosition.Y >> 4];

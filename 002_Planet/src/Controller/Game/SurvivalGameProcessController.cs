@@ -25,8 +25,6 @@ using Planet.Model.Entity;
 using Planet.Model.Inventory;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.Chunk;
-using Planet.Model.Map.Chunklet;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
 using Planet.Model.Network.Protobuf.Elements;
@@ -58,7 +56,6 @@ using Planet.View.Shared.Spinner;
 using UnityEngine;
 using Zenject;
 using Zenjector.Interface;
-using ILogService = Planet.Service.TopNotification.ILogService;
 
 namespace Planet.Controller.Game
 {
@@ -149,7 +146,7 @@ namespace Planet.Controller.Game
 
         private void AchievementServiceOnTaskUpdated(protocol.pTask task)
         {
-            if (AchievementService.IsTaskStateUpdated(task) && task.state == protocol.pTaskState.Complete)
+            if (AchievementService.IsTaskStateUpdated(task) && task.state == protocol.pTaskState.DONE)
             {
                 // Builds "Parent/taskId" with the first letter of the parent id capitalised, e.g.
                 // parent "mining" and id "t1" give "Mining/t1". An empty parent_id throws at
@@ -997,7 +994,7 @@ namespace Planet.Controller.Game
                 TopNotificationService.ShowNotification(LangResources.Messages.ForbiddenPatrolAreaForGolem, TopNotificationSource.None, null, true, true);
                 return;
             }
-            if (type == protocol.pMessage.Type.START_USE_RANGED_WEAPON)
+            if (type == protocol.pMessage.Type.SHOOT_ACTION)
             {
                 CancelShooting();
                 return;
@@ -1491,7 +1488,7 @@ namespace Planet.Controller.Game
                 case protocol.pStatusEffectType.POISON:
                     _hudController.SetHealth(PlayerController.Health, activate);
                     break;
-                case protocol.pStatusEffectType.CONFUSION:
+                case protocol.pStatusEffectType.NAUSEA:
                     PlayerController.UpdateNauseaEffect();
                     break;
                 case protocol.pStatusEffectType.SLOWNESS:

@@ -14,6 +14,7 @@ namespace Planet.Controller.Map
 	using Tools.Thread;
 	using Zenject;
 	using Zenjector;
+	using Zenjector.Impl;
 	using UnityEngine;
 	using Object = UnityEngine.Object;
 	using View.Entity;

@@ -4,9 +4,5 @@ namespace Planet.Controller.OnlineHelp
 {
 	public interface IOnlineHelpController : IInteractableViewController, IReleasable
 	{
-		/// <summary>
-		/// Same ToggleState(bool?) shape as IControlsHelpController. null is the default.
-		/// </summary>
-		void ToggleState(bool? state = null);
 	}
 }

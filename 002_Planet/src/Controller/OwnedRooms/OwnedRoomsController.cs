@@ -203,9 +203,9 @@ namespace Planet.Controller.OwnedRooms
       pRoom room = new pRoom
       {
         template_id = _toolsService.SetupProtocolSettings.MapTemplateIds.GetRandomItem().id,
-        join_privilege = pMapPrivilege.Everybody,
-        edit_privilege = pMapPrivilege.Everybody,
-        game_mode = pGameMode.survival
+        join_privilege = pMapPrivilege.ALL,
+        edit_privilege = pMapPrivilege.ALL,
+        game_mode = pGameMode.SURVIVAL
       };
 
       _view.ShowCreateRoomWindow( room, _isEditing );
@@ -248,8 +248,8 @@ namespace Planet.Controller.OwnedRooms
 
       switch( actionType )
       {
-        case pMessage.Type.EDIT_ROOM:
-        case pMessage.Type.DELETE_ROOM:
+        case pMessage.Type.EDIT_ROOM_ACTION:
+        case pMessage.Type.DELETE_ROOM_ACTION:
           // After an edit or delete, the tab the item came from is reloaded so the change shows.
           switch (_itemActionSource)
           {
@@ -471,9 +471,9 @@ namespace Planet.Controller.OwnedRooms
     /// </summary>
     private void RequestRoomLists()
     {
-      _processActionService.ListRoomsRequestAction( pRoomListType.survival, null );
-      _processActionService.ListRoomsRequestAction( pRoomListType.creative, null );
-      _processActionService.ListRoomsRequestAction( pRoomListType.mixed, null );
+      _processActionService.ListRoomsRequestAction( pRoomListType.ROOMS_BY_LIKES, null );
+      _processActionService.ListRoomsRequestAction( pRoomListType.ROOMS_BY_ONLINE, null );
+      _processActionService.ListRoomsRequestAction( pRoomListType.NEWEST_ROOMS, null );
     }
 
     private void SetEmptyFoundListContent()
@@ -530,26 +530,26 @@ namespace Planet.Controller.OwnedRooms
             FindRoomsAfterRoomEdit(searchText);
           break;
         case OwnedRoomWindowState.Creative:
-          _currentGameTypeFilter = pGameMode.creative;
+          _currentGameTypeFilter = pGameMode.CREATIVE;
           RequestRoomLists();
           break;
         case OwnedRoomWindowState.Survival:
-          _currentGameTypeFilter = pGameMode.survival;
+          _currentGameTypeFilter = pGameMode.SURVIVAL;
           RequestRoomLists();
           break;
         case OwnedRoomWindowState.OwnMaps:
-          _processActionService.ListRoomsRequestAction( pRoomListType.friend_owned, null );
+          _processActionService.ListRoomsRequestAction( pRoomListType.USER_ROOMS, null );
           _view.ShowOwnMapsPartial();
           break;
         case OwnedRoomWindowState.FriendsRooms:
-          _processActionService.ListRoomsRequestAction( pRoomListType.friend_created, null );
+          _processActionService.ListRoomsRequestAction( pRoomListType.FRIENDS_ROOMS, null );
           _view.ShowFriendsRoomsPartial();
           break;
         case OwnedRoomWindowState.RecentRooms:
           // With no recent ids, nothing is requested and the recent partial view is not shown.
           if (_options.RecentRoomIds.Count != 0)
           {
-            _processActionService.ListRoomsRequestAction(pRoomListType.recent, _options.RecentRoomIds);
+            _processActionService.ListRoomsRequestAction(pRoomListType.ROOMS_BY_IDS, _options.RecentRoomIds);
             _view.ShowRecentRoomsPartial();
           }
           break;

@@ -45,7 +45,6 @@ using Planet.View.Store.StoreItemBase;
 using Planet.View.Store.StoreItemBase.Pack;
 using Planet.View.Store.StoreItemBase.Skin;
 using Planet.View.Store.StoreItemBase.SkinPack;
-using WRLD.Serializer;
 
 namespace Planet.Controller.Store
 {
@@ -54,7 +53,7 @@ namespace Planet.Controller.Store
     /// breadcrumbs, coin packages, and free-coin rewards. It subscribes to store service events for
     /// its whole lifetime and only reacts to most of them while the view is shown.
     /// </summary>
-    internal class StoreController : SkinList.StoreControllerBase, IStoreController
+    internal class StoreController : StoreControllerBase, IStoreController
     {
         /// <summary>
         /// During the first fill of a long list, the coroutine yields once every this many items,

@@ -7,7 +7,7 @@ namespace Planet.Scripts.Enums
 		/// <summary>
 		/// The enum name is the lookup key in the "Biomes" table.
 		/// </summary>
-		public static string ToLocalizedString(this Planet.Enums.BiomeType biomeType)
+		public static string ToLocalizedString(this BiomeType biomeType)
 		{
 			return LanguageWrapper.Get(biomeType.ToString(), "Biomes");
 		}

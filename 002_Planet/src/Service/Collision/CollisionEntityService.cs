@@ -1,7 +1,6 @@
 #region Usings
 
 using System.Collections.Generic;
-using Planet.Configuration;
 using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.View;

@@ -1,4 +1,3 @@
-using Planet.Configuration;
 
 namespace Planet.Service.Collision
 {

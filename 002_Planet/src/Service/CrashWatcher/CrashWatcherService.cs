@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Planet.Controller.Shared.Windows.DialogWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Scripts.Enums.View;
 using Planet.Service.ModalWindowsService;
@@ -31,7 +31,7 @@ namespace Planet.Service.CrashWatcher
         public int FinalLookRadius { get; private set; }
         public int StartLookRadius { get; private set; }
 
-        [Specify] private readonly CrashWatcher _crashWatcher;
+        [Specify] private readonly Planet.View.CrashWatcher.CrashWatcher _crashWatcher;
 
         private readonly IOptionsService _optionsService;
 

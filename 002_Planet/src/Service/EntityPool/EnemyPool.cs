@@ -132,8 +132,8 @@ namespace Planet.Service.EntityPool
             }
 
             // The movement type is applied even when the event carries no position.
-            enemyView.Enemy.IsSneaking = playerMoveEvent.ProtoEvent.type == pMovementType.SNEAK;
-            enemyView.Enemy.IsElytraActivated = playerMoveEvent.ProtoEvent.type == pMovementType.SCATTER;
+            enemyView.Enemy.IsSneaking = playerMoveEvent.ProtoEvent.type == pMovementType.SNEAKING;
+            enemyView.Enemy.IsElytraActivated = playerMoveEvent.ProtoEvent.type == pMovementType.ELYTRING;
 
             if (playerMoveEvent.ProtoEvent.player_position == null)
             {

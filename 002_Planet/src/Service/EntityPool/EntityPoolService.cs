@@ -405,7 +405,7 @@ namespace Planet.Service.EntityPool
 			{
 				EnemyInfo enemyInfo = enemyView.Enemy.Info;
 				enemyInfo.FriendshipStatus = _friendshipService.GetFriendshipStatus(pFriend.user.id);
-				enemyInfo.IsOnline = pFriend.user.status == pUserStatus.UserOnline;
+				enemyInfo.IsOnline = pFriend.user.status == pUserStatus.ONLINE;
 				enemyInfo.SkinId = pFriend.user.skin;
 				enemyView.UpdateColorStatus();
 				SLogger.Log(SLogger.LogComponents.Friendship,
@@ -640,7 +640,7 @@ namespace Planet.Service.EntityPool
 							// player-caused. An id found in neither map entities nor enemies is
 							// treated as the local player, so their own name is used.
 							var strikerName = string.Empty;
-							if (damageType == pDamageType.PVP || damageType == pDamageType.KILLED_BY_ANOTHER_PLAYER)
+							if (damageType == pDamageType.HIT || damageType == pDamageType.HIT)
 							{
 								IMapEntityView striker;
 								if (MapEntities.TryGetValue(strikerId, out striker))
@@ -755,7 +755,7 @@ namespace Planet.Service.EntityPool
 
 			// The id check matters as well as the type check, so that follow-up updates for a
 			// known splash entity reach the same pool.
-			if (@event.ProtoEvent.entity.type == pMapEntityType.SPLASH_ENTITY || SplashEntities.ContainsKey(entityId))
+			if (@event.ProtoEvent.entity.type == pMapEntityType.SPLASH_POTION || SplashEntities.ContainsKey(entityId))
 			{
 				_splashEntityPool.ProcessMapEntityUpdatedEvent(@event);
 				return;
@@ -1006,7 +1006,7 @@ namespace Planet.Service.EntityPool
 
 		private static bool ShowDamage(pDamageType damageType)
 		{
-			return damageType != pDamageType.HUNGER && damageType != pDamageType.SUFFOCATION;
+			return damageType != pDamageType.STARVE && damageType != pDamageType.IN_WALL;
 		}
 
 		private void Subscribe()

@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums;
-using Planet.Enums.Entity;
 using Planet.Model.Network.Protobuf.Event;
 using Planet.Tools.Map;
 using Planet.View.Entity;

@@ -136,7 +136,7 @@ namespace Planet.Service.EntityPool
             {
                 // && binds tighter than ||, so missiles always move, and other entities move only
                 // with a position and no projectile data.
-                if (entityData.position != null && entityData.projectile_entity == null || entityData.type == pMapEntityType.Missiles)
+                if (entityData.position != null && entityData.projectile_entity == null || entityData.type == pMapEntityType.ARROW)
                 {
                     MoveEntity(entityData.entity_id, @event.Move);
                 }
@@ -163,8 +163,8 @@ namespace Planet.Service.EntityPool
 
                     switch (entityData.mob_animation)
                     {
-                        case pMobAnimation.TnEntity_MOB_ANIM_SHEEP_BUSY:
-                        case pMobAnimation.TnEntity_MOB_ANIM_SHEEP_IDLE:
+                        case pMobAnimation.EATING:
+                        case pMobAnimation.IDLE1:
                             _audioController.MobIdle(mobEntityView.Mob.Type, mobEntityView.Mob.Position);
                             break;
                     }
@@ -205,17 +205,17 @@ namespace Planet.Service.EntityPool
         {
             base.MapEntityAdded(mapEntityView, mapPosition, mapEntity);
 
-            if (mapEntity.type == pMapEntityType.Arrow &&
+            if (mapEntity.type == pMapEntityType.ARROW &&
                 mapEntity.projectile_entity != null)
             {
                 OnArrowAdded(mapEntity.projectile_entity.shooter_id);
             }
-            else if (mapEntity.type == pMapEntityType.Snowball &&
+            else if (mapEntity.type == pMapEntityType.SNOWBALL &&
                      mapEntity.projectile_entity != null)
             {
                 OnSnowballAdded(mapEntity.projectile_entity.shooter_id);
             }
-            else if (mapEntity.type == pMapEntityType.TnEntity_ENTITY_TYPE_LIGHTNING_BOLT)
+            else if (mapEntity.type == pMapEntityType.LIGHTNING)
             {
                 _audioController.PlayLightning(Chunk.ToWorldPosition(mapPosition));
 

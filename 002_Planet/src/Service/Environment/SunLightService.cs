@@ -33,8 +33,8 @@ namespace Planet.Service.Environment
             _timeController = toolsService.TimeController;
 
             LightOffset = 0;
-            _lightLevelByPartOfDay.Add(pPartOfDay.NOON,0);
-            _lightLevelByPartOfDay.Add(pPartOfDay.MIDNIGHT, MaxLightOffset);
+            _lightLevelByPartOfDay.Add(pPartOfDay.DAY,0);
+            _lightLevelByPartOfDay.Add(pPartOfDay.NIGHT, MaxLightOffset);
             _lightLevelByPartOfDay.Add(pPartOfDay.EVENING, MaxLightOffset / 2f);
             _lightLevelByPartOfDay.Add(pPartOfDay.MORNING, MaxLightOffset / 2f);
         }
@@ -100,10 +100,10 @@ namespace Planet.Service.Environment
         {
             switch (weatherState)
             {
-                case pWeatherState.RAIN:
+                case pWeatherState.PRECIPITATION:
                     _weatherLightOffset = -3;
                     break;
-                case pWeatherState.STORM:
+                case pWeatherState.THUNDER:
                     _weatherLightOffset = -5;
                     break;
                 default:

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Options;
 using Planet.Model.View.Friendship;
 using Planet.Service.Network;
@@ -354,37 +354,37 @@ namespace Planet.Service.Friendship
 			FriendshipAction action = FriendshipAction.None;
 			switch (type)
 			{
-				case pMessage.Type.FindUser:
+				case pMessage.Type.FIND_USER_ACTION:
 				{
 					action = FriendshipAction.Search;
 					break;
 				}
 
-				case pMessage.Type.SendFriendshipRequest:
+				case pMessage.Type.FRIENDSHIP_REQUEST_ACTION:
 				{
 					action = FriendshipAction.FriendshipRequest;
 					break;
 				}
 
-				case pMessage.Type.ApproveFriendship:
+				case pMessage.Type.FRIENDSHIP_REPLY_ACTION:
 				{
 					action = FriendshipAction.ApproveFriendship;
 					break;
 				}
 
-				case pMessage.Type.CancelFriendship:
+				case pMessage.Type.CANCEL_FRIENDSHIP_ACTION:
 				{
 					action = FriendshipAction.CancelFriendship;
 					break;
 				}
 
-				case pMessage.Type.FriendChat:
+				case pMessage.Type.FRIEND_CHAT_ACTION:
 				{
 					action = FriendshipAction.Chat;
 					break;
 				}
 
-				case pMessage.Type.RequestFriendTeleport:
+				case pMessage.Type.TELEPORT_ACTION:
 				{
 					action = FriendshipAction.Teleport;
 					break;
@@ -466,7 +466,7 @@ namespace Planet.Service.Friendship
 			AllUsers.Clear();
 
 			SLogger.Log(SLogger.LogComponents.Friendship,
-				() => string.Format("ProcessEventServiceOnFriendList [approved: {0}; pending: {1}]", pFriends.Count(i => i.status == pFriend.Status.approved), pFriends.Count(i => i.status == pFriend.Status.pending)));
+				() => string.Format("ProcessEventServiceOnFriendList [approved: {0}; pending: {1}]", pFriends.Count(i => i.status == pFriendStatus.APPROVED), pFriends.Count(i => i.status == pFriendStatus.PENDING)));
 
 			foreach (var pFriend in pFriends)
 			{
@@ -476,7 +476,7 @@ namespace Planet.Service.Friendship
 				AllUsers.Add(friend.Id, friend);
 
 				// Only approved friends get a history list; pending users can't store messages.
-				if (pFriend.status == pFriend.Status.approved && !_chatMessages.ContainsKey(friend.Id))
+				if (pFriend.status == pFriendStatus.APPROVED && !_chatMessages.ContainsKey(friend.Id))
 				{
 					_chatMessages.Add(friend.Id, new List<ChatMessage>());
 				}
@@ -551,7 +551,7 @@ namespace Planet.Service.Friendship
 				var showPermissionsChangesAlert = user.IsOnline && showAlert;
 
 				SLogger.Log(SLogger.LogComponents.Friendship,()=>string.Format("ProcessEventServiceOnFriendUpdated [id: {0}; nickname: {1}; skin: {2}; isOnline: {3}]",
-					friendInfo.user.id, friendInfo.user.nickname, friendInfo.user.skin, friendInfo.user.status == pUser.Status.online));
+					friendInfo.user.id, friendInfo.user.nickname, friendInfo.user.skin, friendInfo.user.status == pUserStatus.ONLINE));
 
 				OnFriendUpdated(friendInfo, showPermissionsChangesAlert);
 			}
@@ -559,7 +559,7 @@ namespace Planet.Service.Friendship
 			{
 				SLogger.LogError(SLogger.LogComponents.Friendship,
 					string.Format("Can't find user in AllUsers collection [id: {0}; nickname: {1}; skin: {2}; isOnline: {3}]",
-						friendInfo.user.id, friendInfo.user.nickname, friendInfo.user.skin, friendInfo.user.status == pUser.Status.online));
+						friendInfo.user.id, friendInfo.user.nickname, friendInfo.user.skin, friendInfo.user.status == pUserStatus.ONLINE));
 			}
 		}
 

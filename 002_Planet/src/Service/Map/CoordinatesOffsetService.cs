@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Model.Map;
-using Planet.Model.Player.Trigger.Type;
 using Planet.Tools;
 using Planet.Tools.Map;
 using protocol;

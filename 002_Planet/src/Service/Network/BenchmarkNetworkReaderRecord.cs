@@ -119,7 +119,7 @@ namespace Planet.Service.Network
             {
                 return;
             }
-            if (protoEvent.Message.type == protocol.pMessage.Type.ROOM_DATA_UPDATE && protoEvent.Message.room_data_event.room != null && protoEvent.Message.room_data_event.player != null )
+            if (protoEvent.Message.type == protocol.pMessage.Type.ROOM_DATA_EVENT && protoEvent.Message.room_data_event.room != null && protoEvent.Message.room_data_event.player != null )
             {
                 // Once set, the flag stays on for every later event until logout, whatever its
                 // type.
@@ -161,7 +161,7 @@ namespace Planet.Service.Network
             
             }
             // Logout is checked whether or not the event was recorded.
-            if (protoEvent.Message.type == protocol.pMessage.Type.CLIENT_LOGOUT_EVENT)
+            if (protoEvent.Message.type == protocol.pMessage.Type.LOGOUT_SUCCEEDED_EVENT)
             {
                 _isNeedWrite = false;
                 _benchmarkRecord.Finish();

@@ -96,7 +96,7 @@ namespace Planet.Service.Network
                                                        // The benchmark is finished after the logout event
                                                        // has been processed, on the thread that runs the
                                                        // task.
-                                                       if ( protoEvent.Message.type == protocol.pMessage.Type.CLIENT_LOGOUT_EVENT )
+                                                       if ( protoEvent.Message.type == protocol.pMessage.Type.LOGOUT_SUCCEEDED_EVENT )
                                                        {
                                                            _benchmark.Finish();
                                                        }

@@ -73,13 +73,13 @@ namespace Planet.Service.Network
                         // no longer written to the stream.
                         if ( _isReplay )
                         {
-                            if ( action.ProtoActionType == protocol.pMessage.Type.CLIENT_LOGIN_ACTION_WS )
+                            if ( action.ProtoActionType == protocol.pMessage.Type.LOGIN_ACTION )
                             {
                                 _benchmark.Start();
                                 _isBenchmarkRun = true;
                             }
 
-                            if ( action.ProtoActionType == protocol.pMessage.Type.CLIENT_SUBSCRIBE_CHUNKS_ACTION )
+                            if ( action.ProtoActionType == protocol.pMessage.Type.SUBSCRIBE_CHUNKS_ACTION )
                             {
                                 // Each requested chunk is passed to the replay so its recorded
                                 // data can be served.
@@ -90,7 +90,7 @@ namespace Planet.Service.Network
                                 }
                             }
 
-                            if ( action.ProtoActionType == protocol.pMessage.Type.CLIENT_LOGOUT_ACTION )
+                            if ( action.ProtoActionType == protocol.pMessage.Type.LOGOUT_ACTION )
                             {
                                 _benchmark.Finish();
                             }
@@ -99,7 +99,7 @@ namespace Planet.Service.Network
                         {
                             // In record mode, login starts recording and actions are still sent to
                             // the server.
-                            if ( action.ProtoActionType == protocol.pMessage.Type.CLIENT_LOGIN_ACTION_WS )
+                            if ( action.ProtoActionType == protocol.pMessage.Type.LOGIN_ACTION )
                             {
                                 _benchmark.Start();
                             }

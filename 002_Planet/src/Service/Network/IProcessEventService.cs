@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using Vector2i = Planet.Tools.Map.Vector2i;
 
 using ActionType = Planet.Enums.ActionType;
+using FriendPermissions = Planet.Enums.FriendPermissions;
 
 namespace Planet.Service.Network {
 	/// <summary>

@@ -5,7 +5,6 @@ using Planet.Enums;
 using Planet.Model.Network.Protobuf.Action;
 using Planet.Model.Network.Protobuf.Action.Friendship;
 using Planet.Service.Configuration;
-using Planet.Service.Connection;
 using Planet.Service.Tools;
 using Planet.Tools;
 using Planet.Tools.Extensions;
@@ -243,7 +242,7 @@ namespace Planet.Service.Network
 
         public void EmailRegisterAction(string nickname, string email, string language, string uniqueIdentifier, string password = null)
         {
-            Send(new RegisterAction(pCredentialsType.Email, uniqueIdentifier, language, nickname, email, password));
+            Send(new RegisterAction(pCredentialsType.EMAIL, uniqueIdentifier, language, nickname, email, password));
         }
 
         public void EntityCommandAction(long entityId, Vector2i chunkPosition)
@@ -297,7 +296,7 @@ namespace Planet.Service.Network
 
         public void GuestRegisterAction(string deviceUniqueIdentifier, string playerName, string language)
         {
-            Send(new RegisterAction(pCredentialsType.Guest, deviceUniqueIdentifier, language, playerName, null, null));
+            Send(new RegisterAction(pCredentialsType.GUEST, deviceUniqueIdentifier, language, playerName, null, null));
         }
 
         /// <summary>

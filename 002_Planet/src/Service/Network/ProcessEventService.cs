@@ -1463,82 +1463,82 @@ namespace Planet.Service.Network
         /// </summary>
         private static bool SkipActionProblemReport(pMessage.Type actionType, ActionError error)
         {
-            if (actionType == pMessage.Type.CraftItemRequest && error == ActionError.NotEnoughItems)
+            if (actionType == pMessage.Type.CRAFT_ITEM_ACTION && error == ActionError.NotEnoughItems)
                 return true;
 
-            if (actionType == pMessage.Type.PrivateChestTransferItemsRequest && error == ActionError.NotEnoughItems)
+            if (actionType == pMessage.Type.MOVE_PRIVATE_CHEST_ITEM_ACTION && error == ActionError.NotEnoughItems)
                 return true;
 
-            if (actionType == pMessage.Type.PrivateChestChangePrivacyRequest && error == ActionError.NoAccess)
+            if (actionType == pMessage.Type.PRIVATE_CHEST_CHANGE_PRIVACY_ACTION && error == ActionError.NoAccess)
                 return true;
 
-            if (actionType == pMessage.Type.GarageAddPlayerRequest && error == ActionError.NoAccess)
+            if (actionType == pMessage.Type.GARAGE_ADD_PLAYER_ACTION && error == ActionError.NoAccess)
                 return true;
 
-            if (actionType == pMessage.Type.PutBlockRequest && error == ActionError.NoAccess)
+            if (actionType == pMessage.Type.PUT_BLOCK_ACTION && error == ActionError.NoAccess)
                 return true;
 
-            if (actionType == pMessage.Type.GarageLockRequest && error == ActionError.NoAccess)
+            if (actionType == pMessage.Type.GARAGE_LOCK_ACTION && error == ActionError.NoAccess)
                 return true;
 
-            if (actionType == pMessage.Type.GarageRemovePlayerRequest && error == ActionError.NoAccess)
+            if (actionType == pMessage.Type.GARAGE_REMOVE_PLAYER_ACTION && error == ActionError.NoAccess)
                 return true;
 
-            if (actionType == pMessage.Type.CraftItemRequest && error == ActionError.NotEnoughIngredients)
+            if (actionType == pMessage.Type.CRAFT_ITEM_ACTION && error == ActionError.NotEnoughIngredients)
                 return true;
 
-            if (actionType == pMessage.Type.OpenBlockEntityRequest && error == ActionError.TooFarAway)
+            if (actionType == pMessage.Type.OPEN_BLOCK_ENTITY_ACTION && error == ActionError.TooFarAway)
                 return true;
 
-            if (actionType == pMessage.Type.UseBlockRequest && error == ActionError.TooManyCars)
+            if (actionType == pMessage.Type.USE_BLOCK_ACTION && error == ActionError.TooManyCars)
                 return true;
 
-            if (actionType == pMessage.Type.ThrowSnowballRequest && error == ActionError.NoSnowballPrivilege)
+            if (actionType == pMessage.Type.SHOOT_ACTION && error == ActionError.NoSnowballPrivilege)
                 return true;
 
-            if (actionType == pMessage.Type.BuyShopItemRequest && error == ActionError.WrongStack)
+            if (actionType == pMessage.Type.PURCHASE_ACTION && error == ActionError.WrongStack)
                 return true;
 
-            if (actionType == pMessage.Type.UseItemRequest && error == ActionError.WrongStack)
+            if (actionType == pMessage.Type.HAND_ACTION && error == ActionError.WrongStack)
                 return true;
 
-            if (actionType == pMessage.Type.UseItemRequest && error == ActionError.NoSnowballPrivilege)
+            if (actionType == pMessage.Type.HAND_ACTION && error == ActionError.NoSnowballPrivilege)
                 return true;
 
-            if (actionType == pMessage.Type.UseItemRequest && error == ActionError.ConditionNotMet)
+            if (actionType == pMessage.Type.HAND_ACTION && error == ActionError.ConditionNotMet)
                 return true;
 
-            if (actionType == pMessage.Type.HitBlockRequest && error == ActionError.ConditionNotMet)
+            if (actionType == pMessage.Type.APPLY_ITEM_TO_BLOCK_ACTION && error == ActionError.ConditionNotMet)
                 return true;
 
-            if (actionType == pMessage.Type.HitBlockRequest && error == ActionError.NoSnowballPrivilege)
+            if (actionType == pMessage.Type.APPLY_ITEM_TO_BLOCK_ACTION && error == ActionError.NoSnowballPrivilege)
                 return true;
 
-            if (actionType == pMessage.Type.HitBlockRequest && error == ActionError.WrongStack)
+            if (actionType == pMessage.Type.APPLY_ITEM_TO_BLOCK_ACTION && error == ActionError.WrongStack)
                 return true;
 
-            if (actionType == pMessage.Type.SetChunkTitleRequest && error == ActionError.WrongParam)
+            if (actionType == pMessage.Type.SET_CHUNK_TITLE_ACTION && error == ActionError.WrongParam)
                 return true;
 
-            if (actionType == pMessage.Type.RentChunksRequest && error == ActionError.ChunkAlreadyRented)
+            if (actionType == pMessage.Type.RENT_CHUNKS_ACTION && error == ActionError.ChunkAlreadyRented)
                 return true;
 
-            if (actionType == pMessage.Type.RentChunksRequest && error == ActionError.NotEnoughCoins)
+            if (actionType == pMessage.Type.RENT_CHUNKS_ACTION && error == ActionError.NotEnoughCoins)
                 return true;
 
-            if (actionType == pMessage.Type.KillEnemyRequest && error == ActionError.InvalidTarget)
+            if (actionType == pMessage.Type.HIT_ENTITY_ACTION && error == ActionError.InvalidTarget)
                 return true;
 
-            if (actionType == pMessage.Type.MoveInventoryItemRequest && error == ActionError.ChunkEditForbidden)
+            if (actionType == pMessage.Type.MOVE_INVENTORY_ITEM_ACTION && error == ActionError.ChunkEditForbidden)
                 return true;
 
-            if (actionType == pMessage.Type.PutBlockRequest && error == ActionError.ChunkEditForbidden)
+            if (actionType == pMessage.Type.PUT_BLOCK_ACTION && error == ActionError.ChunkEditForbidden)
                 return true;
 
-            if (actionType == pMessage.Type.PickItemRequest && error == ActionError.ChunkEditForbidden)
+            if (actionType == pMessage.Type.PICK_ITEM_ACTION && error == ActionError.ChunkEditForbidden)
                 return true;
 
-            if (actionType == pMessage.Type.DropItemRequest && error == ActionError.ChunkEditForbidden)
+            if (actionType == pMessage.Type.DROP_ITEM_ACTION && error == ActionError.ChunkEditForbidden)
                 return true;
 
             // This catch-all matches any action type, so any new AttackIsNotAllowed case is

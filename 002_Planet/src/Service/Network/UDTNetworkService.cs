@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using Planet.Enums;
 using Planet.Enums.Thread;
-using Planet.Managers;
 using Planet.Tools;
 using UDTWrapper;
 

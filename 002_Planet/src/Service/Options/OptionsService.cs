@@ -6,7 +6,6 @@ using System.Text;
 using System.Reflection;
 using Planet.Enums;
 using Planet.Model.Options;
-using Planet.Enums.Log;
 using Planet.Tools;
 using Planet.Tools.Extensions;
 using Planet.Enums.View;
@@ -730,8 +729,8 @@ namespace Planet.Service.Options
 			_options.SetLastConnectionGameType(
 				(GameType) Enum.Parse(typeof (GameType), PlayerPrefs.GetString("LastConnectionGameType", GameType.Survival.ToString()), true));
 
-			var lastGameMode = PlayerPrefs.GetString("LastGameMode", pGameMode.Creative.ToString());
-			var gameMode = lastGameMode.EnumTryParse(pGameMode.Survival);
+			var lastGameMode = PlayerPrefs.GetString("LastGameMode", pGameMode.CREATIVE.ToString());
+			var gameMode = lastGameMode.EnumTryParse(pGameMode.SURVIVAL);
 			_options.SetLastGameMode(gameMode);
 
 			_options.SetLastMapType((MapType) PlayerPrefs.GetInt("LastMapType"));

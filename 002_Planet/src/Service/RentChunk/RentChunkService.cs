@@ -4,7 +4,7 @@ namespace Planet.Service.RentChunk
     using Planet.Controller.Entity;
     using Planet.Controller.Game;
     using Planet.Enums;
-    using Planet.Enums.LangResources;
+    using static Planet.Enums.LangResources;
     using Planet.Model.Map;
     using Planet.Model.RentChunk;
     using Planet.Service.Network;

@@ -1,7 +1,7 @@
 namespace Planet.Service.Rewards
 {
     using Planet.Ads;
-    using Planet.Enums.LangResources;
+    using static Planet.Enums.LangResources;
     using Planet.Enums.Store;
     using Planet.Model.Store;
     using Planet.Service.Facebook;

@@ -6,7 +6,6 @@ using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
-using Planet.Model.Map.Types;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.Map;
@@ -274,7 +273,7 @@ namespace Planet.Service.Singleplayer
                 // full exposure, v__ is 0.5 and damage is (0.25+0.5)/2*8*4+1 = 13.
                 var v__ = (1d - t4) * v_;
                 entity.DamageEntity((int) ((v__ * v__ + v__) / 2d * 8d * maxDistance + 1d),
-                    pDamageType.DMG_EXPLOSION, explosionSource);
+                    pDamageType.EXPLOSION, explosionSource);
                 
                 // The push is a unit vector, so its strength does not depend on distance or power.
                 entity.AddVelocity(new Vector3(resultXLocalDistance, resultYLocalDistance, resultZLocalDistance));

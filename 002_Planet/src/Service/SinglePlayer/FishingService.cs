@@ -17,6 +17,7 @@ using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools;
 using Planet.Tools.Extensions;
+using protocol;
 using UnityEngine;
 using Zenjector.Interface;
 

@@ -15,7 +15,6 @@ using Planet.Service.Options;
 using Planet.Service.Singleplayer.Difficulty;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Singleplayer.Weather;
-using Planet.Service.Window;
 using Planet.Tools;
 using Planet.Tools.Extensions;
 using Planet.Tools.FileProcessing;

@@ -308,11 +308,11 @@ namespace Planet.Service.SinglePlayer
             // one.
             switch (tileEntity.Type)
             {
-                case pBlockEntityType.cauldron:
+                case pBlockEntityType.CAULDRON:
                     var cauldronTileEntity = (SingleplayerCauldronTileEntity)tileEntity;
                     cauldronTileEntity.ChangeData(0, 0);
                     break;
-                case pBlockEntityType.sign:
+                case pBlockEntityType.SIGN:
                     if (blockEntity != null && blockEntity.sign != null)
                     {
                         var signTileEntity = (SingleplayerSignTileEntity)tileEntity;

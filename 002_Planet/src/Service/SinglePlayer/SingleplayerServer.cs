@@ -19,7 +19,6 @@ using Planet.Model.Singleplayer.Map;
 using Planet.Model.Singleplayer.StatusEffects;
 using Planet.Model.Singleplayer.TileEntity;
 using Planet.Scripts.Enums;
-using Planet.Scripts.Utilities;
 using Planet.Service.Collision;
 using Planet.Service.Network;
 using Planet.Service.Options;
@@ -453,7 +452,7 @@ namespace Planet.Service.Singleplayer
                 // attacker produce the entity-damage event.
                 if (attackerId != long.MinValue)
                 {
-                    ProcessEventService.ProcessEntityDamagedEvent(mob.Id, attackerId, true, pDamageType._DAMAGE_BY_ENTITY);
+                    ProcessEventService.ProcessEntityDamagedEvent(mob.Id, attackerId, true, pDamageType.HIT);
                 }
             }
 
@@ -651,7 +650,7 @@ namespace Planet.Service.Singleplayer
                 case pMessage.Type.HEALTH_KEY_DOWN_ACTION:
                     // Reports a damage event for the player with attacker id 0 and an unknown
                     // damage type.
-                    ProcessEventService.ProcessEntityDamagedEvent(SingleplayerPlayer.Id, 0, true, pDamageType._DAMAGE_UNKNOWN);
+                    ProcessEventService.ProcessEntityDamagedEvent(SingleplayerPlayer.Id, 0, true, pDamageType.CUSTOM);
                     break;
                 case pMessage.Type.PING_ACTION:
                     break;
@@ -926,11 +925,11 @@ namespace Planet.Service.Singleplayer
                 string[] weatherInfo = command.Substring(7).Split(' ');
                 if (weatherInfo[1] == "rain")
                 {
-                    _weatherService.SetWeatherState(pWeatherState._WEATHER_STATE_RAIN);
+                    _weatherService.SetWeatherState(pWeatherState.PRECIPITATION);
                 }
                 else if (weatherInfo[1] == "clear")
                 {
-                    _weatherService.SetWeatherState(pWeatherState._WEATHER_STATE_SUNNY);
+                    _weatherService.SetWeatherState(pWeatherState.CLEAR);
                 }
             }
         }
@@ -969,7 +968,7 @@ namespace Planet.Service.Singleplayer
                     damage *= 0.2f;
             }
 
-            SingleplayerPlayer.DamageEntity(damage, pDamageType._DAMAGE_BY_FALL, null);
+            SingleplayerPlayer.DamageEntity(damage, pDamageType.FALL, null);
             ProcessEventService.ProcessMyPlayerUpdatedEvent(new pPlayer {health = (int) SingleplayerPlayer.Health});
         }
 

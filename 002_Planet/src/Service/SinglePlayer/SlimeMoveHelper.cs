@@ -1,7 +1,5 @@
 using Planet.Model.Entity;
-using Planet.Model.Entity.Client;
 using Planet.Model.Singleplayer.Entity;
-using Planet.Model.Singleplayer.Entity.AI;
 using Planet.Tools.Map;
 using UnityEngine;
 

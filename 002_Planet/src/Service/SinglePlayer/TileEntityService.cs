@@ -92,7 +92,7 @@ namespace Planet.Service.Singleplayer
                 _toolsService.TimeController.Tick += ((ITicksUpdatedTileEntity) tileEntity).Update;
                 // Only ticking furnaces forward state changes. Remove and RemoveFromChunk undo
                 // both subscriptions under the same conditions, so the two must stay in step.
-                if (tileEntity.Type == protocol.pBlockEntityType.BLOCK_ENTITY_TYPE_FURNACE)
+                if (tileEntity.Type == protocol.pBlockEntityType.FURNACE)
                 {
                     ((ISingleplayerFurnaceTileEntity) tileEntity).NotifyChangeStateTileEntity +=
                         OnNotifyChangeStateTileEntity;
@@ -176,7 +176,7 @@ namespace Planet.Service.Singleplayer
                     if (chestTileEntity.TicksUpdated)
                     {
                         _toolsService.TimeController.Tick -= ((ITicksUpdatedTileEntity) chestTileEntity).Update;
-                        if (chestTileEntity.Type == protocol.pBlockEntityType.BLOCK_ENTITY_TYPE_FURNACE)
+                        if (chestTileEntity.Type == protocol.pBlockEntityType.FURNACE)
                         {
                             ((ISingleplayerFurnaceTileEntity) chestTileEntity).NotifyChangeStateTileEntity -=
                                 OnNotifyChangeStateTileEntity;
@@ -205,7 +205,7 @@ namespace Planet.Service.Singleplayer
                 if (chestTileEntity.TicksUpdated)
                 {
                     _toolsService.TimeController.Tick -= ((ITicksUpdatedTileEntity) chestTileEntity).Update;
-                    if (chestTileEntity.Type == protocol.pBlockEntityType.BLOCK_ENTITY_TYPE_FURNACE)
+                    if (chestTileEntity.Type == protocol.pBlockEntityType.FURNACE)
                     {
                         ((ISingleplayerFurnaceTileEntity) chestTileEntity).NotifyChangeStateTileEntity -=
                             OnNotifyChangeStateTileEntity;

@@ -420,7 +420,7 @@ namespace Planet.Service.Store
 
         private void ProcessEventServiceOnActionFailed(ActionError actionError, pMessage.Type type)
         {
-            if (type != pMessage.Type.PayableTaskProcess)
+            if (type != pMessage.Type.REWARD_TASK_ACTION)
             {
                 return;
             }
@@ -954,7 +954,7 @@ namespace Planet.Service.Store
                 IProductStoreItem productStoreItem = null;
                 switch (shopItem.type)
                 {
-                    case pProductType.Purchase:
+                    case pProductType.REMOVE_ADS:
                         bool purchased = _account.Purchases.Any(p => p.product_id == shopItem.product_id);
                         productStoreItem = _storeItemFactory.CreateProductStoreItem(shopItem, purchased, shopDataEvent.shop_id, shopDataEvent.shop_version, parent);
 
@@ -965,7 +965,7 @@ namespace Planet.Service.Store
 
                         break;
 
-                    case pProductType.Pack:
+                    case pProductType.PACK:
                         purchased = parentPurchased || _account.Purchases.Any(p => p.product_id == shopItem.product_id);
 
                         if (!purchased)
@@ -992,12 +992,12 @@ namespace Planet.Service.Store
                         storeItems.AddRange(ProcessShopData(shopDataEvent, shopItem.subitems, productStoreItem));
                         break;
 
-                    case pProductType.Skin:
+                    case pProductType.SKIN:
                         purchased = parentPurchased || _account.Purchases.Any(p => p.product_id == shopItem.product_id);
                         productStoreItem = _storeItemFactory.CreateProductStoreItem(shopItem, purchased, shopDataEvent.shop_id, shopDataEvent.shop_version, parent);
                         break;
 
-                    case pProductType.Item:
+                    case pProductType.INVENTORY_ITEM:
                         if (shopItem.item == null)
                         {
                             SLogger.LogError(SLogger.LogComponents.Store, $"pShopItem.item is null in: {shopItem.name}");

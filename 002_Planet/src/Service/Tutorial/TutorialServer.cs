@@ -171,72 +171,72 @@ namespace Planet.Service.Tutorial {
 		/// </summary>
 		protected virtual void ProcessActionServiceOnSent(ProtoAction protoAction) {
 			switch (protoAction.ProtoActionType) {
-			case pMessage.Type.CHAT:
+			case pMessage.Type.CHAT_ACTION:
 				OnChat(protoAction);
 				break;
-			case pMessage.Type.PLAYER_MOVE:
+			case pMessage.Type.PLAYER_MOVE_ACTION:
 				OnPlayerMove(protoAction);
 				break;
-			case pMessage.Type.PUT_BLOCK:
+			case pMessage.Type.PUT_BLOCK_ACTION:
 				OnPutBlock(protoAction);
 				break;
-			case pMessage.Type.SUBSCRIBE_CHUNKS:
+			case pMessage.Type.SUBSCRIBE_CHUNKS_ACTION:
 				OnSubscribeChunks(protoAction);
 				break;
-			case pMessage.Type.LOGIN:
+			case pMessage.Type.LOGIN_ACTION:
 				OnLogin(protoAction);
 				break;
-			case pMessage.Type.SETUP_PROTOCOL:
+			case pMessage.Type.SETUP_PROTOCOL_ACTION:
 				OnSetupProtocol(protoAction);
 				break;
-			case pMessage.Type.JOIN_MAP:
+			case pMessage.Type.JOIN_MAP_ACTION:
 				OnJoinMap(protoAction);
 				break;
-			case pMessage.Type.UNSUBSCRIBE_CHUNKS:
+			case pMessage.Type.UNSUBSCRIBE_CHUNKS_ACTION:
 				OnUnsubscribeChunks(protoAction);
 				break;
-			case pMessage.Type.LEAVE_MAP:
+			case pMessage.Type.LEAVE_MAP_ACTION:
 				OnLeaveMap(protoAction);
 				break;
-			case pMessage.Type.HAND:
+			case pMessage.Type.HAND_ACTION:
 				OnHand(protoAction);
 				break;
-			case pMessage.Type.PING:
+			case pMessage.Type.PING_ACTION:
 				OnPing();
 				break;
-			case pMessage.Type.OPEN_BLOCK_ENTITY:
+			case pMessage.Type.OPEN_BLOCK_ENTITY_ACTION:
 				OnOpenBlockEntity(protoAction);
 				break;
-			case pMessage.Type.CLOSE_BLOCK_ENTITY:
+			case pMessage.Type.CLOSE_BLOCK_ENTITY_ACTION:
 				OnCloseBlockEntity(protoAction);
 				break;
-			case pMessage.Type.MOVE_INVENTORY_ITEM:
+			case pMessage.Type.MOVE_INVENTORY_ITEM_ACTION:
 				OnMoveInventoryItem(protoAction);
 				break;
-			case pMessage.Type.PICK_ITEM:
+			case pMessage.Type.PICK_ITEM_ACTION:
 				OnPickItem(protoAction);
 				break;
-			case pMessage.Type.DROP_ITEM:
+			case pMessage.Type.DROP_ITEM_ACTION:
 				OnDropItem(protoAction);
 				break;
-			case pMessage.Type.CRAFT_ITEM:
+			case pMessage.Type.CRAFT_ITEM_ACTION:
 				OnCraftItem(protoAction);
 				break;
-			case pMessage.Type.RESPAWN:
+			case pMessage.Type.RESPAWN_ACTION:
 				OnRespawn(protoAction);
 				break;
-			case pMessage.Type.SUICIDE:
+			case pMessage.Type.SUICIDE_ACTION:
 				OnSuicide(protoAction);
 				break;
-			case pMessage.Type.ATTACK:
-			case pMessage.Type.USE_ITEM:
+			case pMessage.Type.HIT_ENTITY_ACTION:
+			case pMessage.Type.USE_BLOCK_ACTION:
 			case pMessage.Type.BREAK_BLOCK:
 			case pMessage.Type.PLAYER_ANIMATION:
-			case pMessage.Type.INTERACT:
-			case pMessage.Type.EAT_ITEM:
-			case pMessage.Type.CHANGE_HOTBAR:
+			case pMessage.Type.APPLY_ITEM_TO_BLOCK_ACTION:
+			case pMessage.Type.CONSUME_HAND_ITEM_ACTION:
+			case pMessage.Type.UPDATE_HOTBAR_ACTION:
 			case pMessage.Type.SET_SPAWN:
-			case pMessage.Type.CHANGE_SKIN:
+			case pMessage.Type.UPDATE_USER_ACCOUNT_ACTION:
 			case pMessage.Type.START_DIGGING:
 			case pMessage.Type.STOP_DIGGING:
 			case pMessage.Type.REPORT_PLAYER:
@@ -493,7 +493,7 @@ namespace Planet.Service.Tutorial {
 		/// Only the death event is sent. Health itself is left unchanged here.
 		/// </summary>
 		protected virtual void OnSuicide(ProtoAction protoAction) {
-			ProcessEventService.ProcessEntityDamagedEvent(PlayerController.Id, 0, true, pDamageType.COMMAND);
+			ProcessEventService.ProcessEntityDamagedEvent(PlayerController.Id, 0, true, pDamageType.SUICIDE);
 
 		}
 
@@ -853,7 +853,7 @@ namespace Planet.Service.Tutorial {
 						item_entity = new pItemEntity() {
 							item_stack = EventServiceFactory.CreatePItemStack(id, 0, 1)
 						},
-						type = pMapEntityType.BLOCK_ENTITY,
+						type = pMapEntityType.ITEM_ENTITY,
 						entity_id = MapEntityId++
 					}
 				};

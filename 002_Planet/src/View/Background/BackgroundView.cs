@@ -13,7 +13,7 @@ namespace Planet.View.Background
     /// </summary>
     public class BackgroundView : View, IBackgroundView
     {
-        public BackgroundView([Module.Resource("Prefabs/View/MainMenu/Background", ScenePath = "UIRoot/MainMenu")] TestableGameObject obj, IUIRootInheritor uiRootInheritor, ILocalizationService localizationService)
+        public BackgroundView([Zenjector.Module.Resource("Prefabs/View/MainMenu/Background", ScenePath = "UIRoot/MainMenu")] TestableGameObject obj, IUIRootInheritor uiRootInheritor, ILocalizationService localizationService)
             : base(obj, localizationService)
         {
             _background.SetAnchor(uiRootInheritor.Transform);

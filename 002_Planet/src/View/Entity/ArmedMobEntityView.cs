@@ -5,7 +5,7 @@ using Planet.Model.Audio;
 using Planet.Model.Entity;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
-using Planet.Model.Map.Item.Data.ArmorMaterial;
+using static Planet.Model.Map.Item.Data.ArmorMaterial;
 using Planet.Model.Options;
 using Planet.Tools;
 using Planet.Tools.Extensions;
@@ -226,10 +226,10 @@ namespace Planet.View.Entity
       // unchanged.
       switch (mapEntity.mob_animation)
       {
-        case pMobAnimation.Idle:
+        case pMobAnimation.IDLE1:
           StopAimingAnimation();
           break;
-        case pMobAnimation.Attack:
+        case pMobAnimation.ATTACK:
           StartAimingAnimation();
           break;
       }

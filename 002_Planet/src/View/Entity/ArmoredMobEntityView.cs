@@ -7,7 +7,7 @@ using Planet.Model.Audio;
 using Planet.Model.Entity;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
-using Planet.Model.Map.Item.Data.ArmorMaterial;
+using static Planet.Model.Map.Item.Data.ArmorMaterial;
 using Planet.Model.Options;
 using Planet.Tools.Extensions;
 using Planet.View.Entity.Interpolation;

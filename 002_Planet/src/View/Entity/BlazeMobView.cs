@@ -47,7 +47,7 @@ namespace Planet.View.Entity
 
       switch (mapEntity.mob_animation)
       {
-        case pMobAnimation.Attack:
+        case pMobAnimation.ATTACK:
           Animator.Play(Attack);
           _audioController.PlayGhastFireball(Mob.Position); 
           break;

@@ -91,7 +91,7 @@ namespace Planet.View.Entity
             base.UpdateEntityInfo(mapEntity);
             switch (mapEntity.mob_animation)
             {
-                case pMobAnimation.creeper_swelling:
+                case pMobAnimation.SWELLING:
                     if (_isSwelling)
                     {
                         _isSwelling = false;
@@ -99,7 +99,7 @@ namespace Planet.View.Entity
                     }
 
                     break;
-                case pMobAnimation.creeper_explode:
+                case pMobAnimation.ATTACK:
                     if (!_isSwelling)
                     {
                         _isSwelling = true;

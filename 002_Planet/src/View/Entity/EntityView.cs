@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Planet.Model.Entity;
+using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
 using Zenjector;
 using Zenjector.Interface;
@@ -10,6 +11,45 @@ namespace Planet.View.Entity
     public abstract class EntityView : TestableComponent, IEntityView
     {
         public event Action Grounded;
+
+        /// <summary>
+        /// Raised by AttackAnimation with the entity's id.
+        /// </summary>
+        public event Action<long> Attack;
+
+        /// <summary>
+        /// Raised once an impulse given through SetImpulse has been applied to the view.
+        /// </summary>
+        public event Action ImpulseContextComplete;
+
+        public bool InBattle { get; set; }
+
+        public bool InEatingProcess { get; set; }
+
+        public IEntity Entity
+        {
+            get { return _model; }
+        }
+
+        /// <summary>
+        /// Views without an animation controller of their own leave it null.
+        /// </summary>
+        public IAnimationController AnimationController { get; protected set; }
+
+        public UnityEngine.Bounds BoundingBox
+        {
+            get { return _model.BoundingBox; }
+        }
+
+        /// <summary>
+        /// A view without a hand holds things at its own transform.
+        /// </summary>
+        public virtual UnityEngine.Transform PlayerHandTransform
+        {
+            get { return Obj.Transform.Transform; }
+        }
+
+        public uint ImpulseFlag { get; private set; }
 
         protected IUnityEventService UnityEventService { get; private set; }
 
@@ -37,13 +77,13 @@ namespace Planet.View.Entity
             new Dictionary<protocol.pStatusEffectType, UnityEngine.Color32>
             {
                 {protocol.pStatusEffectType.WARM, new UnityEngine.Color32(88, 118, 83, 255)},
-                {protocol.pStatusEffectType.FIRE, PotionHelper.InfoPotionColors[8193]},
-                {protocol.pStatusEffectType.REGEN, PotionHelper.InfoPotionColors[8194]},
-                {protocol.pStatusEffectType.SPEED, PotionHelper.InfoPotionColors[8195]},
+                {protocol.pStatusEffectType.FIRE_RESISTANCE, PotionHelper.InfoPotionColors[8193]},
+                {protocol.pStatusEffectType.REGENERATION, PotionHelper.InfoPotionColors[8194]},
+                {protocol.pStatusEffectType.MOVEMENT_SPEED, PotionHelper.InfoPotionColors[8195]},
                 {protocol.pStatusEffectType.STRENGTH, PotionHelper.InfoPotionColors[8196]},
                 {protocol.pStatusEffectType.WEAKNESS, new UnityEngine.Color32(37, 82, 165, 255)},
-                {protocol.pStatusEffectType.DAMAGE_PROTECT, new UnityEngine.Color32(85, 29, 74, 255)},
-                {protocol.pStatusEffectType.WATER_BREATH, PotionHelper.InfoPotionColors[8194]},
+                {protocol.pStatusEffectType.DAMAGE_RESISTANCE, new UnityEngine.Color32(85, 29, 74, 255)},
+                {protocol.pStatusEffectType.WATER_BREATHING, PotionHelper.InfoPotionColors[8194]},
                 {protocol.pStatusEffectType.SLOWING, PotionHelper.InfoPotionColors[8201]},
                 {protocol.pStatusEffectType.POISON, PotionHelper.InfoPotionColors[8206]},
                 {protocol.pStatusEffectType.SLOWNESS, PotionHelper.InfoPotionColors[8200]},
@@ -51,7 +91,7 @@ namespace Planet.View.Entity
                 {protocol.pStatusEffectType.INVISIBILITY, PotionHelper.InfoPotionColors[8197]},
                 {protocol.pStatusEffectType.ENCHANTED, PotionHelper.InfoPotionColors[8204]},
                 {protocol.pStatusEffectType.HASTE, PotionHelper.InfoPotionColors[8203]},
-                {protocol.pStatusEffectType.JUMP, PotionHelper.InfoPotionColors[8205]},
+                {protocol.pStatusEffectType.JUMP_BOOST, PotionHelper.InfoPotionColors[8205]},
                 {protocol.pStatusEffectType.NIGHT_VISION, PotionHelper.InfoPotionColors[8198]},
                 {protocol.pStatusEffectType.BOSS, new UnityEngine.Color32(88, 118, 83, 255)},
                 {protocol.pStatusEffectType.WITHER, new UnityEngine.Color32(88, 118, 83, 255)},
@@ -107,6 +147,78 @@ namespace Planet.View.Entity
             totalGreen = totalGreen / wholeAmount * 255;
             totalBlue = totalBlue / wholeAmount * 255;
             return new UnityEngine.Color32((byte) totalRed, (byte) totalGreen, (byte) totalBlue, 255);
+        }
+
+        public virtual void AttackAnimation()
+        {
+            if (Attack != null)
+                Attack.Invoke(_model.Id);
+        }
+
+        /// <summary>
+        /// A view without a death animation reports a length of zero.
+        /// </summary>
+        public virtual void DieAnimation(out float animationDuration)
+        {
+            animationDuration = 0f;
+        }
+
+        /// <summary>
+        /// Takes over the id and the place of the given entity.
+        /// </summary>
+        public void Initiate(IEntity entity)
+        {
+            _model.Id = entity.Id;
+            Obj.Transform.Position = entity.Position;
+        }
+
+        /// <summary>
+        /// A view that wears no armour ignores it.
+        /// </summary>
+        public virtual void SetArmor(ToolMaterial material, byte[] state)
+        {
+        }
+
+        /// <summary>
+        /// A view that holds no items ignores it.
+        /// </summary>
+        public virtual void SetHoldingItemSlot(int itemSlot)
+        {
+        }
+
+        /// <summary>
+        /// Moves the view by the impulse at once and keeps the flag for ImpulseFlag.
+        /// </summary>
+        public void SetImpulse(uint flag, UnityEngine.Vector3 impulse)
+        {
+            ImpulseFlag = flag;
+            Obj.Transform.Position += impulse;
+            if (ImpulseContextComplete != null)
+                ImpulseContextComplete.Invoke();
+        }
+
+        /// <summary>
+        /// A view that does not move by itself has nothing to stop.
+        /// </summary>
+        public virtual void Stop()
+        {
+        }
+
+        public void ToggleActiveState(bool state)
+        {
+            Enabled = state;
+        }
+
+        public ToolViewData GetToolViewData()
+        {
+            return new ToolViewData(PlayerHandTransform.position, UnityEngine.Color.white);
+        }
+
+        /// <summary>
+        /// A view without a ranged weapon ignores it.
+        /// </summary>
+        public virtual void PlayRangeWeaponShot()
+        {
         }
 
         /// <summary>

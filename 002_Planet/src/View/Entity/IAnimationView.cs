@@ -72,7 +72,7 @@ namespace Planet.View.Entity
         /// <summary>
         /// The item and the tool type are set together.
         /// </summary>
-        void SetItem(ItemStack itemStack, Enums.ToolType toolType);
+        void SetItem(ItemStack itemStack, Planet.Enums.ToolType toolType);
 
         void SetModelPitchAngle(float angle);
 

@@ -1,4 +1,7 @@
+using System;
 using Planet.Model.Entity;
+using Planet.Model.Map.Item;
+using Planet.Model.Network.Multiplayer;
 using Planet.Service;
 using Planet.Tools.Map;
 using protocol;
@@ -7,8 +10,17 @@ using Zenjector.Interface;
 
 namespace Planet.View.Entity
 {
-	public interface IEntityView: IReleasable
+	/// <summary>
+	/// Provides management methods of entity views
+	/// </summary>
+	public interface IEntityView: ITestableComponent, IReleasable
 	{
+		/// <summary>
+		/// Raised when the entity view touches ground. Declared on the base view, so every entity
+		/// view, including players and map entities, exposes it.
+		/// </summary>
+		event Action Grounded;
+
 		/// <summary>
 		/// Occurs when entity attack. First parameter is Entity Id.
 		/// </summary>
@@ -43,5 +55,11 @@ namespace Planet.View.Entity
 		void ToggleActiveState(bool state);
 		ToolViewData GetToolViewData();
 		void PlayRangeWeaponShot();
+
+		/// <summary>
+		/// Calculates the color of the length of potion
+		/// </summary>
+		/// <param name="effects">A collection of effects on the player</param>
+		Color32 CalcPotionLiquidColor(System.Collections.Generic.IList<protocol.pStatusEffect> effects);
 	}
 }

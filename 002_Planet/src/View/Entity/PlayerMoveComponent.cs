@@ -115,39 +115,39 @@ namespace Planet.View.Entity
           _sendingJumpMovement = false;
         }
 
-        pMovementType? movementType = pMovementType.None;
+        pMovementType? movementType = pMovementType.NONE;
         if (_player.IsElytraActivated)
         {
-          movementType = pMovementType.Elytra;
+          movementType = pMovementType.ELYTRING;
         }
         else if (_player.IsSneaking)
         {
-          movementType = pMovementType.Sneak;
+          movementType = pMovementType.SNEAKING;
         }
         else if (_player.IsInWater || _player.IsInLava)
         {
-          movementType = pMovementType.Fly;
+          movementType = pMovementType.FLYING;
         }
         else if (_lastSentPosition.y + 0.05f < position.y && !_player.IsOnLadderOrOnVines && !_sendingJumpMovement)
         {
           // Standing on block ids 44 or 126 while rising is reported as a walk, not a jump.
           if (_player.GetBlockStandingOn().Id == 44 || _player.GetBlockStandingOn().Id == 126)
           {
-            movementType = pMovementType.Walk;
+            movementType = pMovementType.WALKING;
           }
           else
           {
-            movementType = pMovementType.Jump;
+            movementType = pMovementType.JUMPING;
             _sendingJumpMovement = true;
           }
         }
         else if (!_lastSentPosition.EqualTo(position) && (_player.IsGrounded || _player.IsOnLadderOrOnVines))
         {
-          movementType = pMovementType.Walk;
+          movementType = pMovementType.WALKING;
         }
         // Any resolved type other than Jump ends the jump sequence, so the next upward step can be
         // reported as a new jump.
-        if (movementType != pMovementType.None && movementType != pMovementType.Jump)
+        if (movementType != pMovementType.NONE && movementType != pMovementType.JUMPING)
         {
           _sendingJumpMovement = false;
         }

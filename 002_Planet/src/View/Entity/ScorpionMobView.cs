@@ -3,8 +3,6 @@ using Planet.Controller;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.View.Entity.Interpolation;
-using WorldEngine;
-using WRLD.Utils.Attributes;
 using Zenjector;
 using Zenjector.Interface;
 using Zenjector.Module;

@@ -16,10 +16,6 @@ using Zenjector.Module;
 
 namespace Planet.View.Entity
 {
-    public interface ISkeletonMobView : IArmedMobEntityView, IArmoredMobEntityView
-    {
-    }
-
     /// <summary>
     /// Armoured skeleton view with a separate death model driven by a legacy Animation clip.
     /// </summary>

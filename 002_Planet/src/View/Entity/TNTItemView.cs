@@ -1,4 +1,3 @@
-using DTO;
 using Planet.Controller;
 using Planet.Model.Entity;
 using Planet.Model.Map;
@@ -12,7 +11,6 @@ using UnityEngine;
 using Zenjector;
 using Zenjector.Impl;
 using Zenjector.Interface;
-using EntityState = protocol.EntityState;
 using pMapEntity = protocol.pMapEntity;
 
 namespace Planet.View.Entity
@@ -44,7 +42,7 @@ namespace Planet.View.Entity
 		private VisibilityChecker _visibilityChecker;
 
 		public TNTItemView(
-			[Module.Resource("Prefabs/Entity/TNTItem", Name = "TNT", ScenePath = "Entities/TNTs")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/TNTItem", Name = "TNT", ScenePath = "Entities/TNTs")] TestableGameObject obj,
 			IDelayedStartLauncher delayedStartLauncher,
 			ITNTItem modelEntity,
 			IUnityEventService unityEventService,

@@ -38,7 +38,7 @@ namespace Planet.View.Entity
             // Animation values other than these two are ignored.
             switch (mobAnimation)
             {
-                case pMobAnimation.DEFAULT:
+                case pMobAnimation.NO_ANIMATION:
                     SittingAnimation(false);
                     break;
                 case pMobAnimation.SITTING:

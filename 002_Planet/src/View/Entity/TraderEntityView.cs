@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DTO;
 using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
@@ -50,7 +49,7 @@ namespace Planet.View.Entity
 		}
 
 		public TraderEntityView(
-			[Module.Resource("Prefabs/Entity/Trader", ScenePath = "Entities/NPC")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/Trader", ScenePath = "Entities/NPC")] TestableGameObject obj,
 			ITraderEntity trader,
 			IUnityEventService unityEventService,
 			IAtlasResources atlasResources,

@@ -1,4 +1,4 @@
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.View.Entity.Interpolation;

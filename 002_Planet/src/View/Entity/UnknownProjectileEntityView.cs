@@ -23,7 +23,7 @@ namespace Planet.View.Entity
 		}
 
 		public UnknownProjectileEntityView(
-			[Module.Resource("Prefabs/Entity/ThrowableEntity", Name = "unknown_projectile", ScenePath = "Entities/ThrowableItems")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/ThrowableEntity", Name = "unknown_projectile", ScenePath = "Entities/ThrowableItems")] TestableGameObject obj,
 			IUnknownProjectileEntity projectile,
 			IUnityEventService eventService,
 			IAtlasResources atlasResources,

@@ -7,6 +7,7 @@ using Zenjector.Module;
 using Planet.Enums.Environment;
 using UnityEngine;
 using protocol;
+using Zenjector.Interface;
 
 namespace Planet.View.Environment {
     /// <summary>
@@ -132,18 +133,18 @@ namespace Planet.View.Environment {
         /// </summary>
         public void SetWeatherState(pWeatherState weatherState) {
             switch (weatherState) {
-                case pWeatherState.Nice:
+                case pWeatherState.CLEAR:
                     var color = _rainRenderer.sharedMaterial.color;
                     _rainRenderer.sharedMaterial.color = new Color(color.r, color.g, color.b, RainMaxAlphaValue);
                     _snowRenderer.gameObject.SetActive(false);
                     _rainRenderer.gameObject.SetActive(false);
                     _rainSplashParticleSystem.gameObject.SetActive(false);
                     break;
-                case pWeatherState.Rain:
-                case pWeatherState.Thunder:
+                case pWeatherState.PRECIPITATION:
+                case pWeatherState.THUNDER:
                     // Thunder and Rain differ only in the rain material; the splash is left as
                     // SetSplashRainMesh set it.
-                    _rainRenderer.sharedMaterial = weatherState == pWeatherState.Thunder ? _thunderRainMaterial : _defaultRainMaterial;
+                    _rainRenderer.sharedMaterial = weatherState == pWeatherState.THUNDER ? _thunderRainMaterial : _defaultRainMaterial;
 
                     _snowRenderer.gameObject.SetActive(true);
                     _rainRenderer.gameObject.SetActive(true);

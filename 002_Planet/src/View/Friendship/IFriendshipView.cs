@@ -5,7 +5,6 @@ using Planet.Model.Map;
 using Planet.Model.Resource;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.FriendshipListItem.Friendship;
-using Planet.View.Game.Shared.Buttons;
 using Planet.View.Game.Shared.ListItem;
 using Planet.View.Shared.Windows;
 using Planet.Model.View.Friendship;

@@ -5,7 +5,6 @@ using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using UnityEngine;
 using Zenjector.Interface;
-using Zenjector.Tools;
 
 namespace Planet.View.Game
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Timers;
-using DTO;
 using Planet.Controller;
 using Planet.Enums;
 using Planet.Model.Atlas;
@@ -32,9 +31,9 @@ namespace Planet.View.Game
 		private int _x;
 
 		public CubeCursor(
-			[Module.Resource("Prefabs/Map/CubeCursor")] TestableGameObject obj,
-			[Module.Resource("Materials/Cursor/BreakCursor")] Material breakCursorMaterial,
-			[Module.Resource("Materials/Cursor/CubeCursor")] Material cubeCursorMaterial,			
+			[Zenjector.Module.Resource("Prefabs/Map/CubeCursor")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Materials/Cursor/BreakCursor")] Material breakCursorMaterial,
+			[Zenjector.Module.Resource("Materials/Cursor/CubeCursor")] Material cubeCursorMaterial,			
 			IAtlasResources atlasResources,
 			IThreadController threadController
 			) : base(obj)

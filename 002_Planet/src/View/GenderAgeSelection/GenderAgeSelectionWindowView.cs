@@ -18,7 +18,7 @@ namespace Planet.View.GenderAgeSelection
     /// </summary>
     internal class GenderAgeSelectionWindowView : DialogWindowView, IGenderAgeSelectionWindowView
     {
-        public GenderAgeSelectionWindowView([Module.Resource("Prefabs/View/GenderAgeSelection", ScenePath = "UIRoot/ModalWindowsPanel")]TestableGameObject obj, IUIRootInheritor inheritor, IPoolableFactory<IStringDropDownItem> dropDownItemFactory, ILocalizationService localizationService)
+        public GenderAgeSelectionWindowView([Zenjector.Module.Resource("Prefabs/View/GenderAgeSelection", ScenePath = "UIRoot/ModalWindowsPanel")]TestableGameObject obj, IUIRootInheritor inheritor, IPoolableFactory<IStringDropDownItem> dropDownItemFactory, ILocalizationService localizationService)
             : base(obj, inheritor, localizationService)
         {
             // Keys are the upper bound of each age range and are parsed to the int reported on

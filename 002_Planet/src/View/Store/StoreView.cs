@@ -86,7 +86,7 @@ namespace Planet.View.Store
 		/// The base constructor runs first, so BackButton and BuyButton are already wired before
 		/// this body runs.
 		/// </summary>
-		public StoreView([Module.Resource("Prefabs/View/Store/Store", ScenePath = "UIRoot/Shared")]TestableGameObject obj, IUIRootInheritor uiRootInheritor, ILocalizationService localizationService) : base(obj, localizationService)
+		public StoreView([Zenjector.Module.Resource("Prefabs/View/Store/Store", ScenePath = "UIRoot/Shared")]TestableGameObject obj, IUIRootInheritor uiRootInheritor, ILocalizationService localizationService) : base(obj, localizationService)
         {
             // Pushes the store forward along z by 200 units.
             obj.Transform.LocalPosition = Vector3.forward * 200;

@@ -8,10 +8,6 @@ using UnityEngine;
 using Zenject;
 
 using Planet.Ads;
-using Planet.Ads.Core;
-using Planet.Ads.Core.Implementations;
-using Planet.Ads.Main;
-using Planet.Controller.ControlsSizes;
 using Planet.Enums;
 using Planet.Enums.Store;
 using Planet.Enums.View;

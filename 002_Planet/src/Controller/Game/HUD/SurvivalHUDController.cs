@@ -33,7 +33,6 @@ using Planet.Model.Map.Tile.Entities;
 using Planet.Model.Options;
 using Planet.Model.StatusEffects;
 using Planet.Model.View.Friendship;
-using Planet.Options;
 using Planet.Scripts.Enums.View;
 using Planet.Service;
 using Planet.Service.TopNotification;

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using BlockTypes;
 using Planet.Controller.Entity;
 using Planet.Controller.Map;
 using Planet.Controller.Shared.Spinner;
 using Planet.Enums;
-using Planet.Main.Multiplayer;
+using Planet.Enums.View;
 using Planet.Service.ModalWindowsService;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer;

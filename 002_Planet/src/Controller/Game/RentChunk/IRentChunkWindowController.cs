@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using Planet.Enums.View;
 using Planet.Model.Map;
 using Overlay = UnityEngine.GameObject;
+using System;
+using Planet.Tools.Map;
+using Zenjector.Interface;
 
 namespace Planet.Controller.Game.RentChunk
 {
@@ -11,70 +14,29 @@ namespace Planet.Controller.Game.RentChunk
 	/// false. Selected chunks can be read back with GetSelectedChunks and restored with
 	/// RestoreSelectedChunks.
 	/// </summary>
-	public interface IRentChunkWindowController : IViewController, Zenjector.Interface.IReleasable
+	public interface IRentChunkWindowController : IViewController, Zenjector.Interface.IReleasable, IInteractableViewController
 	{
+		event Action ChunkListButtonClicked;
 		/// <summary>
-		/// Checks if at least one chunk can be selected
+		/// Reports how the window closed and which chunk position applies.
 		/// </summary>
-		/// <returns><c>true</c> if some chunk is selected, otherwise <c>false</c>.</returns>
-		bool CanSomeChunkBeSelected();
+		event Action<RentChunkWindowActionType, Vector2i> Closed;
+		event Action<long> GotoStoreSelected;
 		/// <summary>
-		/// Clears the selection.
+		/// Reports the selected chunks with an int; the int's meaning is set by the window's
+		/// implementation.
 		/// </summary>
-		void ClearSelection();
+		event Action<int, List<Vector2i>> RentChunksClicked;
+
+		void ProcessRentChunkSucceededEvent();
+		void RefreshChunkRentability(IChunk chunk);
 		/// <summary>
-		/// Gets the selected chunks.
+		/// Either restores the previous selection or, in the overload below, starts with a given
+		/// chunk list.
 		/// </summary>
-		/// <returns>The selected chunks.</returns>
-		List<IChunk> GetSelectedChunks();
-		/// <summary>
-		/// Gets the selected chunks counters.
-		/// </summary>
-		/// <returns>The selected chunks counters.</returns>
-		ChunkRentCounters GetSelectedChunksCounters();
-		/// <summary>
-		/// Refreshes the counters.
-		/// </summary>
-		void RefreshCounters();
-		/// <summary>
-		/// Refreshes the window.
-		/// </summary>
-		/// <returns>The window.</returns>
-		/// <param name="centralChunk">In the 3x3 window in middle</param>
-		void RefreshWindow(Planet.Tools.Map.Vector2i centralChunk);
-		/// <summary>
-		/// Restores the selected chunks.
-		/// </summary>
-		void RestoreSelectedChunks(List<IChunk> selectedChunks);
-		/// <summary>
-		/// Sends command of apply.
-		/// </summary>
-		/// <returns>The apply.</returns>
-		void SendApply();
-		/// <summary>
-		/// Sets the available for rent chunks.
-		/// </summary>
-		/// <returns>The available for rent chunks.</returns>
-		/// <param name="availableChunksPositionList">Available chunks position list.</param>
-		void SetAvailableForRentChunks(List<Planet.Tools.Map.Vector2i> availableChunksPositionList);
-		/// <summary>
-		/// Shows the rent chunk window.
-		/// </summary>
-		/// <returns>The rent chunk window.</returns>
-		void ShowRentChunkWindow(Planet.Tools.Map.Vector2i centralChunk);
-		/// <summary>
-		/// Toggles the allowed state.
-		/// </summary>
-		/// <returns>The allowed state.</returns>
-		/// <param name="allowedValue">If set to <c>true</c> allowed value.</param>
-		void ToggleAllowedState(bool? allowedValue);
-		/// <summary>
-		/// Same bool as ICreativeHUDController.HighlightChunkClicked.
-		/// </summary>
-		void HighlightChunkButtonClick(bool state);
-		/// <summary>
-		/// Sets the window's ChunkRentState.
-		/// </summary>
-		void SetChunkRentState(ChunkRentState value);
+		void Show(Vector2i centralMapChunkPosition, Vector2i playerChunkPosition, float playerRotation, bool restoreSelectedChunks);
+		void Show(Vector2i centralMapChunkPosition, Vector2i playerChunkPosition, float playerRotation, List<IChunk> selectedChunks);
+		void ShowSlider(List<IChunk> selectedChunks);
+		void UpdateRentPriceLegend();
 	}
 }

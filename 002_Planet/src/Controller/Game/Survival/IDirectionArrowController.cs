@@ -1,4 +1,3 @@
-using Planet.Constants;
 using UnityEngine;
 using Zenjector.Interface;
 

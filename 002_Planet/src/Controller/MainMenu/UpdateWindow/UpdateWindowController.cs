@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DTO.Service.Rest;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.ReportProblemWindow;
 using Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow;

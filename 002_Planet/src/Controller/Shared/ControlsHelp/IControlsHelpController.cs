@@ -1,16 +1,18 @@
 using Zenjector.Interface;
+using System;
 
 namespace Planet.Controller.Shared.ControlsHelp
 {
 	/// <summary>
 	/// Presents controls help view controller.
 	/// </summary>
-	public interface IControlsHelpController : Planet.Controller.IInteractableViewController, IReleasable
+	public interface IControlsHelpController : Planet.Controller.IInteractableViewController, IReleasable, IViewController
 	{
+		event Action Closed;
+
 		/// <summary>
-		/// Toggles the state of the controls help window.
+		/// inGame picks the in-game layout.
 		/// </summary>
-		/// <param name="state">If set to <c>true</c> show controls help window.</param>
-		void ToggleState(bool? state = null);
+		void Show(bool inGame);
 	}
 }

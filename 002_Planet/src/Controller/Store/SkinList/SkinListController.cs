@@ -10,7 +10,6 @@ using Planet.Controller.Store.BuyStoreItemWindow;
 using Planet.Enums;
 using Planet.Enums.Store;
 using Planet.Enums.View;
-using Planet.Factory.Store;
 using Planet.Model;
 using Planet.Model.Options;
 using Planet.Model.Store;

@@ -25,7 +25,7 @@ namespace Planet.Game.Toolbox.InventoryWindowView
 
         #region Constructors
 
-        public InventoryWindowView([Module.Resource("Prefabs/View/Game/Toolbox/InventoryWindow",
+        public InventoryWindowView([Zenjector.Module.Resource("Prefabs/View/Game/Toolbox/InventoryWindow",
                                       ScenePath = "UIRoot/Game/Toolbox")]
                                    TestableGameObject obj,
                                    IUIRootInheritor   uiRoot,

@@ -1,5 +1,4 @@
 using System;
-using Planet.Extensions;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Service.Path;
 using Planet.Tools;

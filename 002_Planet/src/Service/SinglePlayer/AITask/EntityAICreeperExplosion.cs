@@ -50,7 +50,7 @@ namespace Planet.Service.Singleplayer.AITask
 
         public override void ResetTask()
         {
-            this.Mob.SetAnimation(pMobAnimation.STOP);
+            this.Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
             base.ResetTask();
         }
 

@@ -40,7 +40,7 @@ namespace Planet.Service.Singleplayer.AITask
 
         public override void ResetTask()
         {
-            this.Mob.SetAnimation(pMobAnimation.STOP);
+            this.Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
             base.ResetTask();
             SLogger.Log(SLogger.LogComponents.Mobs, () => { return "stop ai grass task : " + Mob.EntityType; });
             Mob.Stop();
@@ -62,7 +62,7 @@ namespace Planet.Service.Singleplayer.AITask
             this._eatGrassTick = 40;
             SLogger.Log(SLogger.LogComponents.Mobs, () => { return "start ai grass task : " + Mob.EntityType; });
             Mob.PathNavigate.ClearPathEntity();
-            Mob.SetAnimation(pMobAnimation.EAT);
+            Mob.SetAnimation(pMobAnimation.EATING);
         }
 
         public override void UpdateTask()

@@ -30,7 +30,7 @@ namespace Planet.Service.Singleplayer.AITask
         {
             base.ResetTask();
             // Restores the movement animation whenever idling ends.
-            Mob.SetAnimation(pMobAnimation.BasicMove);
+            Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
         }
 
         public override bool ShouldExecute()
@@ -43,8 +43,8 @@ namespace Planet.Service.Singleplayer.AITask
         {
             SLogger.Log(SLogger.LogComponents.Mobs, () => $"Start idle ai task: {Mob.EntityType}");
             Mob.SetAnimation(Random.Range(0, 2) == 0
-                ? pMobAnimation.AfterIdle1
-                : pMobAnimation.AfterIdle2);
+                ? pMobAnimation.IDLE1
+                : pMobAnimation.IDLE2);
             _idleTime = 20;
         }
 

@@ -37,7 +37,7 @@ namespace Planet.Service.Singleplayer.AITask
             // Unity's integer Random.Range excludes the upper bound, so the sit lasts 500 to 999
             // ticks.
             _ticks = Random.Range(500, 1000);
-            Mob.SetAnimation(protocol.pMobAnimation.ANIM_MOB_GET_BEHIND);
+            Mob.SetAnimation(protocol.pMobAnimation.SITTING);
             _ocelot.AiSit.SetSit(true);
         }
 

@@ -33,7 +33,7 @@ namespace Planet.Service.Singleplayer.AITask
             base.ResetTask();
 
             _pathEntity = null;
-            Mob.SetAnimation(pMobAnimation.ANIM_MOB_WALK);
+            Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
         }
 
         public override bool ShouldExecute()
@@ -62,7 +62,7 @@ namespace Planet.Service.Singleplayer.AITask
             _panicTimer = 100;
             Mob.SpeedModifier.Plus(1);
             Mob.PathNavigate.SetPath(_pathEntity, Mob.Speed);
-            Mob.SetAnimation(pMobAnimation.ANIM_MOB_RUN);
+            Mob.SetAnimation(pMobAnimation.RUNNING);
         }
 
         public override void UpdateTask()

@@ -56,7 +56,7 @@ namespace Planet.Service.Singleplayer.AITask
             base.ResetTask();
             // Only undoes the speed boost if one is active, keeping Plus and Minus balanced.
             if (_isModify) Mob.SpeedModifier.Minus(1);
-            Mob.SetAnimation(pMobAnimation.ANIM_MOB_WALK);
+            Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
             _isModify = false;
             AttackTarget = null;
             _clearPathTicks = 0;
@@ -98,9 +98,9 @@ namespace Planet.Service.Singleplayer.AITask
 
                 // Switches to the aim animation in the last GetAimingTime ticks before firing, and
                 // only while the target is visible.
-                if (canSee && Mob.Animation != pMobAnimation.ANIM_MOB_AIM && RangedAttackTime > 0 && RangedAttackTime <= GetAimingTime())
+                if (canSee && Mob.Animation != pMobAnimation.AIMING && RangedAttackTime > 0 && RangedAttackTime <= GetAimingTime())
                 {
-                    Mob.SetAnimation(pMobAnimation.ANIM_MOB_AIM);
+                    Mob.SetAnimation(pMobAnimation.AIMING);
                 }
 
                 if (--RangedAttackTime == 0)
@@ -109,7 +109,7 @@ namespace Planet.Service.Singleplayer.AITask
                     // keeps falling and is rescheduled at -25.
                     if (distanceSqr > _sqrAttackDistance || !canSee) return;
                     
-                    Mob.SetAnimation(pMobAnimation.ANIM_MOB_WALK);
+                    Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
                     Attack();
                 }
                 else if (RangedAttackTime <= -25)
@@ -128,8 +128,8 @@ namespace Planet.Service.Singleplayer.AITask
                 }
 
                 if (Mob.PathNavigate.TryMoveToEntityLiving(AttackTarget, Mob.Speed) &&
-                    Mob.Animation != pMobAnimation.ANIM_MOB_WALK)
-                    Mob.SetAnimation(pMobAnimation.ANIM_MOB_WALK);
+                    Mob.Animation != pMobAnimation.NO_ANIMATION)
+                    Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
             }
         }
 

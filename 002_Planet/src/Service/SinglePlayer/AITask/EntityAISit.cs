@@ -25,7 +25,7 @@ namespace Planet.Service.Singleplayer.AITask
             base.ResetTask();
             _tameableEntity.IsStaying = false;
 
-            _tameableEntity.SetAnimation(pMobAnimation.ANIM_MOB_WALK);
+            _tameableEntity.SetAnimation(pMobAnimation.NO_ANIMATION);
         }
 
         public override bool ShouldExecute()
@@ -39,7 +39,7 @@ namespace Planet.Service.Singleplayer.AITask
         public override void StartExecuting()
         {
             base.StartExecuting();
-            _tameableEntity.SetAnimation(pMobAnimation.ANIM_MOB_GET_BEHIND);
+            _tameableEntity.SetAnimation(pMobAnimation.SITTING);
         }
 
         public void SetSit(bool isSit)

@@ -50,7 +50,7 @@ namespace Planet.Service.Singleplayer.AITask
                 {
                     // The block with id 97 is removed before the creature spawns in its place.
                     _blockProcessService.RemoveBlockData(currentPosition, false, true);
-                    SpawnEntity(pMapEntityType.mobST_InfectedAnt, currentPosition);
+                    SpawnEntity(pMapEntityType.SILVERFISH, currentPosition);
                     // A coin flip after each spawn ends the search, so the number summoned is
                     // random.
                     if (Random.Range(0, 2) == 1)

@@ -1,7 +1,6 @@
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
-using Planet.Model.Singleplayer.Service;
 using UnityEngine;
 
 namespace Planet.Service.Singleplayer.AITask

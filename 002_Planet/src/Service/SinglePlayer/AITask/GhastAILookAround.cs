@@ -26,7 +26,7 @@ namespace Planet.Service.Singleplayer.AITask
         public override void ResetTask()
         {
             base.ResetTask();
-            Mob.SetAnimation(pMobAnimation.GhastIdle);
+            Mob.SetAnimation(pMobAnimation.NO_ANIMATION);
         }
 
         public override bool ShouldExecute()
@@ -38,7 +38,7 @@ namespace Planet.Service.Singleplayer.AITask
         public override void StartExecuting()
         {
             // Picks one of two shoot animations with equal odds.
-            Mob.SetAnimation(Random.Range(0, 2) == 0 ? pMobAnimation.GhastShoot1 : pMobAnimation.GhastShoot2);
+            Mob.SetAnimation(Random.Range(0, 2) == 0 ? pMobAnimation.IDLE1 : pMobAnimation.IDLE2);
         }
 
         public override void UpdateTask()

@@ -21,7 +21,7 @@ namespace Planet.Service.Singleplayer.AITask
 
         public override void StartExecuting()
         {
-            _witch.SetAnimation(pMobAnimation.Attack);
+            _witch.SetAnimation(pMobAnimation.ATTACK);
             base.StartExecuting();
         }
 
@@ -42,12 +42,12 @@ namespace Planet.Service.Singleplayer.AITask
             // active, so missing effects are applied in order; with everything active one throw in
             // four uses another potion.
             var potionType = 8204;
-            var statusSlowness = AttackTarget.StatusEffectsFactory.GetProcessor<SlownessStatusEffect>(pStatusEffectType.Slowness.FastToString());
+            var statusSlowness = AttackTarget.StatusEffectsFactory.GetProcessor<SlownessStatusEffect>(pStatusEffectType.SLOWNESS.FastToString());
             if (!statusSlowness.IsActive)
                 potionType = 8202;
             else
             {
-                var poison = AttackTarget.StatusEffectsFactory.GetProcessor<PoisonEffect>(pStatusEffectType.Poison.FastToString());
+                var poison = AttackTarget.StatusEffectsFactory.GetProcessor<PoisonEffect>(pStatusEffectType.POISON.FastToString());
                 if (!poison.IsActive)
                     potionType = 8196;
                 else if (Random.Range(0, 100) > 75)

@@ -54,7 +54,7 @@ namespace Planet.Service.Singleplayer.AITask
         /// </summary>
         public override void ResetTask()
         {
-            _witch.SetAnimation(pMobAnimation.Attack);
+            _witch.SetAnimation(pMobAnimation.ATTACK);
             _ticks = TicksBetweenUsing;
             _witch.PotionDrop = -1;
         }
@@ -68,7 +68,7 @@ namespace Planet.Service.Singleplayer.AITask
             if (_witch.IsBurning && Random.Range(0, 100) < 15)
                 return true;
 
-            if (_witch.Breath.IsUnderwater && !_witch.StatusEffectsFactory.GetProcessor<WaterBreathStatusEffect>(pStatusEffectType.WaterBreath.FastToString()).IsActive && Random.Range(0, 100) < 15)
+            if (_witch.Breath.IsUnderwater && !_witch.StatusEffectsFactory.GetProcessor<WaterBreathStatusEffect>(pStatusEffectType.WATER_BREATHING.FastToString()).IsActive && Random.Range(0, 100) < 15)
                 return true;
 
             // Each condition has its own chance per tick, so a hurt witch drinks only now and then
@@ -76,7 +76,7 @@ namespace Planet.Service.Singleplayer.AITask
             if (_witch.MaxHealth > _witch.Health && Random.Range(0, 100) < 5)
                 return true;
 
-            if (_witch.AttackTarget != null && !_witch.StatusEffectsFactory.GetProcessor<SwiftnessStatusEffect>(pStatusEffectType.Swiftness.FastToString()).IsActive)
+            if (_witch.AttackTarget != null && !_witch.StatusEffectsFactory.GetProcessor<SwiftnessStatusEffect>(pStatusEffectType.MOVEMENT_SPEED.FastToString()).IsActive)
             {
                 var dist = (_witch.Position - _witch.AttackTarget.Position).magnitude;
                 // Only a target farther than the configured distance makes her drink for speed.
@@ -93,15 +93,15 @@ namespace Planet.Service.Singleplayer.AITask
             // stays -1 and nothing is applied.
             if (_witch.IsBurning)
                 _witch.PotionDrop = 8195;
-            else if (_witch.Breath.IsUnderwater && !_witch.StatusEffectsFactory.GetProcessor<WaterBreathStatusEffect>(pStatusEffectType.WaterBreath.FastToString()).IsActive)
+            else if (_witch.Breath.IsUnderwater && !_witch.StatusEffectsFactory.GetProcessor<WaterBreathStatusEffect>(pStatusEffectType.WATER_BREATHING.FastToString()).IsActive)
                 _witch.PotionDrop = 8205;
             else if (_witch.MaxHealth > _witch.Health)
                 _witch.PotionDrop = 8197;
-            else if (_witch.AttackTarget != null && !_witch.StatusEffectsFactory.GetProcessor<SwiftnessStatusEffect>(pStatusEffectType.Swiftness.FastToString()).IsActive)
+            else if (_witch.AttackTarget != null && !_witch.StatusEffectsFactory.GetProcessor<SwiftnessStatusEffect>(pStatusEffectType.MOVEMENT_SPEED.FastToString()).IsActive)
                 _witch.PotionDrop = 8194;
 
             _ticks = TicksByUsing;
-            _witch.SetAnimation(pMobAnimation.Eat);
+            _witch.SetAnimation(pMobAnimation.EATING);
         }
 
         public override void UpdateTask()

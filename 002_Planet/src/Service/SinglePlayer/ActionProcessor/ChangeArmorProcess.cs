@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Planet.Enums.Items;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
 using Planet.Model.Singleplayer.Entity.Player;
-using Planet.Model.Singleplayer.Player;
 using Planet.Service.Network;
 using Planet.Tools.Map;
 using protocol;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Controller;
-using Planet.Enums.Items;
 using Planet.Enums.Thread;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer;

@@ -100,7 +100,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
         {
             return new pMessage
                    {
-                       type                  = pMessage.Type.EVENT_CRAFTING_FAILED,
+                       type                  = pMessage.Type.CRAFTING_FAILED_EVENT,
                        crafting_failed_event = new pCraftingFailedEvent {error_code = result}
                    };
         }

@@ -3,9 +3,7 @@ using Planet.Controller;
 using Planet.Model.Map;
 using Planet.Model.Network.Protobuf.Elements;
 using Planet.Service.Network;
-using Planet.Service.Singleplayer.Map;
 using Planet.Service.SinglePlayer;
-using Planet.Tools.Cast;
 using Planet.Tools.Map;
 using Zenjector.Interface;
 

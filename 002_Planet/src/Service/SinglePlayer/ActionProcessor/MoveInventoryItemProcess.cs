@@ -79,7 +79,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
         {
             return new pMessage
                    {
-                       type                            = pMessage.Type.EVENT_MOVE_INVENTORY_ITEM_FAILED,
+                       type                            = pMessage.Type.MOVE_INVENTORY_ITEM_FAILED_EVENT,
                        move_inventory_item_failed_event = new pMoveInventoryItemFailedEvent {error_code = actionError}
                    };
         }
@@ -135,7 +135,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             var inventoryTileEntity = (ISingleplayerTileEntityInventory) tileEntity;
             // Chest dispensers, or a target slot of -1, mean there is no chosen slot and the
             // container picks where the items go.
-            if (tileEntity.Type == pBlockEntityType.ChestDispenser || targetSlot == -1)
+            if (tileEntity.Type == pBlockEntityType.DISPENSER || targetSlot == -1)
             {
                 if (!AddItemStackToTileEntity(inventoryTileEntity, inventoryItemStack, (byte) count))
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Planet.Controller;
 using Planet.Enums.Thread;
 using Planet.Model.Network.Protobuf;
 using Planet.Model.Network.Protobuf.Elements;
@@ -113,7 +114,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             {
                 var message = new pMessage
                               {
-                                  type = pMessage.Type.EVENT_OPEN_BLOCK_ENTITY_FAILED,
+                                  type = pMessage.Type.OPEN_BLOCK_ENTITY_FAILED_EVENT,
                                   open_block_entity_failed_event = new pOpenBlockEntityFailedEvent
                                                                    {
                                                                        error_code = ActionError.OPEN_BLOCK_ENTITY_ACTION_GENERAL_ERROR_TILE_ENTITY_NOT_FOUND

@@ -68,7 +68,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
                 {
                     var message = new pMessage
                                   {
-                                      type = pMessage.Type.EVENT_PICK_ITEM_FAILED,
+                                      type = pMessage.Type.PICK_ITEM_FAILED_EVENT,
                                       pick_item_failed_event = new pPickItemFailedEvent
                                     {
                                         entity_id = pickItemAction.entity_id, error_code = ActionError.CRAFT_ITEM_ACTION_ERROR__INVENTORY_IS_FULL

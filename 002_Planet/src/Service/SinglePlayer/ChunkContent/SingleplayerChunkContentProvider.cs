@@ -4,7 +4,6 @@ using Planet.Controller.Map;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.FragmentContent.Root;
 using Planet.Model.Network.Protobuf.Elements;
 using Planet.Model.Singleplayer.TileEntity;
 using Planet.Service.ChunkContent;

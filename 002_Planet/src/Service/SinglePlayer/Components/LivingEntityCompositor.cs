@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Planet.Model.EntityAI;
 using Zenjector.Interface;
 
 namespace Planet.Service.Singleplayer.Components

@@ -4,7 +4,6 @@ using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Network;
 using Planet.Service.Tools;
-using Planet.SerializerModel.Protobuf.Event;
 using protocol;
 using UnityEngine;
 using Vector2i = Planet.Tools.Map.Vector2i;

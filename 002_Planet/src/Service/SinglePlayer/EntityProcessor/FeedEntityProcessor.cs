@@ -4,7 +4,6 @@ using Planet.Model.Network.Protobuf.Event;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Network;
-using Planet.SerializerModel.Protobuf.Event;
 using protocol;
 using Zenjector.Interface;
 using UnityEngine;

@@ -6,7 +6,6 @@ using Planet.Model.Singleplayer.Entity.Mobs;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Physics;
-using Planet.SerializerModel.Protobuf.Event;
 using protocol;
 using Vector2i = Planet.Tools.Map.Vector2i;
 using UnityEngine;
@@ -96,7 +95,7 @@ namespace Planet.Service.Singleplayer.EntityProcessor
             // damage above 15 goes negative and wraps when cast to byte.
             sheep.SkinId = (byte) (SheepColorCount - color);
             MapEntityUpdatedEvent entityEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(
-                sheep.Id, pMapEntityType.EntityMob,
+                sheep.Id, pMapEntityType.SHEEP,
                 chunkPos, localPos, sheep.Rotation.y, 0, false, 0);
             // The event colour must match the skin id set above so client and model agree.
             entityEvent.ProtoEvent.entity.color = SheepColorCount - color;
@@ -131,7 +130,7 @@ namespace Planet.Service.Singleplayer.EntityProcessor
             Vector2i chunkPos = Chunk.ToChunkPosition(sheep.Position3I);
             Vector3 localPos = Chunk.ToLocalPosition(sheep.Position);
             MapEntityUpdatedEvent entityEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(
-                sheep.Id, pMapEntityType.EntityMob,
+                sheep.Id, pMapEntityType.SHEEP,
                 chunkPos, localPos, sheep.Rotation.y, 0, false, 0);
             EventServiceFactory.SpecifySheared(entityEvent, true);
             entityEvent.ProtoEvent.entity.color = sheep.SkinId;

@@ -3,7 +3,6 @@ using Planet.Model.Network.Protobuf.Event;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Network;
-using Planet.SerializerModel.Protobuf.Event;
 using Vector2i = Planet.Tools.Map.Vector2i;
 using UnityEngine;
 

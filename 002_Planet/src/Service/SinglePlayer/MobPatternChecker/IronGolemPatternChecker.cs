@@ -51,7 +51,7 @@ namespace Planet.Service.SinglePlayer.MobPatternChecker
 
         public pMapEntityType MapEntityType
         {
-            get { return pMapEntityType.EntityMob_Iron_Golem; }
+            get { return pMapEntityType.IRON_GOLEM; }
         }
 
         public Vector3 MobSpawnPosition

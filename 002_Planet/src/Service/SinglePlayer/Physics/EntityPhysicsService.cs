@@ -213,7 +213,7 @@ namespace Planet.Service.Singleplayer.Physics
         public ISingleplayerDroppableItem CreateDroppableItem(ItemStack itemStack, Vector3 position, long sourceEntityId = 0L)
         {
             ISingleplayerDroppableItem droppableItem = (ISingleplayerDroppableItem)_singleplayerEntityFactory.CreateEntity(EntityType.Item);
-            droppableItem.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.item);
+            droppableItem.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.ITEM_ENTITY);
             droppableItem.SetItemStack(itemStack);
             droppableItem.SourceEntityId = sourceEntityId;
             AddEntity(droppableItem);
@@ -224,7 +224,7 @@ namespace Planet.Service.Singleplayer.Physics
         public ISingleplayerFallingBlock CreateFallingBlock(Vector3 position, ItemKey itemKey, int ticks)
         {
             ISingleplayerFallingBlock singleplayerFallingBlock = (ISingleplayerFallingBlock)_singleplayerEntityFactory.CreateEntity(EntityType.FallingBlock);
-            singleplayerFallingBlock.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.falling_block, _environmentController, itemKey, ticks);
+            singleplayerFallingBlock.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.FALLING_BLOCK, _environmentController, itemKey, ticks);
             AddEntity(singleplayerFallingBlock);
 
             return singleplayerFallingBlock;
@@ -295,7 +295,7 @@ namespace Planet.Service.Singleplayer.Physics
         public ISingleplayerSplashPotion CreateSplashPotion(int metadata, Vector3 position, Vector3 velocity, long sourceEntityId = 0L)
         {
             ISingleplayerSplashPotion singleplayerSplashPotion = (ISingleplayerSplashPotion)_singleplayerEntityFactory.CreateEntity(Enums.EntityType.SplashPotion);
-            singleplayerSplashPotion.Initialize(metadata, MapEntityIdGenerator.NextId, position, 0f, 0, pMapEntityType.splash_potion, _environmentController, false);
+            singleplayerSplashPotion.Initialize(metadata, MapEntityIdGenerator.NextId, position, 0f, 0, pMapEntityType.SPLASH_POTION, _environmentController, false);
             singleplayerSplashPotion.SourceEntityId = sourceEntityId;
             singleplayerSplashPotion.Shoot(velocity);
             AddEntity(singleplayerSplashPotion);
@@ -317,7 +317,7 @@ namespace Planet.Service.Singleplayer.Physics
         public ISingleplayerTNT CreateTNT(Vector3 position)
         {
             ISingleplayerTNT singleplayerTNT = (ISingleplayerTNT)_singleplayerEntityFactory.CreateEntity(EntityType.TNT);
-            singleplayerTNT.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.tnt);
+            singleplayerTNT.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.PRIMED_TNT);
             AddEntity(singleplayerTNT);
 
             return singleplayerTNT;
@@ -433,7 +433,7 @@ namespace Planet.Service.Singleplayer.Physics
             {
                 IMob entity = (IMob)_entitiesDictionary[entityId];
                 singleplayerPlayer.AttackTarget = entity;
-                entity.DamageEntity(damage, pDamageType.Melee, singleplayerPlayer);
+                entity.DamageEntity(damage, pDamageType.HIT, singleplayerPlayer);
             }
         }
 
@@ -546,7 +546,7 @@ namespace Planet.Service.Singleplayer.Physics
                     }
                     else
                     {
-                        entity.DamageEntity(5, pDamageType.Fire);
+                        entity.DamageEntity(5, pDamageType.FIRE);
                     }
                 }
             }
@@ -757,7 +757,7 @@ namespace Planet.Service.Singleplayer.Physics
             {
                 ISingleplayerDroppableItem singleplayerDroppableItem = (ISingleplayerDroppableItem)entity;
                 Vector3 localPosition = Chunk.ToLocalPosition(singleplayerDroppableItem.ChunkPosition, singleplayerDroppableItem.Position);
-                MapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, pMapEntityType.item, singleplayerDroppableItem.ChunkPosition, localPosition, 0f, 0f, false, 0);
+                MapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, pMapEntityType.ITEM_ENTITY, singleplayerDroppableItem.ChunkPosition, localPosition, 0f, 0f, false, 0);
                 EventServiceFactory.SpecifyItemStack(mapEntityUpdatedEvent, singleplayerDroppableItem.ItemStack);
 
                 if (entity.EntityType == EntityType.Arrow)
@@ -780,7 +780,7 @@ namespace Planet.Service.Singleplayer.Physics
             {
                 ISingleplayerFallingBlock singleplayerFallingBlock = (ISingleplayerFallingBlock)entity;
                 Vector3 localPosition = Chunk.ToLocalPosition(singleplayerFallingBlock.ChunkPosition, singleplayerFallingBlock.Position);
-                MapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, pMapEntityType.falling_block, singleplayerFallingBlock.ChunkPosition, localPosition, 0f, 0, false, 0);
+                MapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, pMapEntityType.FALLING_BLOCK, singleplayerFallingBlock.ChunkPosition, localPosition, 0f, 0, false, 0);
                 mapEntityUpdatedEvent.ProtoEvent.entity.metadata = _map.GetBlockData(singleplayerFallingBlock.Position3I).ToTDL();
                 _processEventService.ProcessMapEntityUpdatedEvent(mapEntityUpdatedEvent);
                 return;
@@ -833,7 +833,7 @@ namespace Planet.Service.Singleplayer.Physics
             Vector3 localPos = Chunk.ToLocalPosition(entity.ChunkPosition, entity.Position);
             // Skeletons, spiders and zombie pigmen are flagged here. Each of them also gets an
             // inventory block below.
-            MapEntityUpdatedEvent @event = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, type, mob.ChunkPosition, localPos, mob.Rotation.y, mob.Rotation.x, type == pMapEntityType.skeleton || type == pMapEntityType.spider || type == pMapEntityType.zombie_pigman, 0L);
+            MapEntityUpdatedEvent @event = EventServiceFactory.CreateMapEntityUpdatedEvent(entity.Id, type, mob.ChunkPosition, localPos, mob.Rotation.y, mob.Rotation.x, type == pMapEntityType.SKELETON || type == pMapEntityType.SPIDER || type == pMapEntityType.ZOMBIE_PIGMAN, 0L);
             EventServiceFactory.SpecifySkin(@event, mob.SkinId);
             EventServiceFactory.SpecifyMaturity(@event, mob, _toolsService.TimeController.Ticks);
 
@@ -847,27 +847,27 @@ namespace Planet.Service.Singleplayer.Physics
                 EventServiceFactory.SpecifyTameOwner(@event, (ITameableEntity)entity);
             }
 
-            if (type == pMapEntityType.sheep)
+            if (type == pMapEntityType.SHEEP)
             {
                 EventServiceFactory.SpecifySheared(@event, ((ISheep)(entity)).IsSheared);
             }
 
-            if (type == pMapEntityType.creeper)
+            if (type == pMapEntityType.CREEPER)
             {
                 EventServiceFactory.SpecifyCreeperCharge(@event, ((ICreeper)(entity)).IsCharged);
             }
 
-            if (type == pMapEntityType.skeleton)
+            if (type == pMapEntityType.SKELETON)
             {
                 EventServiceFactory.SpecifySkeletonInventory(@event);
             }
 
-            if (type == pMapEntityType.zombie_pigman)
+            if (type == pMapEntityType.ZOMBIE_PIGMAN)
             {
                 EventServiceFactory.SpecifyZombiePigmanInventory(@event);
             }
 
-            if (type == pMapEntityType.spider)
+            if (type == pMapEntityType.SPIDER)
             {
                 EventServiceFactory.SpecifyEmptyMobInventory(@event);
             }
@@ -947,7 +947,7 @@ namespace Planet.Service.Singleplayer.Physics
         private void CreateLightning(Vector3 position)
         {
             ISingleplayerLightning lightning = (ISingleplayerLightning)_singleplayerEntityFactory.CreateEntity(EntityType.Lightning);
-            lightning.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.lightning);
+            lightning.Initialize(MapEntityIdGenerator.NextId, position, 0f, pMapEntityType.LIGHTNING);
             AddEntity(lightning);
         }
 
@@ -1070,7 +1070,7 @@ namespace Planet.Service.Singleplayer.Physics
                 pMapEntityType type = entity.EntityType.ToPType();
                 MapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(id, type, entity.ChunkPosition, localPosition, yaw, pitch, false, _toolsService.TimeController.ServerTimeMilliseconds);
 
-                if (type == pMapEntityType.item)
+                if (type == pMapEntityType.ITEM_ENTITY)
                 {
                     ISingleplayerDroppableItem droppableItem = (ISingleplayerDroppableItem)entity;
                     EventServiceFactory.SpecifyItemStack(mapEntityUpdatedEvent, droppableItem.ItemStack);
@@ -1079,13 +1079,13 @@ namespace Planet.Service.Singleplayer.Physics
                 {
                     switch (type)
                     {
-                        case pMapEntityType.fireball:
-                        case pMapEntityType.ghast_fireball:
-                        case pMapEntityType.arrow:
-                        case pMapEntityType.egg:
-                        case pMapEntityType.snowball:
-                        case pMapEntityType.fishing_hook:
-                        case pMapEntityType.splash_potion:
+                        case pMapEntityType.FIREBALL:
+                        case pMapEntityType.GHAST_FIREBALL:
+                        case pMapEntityType.ARROW:
+                        case pMapEntityType.EGG:
+                        case pMapEntityType.SNOWBALL:
+                        case pMapEntityType.FISHING_HOOK:
+                        case pMapEntityType.SPLASH_POTION:
                             SingleplayerProjectileEntity projectileEntity = (SingleplayerProjectileEntity)entity;
                             EventServiceFactory.SpecifyProjectileEntity(mapEntityUpdatedEvent, projectileEntity);
                             break;

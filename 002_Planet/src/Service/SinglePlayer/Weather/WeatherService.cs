@@ -44,7 +44,7 @@ namespace Planet.Service.Singleplayer.Weather
         /// </summary>
         private IEntityPhysicsService _entityPhysicsService;
 
-        private protocol.pWeatherState _weatherState = protocol.pWeatherState.Clear;
+        private protocol.pWeatherState _weatherState = protocol.pWeatherState.CLEAR;
 
         private bool _isStart;
         private int _ticks;
@@ -72,7 +72,7 @@ namespace Planet.Service.Singleplayer.Weather
         public bool IsRain
         {
             // Every state other than Clear counts as rain.
-            get { return _weatherState != protocol.pWeatherState.Clear; }
+            get { return _weatherState != protocol.pWeatherState.CLEAR; }
         }
 
         public IList<IReleasable> Release()
@@ -106,11 +106,11 @@ namespace Planet.Service.Singleplayer.Weather
             {
                 _weatherState = (protocol.pWeatherState)compound.Get<NbtByte>("Weather").Value;
                 // A stored None is treated as Clear, so IsRain stays false after loading.
-                if (_weatherState == protocol.pWeatherState.None)
-                    _weatherState = protocol.pWeatherState.Clear;
+                if (_weatherState == protocol.pWeatherState.NONE)
+                    _weatherState = protocol.pWeatherState.CLEAR;
             }
             else
-                _weatherState = protocol.pWeatherState.Clear;
+                _weatherState = protocol.pWeatherState.CLEAR;
 
             if (compound.Contains<NbtInt>("//Data/WeatherTicks"))
                 _ticks = compound.Get<NbtInt>("WeatherTicks").Value;
@@ -203,8 +203,8 @@ namespace Planet.Service.Singleplayer.Weather
             if (_ticks-- <= 0)
             {
                 _ticks = Random.Range(ChangeWeather.X, ChangeWeather.Z);
-                if (_weatherState != protocol.pWeatherState.Clear)
-                    _weatherState = protocol.pWeatherState.Clear;
+                if (_weatherState != protocol.pWeatherState.CLEAR)
+                    _weatherState = protocol.pWeatherState.CLEAR;
                 else _weatherState = (protocol.pWeatherState)Random.Range(1, 4);
                 
                 _processEventService.ProcessWeatherUpdatedEvent(_weatherState);

@@ -1,4 +1,3 @@
-using DTO;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.View.Entity.Interpolation;
@@ -14,7 +13,7 @@ namespace Planet.View.Entity.Mobs
 	public class CalfMobView : CowMobView, ICalfMobView
 	{
 		public CalfMobView(
-			[Module.Resource("Prefabs/Entity/Calf", Name = "Calf", ScenePath = "Entities/Mobs")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/Calf", Name = "Calf", ScenePath = "Entities/Mobs")] TestableGameObject obj,
 			ICalfMob cowMapEntity,
 			IUnityEventService eventService,
 			IEntityMovementInterpolator movementInterpolator,

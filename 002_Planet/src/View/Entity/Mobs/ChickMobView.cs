@@ -1,4 +1,3 @@
-using DTO;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.View.Entity.Interpolation;
@@ -14,7 +13,7 @@ namespace Planet.View.Entity.Mobs
 	public class ChickMobView : ChickenMobView, IChickMobView
 	{
 		public ChickMobView(
-			[Module.Resource("Prefabs/Entity/Chick", Name = "Chick", ScenePath = "Entities/Mobs")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/Chick", Name = "Chick", ScenePath = "Entities/Mobs")] TestableGameObject obj,
 			IChickMob chickMapEntity,
 			IUnityEventService unityEventService,
 			IEntityMovementInterpolator movementInterpolator,

@@ -1,4 +1,3 @@
-using DTO;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.View.Entity.Interpolation;
@@ -14,7 +13,7 @@ namespace Planet.View.Entity.Mobs
 	public class LambMobView : SheepMobView, ILambMobView
 	{
 		public LambMobView(
-			[Module.Resource("Prefabs/Entity/Lamb", Name = "Lamb", ScenePath = "Entities/Mobs")] TestableGameObject obj,
+			[Zenjector.Module.Resource("Prefabs/Entity/Lamb", Name = "Lamb", ScenePath = "Entities/Mobs")] TestableGameObject obj,
 			ILambMob modelEntity,
 			IUnityEventService eventService,
 			IEntityMovementInterpolator movementInterpolator,

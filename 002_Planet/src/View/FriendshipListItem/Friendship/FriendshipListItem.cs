@@ -20,9 +20,9 @@ namespace Planet.View.FriendshipListItem.Friendship
     /// </summary>
     internal class FriendshipListItem : IconListItem, IFriendshipListItem
     {
-        public FriendshipListItem([Module.Resource("Prefabs/View/Friendship/FriendshipListItem")]TestableGameObject obj,
-                                     [Module.Resource("Fonts/TTF/Arial")] Font unityFont,
-                                     [Module.Resource("Fonts/MolotFont")]UIFont nguiFont, ILocalizationService localizationService)
+        public FriendshipListItem([Zenjector.Module.Resource("Prefabs/View/Friendship/FriendshipListItem")]TestableGameObject obj,
+                                     [Zenjector.Module.Resource("Fonts/TTF/Arial")] Font unityFont,
+                                     [Zenjector.Module.Resource("Fonts/MolotFont")]UIFont nguiFont, ILocalizationService localizationService)
             : base(obj, unityFont, nguiFont, localizationService)
         {
             _actionButton.Clicked += ActionButtonOnClicked;

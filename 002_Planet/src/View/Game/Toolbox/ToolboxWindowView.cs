@@ -2,7 +2,6 @@ using System;
 using Planet.Ads;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
-using Planet.View.Components;
 using Planet.View.Game.HotbarView;
 using Planet.View.UIRootInheritor;
 using UnityEngine;

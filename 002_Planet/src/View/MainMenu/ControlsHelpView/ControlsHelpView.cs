@@ -16,7 +16,7 @@ namespace Planet.View.MainMenu.ControlsHelpView
     /// </summary>
     public class ControlsHelpView : OffsettableView, IControlsHelpView
     {
-        public ControlsHelpView([Module.Resource("Prefabs/View/MainMenu/ControlsHelp", ScenePath = "UIRoot/MainMenu")] TestableGameObject obj, IUIRootInheritor uiRoot, ILocalizationService localizationService)
+        public ControlsHelpView([Zenjector.Module.Resource("Prefabs/View/MainMenu/ControlsHelp", ScenePath = "UIRoot/MainMenu")] TestableGameObject obj, IUIRootInheritor uiRoot, ILocalizationService localizationService)
             : base(obj, localizationService)
         {
             // Both the panel widget and the background are anchored to the UI root so they follow

@@ -13,7 +13,7 @@ using Zenjector.Module;
 
 namespace Planet.View.MainMenu.GDPRConsentWindow
 {
-    using LangResources = Enums.LangResources;
+    using LangResources = Planet.Enums.LangResources;
     using TestableGameObject = Zenjector.TestableGameObject;
 
     /// <summary>
@@ -22,6 +22,8 @@ namespace Planet.View.MainMenu.GDPRConsentWindow
     /// </summary>
     public class GDPRConsentWindowView : DialogWindowView, IGDPRConsentWindowView
     {
+        private const string ScenePath = "UIRoot/ModalWindowsPanel";
+
         /// <summary>
         /// {$GameName} is replaced with the application name in SetParameters.
         /// </summary>

@@ -22,7 +22,7 @@ using Zenjector.Module;
 
 namespace Planet.View.MainMenu.MainMenuView
 {
-    using MainMenu = Enums.LangResources.MainMenu;
+    using MainMenu = Planet.Enums.LangResources.MainMenu;
     using TestableGameObject = Zenjector.TestableGameObject;
 
     /// <summary>
@@ -31,6 +31,8 @@ namespace Planet.View.MainMenu.MainMenuView
     /// </summary>
     public class MainMenuView : OffsettableView, IMainMenuView
     {
+        protected const string ScenePath = "UIRoot/MainMenu";
+
         public event Action<MainMenuActionType> ButtonClicked;
 
         public event Action<string> LocalizationChanged;

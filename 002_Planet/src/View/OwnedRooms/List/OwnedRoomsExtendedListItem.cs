@@ -6,6 +6,8 @@ using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Shared.SpinnerView;
 using Zenjector;
+using Zenjector.Interface;
+using Zenjector.Impl;
 
 namespace Planet.View.OwnedRooms.List
 {
@@ -18,10 +20,10 @@ namespace Planet.View.OwnedRooms.List
         #region Constructor
 
         public OwnedRoomsExtendedListItem(
-            [Module.Resource("Prefabs/View/OwnedRooms/OwnedRoomsExtendedListItem")]
+            [Zenjector.Module.Resource("Prefabs/View/OwnedRooms/OwnedRoomsExtendedListItem")]
             TestableGameObject obj,
-            [Module.Resource("Fonts/TTF/Arial")] UnityEngine.Font unityFont,
-            [Module.Resource("Fonts/MolotFont")] UIFont nguiFont,
+            [Zenjector.Module.Resource("Fonts/TTF/Arial")] UnityEngine.Font unityFont,
+            [Zenjector.Module.Resource("Fonts/MolotFont")] UIFont nguiFont,
             ILocalizationService localizationService) : base(obj, unityFont, nguiFont, localizationService)
         {
             _editButton.Clicked += () => OnClicked(OwnedRoomsAction.Edit);

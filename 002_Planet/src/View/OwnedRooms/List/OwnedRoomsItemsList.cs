@@ -8,6 +8,7 @@ using Planet.View.Shared.SpinnerView;
 using UnityEngine;
 using Zenjector;
 using Zenjector.Impl;
+using protocol;
 
 namespace Planet.View.OwnedRooms.List
 {

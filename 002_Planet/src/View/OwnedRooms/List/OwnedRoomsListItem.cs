@@ -11,10 +11,10 @@ namespace Planet.View.OwnedRooms.List
         #region Constructor
 
         public OwnedRoomsListItem(
-            [Module.Resource("Prefabs/View/OwnedRooms/OwnedRoomsListItem")]
+            [Zenjector.Module.Resource("Prefabs/View/OwnedRooms/OwnedRoomsListItem")]
             TestableGameObject obj,
-            [Module.Resource("Fonts/TTF/Arial")] UnityEngine.Font unityFont,
-            [Module.Resource("Fonts/MolotFont")] UIFont nguiFont,
+            [Zenjector.Module.Resource("Fonts/TTF/Arial")] UnityEngine.Font unityFont,
+            [Zenjector.Module.Resource("Fonts/MolotFont")] UIFont nguiFont,
             ILocalizationService localizationService) : base(
             obj, unityFont, nguiFont, localizationService)
         {

@@ -322,12 +322,12 @@ namespace Planet.View.OwnedRooms.Partial
 
             switch (_currentRoom.join_privilege)
             {
-                case pMapPrivilege.MP_ONLY_OWNER:
+                case pMapPrivilege.OWNER:
                     _modifyDropDown.Update(itemName, _accessAndModifyDropDownItems[itemName]);
                     _modifyDropDown.Active = false;
                     return;
 
-                case pMapPrivilege.MP_VIP:
+                case pMapPrivilege.FRIENDS:
                     // This comparison relies on the order of the pMapPrivilege values running from
                     // narrower to wider access.
                     if (GetMapPrivilegeByEditAccessString(_modifyDropDown.Value) > _currentRoom.join_privilege)
@@ -338,7 +338,7 @@ namespace Planet.View.OwnedRooms.Partial
                     _modifyDropDown.GetItemByModel(EditAccess.All.ToString()).Disabled = true;
                     break;
 
-                case pMapPrivilege.MP_ALL:
+                case pMapPrivilege.ALL:
                     _modifyDropDown.GetItemByModel(EditAccess.All.ToString()).Disabled = false;
                     break;
                 default:

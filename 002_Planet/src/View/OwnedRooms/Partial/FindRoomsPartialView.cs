@@ -4,6 +4,7 @@ using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.OwnedRooms.List;
 using Zenjector;
+using Zenjector.Impl;
 
 namespace Planet.View.OwnedRooms.Partial
 {

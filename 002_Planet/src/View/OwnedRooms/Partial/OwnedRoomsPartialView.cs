@@ -4,6 +4,7 @@ using Planet.Model.View.OwnedRooms;
 using Planet.Service.Localization;
 using Planet.View.OwnedRooms.List;
 using Zenjector;
+using Zenjector.Impl;
 
 namespace Planet.View.OwnedRooms.Partial
 {

@@ -2,6 +2,7 @@ using System;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Zenjector;
+using Zenjector.Impl;
 
 namespace Planet.View.OwnedRooms.Partial
 {

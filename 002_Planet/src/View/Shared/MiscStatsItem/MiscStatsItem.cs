@@ -3,7 +3,6 @@ using Zenjector.Interface;
 using Zenjector.Impl;
 using Planet.Enums.View;
 using Zenjector.Module;
-using Planet.View.Game.Crafting;
 using Planet.View.Game.Shared;
 
 namespace Planet.View.Shared.MiscStatsItem

@@ -10,6 +10,7 @@ using Planet.Service.Skin;
 using Planet.Tools;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.MainMenu.Options.OptionsItem;
+using OptionsItem = Planet.View.MainMenu.Options.OptionsItem;
 using Planet.View.UIRootInheritor;
 using UnityEngine;
 using Zenjector;
@@ -129,7 +130,7 @@ namespace Planet.View.Shared.Options {
 		[ Specify( "Groups/Panel/ParentalControlGroup/Email", CreateIfMissing = true ) ]
 		private ValueOptionsItem _parentalControlEmail;
 
-		public OptionsView( [ Module.Resource( "Prefabs/View/Shared/Options", ScenePath = "UIRoot/Shared" ) ] TestableGameObject obj,
+		public OptionsView( [ Zenjector.Module.Resource( "Prefabs/View/Shared/Options", ScenePath = "UIRoot/Shared" ) ] TestableGameObject obj,
 				IOptions options, ISkinService skinService, IUIRootInheritor rootInheritor, ILocalizationService localizationService ) : base( obj, localizationService ) {
 
 			// Pushes the screen forward along Z, keeping it clear of other UI under the same root.

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Planet.Controller.Handler;
 using Planet.View.Entity;
 using Planet.View.Game.Shared;
 using Planet.Tools.Extensions;

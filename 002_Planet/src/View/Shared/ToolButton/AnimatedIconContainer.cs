@@ -8,6 +8,7 @@ using Zenjector.Impl;
 using Zenjector.Interface;
 using UnityEngine;
 using Zenjector.Module;
+using Zenjector;
 
 namespace Planet.View.Shared.ToolButton
 {

@@ -6,6 +6,7 @@ using Planet.Tools.NGUIExtensions;
 using Zenjector.Impl;
 using UnityEngine;
 using Zenjector.Module;
+using Zenjector;
 
 namespace Planet.View.Shared.ToolButton
 {

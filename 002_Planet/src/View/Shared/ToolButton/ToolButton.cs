@@ -259,6 +259,54 @@ namespace Planet.View.Shared.ToolButton
             _inventorySlot.SetIndex(index);
         }
 
+        /// <summary>
+        /// A tool button stands on its own; it is not part of another button.
+        /// </summary>
+        public IToolButton Parent
+        {
+            get { return null; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return Obj.Transform.Transform.gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return Obj.Transform.Transform; }
+        }
+
+        public void SetSelection(bool state)
+        {
+            Selected = state;
+        }
+
+        /// <summary>
+        /// Shows a picture instead of an item, with a text on the count label. With a locKey the
+        /// text is the term locKey of the language sheet named by text.
+        /// </summary>
+        public void Set(Sprite sprite, string text, string locKey = null)
+        {
+            Clear();
+            var flatIcon = Sprites[0];
+            flatIcon.enabled = sprite != null;
+            if (sprite != null)
+            {
+                flatIcon.mainTexture = sprite.texture;
+            }
+
+            SetCount(locKey == null ? text : LanguageWrapper.Get(locKey, text));
+        }
+
+        /// <summary>
+        /// The background sprite is named after the kind of slot.
+        /// </summary>
+        public void SetType(ToolButtonType type)
+        {
+            _backgroundSprite.spriteName = "ToolButton/" + type;
+        }
+
         public void Update(string name, InventorySlot inventorySlot, float alpha, bool processingPressedEvent)
         {
             Initialize(Obj.Transform.Parent, name, inventorySlot, alpha, null, processingPressedEvent);

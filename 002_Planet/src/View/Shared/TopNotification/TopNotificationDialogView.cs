@@ -7,6 +7,7 @@ using Planet.View.UIRootInheritor;
 using Zenjector.Impl;
 using UnityEngine;
 using Zenjector.Module;
+using Zenjector;
 
 namespace Planet.View.Shared.TopNotification
 {

@@ -96,7 +96,7 @@ namespace Planet.View.Store.StoreItem
             Enabled = false;
         }
 
-		public StoreItemView([Module.Resource("Prefabs/View/Store/StoreItem")] TestableGameObject obj, ILocalizationService localizationService) : base(obj)
+		public StoreItemView([Zenjector.Module.Resource("Prefabs/View/Store/StoreItem")] TestableGameObject obj, ILocalizationService localizationService) : base(obj)
         {
             UIEventListener.Get(_background.gameObject).onClick += ((@object) => BackgroundOnClick());
 

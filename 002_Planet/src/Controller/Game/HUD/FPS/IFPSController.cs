@@ -1,4 +1,5 @@
 using Zenjector.Interface;
+using Planet.Tools.NGUIExtensions;
 
 namespace Planet.Controller.Game.HUD.FPS
 {
@@ -7,9 +8,8 @@ namespace Planet.Controller.Game.HUD.FPS
 	/// </summary>
 	public interface IFPSController : IViewController, IReleasable
 	{
-		/// <summary>
-		/// Shows the FPS counter.
-		/// </summary>
-		void Show();
+		UISprite Widget { get; }
+
+		void SetAnchor(AnchorAdvanced anchorAdvanced);
 	}
 }

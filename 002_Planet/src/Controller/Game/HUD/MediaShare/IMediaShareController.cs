@@ -1,5 +1,6 @@
 using Planet.View.Game.HUD.MediaShare;
 using Zenjector.Interface;
+using System;
 
 namespace Planet.Controller.Game.HUD.MediaShare
 {
@@ -7,12 +8,12 @@ namespace Planet.Controller.Game.HUD.MediaShare
 	/// Video recording flow. User actions on the view come back through MediaShareActionPerformed,
 	/// and ShowRecordedVideo takes the recorded file path.
 	/// </summary>
-	public interface IMediaShareController : IReleasable
+	public interface IMediaShareController : IReleasable, IWidgetController
 	{
 		/// <summary>
 		/// Occurs when action on MediaShareView performed
 		/// </summary>
-		event System.Action<MediaShareAction> MediaShareActionPerformed;
+		event Action<MediaShareAction> ActionPerformed;
 
 		/// <summary>
 		/// Sets the state of recording mode.
@@ -22,10 +23,13 @@ namespace Planet.Controller.Game.HUD.MediaShare
 		/// Resets the video recording.
 		/// </summary>
 		void ResetVideoRecording();
+
+		void Disable();
+		void SetOffset(bool enable);
 		/// <summary>
-		/// Shows the screen after recording finished.
+		/// Overload that anchors to a transform instead of an NGUI anchor.
 		/// </summary>
-		/// <returns>The recorded video screen.</returns>
-		void ShowRecordedVideo(string filePath);
+		void SetAnchor(UnityEngine.Transform cachedTransform);
+		void StopRecording();
 	}
 }

@@ -12,7 +12,6 @@ using Planet.View.Game.HUD.Location;
 using Planet.View.Game.HUD.TopButtons;
 using Planet.View.UIRootInheritor;
 using Zenjector.Interface;
-using Zenjector.Wrapper;
 using Object = UnityEngine.Object;
 
 namespace Planet.Controller.Game.HUD.Module

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using League.Services.Delayed;
 using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Model.Craft;

@@ -1,6 +1,3 @@
-using Planet.Controller.ExposedControllers;
-using Planet.Controller.Helpers.HotbarHelper;
-using Planet.Controller.PrimaryStates;
 using Planet.Model.Inventory;
 using Planet.Model.StateMachine;
 using Planet.View;

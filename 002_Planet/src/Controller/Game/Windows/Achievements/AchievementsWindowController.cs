@@ -150,9 +150,9 @@ namespace Planet.Controller.Game.Windows.Achievements
             {
                 foreach (var achievement in group.Achievements)
                 {
-                    completedAchievementsCount += achievement.State == pTaskState.COMPLETE ? 1 : 0;
+                    completedAchievementsCount += achievement.State == pTaskState.DONE ? 1 : 0;
                     // Only completed achievements count toward the coins total.
-                    gatherCoins += achievement.State == pTaskState.COMPLETE ? achievement.CoinsReward : 0;
+                    gatherCoins += achievement.State == pTaskState.DONE ? achievement.CoinsReward : 0;
                     achievementsCount++;
                 }
             }
@@ -179,7 +179,7 @@ namespace Planet.Controller.Game.Windows.Achievements
                 // The localization key is the camel-cased group key plus "Group", in the
                 // Achievements section.
                 var configGroupName = LanguageWrapper.Get($"{pair.Key.ToCamelCase()}Group", "Achievements");
-                var isLockedFirst = pair.Value.Locked == pTaskState.COMPLETE;
+                var isLockedFirst = pair.Value.Locked == pTaskState.DONE;
                 
                 listItem.Initialize(
                     _view.GroupItemsParent,

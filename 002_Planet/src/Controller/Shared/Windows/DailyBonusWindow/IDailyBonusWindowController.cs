@@ -7,15 +7,16 @@ namespace Planet.Controller.Shared.Windows.DailyBonusWindow
 	/// <summary>
 	/// Manages daily bonus window.
 	/// </summary>
-	public interface IDailyBonusWindowController : IModalViewController, IReleasable
+	public interface IDailyBonusWindowController : IModalBaseViewController, IReleasable
 	{
 		/// <summary>
-		/// Item details keyed by int, passed with the bonus data.
+		/// Call before Show so the bonus items are known.
 		/// </summary>
-		void SetData(pDailyBonus dailyBonus, Dictionary<int,pItem> items);
-
-		void UpdateView();
-
-		void DestroyParticleEffects();
+		void SetShopData(List<pShopItem> bonusItems);
+		/// <summary>
+		/// forceShow defaults to true.
+		/// </summary>
+		void Show(bool forceShow = true);
+		void Update();
 	}
 }

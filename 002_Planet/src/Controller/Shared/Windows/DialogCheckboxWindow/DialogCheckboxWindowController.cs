@@ -2,7 +2,7 @@ using System;
 using Planet.Model.Options;
 using Planet.View;
 using Planet.View.Shared.Windows.DialogCheckboxWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Controller.Shared.AdsTools;
 

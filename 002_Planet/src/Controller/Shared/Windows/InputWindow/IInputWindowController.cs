@@ -2,54 +2,34 @@ using Planet.Enums;
 using System;
 using System.Text.RegularExpressions;
 using Zenjector.Interface;
+using System.Collections.Generic;
+using Planet.Enums.View;
 
 namespace Planet.Controller.Shared.Windows.InputWindow
 {
 	/// <summary>
 	/// Input window controller.
 	/// </summary>
-	public interface IInputWindowController : IModalViewController
+	public interface IInputWindowController : IModalBaseViewController
 	{
 		/// <summary>
 		/// Occurs when input window closed.
 		/// </summary>
-		event Action Closed;
-		/// <summary>
-		/// Occurs when input window canceled.
-		/// </summary>
-		event Action Canceled;
-		/// <summary>
-		/// Occurs when apply button clicked.
-		/// </summary>
-		event Action<string> Applied;
-		/// <summary>
-		/// Occurs when input text changed.
-		/// </summary>
-		event Action<Func<string, string>> TextChanging;
-		/// <summary>
-		/// Occurs when input field selected.
-		/// </summary>
-		event Action Selected;
+		event Action<WindowButtonType, string> Closed;
 
+		void ShowAverageFPSIntervalInput();
+		void ShowChunkTitleInputDialog(string currentName);
+		void ShowDevelopPasswordDialog();
+		void ShowInviteFriendInput(string inviterNickname);
+		void ShowNewEmailInput();
 		/// <summary>
-		/// Gets or sets the input text.
+		/// maxChars limits the nickname length; suggestedNicknames may be null.
 		/// </summary>
-		string InputText { set;get;}
-
+		void ShowNicknameInput(string nickname, int maxChars, List<string> suggestedNicknames = null, bool showMessage = true);
+		void ShowParentalPasswordInput();
 		/// <summary>
-		/// TextChanging hands listeners a Func&lt;string, string&gt; rather than the text itself.
+		/// The email is shown in the window.
 		/// </summary>
-		void Show();
-		void SetTitleText(string value);
-		void SetDescriptionText(string value);
-		void SetApplyButtonText(string value);
-		void SetCancelButtonText(string value);
-
-		void SetRegularExpression(Regex regex);
-		/// <summary>
-		/// Length bounds are given as min and max. The allowed pattern is set separately through
-		/// SetRegularExpression.
-		/// </summary>
-		void SetLengthRange(int min, int max);
+		void ShowSendConfirmationCodeAgain(string parentalControlEmail);
 	}
 }

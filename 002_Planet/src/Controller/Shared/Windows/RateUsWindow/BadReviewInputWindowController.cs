@@ -1,6 +1,6 @@
 using Planet.Controller.MultipleInputWindow;
 using Planet.Controller.Shared.AdsTools;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.View.Windows;
 using Planet.Service.Tools;
 using Planet.View;
@@ -10,14 +10,6 @@ using LangWindows = Planet.Enums.LangResources.Windows;
 
 namespace Planet.Controller.Shared.Windows.RateUsWindow
 {
-    #region Interface
-
-    public interface IBadReviewInputWindowController : IMultipleInputWindowController
-    {
-    }
-
-    #endregion
-
     #region Class
 
     /// <summary>

@@ -1,21 +1,12 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.MessageWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Tools;
 using Planet.View;
 using Planet.View.Shared.Windows.MessageWindow;
 
 namespace Planet.Controller.Shared.Windows.RateUsWindow
 {
-    #region Interface
-
-    public interface IFancyMessageWindowController : IMessageWindowController
-    {
-        
-    }
-
-    #endregion
-
     #region Class
 
     /// <summary>

@@ -1,20 +1,12 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.DialogWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.View;
 using Planet.View.Shared.Windows.DialogWindow;
 using LangWindows = Planet.Enums.LangResources.Windows;
 
 namespace Planet.Controller.Shared.Windows.RateUsWindow
 {
-    #region Interface
-
-    public interface IGoodReviewDialogWindowController : IDialogWindowController
-    {
-    }
-
-    #endregion
-
     #region Class
 
     /// <summary>

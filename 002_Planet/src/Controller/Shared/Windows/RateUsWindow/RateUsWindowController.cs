@@ -7,15 +7,6 @@ using System;
 
 namespace Planet.Controller.Shared.Windows.RateUsWindow
 {
-    #region Interface
-
-    public interface IRateUsWindowController : IDialogWindowController
-    {
-        event Action<WindowButtonType, int> Closed;
-    }
-
-    #endregion
-
     #region Class
 
     /// <summary>

@@ -1,14 +1,16 @@
 using Zenjector.Interface;
+using Planet.Controller.Shared.Windows.InputWindow;
 namespace Planet.Controller.Shared.Windows.ReportProblemWindow
 {
     /// <summary>
     /// Controller of "Report a problem" window
     /// </summary>
-    public interface IReportProblemWindowController : IViewController, IReleasable
+    public interface IReportProblemWindowController : IViewController, IReleasable, IInputWindowController
     {
         /// <summary>
-        /// The flag tells the window whether chunk renting is present.
+        /// initialEmail is shown already filled in; null leaves the field empty.
         /// </summary>
-        void Show(bool isChunkRentingPresent);
+        void ShowProblemReport(string initialEmail = null);
+        void ShowUpdateProblem(string initialEmail = null);
     }
 }

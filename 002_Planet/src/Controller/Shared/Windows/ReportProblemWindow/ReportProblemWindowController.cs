@@ -1,7 +1,7 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.InputWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Model.View.Windows;
 using Planet.Service.ModalWindowsService;
@@ -14,14 +14,6 @@ using LangWindows = Planet.Enums.LangResources.Windows;
 
 namespace Planet.Controller.Shared.Windows.ReportProblemWindow
 {
-    #region Interface
-
-    public interface IReportProblemWindowController : IInputWindowController
-    {
-    }
-
-    #endregion
-
     #region Class
 
     /// <summary>

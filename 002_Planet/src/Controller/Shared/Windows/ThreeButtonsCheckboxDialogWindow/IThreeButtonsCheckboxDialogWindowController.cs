@@ -17,9 +17,6 @@ namespace Planet.Controller.Shared.Windows.ThreeButtonsCheckboxDialogWindow
         /// </summary>
         event Action<WindowButtonType, bool> Closed;
 
-        /// <summary>
-        /// Shows window with specified title, message, text on check box, text on buttons. Specifies visibility of apply button
-        /// </summary>
-        void Show(string title, string description, string checkBoxText, string appluButtonText, string cancelButtonText, string skipButtonText, bool isApplyButtonActive);
+        void ShowSpawnZoneRestrictionDialog();
     }
 }

@@ -1,13 +1,14 @@
 using System;
 using Planet.Enums.View;
 using Zenjector.Interface;
+using Planet.Controller.Shared.Windows.DialogWindow;
 
 namespace Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow
 {
     /// <summary>
     /// Controller of dialog window with three buttons
     /// </summary>
-    public interface IThreeButtonsDialogWindowController : IModalViewController
+    public interface IThreeButtonsDialogWindowController : IDialogWindowController
     {
         /// <summary>
         /// Raised when any of buttons pressed.
@@ -16,8 +17,13 @@ namespace Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow
         event Action<WindowButtonType> Closed;
 
         /// <summary>
-        /// Shows window with specified title, message, text on buttons. Specifies visibility of apply button
+        /// Gives the look radius used at start and the final look radius.
         /// </summary>
-        void Show(string title, string description, string appluButtonText, string cancelButtonText, string skipButtonText, bool isApplyButtonActive);
+        void ShowApplicationCrashedLastTimeDialog(int startLookRadius, int finalLookRadius);
+        void ShowChangeInSpawnZoneWithRentableChunksAvailableDialog(bool isRentAvailable);
+        /// <summary>
+        /// Shown when the connection to the server is lost.
+        /// </summary>
+        void ShowLostConnectionDialog();
     }
 }

@@ -7,7 +7,6 @@ using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.Map;
 using Planet.Model.Singleplayer.TileEntity;
-using Planet.Network.Event;
 using Planet.Service.Network;
 using Planet.Service.SinglePlayer;
 using Planet.Tools;

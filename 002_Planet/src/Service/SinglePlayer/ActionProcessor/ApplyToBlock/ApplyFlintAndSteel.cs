@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Experimental.Helpers.Math;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;

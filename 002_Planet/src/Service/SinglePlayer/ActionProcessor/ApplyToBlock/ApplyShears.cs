@@ -8,6 +8,7 @@ using Planet.Service.Network;
 using Planet.Service.SinglePlayer;
 using Planet.Tools;
 using Planet.Tools.Map;
+using protocol;
 
 namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
 {

@@ -129,7 +129,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             {
                 int blockX = random.Next(14) + 1;
                 int blockZ = random.Next(14) + 1;
-                int height = random.Next(Map.Map.MaxBlockY - 8) + 8;
+                int height = random.Next(Model.Map.Map.MaxBlockY - 8) + 8;
                 _sandGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, random, blockX, height, blockZ,
                     blockDataFactory);
             }
@@ -138,21 +138,21 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             {
                 int blockX = random.Next(14) + 1;
                 int blockZ = random.Next(14) + 1;
-                int height = random.Next(Map.Map.MaxBlockY - 8) + 8;
+                int height = random.Next(Model.Map.Map.MaxBlockY - 8) + 8;
                 _clayGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, random, blockX, height, blockZ,
                     blockDataFactory);
             }
 
             if (_biome.BiomeId != 2 && random.Next(4) == 0)
             {
-                int height = random.Next(Map.Map.MaxBlockY - 2) + 1;
+                int height = random.Next(Model.Map.Map.MaxBlockY - 2) + 1;
                 _waterLakesGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, random, 0, height, 0,
                     blockDataFactory);
             }
 
             if (random.Next(8) == 0)
             {
-                int height = random.Next(Map.Map.MaxBlockY - 2) + 1;
+                int height = random.Next(Model.Map.Map.MaxBlockY - 2) + 1;
                 if (height < 127 / 2 && random.Next(10) == 0)
                 {
                     _lavaLakesGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, random, 0, height, 0,
@@ -193,7 +193,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             {
                 int blockX = random.Next(14) + 1;
                 int blockZ = random.Next(14) + 1;
-                int height = random.Next(Map.Map.MaxBlockY - 8) + 8;
+                int height = random.Next(Model.Map.Map.MaxBlockY - 8) + 8;
                 int y = -1;
                 try
                 {
@@ -213,7 +213,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             {
                 int blockX = random.Next(14) + 1;
                 int blockZ = random.Next(14) + 1;
-                int height = random.Next(random.Next(random.Next(Map.Map.MaxBlockY - 16) + 8) + 8);
+                int height = random.Next(random.Next(random.Next(Model.Map.Map.MaxBlockY - 16) + 8) + 8);
                 _waterLiquidGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, random, blockX, height, blockZ,
                     blockDataFactory);
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Planet.Enums;
+using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer;
 using Planet.Service.Singleplayer.ChunkContent.Generator;

@@ -3,7 +3,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
     using System.Collections.Generic;
     using Enums;
     using Model.Map.Block;
-    using Tools.Map;
+    using Planet.Tools.Map;
     using Biome;
 
     public class MegaPineTreeDecorator : MegaTreeDecorator

@@ -5,7 +5,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
     using System.Linq;
     using Biome;
     using Model.Map.Block;
-    using Tools.Map;
+    using Planet.Tools.Map;
 
     /// <summary>
     /// Base for 2x2-trunk trees that adds an edge margin so the canopy stays inside the chunk.

@@ -69,7 +69,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
                             continue;
                         }
 
-                        if (y > Map.Map.MaxBlockY - 1)
+                        if (y > Model.Map.Map.MaxBlockY - 1)
                         {
                             continue;
                         }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Planet.Scripts.Enums;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
 using Planet.Service.SinglePlayer.ChunkContent.Layer;
-using Planet.Tools.Extensions.EnumExtensions;
+using static Planet.Tools.Extensions.EnumExtensions;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Layer
 {
@@ -186,7 +186,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Layer
             {
                 return true;
             }
-            if (biomeIDA != 38 && biomeIDA == 39)
+            if (biomeIDA != 38 && biomeIDA != 39)
             {
                 IBiomeGenBase baseBiome = _biomeLibrary.BiomesList[biomeIDA];
                 var mutatedBiome = _biomeLibrary.BiomesList[biomeIDB];

@@ -1,5 +1,4 @@
 using System;
-using Planet.View.Shared.Joystick;
 using UnityEngine;
 using Zenjector.Interface;
 

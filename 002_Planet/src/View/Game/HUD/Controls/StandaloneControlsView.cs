@@ -14,7 +14,7 @@ namespace Planet.View.Game.HUD.Controls
 	/// <summary>
 	/// Controls for desktop.
 	/// </summary>
-	public class StandaloneControlsView : Shared.View, IControlsView
+	public class StandaloneControlsView : Planet.View.View, IControlsView
 	{
 		/// <summary>
 		/// Base anchors so repeated SetOffset calls do not add up.

@@ -9,7 +9,6 @@ namespace Planet.View.Game.HUD.Controls
 	using Zenjector.Module;
 	using Zenjector.Impl;
 	using Zenjector.Interface;
-	using Zenjector.Usage;
 	using Ads;
 	using Service.Localization;
 

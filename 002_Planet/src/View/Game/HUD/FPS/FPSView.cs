@@ -12,7 +12,7 @@ namespace Planet.View.Game.HUD.FPS
 	/// <summary>
 	/// Shows an averaged frame rate, refreshed about once per second.
 	/// </summary>
-	public class FPSView : Shared.View, IFPSView
+	public class FPSView : Planet.View.View, IFPSView
 	{
 		private float _accum;
 		private float _fps;
@@ -60,16 +60,21 @@ namespace Planet.View.Game.HUD.FPS
 
 			_lastTime = Time.time;
 
-			// Below 10 is red, below 29.9 yellow, otherwise white.
-			_fpsLabel.color = _fps < 10 ? Color.red :
-				_fps < 29.9 ? Color.yellow : Color.white;
-
-			_fpsLabel.text = String.Format("FPS: {0:0}", _fps);
-			_fpsLabel.fontSize = 26;
-			_fpsLabel.overflowMethod = UILabel.Overflow.ResizeFreely;
+			UpdateText(_fps);
 
 			_accum = 0;
 			_frames = 0;
+		}
+
+		public void UpdateText(float fps)
+		{
+			// Below 10 is red, below 29.9 yellow, otherwise white.
+			_fpsLabel.color = fps < 10 ? Color.red :
+				fps < 29.9 ? Color.yellow : Color.white;
+
+			_fpsLabel.text = String.Format("FPS: {0:0}", fps);
+			_fpsLabel.fontSize = 26;
+			_fpsLabel.overflowMethod = UILabel.Overflow.ResizeFreely;
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Planet.View.Game.HUD.MapWindow
 	/// View side of the map window. The same pVisit stamps and entity arrays pass through from
 	/// IMapWindowController.
 	/// </summary>
-	public interface IMapWindow : IInputWindow
+	public interface IMapWindow : Planet.View.Shared.Windows.InputWindow.IInputWindowView
 	{
 		void CenterOnEntity(IMapEntityData entityData);
 		/// <summary>

@@ -10,7 +10,6 @@ namespace Planet.View.Game.HUD.MediaShare
     using Zenjector.Module;
     using Zenjector.Impl;
     using Zenjector.Interface;
-    using Zenjector.Usage;
     using Service.Localization;
 
     /// <summary>
@@ -187,6 +186,15 @@ namespace Planet.View.Game.HUD.MediaShare
 			}
 
 			StopBlinkingButton();
+		}
+
+		/// <summary>
+		/// A finished recording puts the action button back to Rec, ready for the next recording.
+		/// </summary>
+		public void UpdateRecordedVideo()
+		{
+			StopBlinkingButton();
+			ResetVideoRecording();
 		}
 
 		public override IList<IReleasable> Release()

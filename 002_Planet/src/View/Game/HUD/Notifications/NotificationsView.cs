@@ -12,7 +12,7 @@ namespace Planet.View.Game.HUD.Notifications
 	/// <summary>
 	/// Shows a scaling center message and a top message that can fade out after a delay.
 	/// </summary>
-	public class NotificationsView : Shared.View, INotificationsView
+	public class NotificationsView : Planet.View.View, INotificationsView
 	{
 		private readonly Color _topLabelOriginalColor;
 

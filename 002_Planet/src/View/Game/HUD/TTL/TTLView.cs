@@ -2,10 +2,10 @@ namespace Planet.View.Game.HUD.TTL
 {
 	using System;
 	using System.Collections.Generic;
-	using Enums.View;
+	using Planet.Enums.View;
 	using Service.Localization;
-	using Shared.DropDown;
-	using Shared.DropDown.DropDownItem;
+	using Planet.View.Shared.DropDown;
+	using Planet.View.Shared.DropDown.DropDownItem;
 	using Tools.NGUIExtensions;
 	using UnityEngine;
 	using Zenjector;

@@ -6,7 +6,6 @@ using Planet.Game.Toolbox.InventoryWindowView;
 using Planet.Model.Map.Item;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
-using Planet.View.Components;
 using Planet.View.Factory;
 using Planet.View.Game.HotbarView;
 using Planet.View.UIRootInheritor;

@@ -82,13 +82,13 @@ namespace Planet.View.Game.Windows.Achievements
 
             // The count badge appears only for a target above 1 and only when the achievement is
             // not locked.
-            _count.gameObject.SetActive(achievement.RequiredProgress > 1 && achievement.State != pTaskState.stInactive);
+            _count.gameObject.SetActive(achievement.RequiredProgress > 1 && achievement.State != pTaskState.LOCKED);
             if (_count.gameObject.activeSelf)
                 _count.text = achievement.RequiredProgress.ToString();
 
             _spriteBackground.spriteName = GetSpriteNameByType(achievement.Type);
             // A locked achievement hides its item icon and shows only the lock sprite.
-            if (achievement.State == pTaskState.stInactive)
+            if (achievement.State == pTaskState.LOCKED)
             {
                 _toolIcon.Clear();
                 _sprite.enabled = true;
@@ -137,17 +137,17 @@ namespace Planet.View.Game.Windows.Achievements
         {
             switch (type)
             {
-                case pTaskType.ttCraft: return "CarpenterBackground";
-                case pTaskType.ttKill: return "WarriorBackground";
-                case pTaskType.ttFarmer: return "FarmerBackground";
-                case pTaskType.ttBlockPlaced: return "DiggerBackground";
-                case pTaskType.ttFeature: return "NewbieBackground";
-                case pTaskType.ttGreenery: return "TasterBackground";
-                case pTaskType.ttSurvive: return "WizardBackground";
-                case pTaskType.ttMineMany:
-                case pTaskType.ttScratch:
-                case pTaskType.ttMineRegion:
-                case pTaskType.ttMineDepth: return "MinerBackground";
+                case pTaskType.CRAFT: return "CarpenterBackground";
+                case pTaskType.KILL: return "WarriorBackground";
+                case pTaskType.FARMER: return "FarmerBackground";
+                case pTaskType.BLOCK_PLACED: return "DiggerBackground";
+                case pTaskType.FEATURE: return "NewbieBackground";
+                case pTaskType.CONSUME: return "TasterBackground";
+                case pTaskType.SURVIVE: return "WizardBackground";
+                case pTaskType.DIG:
+                case pTaskType.SCRATCH:
+                case pTaskType.MINE_REGION:
+                case pTaskType.MINE_DEPTH: return "MinerBackground";
                 // Any task type not listed throws, so a new pTaskType needs a case here and in
                 // AchievementListItem.
                 default: throw new ArgumentOutOfRangeException(nameof(type), type, null);

@@ -52,7 +52,7 @@ namespace Planet.View.Game.Windows.Achievements
             string text,
             bool completed,
             object value,
-            Enums.View.FontType fontType,
+            Planet.Enums.View.FontType fontType,
             UIScrollView uiScrollView,
             int itemsWidth = int.MinValue)
         {
@@ -60,7 +60,7 @@ namespace Planet.View.Game.Windows.Achievements
             Label.text = name;
             // value must be a Couple of group name and state, otherwise the cast throws. The icon
             // shows for a locked or completed group.
-            LockState.enabled = ((Couple<string, pTaskState>) value).Second == pTaskState.stInactive || completed;
+            LockState.enabled = ((Couple<string, pTaskState>) value).Second == pTaskState.LOCKED || completed;
             LockState.spriteName = completed ? "CheckComplete" : "LockLeftPanel";
             // Only a locked, unfinished group stays white; open and completed groups are tinted
             // green.

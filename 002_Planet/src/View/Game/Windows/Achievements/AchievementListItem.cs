@@ -58,29 +58,29 @@ namespace Planet.View.Game.Windows.Achievements
         }
 
 
-        public override void Initialize(ITransform parent, string name, string text, object value, Enums.View.FontType fontType, UIScrollView uiScrollView, int itemsWidth = int.MinValue)
+        public override void Initialize(ITransform parent, string name, string text, object value, Planet.Enums.View.FontType fontType, UIScrollView uiScrollView, int itemsWidth = int.MinValue)
         {
             // value must be an IAchievement; the cast throws otherwise.
             var data = (IAchievement)value;
             base.Initialize(parent, name, text, value, fontType, uiScrollView, itemsWidth);
-            _state.spriteName = data.State == pTaskState.stCompleted
+            _state.spriteName = data.State == pTaskState.DONE
                              ? "CheckComplete"
-                             : data.State == pTaskState.stActive
+                             : data.State == pTaskState.ACTIVE
                                  ? "CheckActive"
                                  : "LockAll";
             // A locked row shows no state mark; its lock shows through the icon background
             // instead.
-            _state.enabled = (data.State != pTaskState.stInactive);
-            _count.gameObject.SetActive(data.RequiredProgress > 1 && data.State != pTaskState.stInactive);
+            _state.enabled = (data.State != pTaskState.LOCKED);
+            _count.gameObject.SetActive(data.RequiredProgress > 1 && data.State != pTaskState.LOCKED);
             if (_count.gameObject.activeSelf)
                 _count.text = data.RequiredProgress.ToString();
 
             // Locked rows show a lock background whatever their task type.
-            _iconBackground.spriteName = data.State == pTaskState.stInactive ? "LockFocus" : GetSpriteNameByType(data.Type);
+            _iconBackground.spriteName = data.State == pTaskState.LOCKED ? "LockFocus" : GetSpriteNameByType(data.Type);
             _coins.text = data.CoinsReward.ToString();
             if (data.Item != null)
             {
-                if (data.State != pTaskState.stInactive)
+                if (data.State != pTaskState.LOCKED)
                 {
                     _toolIcon.Enabled = true;
                     _toolIcon.Initialize(_itemStackFactory.CreateItemStack(data.Item.type, 1, data.Item.metadata, data.Item.rgb));
@@ -98,7 +98,7 @@ namespace Planet.View.Game.Windows.Achievements
                 // _icon in whatever state it was left.
                 _toolIcon.Enabled = true;
                 _toolIcon.Clear();
-                if (data.State != pTaskState.stInactive)
+                if (data.State != pTaskState.LOCKED)
                 {
                     _icon.enabled = true;
                     _icon.spriteName = $"{char.ToUpper(data.ParentId.First())}{data.ParentId.Substring(1)}/{data.Id}";
@@ -107,7 +107,7 @@ namespace Planet.View.Game.Windows.Achievements
 
             // With a target of zero or a locked row the text is hidden; otherwise it reads as
             // "3/10".
-            if (data.RequiredProgress == 0 || data.State == pTaskState.stInactive)
+            if (data.RequiredProgress == 0 || data.State == pTaskState.LOCKED)
             {
                 _progress.enabled = false;
                 return;
@@ -133,17 +133,17 @@ namespace Planet.View.Game.Windows.Achievements
         {
             switch (type)
             {
-                case pTaskType.ttCraft: return "CarpenterBackground";
-                case pTaskType.ttKill: return "WarriorBackground";
-                case pTaskType.ttFarmer: return "FarmerBackground";
-                case pTaskType.ttBlockPlaced: return "DiggerBackground";
-                case pTaskType.ttFeature: return "NewbieBackground";
-                case pTaskType.ttGreenery: return "TasterBackground";
-                case pTaskType.ttSurvive: return "WizardBackground";
-                case pTaskType.ttMineMany:
-                case pTaskType.ttScratch:
-                case pTaskType.ttMineRegion:
-                case pTaskType.ttMineDepth: return "MinerBackground";
+                case pTaskType.CRAFT: return "CarpenterBackground";
+                case pTaskType.KILL: return "WarriorBackground";
+                case pTaskType.FARMER: return "FarmerBackground";
+                case pTaskType.BLOCK_PLACED: return "DiggerBackground";
+                case pTaskType.FEATURE: return "NewbieBackground";
+                case pTaskType.CONSUME: return "TasterBackground";
+                case pTaskType.SURVIVE: return "WizardBackground";
+                case pTaskType.DIG:
+                case pTaskType.SCRATCH:
+                case pTaskType.MINE_REGION:
+                case pTaskType.MINE_DEPTH: return "MinerBackground";
                 default: throw new ArgumentOutOfRangeException(nameof(type), type, null);
             }
         }

@@ -15,6 +15,7 @@ using Zenjector;
 using Zenjector.Impl;
 using Zenjector.Module;
 using IView = Planet.View.IView;
+using Zenjector.Interface;
 
 namespace Planet.View.Game.Windows.RegionsMapWindowView
 {

@@ -17,6 +17,7 @@ using Zenjector;
 using Zenjector.Impl;
 using Zenjector.Module;
 using ArmorMaterialType = Planet.Model.Map.Item.Data.ArmorMaterial.ArmorMaterialType;
+using Zenjector.Interface;
 
 namespace Planet.View.Game.Windows.TeleportToPlayerWindow
 {

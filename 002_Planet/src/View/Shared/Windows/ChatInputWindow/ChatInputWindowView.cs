@@ -9,6 +9,7 @@ using Zenjector.Impl;
 using Zenjector.Interface;
 using UnityEngine;
 using Zenjector.Module;
+using Zenjector;
 
 namespace Planet.View.Shared.Windows.ChatInputWindow
 {

@@ -3,8 +3,6 @@ using Planet.Enums;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.Shared;
-using Planet.View.Tools;
-using Planet.View.Tools.TimeView;
 using UnityEngine;
 using Zenjector;
 using Zenjector.Impl;

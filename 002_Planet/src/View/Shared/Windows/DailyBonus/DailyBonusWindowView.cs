@@ -14,6 +14,7 @@ using Zenjector.Interface;
 using UnityEngine;
 using Zenjector.Module;
 using Component = UnityEngine.Component;
+using Zenjector;
 
 namespace Planet.View.Shared.Windows.DailyBonus
 {

@@ -1,5 +1,4 @@
 using System;
-using Planet.Controller.Shared.Windows.DailyBonus;
 using Planet.View.Shared.SpinnerView;
 using protocol;
 using System.Collections.Generic;

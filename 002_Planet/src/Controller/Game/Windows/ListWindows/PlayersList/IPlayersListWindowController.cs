@@ -3,27 +3,22 @@ using Planet.Controller.Shared.Windows.ListWindow;
 using Planet.Enums.View;
 using protocol;
 using Zenjector.Interface;
+using System.Collections.Generic;
+using Planet.Model.Network.Multiplayer;
 
 namespace Planet.Controller.Game.Windows.ListWindows.PlayersList
 {
-	public interface IPlayersListWindowController : IListWindowController<pPlayer>
+	public interface IPlayersListWindowController : IListWindowController<pPlayer>, IInteractableViewController
 	{
 		/// <summary>
 		/// Occurs when window closed.
+		/// Reports the button used and the chosen player.
 		/// </summary>
-		event Action<WindowButtonType> Closed;
+		event Action<WindowButtonType, EnemyInfo> Closed;
 
-		/// <summary>
-		/// Untyped, so callers must cast it.
-		/// </summary>
-		object PassedData {get;}
-		/// <summary>
-		/// Write-only. Sets the search input text.
-		/// </summary>
-		string SearchInputAnswer { set; }
-		/// <summary>
-		/// Sets the far player info.
-		/// </summary>
-		void SetFarPlayerInfosList(pPlayer[] farPlayerInfos);
+		event Action RequestPlayersList;
+
+		void SetFarPlayers(List<EnemyInfo> enemyList);
+		void Show();
 	}
 }

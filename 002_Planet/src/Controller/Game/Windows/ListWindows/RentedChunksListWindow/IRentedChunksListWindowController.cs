@@ -10,15 +10,14 @@ using Zenjector.Interface;
 
 namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
 {
-	public interface IRentedChunksListWindowController : IListWindowController<pRentedChunk>
+	public interface IRentedChunksListWindowController : IListWindowController<pRentedChunk>, IInteractableViewController
 	{
-		event Action ListUpdated;
-
-		void EnableEditButton(bool state);
-
 		/// <summary>
-		/// Takes IChunk items although the list is typed on pRentedChunk.
+		/// Closes with the action, the chunks, and int, long and string values whose meanings the
+		/// sender sets.
 		/// </summary>
-		void SetRentedChunks(IList<IChunk> result);
+		event Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string> Closed;
+
+		void Show(Vector2i referencePoint);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using Planet.Model.Network.Multiplayer;
 using Planet.Model.View.Game.Windows.ListWindows.PlayersListWindow;
-using Planet.View.Shared.Buttons;
 
 namespace Planet.View.Game.Windows.ListWindows.PlayersListWindowView
 {

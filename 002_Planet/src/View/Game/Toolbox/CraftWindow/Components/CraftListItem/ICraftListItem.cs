@@ -3,7 +3,6 @@ using Planet.Model.Craft;
 using Planet.Model.View.Game.Toolbox.CraftWindow;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared.ListItem;
-using Planet.View.Shared.Labels.ColorLabel;
 using Planet.View.Shared.ToolButton;
 using Zenjector.Interface;
 

@@ -3,7 +3,6 @@ using Planet.Enums.View;
 using Planet.Model.RentChunk;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared.ListItem;
-using Planet.View.Shared.Labels.ColorLabel;
 using Planet.View.Shared.ToolButton;
 using Zenjector.Interface;
 

@@ -1,0 +1,9 @@
+namespace Zenjector.Interface
+{
+	public interface ILazySpecify<T>
+	{
+		bool HasValue { get; }
+
+		T Value { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Planet.Controller.Game.Toolbox.BrewingWindow
+{
+    /// <summary>
+    /// Brewing stand window.
+    /// </summary>
+    public interface IBrewingWindowController : ITileEntityWindowController
+    {
+    }
+}

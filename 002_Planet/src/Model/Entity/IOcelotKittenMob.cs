@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+	/// <summary>
+	/// An ocelot kitten: the young of an ocelot, tamable like it.
+	/// </summary>
+	public interface IOcelotKittenMob : ITamableMobEntity, IBreedableMobEntity, IMobEntity, ILivingMapEntity, IMapEntity, IEntity
+	{
+	}
+}

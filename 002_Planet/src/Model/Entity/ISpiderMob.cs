@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+	/// <summary>
+	/// A spider, as the views see it.
+	/// </summary>
+	public interface ISpiderMob : IMobEntity, ILivingMapEntity, IMapEntity, IEntity
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of arrow views
+    /// </summary>
+    public interface IArrowEntityView : IProjectileEntityView
+    {
+    }
+}

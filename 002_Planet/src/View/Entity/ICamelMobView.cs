@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of camel views
+    /// </summary>
+    public interface ICamelMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of chicken views
+    /// </summary>
+    public interface IChickenMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of cow views
+    /// </summary>
+    public interface ICowMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of creeper views
+    /// </summary>
+    public interface ICreeperMobView : IMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of thrown egg views
+    /// </summary>
+    public interface IEggEntityView : IThrowableEntityView
+    {
+    }
+}

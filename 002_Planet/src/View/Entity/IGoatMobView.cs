@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of goat views
+    /// </summary>
+    public interface IGoatMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of goatling views
+    /// </summary>
+    public interface IGoatlingMobView : IGoatMobView
+    {
+    }
+}

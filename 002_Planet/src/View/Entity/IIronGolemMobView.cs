@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of iron golem views
+    /// </summary>
+    public interface IIronGolemMobView : ITamableMobEntityView
+    {
+    }
+}

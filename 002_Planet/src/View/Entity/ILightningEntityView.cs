@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of lightning bolt views
+    /// </summary>
+    public interface ILightningEntityView : IMapEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of magma cube views
+    /// </summary>
+    public interface IMagmaCubeMobView : ISlimeMobView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of ocelot kitten views
+    /// </summary>
+    public interface IOcelotKittenMobView : IOcelotMobView
+    {
+    }
+}

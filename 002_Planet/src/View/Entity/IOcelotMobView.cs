@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of ocelot views
+    /// </summary>
+    public interface IOcelotMobView : ITamableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of ostrich views
+    /// </summary>
+    public interface IOstrichMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of pig views
+    /// </summary>
+    public interface IPigMobView : IBreedableMobEntityView
+    {
+    }
+}

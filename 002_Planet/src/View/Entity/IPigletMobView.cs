@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of piglet views
+    /// </summary>
+    public interface IPigletMobView : IPigMobView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of baby rabbit views
+    /// </summary>
+    public interface IRabbitChildMobView : IRabbitMobView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of rabbit views
+    /// </summary>
+    public interface IRabbitMobView : IBreedableMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of scorpion views
+    /// </summary>
+    public interface IScorpionMobView : IMobEntityView
+    {
+    }
+}

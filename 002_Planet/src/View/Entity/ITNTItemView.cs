@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of primed TNT views
+    /// </summary>
+    public interface ITNTItemView : IMapEntityView
+    {
+    }
+}

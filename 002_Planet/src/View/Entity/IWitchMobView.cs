@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of witch views
+    /// </summary>
+    public interface IWitchMobView : IArmedMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of wolfling views
+    /// </summary>
+    public interface IWolflingMobView : IWolfMobView
+    {
+    }
+}

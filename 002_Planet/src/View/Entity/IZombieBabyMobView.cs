@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of baby zombie views
+    /// </summary>
+    public interface IZombieBabyMobView : IZombieMobView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of zombie views
+    /// </summary>
+    public interface IZombieMobView : IArmoredMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Provides API of zombie pigman views
+    /// </summary>
+    public interface IZombiePigmanMobView : IArmoredMobEntityView
+    {
+    }
+}

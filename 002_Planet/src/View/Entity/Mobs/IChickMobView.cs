@@ -1,0 +1,9 @@
+namespace Planet.View.Entity.Mobs
+{
+    /// <summary>
+    /// Provides API of chick views
+    /// </summary>
+    public interface IChickMobView : IChickenMobView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.OwnedRooms.Partial
+{
+    /// <summary>
+    /// Tab of the rooms the player visited lately.
+    /// </summary>
+    public interface IRecentRoomsPartialView : IOwnedRoomsPartialView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Particle
+{
+    /// <summary>
+    /// Pooled effect: the flames and smoke of a lit furnace.
+    /// </summary>
+    public interface IFurnaceParticle : IParticle
+    {
+    }
+}

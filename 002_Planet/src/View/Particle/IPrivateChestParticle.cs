@@ -1,0 +1,9 @@
+namespace Planet.View.Particle
+{
+    /// <summary>
+    /// Pooled effect: the swirl around a private chest.
+    /// </summary>
+    public interface IPrivateChestParticle : IParticle
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+///     The project's button with an icon; it behaves as UIButtonAdv.
+/// </summary>
+public class UIIconButton : UIButtonAdv
+{
+}

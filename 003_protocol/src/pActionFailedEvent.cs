@@ -1,0 +1,32 @@
+#pragma warning disable CS1591, CS0612, CS3021, IDE1006
+namespace protocol
+{
+    /// <summary>
+    /// An action failed: the pMessage type of the action and the reason.
+    /// </summary>
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"pActionFailedEvent")]
+    public class pActionFailedEvent : global::ProtoBuf.IExtensible
+    {
+        private int _action_type;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"action_type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public int action_type
+        {
+            get { return _action_type; }
+            set { _action_type = value; }
+        }
+
+        private ActionError _error_code;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name = @"error_code", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public ActionError error_code
+        {
+            get { return _error_code; }
+            set { _error_code = value; }
+        }
+
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+}
+
+#pragma warning restore CS1591, CS0612, CS3021, IDE1006

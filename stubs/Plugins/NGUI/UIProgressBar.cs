@@ -1,0 +1,67 @@
+// Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1 (snapped to numberOfSteps when
+// set) that runs onChange whenever it changes; a scroll bar also knows its bar size and when a drag ends.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIProgressBar : UIWidgetContainer
+{
+    public delegate void OnDragFinished();
+
+    public static UIProgressBar current;
+
+    public OnDragFinished onDragFinished;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public int numberOfSteps;
+
+    [SerializeField] protected UIWidget mFG;
+    [SerializeField] protected UIWidget mBG;
+    [SerializeField] protected float mValue = 1f;
+
+    public UIWidget foregroundWidget
+    {
+        get => mFG;
+        set => mFG = value;
+    }
+
+    public UIWidget backgroundWidget
+    {
+        get => mBG;
+        set => mBG = value;
+    }
+
+    public float value
+    {
+        get
+        {
+            if (numberOfSteps > 1)
+                return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
+            return mValue;
+        }
+        set
+        {
+            var before = this.value;
+            mValue = Mathf.Clamp01(value);
+            if (before == this.value)
+                return;
+            var previous = current;
+            current = this;
+            EventDelegate.Execute(onChange);
+            current = previous;
+        }
+    }
+}
+
+public class UISlider : UIProgressBar
+{
+}
+
+public class UIScrollBar : UISlider
+{
+    [SerializeField] protected float mSize = 1f;
+
+    public float barSize
+    {
+        get => mSize;
+        set => mSize = Mathf.Clamp01(value);
+    }
+}

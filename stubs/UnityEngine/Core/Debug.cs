@@ -1,0 +1,65 @@
+// Stand-in for the Unity engine: Debug, writing log lines to the console and handing them to
+// Application.logMessageReceived(Threaded).
+using System;
+
+namespace UnityEngine
+{
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
+
+    public static class Debug
+    {
+        private static readonly object s_Lock = new object();
+
+        public static bool isDebugBuild => true;
+
+        public static void Log(object message) => Write(LogType.Log, message);
+
+        public static void Log(object message, Object context) => Write(LogType.Log, message);
+
+        public static void LogWarning(object message) => Write(LogType.Warning, message);
+
+        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
+
+        public static void LogError(object message) => Write(LogType.Error, message);
+
+        public static void LogError(object message, Object context) => Write(LogType.Error, message);
+
+        public static void LogException(Exception exception) => LogException(exception, null);
+
+        public static void LogException(Exception exception, Object context)
+        {
+            var condition = exception.GetType().Name + ": " + exception.Message;
+            Emit(LogType.Exception, condition, exception.StackTrace ?? string.Empty);
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
+            // Nothing is drawn here.
+        }
+
+        private static void Write(LogType type, object message)
+        {
+            var text = message == null ? "Null" : message.ToString();
+            var stackTrace = type == LogType.Log ? string.Empty : Environment.StackTrace;
+            Emit(type, text, stackTrace);
+        }
+
+        private static void Emit(LogType type, string condition, string stackTrace)
+        {
+            lock (s_Lock) {
+                var writer = type == LogType.Log ? Console.Out : Console.Error;
+                writer.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
+                if (type == LogType.Exception && stackTrace.Length > 0)
+                    writer.WriteLine(stackTrace);
+            }
+            Application.RaiseLogMessage(condition, stackTrace, type);
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for the Unity engine: Object, the base of every engine object. A destroyed object compares equal
+// to null; Destroy takes effect at the end of the frame.
+using System;
+using System.Threading;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int s_NextInstanceId;
+
+        private int m_InstanceID = Interlocked.Increment(ref s_NextInstanceId);
+        private string m_Name;
+
+        // Set once the object has been torn down; from then on it compares equal to null.
+        internal bool m_Destroyed;
+
+        // Queued for destruction at the end of the frame.
+        internal bool m_DestroyQueued;
+
+        public string name
+        {
+            get => GetName();
+            set => SetName(value);
+        }
+
+        internal virtual string GetName() => m_Name ?? string.Empty;
+
+        internal virtual void SetName(string value) => m_Name = value;
+
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public override bool Equals(object other)
+        {
+            if (other != null && !(other is Object))
+                return false;
+            return CompareBaseObjects(this, other as Object);
+        }
+
+        public override int GetHashCode() => m_InstanceID;
+
+        private static bool CompareBaseObjects(Object lhs, Object rhs)
+        {
+            var lhsNull = ReferenceEquals(lhs, null) || lhs.m_Destroyed;
+            var rhsNull = ReferenceEquals(rhs, null) || rhs.m_Destroyed;
+            if (lhsNull && rhsNull)
+                return true;
+            if (lhsNull || rhsNull)
+                return false;
+            return ReferenceEquals(lhs, rhs);
+        }
+
+        public static bool operator ==(Object x, Object y) => CompareBaseObjects(x, y);
+
+        public static bool operator !=(Object x, Object y) => !CompareBaseObjects(x, y);
+
+        public static implicit operator bool(Object exists) => !CompareBaseObjects(exists, null);
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null) || obj.m_Destroyed)
+                return;
+            EngineLoop.QueueDestroy(obj, t);
+        }
+
+        // Tears the object down now. Overridden by GameObject and Component.
+        internal virtual void DestroyNow()
+        {
+            m_Destroyed = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object => (T) Cloner.Clone(original, null, false);
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            (T) Cloner.Clone(original, parent, false);
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
+            (T) Cloner.Clone(original, parent, worldPositionStays);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            var clone = (T) Cloner.Clone(original, null, false);
+            var t = Cloner.TransformOf(clone);
+            if (t != null) {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            return clone;
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            var clone = (T) Cloner.Clone(original, parent, false);
+            var t = Cloner.TransformOf(clone);
+            if (t != null) {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            return clone;
+        }
+
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
+
+        // Copies the instance fields of this object into a fresh object of the same type (used by Instantiate).
+        internal Object ShallowCopy() => (Object) MemberwiseClone();
+
+        // Lets a copied object take its own copies of the data it must not share with the original.
+        internal virtual void AfterCopy()
+        {
+        }
+
+        internal void ResetIdentityAfterCopy()
+        {
+            // MemberwiseClone copies the id too; give the copy its own.
+            m_InstanceID = Interlocked.Increment(ref s_NextInstanceId);
+            m_Destroyed = false;
+            m_DestroyQueued = false;
+        }
+    }
+}

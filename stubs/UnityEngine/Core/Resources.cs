@@ -1,0 +1,159 @@
+// Stand-in for the Unity engine: Resources, loading assets from the folder "Resources" beside the program (the
+// game's data files). A shipped file loads as a TextAsset; a prefab or art asset that isn't shipped loads as a
+// blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        // The largest set the callers index (frames of an animated texture).
+        private const int PlaceholderSetSize = 16;
+
+        private static readonly Dictionary<(string, Type), Object> s_Loaded = new Dictionary<(string, Type), Object>();
+
+        private static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object => (T) Load(path, typeof(T));
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            path = Normalize(path);
+            lock (s_Loaded) {
+                if (s_Loaded.TryGetValue((path, systemTypeInstance), out var cached) && cached != null)
+                    return cached;
+                var asset = LoadUncached(path, systemTypeInstance);
+                s_Loaded[(path, systemTypeInstance)] = asset;
+                return asset;
+            }
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            path = Normalize(path);
+            var folder = Path.Combine(Root, path);
+            if (Directory.Exists(folder))
+                return Directory.GetFiles(folder)
+                    .Select(f => Path.GetFileNameWithoutExtension(f))
+                    .Distinct()
+                    .Select(name => Load<T>(path.Length == 0 ? name : path + "/" + name))
+                    .Where(a => a != null)
+                    .ToArray();
+            if (FindFile(path) != null || IsData(typeof(T)))
+                return new[] {Load<T>(path)}.Where(a => a != null).ToArray();
+            // An art set that isn't shipped: blank assets named by their index.
+            var set = new T[PlaceholderSetSize];
+            for (var i = 0; i < set.Length; i++) {
+                set[i] = (T) Placeholder(path + "/" + i, typeof(T));
+                set[i].name = i.ToString();
+            }
+            return set;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Completed();
+
+        private static string Normalize(string path) => (path ?? string.Empty).Replace('\\', '/').Trim('/');
+
+        private static bool IsData(Type type) => type == typeof(TextAsset);
+
+        private static Object LoadUncached(string path, Type type)
+        {
+            if (type == typeof(Texture))
+                type = typeof(Texture2D);
+            var file = FindFile(path);
+            if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+                return new TextAsset(File.ReadAllBytes(file)) {name = Path.GetFileNameWithoutExtension(file)};
+            if (file != null && type == typeof(Texture2D)) {
+                var texture = new Texture2D(2, 2) {name = Path.GetFileNameWithoutExtension(file)};
+                if (texture.LoadImage(File.ReadAllBytes(file)))
+                    return texture;
+            }
+            if (IsData(type))
+                return null;
+            return Placeholder(path, type);
+        }
+
+        // The shipped file whose name without extension is the last part of the path.
+        private static string FindFile(string path)
+        {
+            var full = Path.Combine(Root, path);
+            var directory = Path.GetDirectoryName(full);
+            if (directory == null || !Directory.Exists(directory))
+                return null;
+            var name = Path.GetFileName(full);
+            return Directory.GetFiles(directory)
+                .FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name);
+        }
+
+        private static Object Placeholder(string path, Type type)
+        {
+            var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
+                var go = new GameObject(name, true) {m_IsPlaceholder = true};
+                if (type == typeof(Object) || type == typeof(GameObject))
+                    return go;
+                return go.GetComponent(type);
+            }
+            if (type.IsAbstract || type.IsInterface)
+                return null;
+            var asset = (Object) Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        private readonly byte[] m_Bytes;
+
+        public TextAsset() : this(new byte[0])
+        {
+        }
+
+        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty))
+        {
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            m_Bytes = bytes;
+        }
+
+        public byte[] bytes => (byte[]) m_Bytes.Clone();
+
+        public string text
+        {
+            get
+            {
+                var preamble = System.Text.Encoding.UTF8.GetPreamble();
+                var skip = m_Bytes.Length >= 3 && m_Bytes.Take(3).SequenceEqual(preamble) ? 3 : 0;
+                return System.Text.Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
+            }
+        }
+
+        public override string ToString() => text;
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        private volatile bool m_IsDone;
+
+        public bool isDone => m_IsDone;
+
+        public float progress => m_IsDone ? 1f : 0f;
+
+        internal void MarkDone() => m_IsDone = true;
+
+        internal static AsyncOperation Completed()
+        {
+            var op = new AsyncOperation();
+            op.MarkDone();
+            return op;
+        }
+    }
+}

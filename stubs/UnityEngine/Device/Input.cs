@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine: Input, with no keyboard, mouse or touch screen attached: nothing is ever pressed.
+namespace UnityEngine
+{
+    public static class Input
+    {
+        public static bool GetKeyUp(KeyCode key) => false;
+
+        public static bool GetMouseButton(int button) => false;
+
+        public static float GetAxis(string axisName) => 0f;
+    }
+
+    public static class Cursor
+    {
+        public static CursorLockMode lockState { get; set; }
+
+        public static bool visible { get; set; } = true;
+    }
+
+    public enum CursorLockMode
+    {
+        None,
+        Locked
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Return = 13,
+        Escape = 27,
+        Alpha1 = 49,
+        Alpha9 = 57
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: RenderSettings, the scene's fog and sky, held as values.
+namespace UnityEngine
+{
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+
+        public static Color fogColor { get; set; } = Color.gray;
+
+        public static float fogStartDistance { get; set; }
+
+        public static float fogEndDistance { get; set; } = 300f;
+
+        public static Material skybox { get; set; }
+    }
+}

@@ -1,0 +1,130 @@
+using System.IO;
+using ProtoBuf;
+using protocol;
+using Xunit;
+
+namespace Planet.Tests.Protocol
+{
+	/// <summary>
+	/// Messages go through WrldSerializer framed as ProtoMessageSerializer frames them: a 4-byte
+	/// big-endian length, then the body (002's ProtoMessageSerializer does not compile yet).
+	/// </summary>
+	public class WireProtocolTests
+	{
+		private static readonly WrldSerializer Serializer = new WrldSerializer();
+
+		private static byte[] Frame(object message)
+		{
+			var stream = new MemoryStream();
+			Serializer.SerializeWithLengthPrefix(stream, message, message.GetType(), PrefixStyle.Fixed32BigEndian, 0);
+			return stream.ToArray();
+		}
+
+		private static pMessage Unframe(byte[] bytes)
+		{
+			return (pMessage)Serializer.DeserializeWithLengthPrefix(new MemoryStream(bytes), null, typeof(pMessage), PrefixStyle.Fixed32BigEndian, 0);
+		}
+
+		private static pRoom RoundTrip(pRoom room)
+		{
+			var stream = new MemoryStream();
+			Serializer.Serialize(stream, room);
+			stream.Position = 0;
+			return (pRoom)Serializer.Deserialize(stream, null, typeof(pRoom));
+		}
+
+		[Fact]
+		public void RoomDataEventMessageComesBackEqual()
+		{
+			var room = new pRoom { id = 42, name = "Home", game_mode = pGameMode.CREATIVE, join_privilege = pMapPrivilege.ALL, edit_privilege = pMapPrivilege.FRIENDS };
+			room.spawn_zones.Add(new pSpawnZone { name = "Zone", center = new pChunkPosition { x = 1, z = -1 } });
+			var sent = new pMessage
+			{
+				type = pMessage.Type.ROOM_DATA_EVENT,
+				room_data_event = new pRoomDataEvent
+				{
+					room = room,
+					player = new pPlayer { user = new pUser { id = 7, nickname = "Steve" }, position = new pMapPosition { chunk_position = new pChunkPosition { x = 3, z = 4 }, x = 1.5f, y = 70, z = 2.25f } },
+					weather = pWeatherState.PRECIPITATION,
+					fixed_part_of_day = pPartOfDay.EVENING
+				}
+			};
+			sent.room_data_event.subscribed_chunks.Add(new pChunkPosition { x = 3, z = 4 });
+
+			var bytes = Frame(sent);
+			var received = Unframe(bytes);
+
+			Assert.Equal(bytes.Length - 4, (bytes[0] << 24) | (bytes[1] << 16) | (bytes[2] << 8) | bytes[3]);
+			Assert.Equal(pMessage.Type.ROOM_DATA_EVENT, received.type);
+			var data = received.room_data_event;
+			Assert.Equal(42, data.room.id);
+			Assert.Equal(pMapPrivilege.ALL, data.room.join_privilege);
+			Assert.Equal(pMapPrivilege.FRIENDS, data.room.edit_privilege);
+			Assert.Equal("Zone", Assert.Single(data.room.spawn_zones).name);
+			Assert.Equal(pWeatherState.PRECIPITATION, data.weather);
+			Assert.Equal(pPartOfDay.EVENING, data.fixed_part_of_day);
+			Assert.Equal("Steve", data.player.user.nickname);
+			Assert.Equal(2.25f, data.player.position.z);
+			Assert.Equal(4, Assert.Single(data.subscribed_chunks).z);
+			Assert.Equal(bytes, Frame(received));
+		}
+
+		[Fact]
+		public void ActionMessageComesBackEqual()
+		{
+			var sent = new pMessage
+			{
+				type = pMessage.Type.PUT_BLOCK_ACTION,
+				put_block_action = new pPutBlockAction
+				{
+					chunk_position = new pChunkPosition { x = -2, z = 5 },
+					block_index = 1234,
+					block_tdl = 63,
+					block_entity = new pBlockEntity { type = pBlockEntityType.SIGN, block_index = 1234, sign = new pSign { title = "Hi" } }
+				}
+			};
+
+			var bytes = Frame(sent);
+			var received = Unframe(bytes);
+
+			Assert.Equal(pMessage.Type.PUT_BLOCK_ACTION, received.type);
+			Assert.Null(received.room_data_event);
+			Assert.Equal(-2, received.put_block_action.chunk_position.x);
+			Assert.Equal(63, received.put_block_action.block_tdl);
+			Assert.Equal(pBlockEntityType.SIGN, received.put_block_action.block_entity.type);
+			Assert.Equal("Hi", received.put_block_action.block_entity.sign.title);
+			Assert.Equal(bytes, Frame(received));
+		}
+
+		[Fact]
+		public void RoomFlaggedZeroIsSentAndUnflaggedFieldStaysAbsent()
+		{
+			var received = RoundTrip(new pRoom { likes = 0 });
+
+			Assert.True(received.likesSpecified);
+			Assert.Equal(0, received.likes);
+			Assert.False(received.idSpecified);
+			Assert.False(received.visitsSpecified);
+		}
+
+		[Fact]
+		public void RoomFlaggedNullNameIsLeftOut()
+		{
+			var room = new pRoom { id = 1, nameSpecified = true };
+			room.name = null;
+
+			var received = RoundTrip(room);
+
+			Assert.False(received.nameSpecified);
+			Assert.True(received.idSpecified);
+		}
+
+		[Fact]
+		public void RoomEnumValueWithoutCaseThrows()
+		{
+			var room = new pRoom { game_mode = (pGameMode)99 };
+
+			Assert.Throws<ProtoException>(() => Serializer.Serialize(new MemoryStream(), room));
+		}
+	}
+}
