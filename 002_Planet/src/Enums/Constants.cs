@@ -27,6 +27,7 @@ namespace Planet.Enums
 		/// </summary>
 		public const string ConfigServerURL = "https://ad.server.example";
 		public const string ProblemReportServerUrl = "https://report.server.example/";
+		public const int MillisecondsInOneSecond = 1000;
 		public const int ConnectTimeout = 10000;
 		public const int ReceiveTimeout = 0;
 		public const int SendTimeout = 5000;

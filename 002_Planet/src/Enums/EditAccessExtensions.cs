@@ -20,12 +20,12 @@ namespace Planet.Enums
 			{
 				case EditAccess.Private:
 				{
-					return protocol.pMapPrivilege.ONLY_OWNER;
+					return protocol.pMapPrivilege.OWNER;
 				}
 
 				case EditAccess.Friends:
 				{
-					return protocol.pMapPrivilege.OWNER_AND_CREW;
+					return protocol.pMapPrivilege.FRIENDS;
 				}
 
 				case EditAccess.All:
@@ -38,7 +38,7 @@ namespace Planet.Enums
 				default:
 				{
 					SLogger.LogException(new ArgumentOutOfRangeException("value", value, null), true);
-					return protocol.pMapPrivilege.ONLY_OWNER;
+					return protocol.pMapPrivilege.OWNER;
 				}
 			}
 		}

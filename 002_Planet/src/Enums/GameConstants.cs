@@ -1,5 +1,6 @@
 #region Imports
 
+using Planet.Tools;
 using UnityEngine;
 
 #endregion

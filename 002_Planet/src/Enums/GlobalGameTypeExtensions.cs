@@ -1,6 +1,5 @@
 using System;
 
-using Planet.Extensions;
 using Planet.Tools;
 
 namespace Planet.Enums

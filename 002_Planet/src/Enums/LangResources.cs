@@ -14,6 +14,10 @@ namespace Planet.Enums
 	public class LangResources
 	{
 		/// <summary>
+		/// The sheet the mob names are read from.
+		/// </summary>
+		public const string SheetMobs = "Mobs";
+		/// <summary>
 		/// Delegates to LanguageWrapper on every read, so the value follows the most recent
 		/// SwitchLanguage call.
 		/// </summary>
@@ -377,6 +381,10 @@ namespace Planet.Enums
 		/// </summary>
 		public class Blocks
 		{
+			/// <summary>
+			/// The sheet the block names are read from.
+			/// </summary>
+			public const string FileName = "Blocks";
 			/// <summary>
 			///     Дерево акации
 			/// </summary>
@@ -1892,6 +1900,10 @@ namespace Planet.Enums
 		/// </summary>
 		public class Items
 		{
+			/// <summary>
+			/// The sheet the item names are read from.
+			/// </summary>
+			public const string FileName = "Items";
 			/// <summary>
 			///     Яблоко
 			/// </summary>

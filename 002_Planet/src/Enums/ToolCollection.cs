@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Replica;
 
 namespace Planet.Enums
 {

@@ -107,9 +107,9 @@ namespace Planet.Service
             // Only on standalone builds does this start the finger controller and hook gestures;
             // in the editor it just records the enabled state. The _enabled guard stops a second
             // Enable from subscribing handlers twice.
-            if (Tools.DeviceInfo.IsStandalone || Tools.DeviceInfo.IsEditor)
+            if (Planet.Tools.DeviceInfo.IsStandalone || Planet.Tools.DeviceInfo.IsEditor)
             {
-                if (Tools.DeviceInfo.IsStandalone && !_enabled)
+                if (Planet.Tools.DeviceInfo.IsStandalone && !_enabled)
                 {
                     FingerInputService.StartController();
                     FingerInputService.Subscribe();
@@ -125,10 +125,10 @@ namespace Planet.Service
         {
             // Disable is not guarded by _enabled, so calling it twice stops and unsubscribes
             // twice.
-            if (Tools.DeviceInfo.IsStandalone || Tools.DeviceInfo.IsEditor)
+            if (Planet.Tools.DeviceInfo.IsStandalone || Planet.Tools.DeviceInfo.IsEditor)
             {
                 _enabled = false;
-                if (Tools.DeviceInfo.IsStandalone)
+                if (Planet.Tools.DeviceInfo.IsStandalone)
                 {
                     FingerInputService.StopController();
                     FingerInputService.Unsubscribe();

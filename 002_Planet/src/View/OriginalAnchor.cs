@@ -11,7 +11,7 @@ namespace Planet.View {
         /// </summary>
         /// <param name="widget">Widget to shift.</param>
         /// <param name="onlyDirectionAnchor">True shifts only the anchor on the offset's side.</param>
-        public OriginalAnchor(UIWidget widget, bool onlyDirectionAnchor) {
+        public OriginalAnchor(UIWidget widget, bool onlyDirectionAnchor = false) {
             Widget = widget;
             OnlyDirectionAnchor = onlyDirectionAnchor;
             OriginalAnchors = widget.GetAnchorsAbsolute();

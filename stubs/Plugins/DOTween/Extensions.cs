@@ -56,7 +56,10 @@ namespace DG.Tweening
             DOTween.Running.Remove(t);
         }
 
-        public static bool IsPlaying(this Tween t) => t != null && t.active && DOTween.Running.Contains(t);
+        // Sends the tween back to its start value and pauses it.
+        public static void Rewind(this Tween t, bool includeDelay = true) => t?.Rewind(includeDelay);
+
+        public static bool IsPlaying(this Tween t) => t != null && t.active && !t.paused && DOTween.Running.Contains(t);
     }
 
     public static class ShortcutExtensions

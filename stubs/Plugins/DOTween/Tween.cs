@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
         internal bool active = true;
+        internal bool paused;
         internal bool started;
         internal float elapsed;
         internal float delayElapsed;
@@ -37,6 +38,8 @@ namespace DG.Tweening
         {
             if (!active)
                 return false;
+            if (paused)
+                return true;
             if (delayElapsed < delay) {
                 delayElapsed += dt;
                 if (delayElapsed < delay)
@@ -74,6 +77,19 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
+        // Back to the start value, paused.
+        internal void Rewind(bool includeDelay)
+        {
+            if (!active)
+                return;
+            if (started)
+                Apply(0f);
+            elapsed = 0f;
+            if (includeDelay)
+                delayElapsed = 0f;
+            paused = true;
+        }
+
         private float Evaluate(float t)
         {
             switch (ease) {
@@ -85,6 +101,9 @@ namespace DG.Tweening
 
     public abstract class Tweener : Tween
     {
+        // Gives the tween a new end value and runs it again from its start; with snapStartValue its start becomes
+        // the current value.
+        public abstract Tweener ChangeEndValue(object newEndValue, bool snapStartValue);
     }
 
     // A tween of a value of type T read and written through a getter and a setter.
@@ -92,7 +111,7 @@ namespace DG.Tweening
     {
         private readonly Func<T> mGetter;
         private readonly Action<T> mSetter;
-        private readonly Func<T, T> mEnd;
+        private Func<T, T> mEnd;
         private readonly Func<T, T, float, T> mLerp;
         private T mStart;
         private T mEndValue;
@@ -113,6 +132,21 @@ namespace DG.Tweening
         }
 
         internal override void Apply(float easedPosition) => mSetter(mLerp(mStart, mEndValue, easedPosition));
+
+        public override Tweener ChangeEndValue(object newEndValue, bool snapStartValue)
+        {
+            if (!active)
+                return this;
+            var end = (T) newEndValue;
+            mEnd = start => end;
+            if (started) {
+                if (snapStartValue)
+                    mStart = mGetter();
+                mEndValue = end;
+            }
+            elapsed = 0f;
+            return this;
+        }
     }
 
     // The hidden behaviour that moves every running tween on once a frame.
@@ -130,7 +164,7 @@ namespace DG.Tweening
         private void Update()
         {
             var scaled = Time.deltaTime;
-            var unscaled = FrameTime.Unscaled;
+            var unscaled = Time.unscaledDeltaTime;
             foreach (var tween in DOTween.Running.ToArray())
                 if (!tween.Step(tween.isIndependentUpdate ? unscaled : scaled))
                     DOTween.Running.Remove(tween);

@@ -1,5 +1,5 @@
-// Stand-in for NGUI's sprite atlases: INGUIAtlas, UIAtlas and UISpriteData. An atlas holds a material and a list
-// of named sprite rectangles; a sprite it lacks is reported as null.
+// Stand-in for NGUI's sprite atlases: INGUIAtlas, UIAtlas and UISpriteData. An atlas holds a list
+// of named sprite rectangles (its data); a sprite it lacks is reported as null.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,29 +7,12 @@ public interface INGUIAtlas
 {
     string name { get; }
 
-    Material spriteMaterial { get; set; }
-
-    List<UISpriteData> spriteList { get; set; }
-
     UISpriteData GetSprite(string name);
 }
 
 public class UIAtlas : MonoBehaviour, INGUIAtlas
 {
-    [SerializeField] private Material material;
     [SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
-
-    public Material spriteMaterial
-    {
-        get => material;
-        set => material = value;
-    }
-
-    public List<UISpriteData> spriteList
-    {
-        get => mSprites;
-        set => mSprites = value ?? new List<UISpriteData>();
-    }
 
     public UISpriteData GetSprite(string name)
     {

@@ -27,7 +27,8 @@ public class UIButtonColor : UIWidgetContainer
         {
             if (tweenTarget == null)
                 tweenTarget = gameObject;
-            return tweenTarget.GetComponent<UIWidget>();
+            var widgets = tweenTarget.GetComponents<UIWidget>();
+            return widgets.Length > 0 ? widgets[0] : null;
         }
     }
 
@@ -90,14 +91,14 @@ public class UIButton : UIButtonColor
         {
             if (!enabled)
                 return false;
-            var col = gameObject.GetComponent<Collider>();
-            return col == null || col.enabled;
+            var cols = gameObject.GetComponents<Collider>();
+            return cols.Length == 0 || cols[0].enabled;
         }
         set
         {
-            var col = gameObject.GetComponent<Collider>();
-            if (col != null)
-                col.enabled = value;
+            var cols = gameObject.GetComponents<Collider>();
+            if (cols.Length > 0)
+                cols[0].enabled = value;
             else
                 enabled = value;
             SetState(value ? State.Normal : State.Disabled, false);

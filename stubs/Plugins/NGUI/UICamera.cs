@@ -8,22 +8,13 @@ public class UICamera : MonoBehaviour
 {
     public static Vector2 lastEventPosition;
 
-    public static GameObject currentTouchObject;
-
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go == null || !go.activeInHierarchy)
             return;
-        var previous = currentTouchObject;
-        currentTouchObject = go;
-        try {
-            foreach (var mb in go.GetComponents<MonoBehaviour>())
-                if (mb != null && mb.enabled)
-                    Call(mb, funcName, obj);
-        }
-        finally {
-            currentTouchObject = previous;
-        }
+        foreach (var mb in go.GetComponents<MonoBehaviour>())
+            if (mb != null && mb.enabled)
+                Call(mb, funcName, obj);
     }
 
     private static void Call(MonoBehaviour target, string funcName, object obj)

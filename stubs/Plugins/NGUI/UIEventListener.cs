@@ -16,6 +16,16 @@ public class UIEventListener : MonoBehaviour
     public BoolDelegate onSelect;
     public VectorDelegate onDrag;
 
+    // Drops every delegate set on the listener.
+    public void Clear()
+    {
+        onClick = null;
+        onDoubleClick = null;
+        onPress = null;
+        onSelect = null;
+        onDrag = null;
+    }
+
     public static UIEventListener Get(GameObject go)
     {
         var listener = go.GetComponent<UIEventListener>();

@@ -23,7 +23,7 @@ public class UIGrid : UIWidgetContainer
 
     private bool mStarted;
 
-    public List<Transform> GetChildList()
+    private List<Transform> GetChildList()
     {
         var list = new List<Transform>();
         for (var i = 0; i < transform.childCount; i++) {

@@ -58,15 +58,19 @@ public class UIInput : MonoBehaviour
     public string value
     {
         get => mValue;
-        set
-        {
-            var v = value ?? string.Empty;
-            if (mValue == v)
-                return;
-            mValue = v;
-            UpdateLabel();
+        set => Set(value, true);
+    }
+
+    // Sets the value; notify false leaves onChange out.
+    public void Set(string value, bool notify = true)
+    {
+        var v = value ?? string.Empty;
+        if (mValue == v)
+            return;
+        mValue = v;
+        UpdateLabel();
+        if (notify)
             ExecuteOnChange();
-        }
     }
 
     public string defaultText
@@ -168,14 +172,13 @@ public class UIInput : MonoBehaviour
 
     protected void ExecuteOnChange()
     {
-        if (current != null)
-            return;
+        var previous = current;
         current = this;
         try {
             EventDelegate.Execute(onChange);
         }
         finally {
-            current = null;
+            current = previous;
         }
     }
 
@@ -184,7 +187,7 @@ public class UIInput : MonoBehaviour
         isSelected = false;
     }
 
-    protected void UpdateLabel()
+    public void UpdateLabel()
     {
         if (label == null)
             return;

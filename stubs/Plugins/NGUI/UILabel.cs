@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UILabel: a text widget. It keeps its text, font and style settings and lays the text out in
 // lines by a fixed glyph width (half the font size), so printedSize and processedText follow what was set.
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -36,7 +37,11 @@ public class UILabel : UIWidget
     [SerializeField] private int mMaxLineCount;
     [SerializeField] private int mSpacingY;
 
+    public delegate string ModifierFunc(string s);
+
     public Effect effectStyle;
+    public bool supportEncoding = true;
+    public ModifierFunc customModifier;
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     public Modifier modifier = Modifier.None;
     public bool applyGradient;
@@ -46,6 +51,7 @@ public class UILabel : UIWidget
     private string mProcessedText;
     private Vector2 mPrintedSize;
     private bool mChanged = true;
+    private int mLastWidth = -1;
 
     public string text
     {
@@ -68,6 +74,12 @@ public class UILabel : UIWidget
             mFontSize = Mathf.Clamp(value, 0, 256);
             MarkAsChanged();
         }
+    }
+
+    public UIFont bitmapFont
+    {
+        get => mFont as UIFont;
+        set => ambigiousFont = value;
     }
 
     // The label's font: an NGUI font (UIFont) or a dynamic one (Font).
@@ -139,11 +151,11 @@ public class UILabel : UIWidget
         }
     }
 
+    // The text is laid out again at once, as NGUI refills a changed label's geometry.
     public void MarkAsChanged()
     {
         mChanged = true;
-        if (mOverflow == Overflow.ResizeFreely || mOverflow == Overflow.ResizeHeight)
-            ProcessText();
+        ProcessText();
     }
 
     public override void MakePixelPerfect()
@@ -169,24 +181,28 @@ public class UILabel : UIWidget
         switch (modifier) {
             case Modifier.ToUppercase: return s.ToUpperInvariant();
             case Modifier.ToLowercase: return s.ToLowerInvariant();
+            case Modifier.Custom: return customModifier != null ? customModifier(s) : s;
             default: return s;
         }
     }
 
     private void ProcessText()
     {
-        if (!mChanged)
+        if (!mChanged && mLastWidth == mWidth)
             return;
         mChanged = false;
         var source = Modified(mText);
         if (mOverflow == Overflow.ResizeFreely) {
             mPrintedSize = Measure(source, int.MaxValue, mMaxLineCount, out mProcessedText);
             SetDimensions(Mathf.Max(Mathf.CeilToInt(mPrintedSize.x), 2), Mathf.Max(Mathf.CeilToInt(mPrintedSize.y), 2));
-            return;
         }
-        mPrintedSize = Measure(source, mWidth, mMaxLineCount, out mProcessedText);
-        if (mOverflow == Overflow.ResizeHeight)
-            SetDimensions(mWidth, Mathf.Max(Mathf.CeilToInt(mPrintedSize.y), 2));
+        else {
+            mPrintedSize = Measure(source, mWidth, mMaxLineCount, out mProcessedText);
+            if (mOverflow == Overflow.ResizeHeight)
+                SetDimensions(mWidth, Mathf.Max(Mathf.CeilToInt(mPrintedSize.y), 2));
+        }
+        mLastWidth = mWidth;
+        onPostFill?.Invoke(this, 0, new List<Vector3>(), new List<Vector2>(), new List<Color>());
     }
 
     // Breaks the text into lines no wider than maxWidth (at spaces where possible) and no more than maxLines.

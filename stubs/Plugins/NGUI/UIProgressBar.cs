@@ -17,6 +17,8 @@ public class UIProgressBar : UIWidgetContainer
     [SerializeField] protected UIWidget mBG;
     [SerializeField] protected float mValue = 1f;
 
+    public Transform cachedTransform => transform;
+
     public UIWidget foregroundWidget
     {
         get => mFG;

@@ -38,6 +38,10 @@ public abstract class UIRect : MonoBehaviour
         internal float GetSide(Transform relativeTo, bool horizontal)
         {
             var targetRect = rect;
+            if (targetRect == null || targetRect.cachedTransform != target) {
+                var found = target.GetComponents<UIRect>();
+                targetRect = rect = found.Length > 0 ? found[0] : null;
+            }
             var corners = targetRect != null ? targetRect.worldCorners : null;
             Vector3 a, b;
             if (corners != null) {

@@ -166,12 +166,12 @@ public class UIScrollView : MonoBehaviour
     }
 
     // A drag of the content by delta (panel space), as UIDragScrollView passes it on.
-    public void Drag(Vector2 delta)
+    internal void Drag(Vector2 delta)
     {
         MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
     }
 
-    public void Press(bool pressed)
+    internal void Press(bool pressed)
     {
         if (pressed)
             return;

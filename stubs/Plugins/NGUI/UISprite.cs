@@ -18,23 +18,8 @@ public class UISprite : UIBasicSprite
         set => mSpriteName = value;
     }
 
-    public override Material material
-    {
-        get => atlas?.spriteMaterial;
-        set { }
-    }
-
     // The atlas entry of the current sprite, or null when the atlas lacks it.
     public UISpriteData GetAtlasSprite() => atlas?.GetSprite(mSpriteName);
-
-    public Vector4 border
-    {
-        get
-        {
-            var sp = GetAtlasSprite();
-            return sp == null ? Vector4.zero : new Vector4(sp.borderLeft, sp.borderBottom, sp.borderRight, sp.borderTop);
-        }
-    }
 
     public override void MakePixelPerfect()
     {

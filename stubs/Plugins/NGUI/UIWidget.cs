@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIWidget: a rectangle of the UI with a size, pivot, colour and depth. It keeps what is set
 // on it and works out its corners from its transform; nothing is drawn.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -19,7 +20,12 @@ public class UIWidget : UIRect
 
     public delegate void OnDimensionsChanged();
 
+    public delegate void OnPostFillCallback(UIWidget widget, int bufferOffset, List<Vector3> verts, List<Vector2> uvs, List<Color> cols);
+
     public OnDimensionsChanged onChange;
+
+    // Runs after the widget's geometry was (re)built; the stand-in builds none, so the lists stay empty.
+    public OnPostFillCallback onPostFill;
 
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected Pivot mPivot = Pivot.Center;
@@ -70,8 +76,6 @@ public class UIWidget : UIRect
         set => SetDimensions(mWidth, value);
     }
 
-    public Vector2 localSize => new Vector2(mWidth, mHeight);
-
     public virtual Material material { get; set; }
 
     public virtual Texture mainTexture
@@ -79,8 +83,6 @@ public class UIWidget : UIRect
         get => material != null ? material.mainTexture : null;
         set { }
     }
-
-    public bool isVisible => enabled && gameObject.activeInHierarchy && mColor.a > 0.001f;
 
     public static Vector2 GetPivotOffset(Pivot pv)
     {
@@ -93,6 +95,8 @@ public class UIWidget : UIRect
 
     public void SetDimensions(int w, int h)
     {
+        w = Mathf.Max(w, 2);
+        h = Mathf.Max(h, 2);
         if (mWidth == w && mHeight == h)
             return;
         mWidth = w;
@@ -129,6 +133,18 @@ public class UIWidget : UIRect
             for (var i = 0; i < 4; i++)
                 corners[i] = t.TransformPoint(corners[i]);
             return corners;
+        }
+    }
+
+    // The drawn rectangle in the widget's space: left, bottom, right, top.
+    public virtual Vector4 drawingDimensions
+    {
+        get
+        {
+            var offset = pivotOffset;
+            var x0 = -offset.x * mWidth;
+            var y0 = -offset.y * mHeight;
+            return new Vector4(x0, y0, x0 + mWidth, y0 + mHeight);
         }
     }
 

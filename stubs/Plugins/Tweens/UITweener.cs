@@ -40,7 +40,7 @@ public abstract class UITweener : MonoBehaviour
 
     private void Update()
     {
-        var dt = ignoreTimeScale ? FrameTime.Unscaled : Time.deltaTime;
+        var dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (!mStarted) {
             mStarted = true;
             mDelayLeft = delay;

@@ -38,6 +38,10 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
         }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
     }
 
     public sealed class AudioListener : Behaviour

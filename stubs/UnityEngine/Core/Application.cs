@@ -49,6 +49,10 @@ namespace UnityEngine
             }
         }
 
+        // The running program's version (its entry assembly's).
+        public static string version =>
+            System.Reflection.Assembly.GetEntryAssembly()?.GetName().Version?.ToString(3) ?? "0.0.0";
+
         public static bool isEditor => false;
 
         public static bool isMobilePlatform => false;

@@ -49,11 +49,19 @@ namespace UnityEngine
 
         public void Stop() => m_Playing = null;
 
+        public void Stop(string name)
+        {
+            if (IsPlaying(name))
+                m_Playing = null;
+        }
+
         public void Rewind()
         {
             foreach (var state in m_States.Values)
                 state.time = 0f;
         }
+
+        public void Rewind(string name) => this[name].time = 0f;
 
         public void Sample()
         {

@@ -31,6 +31,10 @@ namespace UnityEngine
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Clamp(float value, float min, float max) => Mathf.Clamp(value, min, max);
         public static int Clamp(int value, int min, int max) => Mathf.Clamp(value, min, max);
+
+        // Each component clamped to [min, max].
+        public static Vector3 Clamp(Vector3 value, float min, float max) =>
+            new Vector3(Mathf.Clamp(value.x, min, max), Mathf.Clamp(value.y, min, max), Mathf.Clamp(value.z, min, max));
         public static float Lerp(float a, float b, float t) => Mathf.Lerp(a, b, t);
         public static float Clamp01(float value) => Mathf.Clamp01(value);
         public static float Repeat(float t, float length) => Mathf.Repeat(t, length);

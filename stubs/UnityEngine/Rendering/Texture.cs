@@ -60,6 +60,12 @@ namespace UnityEngine
             return true;
         }
 
+        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
+        {
+            this.format = format;
+            return Resize(width, height);
+        }
+
         public Color GetPixel(int x, int y)
         {
             if (m_Width == 0 || m_Height == 0)

@@ -13,6 +13,11 @@ namespace Zenjector.Impl
 			Transform = obj.transform;
 		}
 
+		public Vector3 Forward
+		{
+			get { return Transform.forward; }
+		}
+
 		public Vector3 LocalPosition
 		{
 			get { return Transform.localPosition; }

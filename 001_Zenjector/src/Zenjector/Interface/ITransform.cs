@@ -7,6 +7,8 @@ namespace Zenjector.Interface
 	/// </summary>
 	public interface ITransform
 	{
+		Vector3 Forward { get; }
+
 		Vector3 LocalPosition { get; set; }
 
 		Quaternion LocalRotation { get; set; }

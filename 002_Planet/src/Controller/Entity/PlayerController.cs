@@ -26,7 +26,6 @@ namespace Planet.Controller.Entity
     using Model.Map.Block.Material;
     using Model.Options;
     using Service.Tools;
-    using Service.Tools.Controller;
     using View.Game.Survival;
 
     public class PlayerController : IPlayerController, IReleasable

@@ -10,7 +10,6 @@ namespace Planet.Controller.Game
     using Enums.Store;
     using Enums.Thread;
     using Enums.View.GameConfiguration;
-    using Facebook;
     using Model.View.Shop;
     using Model.View.Friendship;
     using Model.View.GameConfiguration;

@@ -63,7 +63,6 @@ using Planet.Controller.Game.Survival;
 using Planet.Service.Survival;
 using Planet.Model.View.Tutorial;
 using Planet.Model.Options;
-using Planet.Service.Facebook.Base;
 
 namespace Planet.Controller.Game
 {

@@ -52,7 +52,6 @@ using Planet.Tools;
 using Planet.Tools.Map;
 using Planet.View;
 using Planet.View.Entity;
-using Planet.View.Shared.Spinner;
 using UnityEngine;
 using Zenject;
 using Zenjector.Interface;

@@ -26,7 +26,6 @@ using Planet.Service.CrashWatcher;
 using Planet.Service.EntityPool;
 using Planet.Service.Facebook;
 using Planet.Service.Friendship;
-using Planet.Service.GenericTween;
 using Planet.Service.Map;
 using Planet.Service.MediaShare;
 using Planet.Service.ModalWindowsService;

@@ -19,7 +19,6 @@ namespace Planet.Controller.Map
 	using Object = UnityEngine.Object;
 	using View.Entity;
 	using View.Map;
-	using View.Image;
 
 	public class ChunkletsController : TestableComponent, IChunkletsController
 	{

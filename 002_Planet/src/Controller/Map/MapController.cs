@@ -8,7 +8,6 @@ using Planet.Model.Map.Block.Builder;
 using Planet.Service.ChunkContent;
 using Planet.Service.Network;
 using Planet.Service.Tools;
-using Planet.Service.Tools.Convert.Extensions;
 using Planet.Tools;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;

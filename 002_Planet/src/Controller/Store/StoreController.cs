@@ -41,10 +41,6 @@ using Planet.View.Shared.Breadcrumbs;
 using Planet.View.Store;
 using Planet.View.Store.RewardItem;
 using Planet.View.Store.StoreItem;
-using Planet.View.Store.StoreItemBase;
-using Planet.View.Store.StoreItemBase.Pack;
-using Planet.View.Store.StoreItemBase.Skin;
-using Planet.View.Store.StoreItemBase.SkinPack;
 
 namespace Planet.Controller.Store
 {

@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.Interfaces.Model.Atlas;
 using UnityEngine;
 
 namespace Planet.Model.Atlas

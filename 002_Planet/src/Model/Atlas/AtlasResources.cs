@@ -10,7 +10,6 @@ using Planet.Model.Map.Block.Builder;
 using Planet.Model.Options;
 using Planet.Tools;
 using UnityEngine;
-using UnityEngine.Rendering;
 using Zenjector.Module;
 using Planet.Model.Map.Block.Material;
 

@@ -1,5 +1,6 @@
 using Planet.Model.Map.Block;
 using Planet.Model.Options;
+using Planet.Enums;
 using UnityEngine;
 
 namespace Planet.Model.Atlas

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using UnityEngine;
-using IManagedAudio = Planet.Interfaces.Model.Audio.IManagedAudio;
 
 namespace Planet.Model.Audio
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Planet.Interfaces.Model.Audio;
 using Planet.Model.Map.Block.Material;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Planet.Interfaces.Model.Audio;
 using UnityEngine;
 
 namespace Planet.Model.Audio

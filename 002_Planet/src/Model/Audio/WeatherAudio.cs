@@ -1,5 +1,4 @@
 using UnityEngine;
-using IManagedAudio = Planet.Interfaces.Model.Audio.IManagedAudio;
 
 namespace Planet.Model.Audio
 {

@@ -89,19 +89,19 @@ namespace Planet.Model.Craft
                     // still produces a usable recipe.
                     switch (pCraftingRecipe.category)
                     {
-                        case pCraftingRecipeCategory.block:
+                        case pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK:
                             group = CraftGroup.Block;
                             break;
-                        case pCraftingRecipeCategory.tool:
+                        case pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS:
                             group = CraftGroup.Tool;
                             break;
-                        case pCraftingRecipeCategory.armor:
+                        case pCraftingRecipeCategory.RECIPE_CATEGORY_COMBAT:
                             group = CraftGroup.Armor;
                             break;
-                        case pCraftingRecipeCategory.food:
+                        case pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD:
                             group = CraftGroup.Food;
                             break;
-                        case pCraftingRecipeCategory.other:
+                        case pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS:
                             group = CraftGroup.Other;
                             break;
                         default:
@@ -114,7 +114,7 @@ namespace Planet.Model.Craft
                     {
                         ItemCategory desireResultItemCategory = _itemSet[pItemStack.item.type].ItemCategory;
                         recipes.Add(new Recipe(result, group,
-                            pCraftingRecipe.requires_workbench ? CraftingTool.Workbench : CraftingTool.None, CraftDescriptionPrefix, pCraftingRecipe.id,
+                            pCraftingRecipe.requires_workbench ? CraftingTool.Workbench : CraftingTool.Inventory, CraftDescriptionPrefix, pCraftingRecipe.id,
                             pCraftingRecipe.check_metadata, desireResultItemCategory, ingredients));
                     }
                     catch (Exception e)

@@ -1,5 +1,5 @@
 using Planet.Tools.Extensions;
-using Planet.Tools.Extensions.EnumExtensions;
+using static Planet.Tools.Extensions.EnumExtensions;
 using protocol;
 using System.Collections.Generic;
 using Zenjector.Interface;

@@ -58,7 +58,7 @@ namespace Planet.Model.Entity
             set { _halfWidth = value; }
         }
 
-        public long Id { get; set; }
+        public virtual long Id { get; set; }
 
         public bool IsGravity { get; set; }
 
@@ -118,7 +118,7 @@ namespace Planet.Model.Entity
             BoundingBox = bounds;
         }
 
-        public void SetPositionAndBounds(Vector3 position)
+        public virtual void SetPositionAndBounds(Vector3 position)
         {
             Position = position;
             SetBounds(new Vector3(position.x - HalfWidth, position.y, position.z - HalfWidth),

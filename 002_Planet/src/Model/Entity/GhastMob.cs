@@ -1,5 +1,5 @@
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Map;
 
 namespace Planet.Model.Entity

@@ -3,7 +3,7 @@ namespace Planet.Model.Entity
 	/// <summary>
 	/// An ocelot kitten: the young of an ocelot, tamable like it.
 	/// </summary>
-	public interface IOcelotKittenMob : ITamableMobEntity, IBreedableMobEntity, IMobEntity, ILivingMapEntity, IMapEntity, IEntity
+	public interface IOcelotKittenMob : IOcelotMob, ITamableMobEntity, IBreedableMobEntity, IMobEntity, ILivingMapEntity, IMapEntity, IEntity
 	{
 	}
 }

@@ -1,8 +1,7 @@
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
-using Planet.Model.Map.Item.Magic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Planet.Enums;
-using Planet.Model.Entity.Extensions;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Tools;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map;
-using Planet.Model.Map.Element;
-using Planet.Model.Network.Event;
 using Planet.Model.Network.Protobuf.Event;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Service.Collision;

@@ -7,7 +7,7 @@ namespace Planet.Model.Entity
     /// <summary>
     /// A 0.6 × 0.7 ocelot; raw and cooked fish both tame it and feed it.
     /// </summary>
-    public class OcelotMob : TamableMobEntity
+    public class OcelotMob : TamableMobEntity, IOcelotMob
     {
         public OcelotMob(IMap map) : base(map)
         {

@@ -26,7 +26,7 @@ namespace Planet.Model.Map
 				}
 				else
 				{
-					_biomeColorGens.Add(Block.BlockHelper.BIOME_SWAMPLAND_ID, g);
+					_biomeColorGens.Add((byte) Planet.Scripts.Enums.BiomeType.Swamp, g);
 				}
 			}
 		}

@@ -3,7 +3,6 @@ using Planet.Controller;
 using Planet.Controller.Map;
 using Planet.Enums;
 using Planet.Enums.View;
-using Planet.Library;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item.Data;
 using Planet.Model.Network.Protobuf.Elements;
@@ -244,7 +243,7 @@ namespace Planet.Model.Map
 					var localBlockPos = Chunklet.ToLocalPosition(blockPos);
 					switch (openBlockEntity.type)
 					{
-						case pBlockEntityType.BLOCK_ENTITY_CAULDRON:
+						case pBlockEntityType.CAULDRON:
 							// With no potion and rgb 0, the cauldron shows the default water
 							// colour. With no potion, it shows the stored rgb. Otherwise it shows
 							// the potion's table colour.
@@ -255,7 +254,7 @@ namespace Planet.Model.Map
 									: PotionHelper.InfoPotionColors[openBlockEntity.cauldron.potion.metadata];
 							Chunklets[chunkletIndex].CauldronsInfos[localBlockPos] = new Chunklet.CauldronInfo(openBlockEntity.cauldron.potion.type, openBlockEntity.cauldron.potion.metadata, color);
 							break;
-						case pBlockEntityType.BLOCK_ENTITY_SIGN:
+						case pBlockEntityType.SIGN:
 							// Text meshes are created on the main thread. A sign position that
 							// already has text is left alone.
 							threadController.AddTaskToMainThread(() =>

@@ -1,4 +1,3 @@
-using Planet.Enums.Map;
 using Planet.Model.Map.Block;
 using protocol;
 using System;

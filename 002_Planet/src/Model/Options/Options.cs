@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using Planet.Enums;
 using UnityEngine;
 using Planet.Enums.View;
-using Planet.Enums.View.Presenter;
-using Planet.Model.TrueSkill;
-using Planet.Presenter.Singleplayer.Game;
 using Planet.Tools;
 
 #region Namespace
@@ -978,7 +975,7 @@ namespace Planet.Model.Options {
                 return Skin;
             case OptionsItemType.EnableThirdPersonCamera:
                 return EnableThirdPersonCamera;
-            case OptionsItemType.EnableSounds:
+            case OptionsItemType.EnableSound:
                 // Returns the derived flag, not SoundVolume, so the menu item shows a toggle.
                 return IsSoundEnabled;
             case OptionsItemType.DisableNight:

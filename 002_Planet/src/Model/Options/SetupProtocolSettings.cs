@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using Planet.Author;
 using protocol;
 using Planet.Enums;
 using UnityEngine;
 using Planet.Model.Entity;
 using Planet.Model.Singleplayer.Craft;
-using Planet.Model.TrueSkill;
 using Planet.Tools;
 using Zenjector.Interface;
 

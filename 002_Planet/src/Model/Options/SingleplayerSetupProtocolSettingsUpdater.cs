@@ -1,7 +1,6 @@
 using Planet.Model.Entity;
 using Planet.Model.Singleplayer;
 using Planet.Model.Singleplayer.Craft;
-using Planet.Model.Singleplayer.World;
 using Planet.Tools;
 using protocol;
 

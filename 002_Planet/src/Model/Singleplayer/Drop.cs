@@ -29,6 +29,17 @@ namespace Planet.Model.Singleplayer
             MaxStackSize = maxStackSize;
         }
 
+        /// <summary>
+        /// One item dropped with the given chance.
+        /// </summary>
+        public Drop(ItemKey itemKey, float dropChance)
+        {
+            ItemKey = itemKey;
+            Chance = dropChance;
+            MinStackSize = 1;
+            MaxStackSize = 1;
+        }
+
         public Drop(ItemKey itemKey)
         {
             ItemKey = itemKey;

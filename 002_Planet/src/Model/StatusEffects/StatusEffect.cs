@@ -16,7 +16,7 @@ namespace Planet.Model.StatusEffects
         {
             pStatusEffectType.POISON,
             pStatusEffectType.MINING_SPEED_DEBUFF,
-            pStatusEffectType.MOVEMENT_SPEED_DEBUFF,
+            pStatusEffectType.SLOWNESS,
             pStatusEffectType.PERMAFROST,
             pStatusEffectType.HOLE
         };

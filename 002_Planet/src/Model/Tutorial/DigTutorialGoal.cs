@@ -38,7 +38,7 @@ namespace Planet.Model.Tutorial
         private void ProcessEventServiceOnMapEntityUpdated(MapEntityUpdatedEvent @event)
         {
             if(@event.ProtoEvent.entity == null) return;
-            if(@event.ProtoEvent.entity.type != pMapEntityType.ITEM) return;
+            if(@event.ProtoEvent.entity.type != pMapEntityType.ITEM_ENTITY) return;
 
             // Every update of a matching item entity counts, so one entity updated twice counts
             // twice.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Planet.Controller.User;
 using Planet.Enums;
 using Planet.Model.Craft;
 using Planet.Model.View.Game.Toolbox.CraftWindow;

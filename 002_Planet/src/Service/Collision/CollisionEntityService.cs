@@ -34,7 +34,7 @@ namespace Planet.Service.Collision
             var maxChunkPos = Chunk.ToChunkPosition(maxX, maxZ);
             for (var chunkPosX = minChunkPos.X; chunkPosX <= maxChunkPos.X; ++chunkPosX)
             for (var chunkPosZ = minChunkPos.Z; chunkPosZ <= maxChunkPos.Z; ++chunkPosZ)
-            for (var i = 0; i < Map.MaxChunkletY; i++)
+            for (var i = 0; i < Model.Map.Map.MaxChunkletY; i++)
             {
                 var chunkletPosition = new Vector3i(chunkPosX, i, chunkPosZ);
 

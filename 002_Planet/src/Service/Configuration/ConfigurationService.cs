@@ -58,7 +58,7 @@ namespace Planet.Service.Configuration
 
             // The cached copy lives under the persistent data path, so it survives restarts and is
             // used when a later download fails.
-            _cachedConfigurationFIWrapper.SetFileName(Path.Combine(_optionsService.Options.PersistentDataPath,
+            _cachedConfigurationFIWrapper.SetFileName(System.IO.Path.Combine(_optionsService.Options.PersistentDataPath,
                 "DefaultGameConfiguration.xml"));
 
             // Removes cached configuration once after updating game 
@@ -229,7 +229,7 @@ namespace Planet.Service.Configuration
                           "Finding any server which will allow us to connect");
 
                 var matchingGCServer = Configuration.Servers.FirstOrDefault(s =>
-                    s.CriticalVersion <= Constants.ClientVersion && Configuration.Modes.Any(m => m.ServerId == s.Id));
+                    s.CriticalVersion <= Constants.ClientBuildNumber && Configuration.Modes.Any(m => m.ServerId == s.Id));
                 if (matchingGCServer == null)
                 {
                     SLogger.Log(SLogger.LogComponents.GameConfiguration,
@@ -378,14 +378,14 @@ namespace Planet.Service.Configuration
                                 // produces a different file name.
                                 mode.Image.File?.Delete();
                                 mode.Image.File =
-                                    new FileInfo(Path.Combine(Configuration.ImagesDirectory.FullName,
+                                    new FileInfo(System.IO.Path.Combine(Configuration.ImagesDirectory.FullName,
                                         $"{mode.Id}{mode.Image.URLImageName}"));
                                 File.WriteAllBytes(mode.Image.File.FullName, texture.EncodeToPNG());
                                 if (www.GetResponseHeaders().TryGetValue("LAST-MODIFIED", out var lastModifiedDate))
                                 {
                                     // The file time is set to the server's Last-Modified, so the
                                     // next HEAD comparison reports equal instead of newer.
-                                    Tools.Tools.SetLastWriteTimeUtc(mode.Image.File.FullName,
+                                    Planet.Tools.Tools.SetLastWriteTimeUtc(mode.Image.File.FullName,
                                         DateTime.Parse(lastModifiedDate));
                                 }
                                 else
@@ -672,7 +672,7 @@ namespace Planet.Service.Configuration
                 return;
             }
 
-            var lastWriteTime = Tools.Tools.GetLastWriteTime(mode.Image.File);
+            var lastWriteTime = Planet.Tools.Tools.GetLastWriteTime(mode.Image.File);
             var compareResult = DateTime.Compare(webResponse.LastModified, lastWriteTime);
             // Only a strictly newer remote date triggers a download; equal dates skip it.
             var remoteIsNewer = compareResult == 1;

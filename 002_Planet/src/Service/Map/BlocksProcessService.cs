@@ -318,7 +318,7 @@ namespace Planet.Service.Map
 			var localPosition = Chunk.ToLocalPosition(pos);
 			if (sendEvent)
 			{
-				_processActionService.PutBlockAction(localPosition, chunkPosition);
+				_processActionService.PutBlockAction(localPosition, chunkPosition, 0, 0);
 			}
 
 			IChunk chunk = _map.GetChunkInstance(chunkPosition);

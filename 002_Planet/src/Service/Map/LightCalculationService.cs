@@ -314,7 +314,7 @@ namespace Planet.Service.Map
       foreach (var dir in Vector3i.Directions)
       {
         Vector3i neighbourPos = pos + dir;
-        byte emission = _map.GetSavedLight(lightType, neighbourPos.X, neighbourPos.Y, neighbourPos.Z);
+        int emission = _map.GetSavedLight(lightType, neighbourPos.X, neighbourPos.Y, neighbourPos.Z);
         int maybeLight = emission - opacity;
         if (maybeLight > maxLight)
         {

@@ -104,7 +104,7 @@ namespace Planet.Service.Map
         {
             _adsManager.SkipDisplayingFullscreenAd = true;
 
-            if (_options.LastGameType == GameType.Adventure)
+            if (_options.LastGameType == GameType.OwnedRooms)
             {
                 FailTeleport($"Try to teleport to nearest rentable chunk");
                 return;
@@ -130,8 +130,8 @@ namespace Planet.Service.Map
         {
             switch (teleportChunkLoadState)
             {
-                case TeleportChunkLoadState.AllChunksLoaded:
-                case TeleportChunkLoadState.Subscribed:
+                case TeleportChunkLoadState.AllChunkLoaded:
+                case TeleportChunkLoadState.FirstChunkLoaded:
                     OnAllRequestedChunksLoaded(teleportChunkLoadState);
                     break;
                 case TeleportChunkLoadState.NotAllChunksLoaded:
@@ -186,7 +186,7 @@ namespace Planet.Service.Map
             _threadController.AddTask(() =>
             {
                 ProcessEventServiceOnTeleportFailed(ActionError.NotRentableChunk);
-            }, Thread.Priority.MainThread);
+            }, Enums.Thread.Priority.MainThread);
         }
 
         private void InterruptTeleport()
@@ -208,7 +208,7 @@ namespace Planet.Service.Map
 
             _audioController.Enabled = false;
             _mapController.AllRequestedChunksLoaded += MapControllerOnAllRequestedChunksLoaded;
-            _spinnerController.Show(WaitingType.Teleporting, interruptTime: 3);
+            _spinnerController.Show(WaitingType.Teleporting, waitingSeconds: 3);
 
             IsTeleporting = true;
             _mapController.SkipSubscriptionChunks = true;

@@ -137,7 +137,7 @@ namespace Planet.Service.Network
                                                // only when the connect task runs.
                                                CurrentAddress = serverAddressAndPort;
                                                _connectionService.Connect( CurrentAddress.First, CurrentAddress.Second );
-                                           }, Thread.Priority.Normal, Thread.TaskType.Connection, false );
+                                           }, Enums.Thread.Priority.Normal, Enums.Thread.TaskType.Connection, false );
             }
         }
 
@@ -253,8 +253,8 @@ namespace Planet.Service.Network
             // not.
             _reconnectsCount++;
             _threadController.AddTask( () => { _connectionService.Connect( CurrentAddress.First, CurrentAddress.Second ); },
-                                       Thread.Priority.Normal,
-                                       Thread.TaskType.Connection,
+                                       Enums.Thread.Priority.Normal,
+                                       Enums.Thread.TaskType.Connection,
                                        false );
         }
 

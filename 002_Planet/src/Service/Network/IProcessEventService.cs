@@ -169,6 +169,7 @@ namespace Planet.Service.Network {
 		/// together.
 		/// </summary>
 		void ProcessInventoryUpdatedEvent(List<int> slot, List<pItemStack> itemStack, bool haveBrokenItem = false);
+		void ProcessInventoryUpdatedEvent(int[] slot, pItemStack[] itemStack, bool haveBrokenItem = false);
 		void ProcessItemPickedUpEvent(long entityId, long playerId);
 		void ProcessItemPickUpFailedEvent(PickItemFailedEvent protoEvent);
 		void ProcessJoinMapFailed(JoinMapFailed error);

@@ -742,7 +742,7 @@ namespace Planet.Service.Network
 
             // Subscribers are raised on the main thread through the thread controller, not on the
             // caller's thread.
-            _threadController.AddTaskToMainThread(() => RequiredGameStateProblem?.Invoke(), critical: false, taskType: Thread.TaskType.Critical);
+            _threadController.AddTaskToMainThread(() => RequiredGameStateProblem?.Invoke(), immediate: false, taskType: Thread.TaskType.Critical);
         }
 
         private void OnSessionInterrupted()

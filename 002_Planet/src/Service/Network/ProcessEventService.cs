@@ -660,6 +660,8 @@ namespace Planet.Service.Network
             OnInAppPurchaseSucceeded(receipt, productId);
         }
 
+        public void ProcessInventoryUpdatedEvent(int[] slot, pItemStack[] itemStack, bool haveBrokenItem = false) => ProcessInventoryUpdatedEvent(new List<int>(slot), new List<pItemStack>(itemStack), haveBrokenItem);
+
         public void ProcessInventoryUpdatedEvent(List<int> slot, List<pItemStack> itemStack, bool haveBrokenItem = false)
         {
             if (InventoryUpdated != null)

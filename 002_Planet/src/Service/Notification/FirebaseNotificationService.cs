@@ -73,7 +73,7 @@ namespace Planet.Service.Notification
                 return;
             }
             
-            _processActionService.UpdateUserAccountAction(fcmToken: _token);
+            _processActionService.UpdateUserAccountAction(fcmId: _token);
             // Cleared after sending so the same token is not reported again on a later call.
             _token = string.Empty;
         }

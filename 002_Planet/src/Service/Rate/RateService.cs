@@ -102,7 +102,7 @@ namespace Planet.Service.Rate
         private void BadReviewOnClosed(WindowButtonType windowButtonType, IMultipleInputWindowViewModel model)
         {
             _windowsService.BadReviewInputWindowController.Closed -= BadReviewOnClosed;
-            if (windowButtonType == WindowButtonType.Ok)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 var first = model.FirstInputText.Trim();
                 var second = model.SecondInputText.Trim();
@@ -167,13 +167,13 @@ namespace Planet.Service.Rate
             _windowsService.GoodReviewDialogWindowController.Closed -= GoodReviewOnClosed;
             switch (buttonType)
             {
-                case WindowButtonType.Ok:
+                case WindowButtonType.Positive:
                     Application.OpenURL("market://details?id=YOUR_PACKAGE_ID&reviewId=0");
                     _windowsService.FancyMessageWindowController.ShowThanksForGoodReviewMessage();
                     _windowsService.FancyMessageWindowController.Closed += RateUsMessageWindowControllerOnClosed;
                     break;
-                case WindowButtonType.Later:
-                case WindowButtonType.Cancel:
+                case WindowButtonType.Neutral:
+                case WindowButtonType.Negative:
                     RateUsNextAction();
                     break;
                 default:
@@ -198,7 +198,7 @@ namespace Planet.Service.Rate
             
             // A rating of 0 means no star was chosen. It is treated like a decline: IsRated stays
             // false and the period becomes 10 sessions.
-            if (buttonType == WindowButtonType.Ok && rating != 0)
+            if (buttonType == WindowButtonType.Positive && rating != 0)
             {
                 AnalyticsWrapper.LogEventWithParameters("RateUs", new Dictionary<string, string>
                 {

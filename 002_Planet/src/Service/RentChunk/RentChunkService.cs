@@ -4,6 +4,7 @@ namespace Planet.Service.RentChunk
     using Planet.Controller.Entity;
     using Planet.Controller.Game;
     using Planet.Enums;
+    using Planet.Enums.View;
     using static Planet.Enums.LangResources;
     using Planet.Model.Map;
     using Planet.Model.RentChunk;
@@ -16,6 +17,7 @@ namespace Planet.Service.RentChunk
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using UnityEngine;
     using Zenjector.Interface;
 
     /// <summary>

@@ -17,6 +17,7 @@ using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools;
 using Planet.Tools.Extensions;
+using Planet.Tools.Map;
 using protocol;
 using UnityEngine;
 using Zenjector.Interface;
@@ -304,8 +305,7 @@ namespace Planet.Service.Singleplayer
             if (_map.GetBlockData(_fishingHookEntity.Position3I + Vector3i.Up).SkyLight == 0) time *= 2;
 
             var weatherType = _weatherController.CurrentWeatherState;
-            if (weatherType == pWeatherState.Thunderstorm ||
-                weatherType == pWeatherState.HeavyThunderstorm) time *= 0.8f;
+            if (weatherType == pWeatherState.THUNDER) time *= 0.8f;
             return time;
         }
 

@@ -1,5 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Tools;
 using Planet.Tools.Map;
 using System;
 using System.Collections.Generic;

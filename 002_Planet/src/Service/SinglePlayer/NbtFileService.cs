@@ -88,7 +88,7 @@ namespace Planet.Service.Singleplayer
         /// <returns></returns>
         public List<ISavedGame> GetSavedGames(bool onlyCreative = false)
         {
-            var dirPath = Path.Combine(_optionsService.Options.PersistentDataPath, "Saved");
+            var dirPath = System.IO.Path.Combine(_optionsService.Options.PersistentDataPath, "Saved");
             var dir = new DirectoryInfo(dirPath);
             var resultDirSet = new List<ISavedGame>();
             if (dir.Exists)
@@ -108,7 +108,7 @@ namespace Planet.Service.Singleplayer
             // on a fresh world.
             SavedChunks.Load(SingleplayerMapType.Random);
             if (!Level.Exist) {
-                Level.Save(singleplayerPlayer, mapSeedHolder, weatherService, save:true);
+                Level.Save(singleplayerPlayer, mapSeedHolder, weatherService, resetTime:true);
             }
             Level.Load(singleplayerPlayer, mapSeedHolder, weatherService);
         }
@@ -140,7 +140,7 @@ namespace Planet.Service.Singleplayer
                 return;
             }
             
-            Level.Save(singleplayerPlayer, mapSeedHolder, weatherService);
+            Level.Save(singleplayerPlayer, mapSeedHolder, weatherService, false);
             // The index is updated only after the chunk data has been written, so it never lists
             // positions whose chunks were not saved.
             SavedChunks.Add(positionList);
@@ -202,7 +202,7 @@ namespace Planet.Service.Singleplayer
             try
             {
                 var path = GetScreenshotSavePath(_savedGame);
-                var newPath = Path.GetDirectoryName(path);
+                var newPath = System.IO.Path.GetDirectoryName(path);
                 if (newPath == null)
                 {
                     return;

@@ -67,7 +67,7 @@ namespace Planet.Service.SinglePlayer
             {
                 // The pattern blocks are cleared without notifying neighbours, so removing them
                 // triggers no cascading updates.
-                _blocksProcessService.RemoveBlockData(block, foregoAffectTileEntity: false, affectNeighborhoods: false);
+                _blocksProcessService.RemoveBlockData(block, sendEvent: false, notifyNeighbour: false);
             }
             var mob = (IMob)_singleplayerEntityFactory.CreateEntity(type);
             mob.Initialize(MapEntityIdGenerator.NextId, spawnPosition, UnityEngine.MathU.RandomAngle(), type, true);

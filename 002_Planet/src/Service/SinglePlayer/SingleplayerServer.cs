@@ -759,8 +759,8 @@ namespace Planet.Service.Singleplayer
                 position = mapPosition,
                 inventory = SingleplayerPlayer.Inventory,
                 movement_speed = SingleplayerPlayer.Speed,
-                max_jump_height = 1.0,
-                dig_speed = 2.2000000476837158,
+                max_jump_height = 1.0f,
+                dig_speed = 2.2000000476837158f,
                 user = new pUser()
             };
 

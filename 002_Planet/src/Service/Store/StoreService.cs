@@ -662,7 +662,7 @@ namespace Planet.Service.Store
                 SLogger.LogError("Something went wrong. rewardStoreItemType can't be RewardStoreItemType.None!");
             }
 
-            _processActionService.RewardedActivityAction(type);
+            _processActionService.RewardedActivityAction((pPayableTaskType)type);
         }
 
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)

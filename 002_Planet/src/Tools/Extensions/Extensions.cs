@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using LibNbt.Tags;
-using Planet.Model.Game;
 using Planet.Model.Map.Block;
 using Planet.Model.Network.Protobuf.Elements;
 using protocol;

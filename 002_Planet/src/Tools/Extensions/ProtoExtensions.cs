@@ -49,11 +49,11 @@ namespace Planet.Tools.Extensions
 		{
 			if (room.owner_id != forUserId)
 			{
-				if (room.edit_privilege == protocol.pMapPrivilege.PRIVILEGE_ONLY_ME)
+				if (room.edit_privilege == protocol.pMapPrivilege.OWNER)
 				{
 					return false;
 				}
-				if (room.edit_privilege == protocol.pMapPrivilege.PRIVILEGE_FRIENDS_ONLY && ownerFriendshipStatus != FriendshipStatus.Approved)
+				if (room.edit_privilege == protocol.pMapPrivilege.FRIENDS && ownerFriendshipStatus != FriendshipStatus.Approved)
 				{
 					return false;
 				}
@@ -69,11 +69,11 @@ namespace Planet.Tools.Extensions
 		{
 			if (room.owner_id != forUserId)
 			{
-				if (room.join_privilege == protocol.pMapPrivilege.PRIVILEGE_ONLY_ME)
+				if (room.join_privilege == protocol.pMapPrivilege.OWNER)
 				{
 					return false;
 				}
-				if (room.join_privilege == protocol.pMapPrivilege.PRIVILEGE_FRIENDS_ONLY && ownerFriendshipStatus != FriendshipStatus.Approved)
+				if (room.join_privilege == protocol.pMapPrivilege.FRIENDS && ownerFriendshipStatus != FriendshipStatus.Approved)
 				{
 					return false;
 				}
@@ -108,19 +108,19 @@ namespace Planet.Tools.Extensions
 		{
 			switch (blockEntityType)
 			{
-				case protocol.pBlockEntityType.BLOCK_ENTITY_CAULDRON:
+				case protocol.pBlockEntityType.CAULDRON:
 					return TileEntityType.Cauldron;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_SIGN:
+				case protocol.pBlockEntityType.SIGN:
 					return TileEntityType.Sign;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_DISPENSER:
+				case protocol.pBlockEntityType.DISPENSER:
 					return TileEntityType.Dispenser;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_DROPPER:
+				case protocol.pBlockEntityType.DROPPER:
 					return TileEntityType.Dropper;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_CHEST:
+				case protocol.pBlockEntityType.CHEST:
 					return TileEntityType.Chest;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_FURNACE:
+				case protocol.pBlockEntityType.FURNACE:
 					return TileEntityType.Furnace;
-				case protocol.pBlockEntityType.BLOCK_ENTITY_BREWING:
+				case protocol.pBlockEntityType.BREWING_STAND:
 					return TileEntityType.Brewing;
 				default:
 					throw new ArgumentOutOfRangeException("blockEntityType", blockEntityType, null);
@@ -135,17 +135,17 @@ namespace Planet.Tools.Extensions
 		{
 			switch (productType)
 			{
-				case protocol.pProductType.PRODUCT_TYPE_REMOVE_ADS:
+				case protocol.pProductType.REMOVE_ADS:
 					return ClientProductType.RemoveAds;
-				case protocol.pProductType.PRODUCT_TYPE_SKIN:
+				case protocol.pProductType.SKIN:
 					return ClientProductType.Skin;
-				case protocol.pProductType.PRODUCT_TYPE_ITEM:
+				case protocol.pProductType.INVENTORY_ITEM:
 					return ClientProductType.Item;
-				case protocol.pProductType.PRODUCT_TYPE_PACK:
+				case protocol.pProductType.PACK:
 					return ClientProductType.Pack;
 				// PRODUCT_TYPE_BUY_CHUNK and RentChunk are the same product. ToProductType maps it
 				// back the same way.
-				case protocol.pProductType.PRODUCT_TYPE_BUY_CHUNK:
+				case protocol.pProductType.BUY_CHUNK:
 					return ClientProductType.RentChunk;
 				default:
 					SLogger.LogException(new ArgumentOutOfRangeException("productType", productType, null));
@@ -160,9 +160,9 @@ namespace Planet.Tools.Extensions
 		{
 			switch (gameMode)
 			{
-				case protocol.pGameMode.GAME_MODE_CREATIVE:
+				case protocol.pGameMode.CREATIVE:
 					return GameType.Creative;
-				case protocol.pGameMode.GAME_MODE_SURVIVAL:
+				case protocol.pGameMode.SURVIVAL:
 					return GameType.Survival;
 				default:
 					throw new ArgumentOutOfRangeException("gameMode", gameMode, null);
@@ -176,17 +176,17 @@ namespace Planet.Tools.Extensions
 		{
 			switch (roomListType)
 			{
-				case protocol.pRoomListType.ROOM_LIST_OWNED:
+				case protocol.pRoomListType.USER_ROOMS:
 					return OwnedRoomsFilter.OwnMaps;
-				case protocol.pRoomListType.ROOM_LIST_FRIENDS:
+				case protocol.pRoomListType.FRIENDS_ROOMS:
 					return OwnedRoomsFilter.Friends;
-				case protocol.pRoomListType.ROOM_LIST_TOP_RATED:
+				case protocol.pRoomListType.ROOMS_BY_LIKES:
 					return OwnedRoomsFilter.ByLikes;
-				case protocol.pRoomListType.ROOM_LIST_BY_ONLINE:
+				case protocol.pRoomListType.ROOMS_BY_ONLINE:
 					return OwnedRoomsFilter.ByOnline;
-				case protocol.pRoomListType.ROOM_LIST_NEWEST:
+				case protocol.pRoomListType.NEWEST_ROOMS:
 					return OwnedRoomsFilter.Newest;
-				case protocol.pRoomListType.ROOM_LIST_RECENT:
+				case protocol.pRoomListType.ROOMS_BY_IDS:
 					return OwnedRoomsFilter.Recent;
 				default:
 					SLogger.LogException(new ArgumentOutOfRangeException("roomListType", roomListType, null));
@@ -218,20 +218,20 @@ namespace Planet.Tools.Extensions
 			switch (type)
 			{
 				case ClientProductType.RemoveAds:
-					return protocol.pProductType.PRODUCT_TYPE_REMOVE_ADS;
+					return protocol.pProductType.REMOVE_ADS;
 				case ClientProductType.Pack:
-					return protocol.pProductType.PRODUCT_TYPE_PACK;
+					return protocol.pProductType.PACK;
 				case ClientProductType.Skin:
-					return protocol.pProductType.PRODUCT_TYPE_SKIN;
+					return protocol.pProductType.SKIN;
 				case ClientProductType.Item:
-					return protocol.pProductType.PRODUCT_TYPE_ITEM;
+					return protocol.pProductType.INVENTORY_ITEM;
 				case ClientProductType.RentChunk:
-					return protocol.pProductType.PRODUCT_TYPE_BUY_CHUNK;
+					return protocol.pProductType.BUY_CHUNK;
 				// Unknown client types are logged and sent as PRODUCT_TYPE_PACK, so they do not
 				// round-trip.
 				default:
 					SLogger.LogException(new ArgumentOutOfRangeException("type", type, null));
-					return protocol.pProductType.PRODUCT_TYPE_PACK;
+					return protocol.pProductType.PACK;
 			}
 		}
 
@@ -245,120 +245,120 @@ namespace Planet.Tools.Extensions
 			{
 				case EntityType.Rabbit:
 				case EntityType.RabbitChild:
-					return protocol.pMapEntityType.MAP_ENTITY_RABBIT;
+					return protocol.pMapEntityType.RABBIT;
 				
 				case EntityType.Calf:
 				case EntityType.Cow:
-					return protocol.pMapEntityType.MAP_ENTITY_COW;
+					return protocol.pMapEntityType.COW;
 
 				case EntityType.Pig:
 				case EntityType.Piglet:
-					return protocol.pMapEntityType.MAP_ENTITY_PIG;
+					return protocol.pMapEntityType.PIG;
 
 				case EntityType.Lamb:
 				case EntityType.Sheep:
-					return protocol.pMapEntityType.MAP_ENTITY_SHEEP;
+					return protocol.pMapEntityType.SHEEP;
 
 				case EntityType.Spider:
-					return protocol.pMapEntityType.MAP_ENTITY_SPIDER;
+					return protocol.pMapEntityType.SPIDER;
 
 				case EntityType.Zombie:
 				case EntityType.ZombieBaby:
-					return protocol.pMapEntityType.MAP_ENTITY_ZOMBIE;
+					return protocol.pMapEntityType.ZOMBIE;
 				
 				case EntityType.Item:
-					return protocol.pMapEntityType.MAP_ENTITY_ITEM;
+					return protocol.pMapEntityType.ITEM_ENTITY;
 				
 				case EntityType.Creeper:
-					return protocol.pMapEntityType.MAP_ENTITY_CREEPER;
+					return protocol.pMapEntityType.CREEPER;
 				
 				case EntityType.Slime:
-					return protocol.pMapEntityType.MAP_ENTITY_SLIME;
+					return protocol.pMapEntityType.SLIME;
 				
 				case EntityType.Chick:
 				case EntityType.Chicken:
-					return protocol.pMapEntityType.MAP_ENTITY_CHICKEN;
+					return protocol.pMapEntityType.CHICKEN;
 				
 				case EntityType.TNT:
-					return protocol.pMapEntityType.MAP_ENTITY_TNT;
+					return protocol.pMapEntityType.PRIMED_TNT;
 				
 				case EntityType.Skeleton:
-					return protocol.pMapEntityType.MAP_ENTITY_SKELETON;
+					return protocol.pMapEntityType.SKELETON;
 				
 				case EntityType.Arrow:
-					return protocol.pMapEntityType.MAP_ENTITY_ARROW;
+					return protocol.pMapEntityType.ARROW;
 				
 				case EntityType.Egg:
-					return protocol.pMapEntityType.MAP_ENTITY_EGG;
+					return protocol.pMapEntityType.EGG;
 				
 				case EntityType.SplashPotion:
-					return protocol.pMapEntityType.MAP_ENTITY_SPLASH_POTION;
+					return protocol.pMapEntityType.SPLASH_POTION;
 				
 				case EntityType.Lightning:
-					return protocol.pMapEntityType.MAP_ENTITY_LIGHTNING;
+					return protocol.pMapEntityType.LIGHTNING;
 				
 				case EntityType.FallingBlock:
-					return protocol.pMapEntityType.MAP_ENTITY_FALLING_BLOCK;
+					return protocol.pMapEntityType.FALLING_BLOCK;
 				
 				case EntityType.Witch:
-					return protocol.pMapEntityType.MAP_ENTITY_WITCH;
+					return protocol.pMapEntityType.WITCH;
 				
 				case EntityType.Snowball:
-					return protocol.pMapEntityType.MAP_ENTITY_SNOWBALL;
+					return protocol.pMapEntityType.SNOWBALL;
 				
 				case EntityType.Fireball:
-					return protocol.pMapEntityType.MAP_ENTITY_FIREBALL;
+					return protocol.pMapEntityType.FIREBALL;
 				
 				case EntityType.Blaze:
-					return protocol.pMapEntityType.MAP_ENTITY_BLAZE;
+					return protocol.pMapEntityType.BLAZE;
 				
 				case EntityType.ZombiePigman:
 				case EntityType.ZombiePigmanBaby:
-					return protocol.pMapEntityType.MAP_ENTITY_ZOMBIE_PIG;
+					return protocol.pMapEntityType.ZOMBIE_PIGMAN;
 
 				case EntityType.Enderman:
-					return protocol.pMapEntityType.MAP_ENTITY_ENDERMAN;
+					return protocol.pMapEntityType.ENDERMAN;
 				
 				case EntityType.FishingHook:
-					return protocol.pMapEntityType.MAP_ENTITY_FISHING_ROD;
+					return protocol.pMapEntityType.FISHING_HOOK;
 				
 				case EntityType.Ocelot:
 				case EntityType.OcelotKitten:
-					return protocol.pMapEntityType.MAP_ENTITY_CAT;
+					return protocol.pMapEntityType.OCELOT;
 				
 				case EntityType.Silverfish:
-					return protocol.pMapEntityType.MAP_ENTITY_SILVERFISH;
+					return protocol.pMapEntityType.SILVERFISH;
 				
 				case EntityType.IronGolem:
-					return protocol.pMapEntityType.MAP_ENTITY_IRON_GOLEM;
+					return protocol.pMapEntityType.IRON_GOLEM;
 				
 				case EntityType.Wolf:
-					return protocol.pMapEntityType.MAP_ENTITY_WOLF;
+					return protocol.pMapEntityType.WOLF;
 				
 				// Both Fireball and GhastFireball map to MAP_ENTITY_FIREBALL.
 				case EntityType.GhastFireball:
-					return protocol.pMapEntityType.MAP_ENTITY_FIREBALL;
+					return protocol.pMapEntityType.FIREBALL;
 				
 				case EntityType.Ghast:
-					return protocol.pMapEntityType.MAP_ENTITY_GHAST;
+					return protocol.pMapEntityType.GHAST;
 				
 				case EntityType.MagmaCube:
-					return protocol.pMapEntityType.MAP_ENTITY_MAGMA_CUBE;
+					return protocol.pMapEntityType.MAGMA_CUBE;
 				
 				case EntityType.Camel:
 				case EntityType.CamelBaby:
-					return protocol.pMapEntityType.MAP_ENTITY_CAMEL;
+					return protocol.pMapEntityType.CAMEL;
 				
 				case EntityType.Goat:
 				case EntityType.Goatling:
-					return protocol.pMapEntityType.MAP_ENTITY_GOAT;
+					return protocol.pMapEntityType.GOAT;
 				
 				case EntityType.Ostrich:
 				case EntityType.OstrichBaby:
-					return protocol.pMapEntityType.MAP_ENTITY_OSTRICH;
+					return protocol.pMapEntityType.OSTRICH;
 				
 				case EntityType.Scorpion:
-					return protocol.pMapEntityType.MAP_ENTITY_SCORPION;
+					return protocol.pMapEntityType.SCORPION;
 				
 				default:
 					throw new ArgumentOutOfRangeException(type.ToString());
@@ -372,25 +372,25 @@ namespace Planet.Tools.Extensions
 		{
 			switch (type)
 			{
-				case protocol.pPayableTaskType.PAYABLE_TASK_REWARDED_VIDEO:
+				case protocol.pPayableTaskType.SPONSORED_VIDEO:
 					return RewardStoreItemType.RewardedVideo;
-				case protocol.pPayableTaskType.PAYABLE_TASK_TWITTER_POST:
+				case protocol.pPayableTaskType.TWITTER_POST:
 					return RewardStoreItemType.TwitterPost;
-				case protocol.pPayableTaskType.PAYABLE_TASK_TWITTER_FOLLOW:
+				case protocol.pPayableTaskType.TWITTER_FOLLOW:
 					return RewardStoreItemType.TwitterFollow;
-				case protocol.pPayableTaskType.PAYABLE_TASK_FACEBOOK_POST:
+				case protocol.pPayableTaskType.FACEBOOK_POST:
 					return RewardStoreItemType.FacebookPost;
-				case protocol.pPayableTaskType.PAYABLE_TASK_FACEBOOK_LIKE:
+				case protocol.pPayableTaskType.FACEBOOK_LIKE:
 					return RewardStoreItemType.FacebookLike;
-				case protocol.pPayableTaskType.PAYABLE_TASK_YOUTUBE_SUBSCRIBE:
+				case protocol.pPayableTaskType.YOUTUBE:
 					return RewardStoreItemType.YoutubeSubscribe;
-				case protocol.pPayableTaskType.PAYABLE_TASK_COMMUNITY_SITE_VISIT:
+				case protocol.pPayableTaskType.COMMUNITY:
 					return RewardStoreItemType.CommunitySiteVisit;
-				case protocol.pPayableTaskType.PAYABLE_TASK_PRICE_CHANGE_5_5_18:
+				case protocol.pPayableTaskType.PRICE_CHANGE_5_5_18:
 					return RewardStoreItemType.UnknownPayableTask1;
-				case protocol.pPayableTaskType.PAYABLE_TASK_PRICE_CHANGE_31_5_18:
+				case protocol.pPayableTaskType.PRICE_CHANGE_31_5_18:
 					return RewardStoreItemType.UnknownPayableTask2;
-				case protocol.pPayableTaskType.PAYABLE_TASK_ITEM_PANEL_UPDATE_27_7_18:
+				case protocol.pPayableTaskType.ITEM_PANEL_UPDATE_27_7_18:
 					return RewardStoreItemType.UnknownPayableTask3;
 				default:
 					SLogger.LogException(new ArgumentOutOfRangeException("type", type, null));
@@ -405,11 +405,11 @@ namespace Planet.Tools.Extensions
 		{
 			switch (type)
 			{
-				case protocol.pCredentialsType.CREDENTIALS_GUEST:
+				case protocol.pCredentialsType.GUEST:
 					return SessionType.Guest;
-				case protocol.pCredentialsType.CREDENTIALS_FACEBOOK:
+				case protocol.pCredentialsType.FACEBOOK:
 					return SessionType.Facebook;
-				case protocol.pCredentialsType.CREDENTIALS_EMAIL:
+				case protocol.pCredentialsType.EMAIL:
 					return SessionType.Email;
 				default:
 					SLogger.LogException(new ArgumentOutOfRangeException("type", type, null));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Enums;
-using Planet.FileProcessing;
 using Planet.Tools.Map;
 using Zenjector.Interface;
 

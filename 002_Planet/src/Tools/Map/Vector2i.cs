@@ -1,5 +1,7 @@
 using System;
 using Planet.Model.Map;
+using protocol;
+using UnityEngine;
 
 namespace Planet.Tools.Map
 {
@@ -87,6 +89,22 @@ namespace Planet.Tools.Map
         public static bool operator !=(Vector2i a, Vector2i b)
         {
             return !(a == b);
+        }
+
+        /// <summary>
+        /// A chunk position from the server.
+        /// </summary>
+        public static implicit operator Vector2i(pChunkPosition chunkPosition)
+        {
+            return new Vector2i(chunkPosition.x, chunkPosition.z);
+        }
+
+        /// <summary>
+        /// X and Z become the vector's x and y.
+        /// </summary>
+        public static explicit operator Vector2(Vector2i v)
+        {
+            return new Vector2(v.X, v.Z);
         }
 
         public bool Equals(Vector2i other)

@@ -85,6 +85,11 @@ namespace Planet.Tools.Map
             return d.X * d.X + d.Y * d.Y + d.Z * d.Z;
         }
 
+        public int DistanceSquared(Vector3i other)
+        {
+            return DistanceSquared(this, other);
+        }
+
         public static float Distance(Vector3i a, Vector3i b)
         {
             return (float)Math.Sqrt(DistanceSquared(a, b));
@@ -110,6 +115,29 @@ namespace Planet.Tools.Map
             return new Vector3i(a.X * scale, a.Y * scale, a.Z * scale);
         }
 
+        /// <summary>
+        /// Mixed sums and differences with a unity position are unity positions.
+        /// </summary>
+        public static Vector3 operator +(Vector3 a, Vector3i b)
+        {
+            return new Vector3(a.x + b.X, a.y + b.Y, a.z + b.Z);
+        }
+
+        public static Vector3 operator +(Vector3i a, Vector3 b)
+        {
+            return new Vector3(a.X + b.x, a.Y + b.y, a.Z + b.z);
+        }
+
+        public static Vector3 operator -(Vector3 a, Vector3i b)
+        {
+            return new Vector3(a.x - b.X, a.y - b.Y, a.z - b.Z);
+        }
+
+        public static Vector3 operator -(Vector3i a, Vector3 b)
+        {
+            return new Vector3(a.X - b.x, a.Y - b.y, a.Z - b.z);
+        }
+
         public static bool operator ==(Vector3i a, Vector3i b)
         {
             return a.X == b.X && a.Y == b.Y && a.Z == b.Z;
@@ -128,7 +156,7 @@ namespace Planet.Tools.Map
             return Unity2MapPosition(v);
         }
 
-        public static explicit operator Vector3(Vector3i v)
+        public static implicit operator Vector3(Vector3i v)
         {
             return new Vector3(v.X, v.Y, v.Z);
         }

@@ -52,7 +52,7 @@ namespace Planet.View.Entity
       base.UnityEventServiceOnUpdate();
 
       // Only the Falls bit is set or cleared; other movement flags stay as they are.
-      CurrentMovementType = (IsFalling ? CurrentMovementType | MobMovementType.Falls : CurrentMovementType & ~MobMovementType.Falls);
+      CurrentMovementType = (IsFalling ? CurrentMovementType | MobMovementType.Fall : CurrentMovementType & ~MobMovementType.Fall);
       UpdateMovementState();
     }
 

@@ -18,6 +18,7 @@ using Zenjector;
 using Zenjector.Impl;
 using Zenjector.Interface;
 using Zenjector.Module;
+using Planet.Model.Common;
 
 namespace Planet.View.Entity
 {

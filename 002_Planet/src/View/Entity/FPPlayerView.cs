@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Enums.Player;
 using Planet.Enums.View;
 using Planet.Model.Entity;
 using Planet.Model.Map.Item;

@@ -1,6 +1,5 @@
 using System;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.Block.Collider;
 using Planet.Tools.Map;
 using Planet.Model.Network.Multiplayer;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Planet.Controller;
 using Planet.Enums;
-using Planet.Enums.Player;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Model.Entity;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Enums.Player;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.Model.Map;

@@ -1,14 +1,8 @@
 using System.Collections.Generic;
-using Planet.Enums.Block;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
-using Planet.Model.Game;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.Block.Dynamic;
-using Planet.Model.Map.Data;
-using Planet.Model.Map.Data.Storage.Part2.Tile;
-using Planet.Model.Map.Item.Dynamic;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using Planet.View.Map;

@@ -75,7 +75,7 @@ namespace Planet.View.Entity
 
 			ShooterId = projectileEntity.shooter_id;
 			IsStuck = projectileEntity.is_stuck;
-			TicksSinceShot = projectileEntity.ticks_since_shot;
+			TicksSinceShot = (float) projectileEntity.ticks_since_shot;
 			ElapseTime = TicksSinceShot;
 
 			// With no acceleration from the server, only gravity on the y axis applies.
@@ -87,7 +87,7 @@ namespace Planet.View.Entity
 		public override void UpdateEntityInfo(pMapEntity mapEntity)
 		{
 			IsStuck = mapEntity.projectile_entity.is_stuck;
-			TicksSinceShot = mapEntity.projectile_entity.ticks_since_shot;
+			TicksSinceShot = (float) mapEntity.projectile_entity.ticks_since_shot;
 			// Only a stuck projectile is snapped to the server pose, and its per-frame update is
 			// unsubscribed.
 			if (!IsStuck)

@@ -107,7 +107,7 @@ namespace Planet.View.Entity
 			IMeshData meshData = new MeshData();
 			// Six faces with four vertices each gives 24 entries per data array.
 			var itemsCountPerDataArray = 6 * 4;
-			meshData.Initialize(itemsCountPerDataArray);
+			meshData.Initialize(itemsCountPerDataArray, 0);
 			_blockBuilder.Build(Vector3i.Zero, pos, meshData, false, data, block);
 
 			

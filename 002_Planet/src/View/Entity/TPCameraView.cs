@@ -245,7 +245,7 @@ namespace Planet.View.Entity
 			{
 				var vec = _cameraNearPlaneQuad[i] - _playerQuad[i];
 				var ray = new Ray(_playerQuad[i], vec);
-				var intersection = _raycast.Intersection(ray, vec.magnitude, fastHalfCollision: false, returnLastBlock: true, _ignoreBlocks);
+				var intersection = _raycast.Intersection(ray, vec.magnitude, ignoredBlocks: _ignoreBlocks);
 				
 				if (!intersection.Second.HasValue) continue;
 				

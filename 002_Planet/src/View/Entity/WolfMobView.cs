@@ -59,7 +59,7 @@ namespace Planet.View.Entity
             {
                 base.Enabled = value;
                 // The collar shows only while the view is enabled and the wolf is not hostile.
-                _collarRenderer.gameObject.SetActive(_wolf.TamingState != EntityHeadState.Hostile && value);
+                _collarRenderer.gameObject.SetActive(_wolf.TamingState != TamingState.Wild && value);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Planet.View.Entity
 
             // Switches to the tamed tail only once; later updates return early when the animator
             // already reports Tamed.
-            if (_wolf.TamingState == EntityHeadState.Hostile
+            if (_wolf.TamingState == TamingState.Wild
                 || !Animator.isActiveAndEnabled
                 || Animator.GetInteger(TailStateStr) == (int)TailState.Tamed)
                 return;

@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums.Environment;
-using Planet.Model.Environment.Weather;
 using UnityEngine;
 using Zenjector.Interface;
 

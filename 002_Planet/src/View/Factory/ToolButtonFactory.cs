@@ -1,4 +1,3 @@
-using Planet.Enums.Inventory;
 using Planet.Model.Inventory;
 using Planet.View.Shared.ToolButton;
 using Zenjector.Interface;

@@ -4,7 +4,6 @@ using Planet.Ads;
 using Planet.Enums;
 using Planet.Model.View.Friendship;
 using Planet.Service.Localization;
-using Planet.Service.Localization.TranslationKeys;
 using Planet.Tools;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.FriendshipListItem.Friendship;
@@ -576,7 +575,7 @@ namespace Planet.View.Friendship
         private void MessageInputOnChange()
         {
             // Чтобы подчистить введённый текст от символов перехода на следующую строку
-            if (_messageInput.value.Contains(Environment.NewLine))
+            if (_messageInput.value.Contains(System.Environment.NewLine))
             {
                 _messageInput.SubmitInput();
             }
@@ -588,7 +587,7 @@ namespace Planet.View.Friendship
         /// </summary>
         private void MessageInputOnSubmit()
         {
-            _messageInput.value = _messageInput.value.Trim().Replace(Environment.NewLine, string.Empty);
+            _messageInput.value = _messageInput.value.Trim().Replace(System.Environment.NewLine, string.Empty);
             OnMessageInputSubmit(_messageInput.value);
         }
 

@@ -2,7 +2,6 @@ using System;
 using Planet.Enums;
 using Planet.Model.Common;
 using Planet.Model.Map;
-using Planet.Model.Resource;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.FriendshipListItem.Friendship;
 using Planet.View.Game.Shared.ListItem;

@@ -192,11 +192,11 @@ namespace Planet.View.ProgressBar
 				_rightLabel.enabled=_leftLabel.enabled = false;
 				_centerLabel.text = string.Empty;
 
-				LangResources.TryGet(out string resultL, $"{_gameType}_{_tipId}");
+				LangResources.TryGet(out string resultL, $"{_gameType}_{_tipId}", "Tips");
 				// With no right text, the left label stretches to the right label's right edge.
 				// Otherwise it mirrors the right label's left edge, so a start at 0.6 makes the
 				// left label end at 0.4.
-				if (!LangResources.TryGet(out string resultR, $"{_gameType}_{_tipId}_Right", suppressWarning:false))
+				if (!LangResources.TryGet(out string resultR, $"{_gameType}_{_tipId}_Right", "Tips", warning: true))
 				{
 					resultR = null;
 				}
@@ -214,7 +214,7 @@ namespace Planet.View.ProgressBar
 				}
 
 				
-				_topRightInnerLabel.enabled = LangResources.TryGet(out string resultTR, $"{_gameType}_{_tipId}_TopRight", suppressWarning: false);
+				_topRightInnerLabel.enabled = LangResources.TryGet(out string resultTR, $"{_gameType}_{_tipId}_TopRight", "Tips", warning: true);
 				if (_topRightInnerLabel.enabled)
 				{
 					_topRightInnerLabel.text = resultTR;
@@ -226,7 +226,7 @@ namespace Planet.View.ProgressBar
 			{
 				// Every mode except Survival needs a centre caption. Without one, the fallback
 				// picture is shown and no tip picture is loaded.
-				if (!LangResources.TryGet(out string resultC, $"{_gameType}_{_tipId}"))
+				if (!LangResources.TryGet(out string resultC, $"{_gameType}_{_tipId}", "Tips"))
 				{
 					SLogger.LogWarning(SLogger.LogComponents.GUI, () => $"{_gameType} hasn't Central label. Only Survival mode doesn't have it.");
 
@@ -238,9 +238,9 @@ namespace Planet.View.ProgressBar
 				_centerLabel.text = resultC;
 				// Side captions appear only when a _Left key exists. Otherwise the picture grows
 				// into their space.
-				if (LangResources.TryGet(out string resultL, $"{_gameType}_{_tipId}_Left"))
+				if (LangResources.TryGet(out string resultL, $"{_gameType}_{_tipId}_Left", "Tips"))
 				{
-					LangResources.TryGet(out string resultR, $"{_gameType}_{_tipId}_Right");
+					LangResources.TryGet(out string resultR, $"{_gameType}_{_tipId}_Right", "Tips");
 
 					_leftLabel.text = resultL;
 					_rightLabel.text = resultR;

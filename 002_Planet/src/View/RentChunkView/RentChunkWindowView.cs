@@ -130,7 +130,11 @@ namespace Planet.View.RentChunkView
         public override IList<IReleasable> Release()
         {
             var list = base.Release();
-            list.AddRange(_buttons.Cast<IReleasable>());
+            foreach (var button in _buttons)
+            {
+                list.Add(button);
+            }
+
             _buttons.Clear();
             _buttonPositions.Clear();
             return list;

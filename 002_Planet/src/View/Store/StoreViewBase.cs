@@ -57,11 +57,11 @@ namespace Planet.View.Store
 			// These are used when there is no buy button. The back button is anchored to the same
 			// target as the buy button, with fixed relative fractions and margins.
 			_centeredBackButtonPosition = new AnchorAbsolute(BuyButton.Background.leftAnchor.target,
-				leftMargin: 0,
-				rightMargin: 0,
-				bottomMargin: 10,
-				topMargin: 50,
-				anchorRelativeValues: new[] { 0.3445693f, 0.6566792f, 0f, 0f });
+				leftAbsolute: 0,
+				rightAbsolute: 0,
+				bottomAbsolute: 10,
+				topAbsolute: 50,
+				relative: new[] { 0.3445693f, 0.6566792f, 0f, 0f });
 		}
 
 		public event Action BuyPackButtonClicked;

@@ -9,6 +9,7 @@ public class UIInputAdvanced : UIInput
     private bool _active = true;
     private UISprite _background;
     private UISprite _validationFrameSprite;
+    private UILabel _messageLabel;
 
     public UISprite Background
     {
@@ -32,6 +33,22 @@ public class UIInputAdvanced : UIInput
                 _validationFrameSprite = child != null ? child.GetComponent<UISprite>() : null;
             }
             return _validationFrameSprite;
+        }
+    }
+
+    /// <summary>
+    ///     The caption of the field (the child named MessageLabel).
+    /// </summary>
+    public UILabel MessageLabel
+    {
+        get
+        {
+            if (_messageLabel == null)
+            {
+                var child = transform.Find("MessageLabel");
+                _messageLabel = child != null ? child.GetComponent<UILabel>() : null;
+            }
+            return _messageLabel;
         }
     }
 

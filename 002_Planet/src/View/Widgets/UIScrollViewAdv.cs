@@ -1,8 +1,9 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-///     The project's NGUI scroll view. Moves of the content raise MovedRelative, and MovedTop or MovedBottom by the
+///     The project's NGUI scroll view. Moves of the content raise MovedRelative with the move, and MovedTop or MovedBottom by the
 ///     direction the content went; arriving at the content's top or bottom edge raises TopReached or BottomReached.
 ///     DragAmountSet follows each placement by drag amount.
 /// </summary>
@@ -10,7 +11,7 @@ public class UIScrollViewAdv : UIScrollView
 {
     private const float EdgeTolerance = 1f;
 
-    public event Action MovedRelative;
+    public event Action<Vector3> MovedRelative;
     public event Action MovedTop;
     public event Action MovedBottom;
     public event Action TopReached;
@@ -39,6 +40,26 @@ public class UIScrollViewAdv : UIScrollView
         UpdatePosition();
     }
 
+    /// <summary>
+    ///     Scrolls by the wheel delta after the given number of frames, once the content has settled.
+    /// </summary>
+    public void ScrollDelayed(float delta, int frames)
+    {
+        if (gameObject.activeInHierarchy)
+        {
+            StartCoroutine(ScrollAfter(delta, frames));
+        }
+    }
+
+    private IEnumerator ScrollAfter(float delta, int frames)
+    {
+        for (var i = 0; i < frames; i++)
+        {
+            yield return null;
+        }
+        Scroll(delta);
+    }
+
     public override void MoveRelative(Vector3 relative)
     {
         var wasAtTop = IsAtTop();
@@ -47,7 +68,7 @@ public class UIScrollViewAdv : UIScrollView
 
         if (MovedRelative != null)
         {
-            MovedRelative();
+            MovedRelative(relative);
         }
         if (relative.y > 0f && MovedTop != null)
         {

@@ -1,7 +1,7 @@
 /// <summary>
-///     The project's two-state button: Active shows the state in the selected or unselected colours.
+///     The project's two-state icon button: Active shows the state in the selected or unselected colours.
 /// </summary>
-public class UIStateButton : UIButtonAdv
+public class UIStateButton : UIIconButton
 {
     public bool Active
     {

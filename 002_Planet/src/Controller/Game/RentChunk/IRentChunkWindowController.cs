@@ -9,10 +9,7 @@ using Zenjector.Interface;
 namespace Planet.Controller.Game.RentChunk
 {
 	/// <summary>
-	/// Rent window over a 3x3 grid of chunks centred on the chunk given to ShowRentChunkWindow or
-	/// RefreshWindow. ToggleAllowedState takes bool?, so null is a third value besides true and
-	/// false. Selected chunks can be read back with GetSelectedChunks and restored with
-	/// RestoreSelectedChunks.
+	/// Window for choosing chunks to rent from a map centred on a chunk.
 	/// </summary>
 	public interface IRentChunkWindowController : IViewController, Zenjector.Interface.IReleasable, IInteractableViewController
 	{

@@ -5,7 +5,6 @@ using Planet.Enums.View;
 using Planet.Model.Map.Item;
 using Planet.Model.StatusEffects;
 using Planet.Tools.Map;
-using Planet.View.Game.HUD.InventoryWindow.Slot;
 using Planet.View.Shared.ToolButton;
 using protocol;
 using UnityEngine;

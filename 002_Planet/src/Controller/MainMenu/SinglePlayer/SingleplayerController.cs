@@ -7,8 +7,6 @@ using Planet.Enums.View;
 using Planet.Model.Player;
 using Planet.Scripts.Enums;
 using Planet.Service.ModalWindowsService;
-using Planet.Service.Multiplayer.MapSynchronization;
-using Planet.Service.Profile;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.ChunkContent;
 using Planet.View;

@@ -8,7 +8,6 @@ using Planet.Enums.View;
 using Planet.Model.View.GameConfiguration;
 using Planet.View.MainMenu.UpdateWindow;
 using Planet.View;
-using Planet.View.Game.Shared.ReportProblemWindow;
 using UnityEngine;
 
 namespace Planet.Controller.MainMenu.UpdateWindow

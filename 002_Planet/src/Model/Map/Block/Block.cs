@@ -21,11 +21,15 @@ namespace Planet.Model.Map.Block
     {
         protected const float MaxParticleFaceOffsetX = .02f;
         protected const float MaxParticleFaceOffsetY = .04f;
+        /// <summary>
+        /// Face-mask value with only the bit GetVisibleFaces sets when a neighbour is not loaded.
+        /// </summary>
+        public const byte Full = 0x80;
         public const int MaxRedstonePower = 15;
         protected const float MinParticleFaceOffset = .0f;
         public const int MinRedstonePower = 0;
         protected const float ParticleFaceAdjustFactor = .015f;
-        protected static readonly Random Rnd = new Random();
+        protected static readonly System.Random Rnd = new System.Random();
 
         public string KeyName { get; private set; }
         protected IBlockBuilder BlockBuilder { get; set; }

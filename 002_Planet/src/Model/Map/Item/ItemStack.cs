@@ -3,8 +3,6 @@ using LibNbt.Tags;
 using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Model.Map.Block;
-using Planet.Resources;
-using Planet.Resources.Loc;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using UnityEngine;

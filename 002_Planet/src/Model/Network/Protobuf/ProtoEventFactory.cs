@@ -30,10 +30,10 @@ namespace Planet.Model.Network.Protobuf
                 case protocol.pMessage.Type.CHUNK_DATA_EVENT:
                     protoEvent = new ChunkDataEvent(message);
                     break;
-                case protocol.pMessage.Type.SETUP_PROTOCOL_SUCCEEDED:
+                case protocol.pMessage.Type.SETUP_PROTOCOL_SUCCEEDED_EVENT:
                     protoEvent = new SetupProtocolSucceeded(message);
                     break;
-                case protocol.pMessage.Type.SETUP_PROTOCOL_FAILED:
+                case protocol.pMessage.Type.SETUP_PROTOCOL_FAILED_EVENT:
                     protoEvent = new SetupProtocolFailed(message);
                     break;
                 case protocol.pMessage.Type.LOGIN_SUCCEEDED_EVENT:
@@ -69,10 +69,10 @@ namespace Planet.Model.Network.Protobuf
                 case protocol.pMessage.Type.REGISTER_FAILED_EVENT:
                     protoEvent = new RegisterFailed(message);
                     break;
-                case protocol.pMessage.Type.CHAT_PROTO_EVENT:
+                case protocol.pMessage.Type.CHAT_EVENT:
                     protoEvent = new ProtoChatEvent(message);
                     break;
-                case protocol.pMessage.Type.CHAT_PROTO_FAILED_EVENT:
+                case protocol.pMessage.Type.CHAT_FAILED_EVENT:
                     protoEvent = new ProtoChatFailedEvent(message);
                     break;
                 case protocol.pMessage.Type.SUBSCRIBE_CHUNKS_FAILED_EVENT:
@@ -90,16 +90,16 @@ namespace Planet.Model.Network.Protobuf
                 case protocol.pMessage.Type.PLAYER_MOVE_FAILED_EVENT:
                     protoEvent = new PlayerMoveFailedEvent(message);
                     break;
-                case protocol.pMessage.Type.LOGOUT_SUCCEEDED:
+                case protocol.pMessage.Type.LOGOUT_SUCCEEDED_EVENT:
                     protoEvent = new LogoutSucceeded(message);
                     break;
                 case protocol.pMessage.Type.REMOTE_LOGOUT_EVENT:
                     protoEvent = new RemoteLogoutEvent(message);
                     break;
-                case protocol.pMessage.Type.RESTORE_SESSION_SUCCEEDED_EVENT:
+                case protocol.pMessage.Type.RESTORE_USER_SESSION_SUCCEEDED_EVENT:
                     protoEvent = new RestoreSessionSucceededEvent(message);
                     break;
-                case protocol.pMessage.Type.RESTORE_SESSION_FAILED_EVENT:
+                case protocol.pMessage.Type.RESTORE_USER_SESSION_FAILED_EVENT:
                     protoEvent = new RestoreSessionFailedEvent(message);
                     break;
                 case protocol.pMessage.Type.USER_ACCOUNT_UPDATED_EVENT:
@@ -132,7 +132,7 @@ namespace Planet.Model.Network.Protobuf
                 case protocol.pMessage.Type.TELEPORT_FAILED_EVENT:
                     protoEvent = new TeleportFailedEvent(message);
                     break;
-                case protocol.pMessage.Type.PRODUCTS_UPDATED_EVENT:
+                case protocol.pMessage.Type.INAPPS_UPDATED_EVENT:
                     protoEvent = new ProductsUpdatedEvent(message);
                     break;
                 case protocol.pMessage.Type.UNSUBSCRIBE_CHUNKS_FAILED_EVENT:
@@ -189,7 +189,7 @@ namespace Planet.Model.Network.Protobuf
                 case protocol.pMessage.Type.MOVE_INVENTORY_ITEM_FAILED_EVENT:
                     protoEvent = new MoveInventoryItemFailedEvent(message);
                     break;
-                case protocol.pMessage.Type.REWARD_ACTIVITY_SUCCEEDED_EVENT:
+                case protocol.pMessage.Type.REWARD_TASK_SUCCEEDED_EVENT:
                     protoEvent = new RewardActivitySucceededEvent(message);
                     break;
                 case protocol.pMessage.Type.EXPLOSION_EVENT:

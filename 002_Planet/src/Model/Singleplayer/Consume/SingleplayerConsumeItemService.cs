@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Planet.Managers.Entity;
 using Planet.Service.Network;
 using Zenjector.Interface;
 

@@ -69,7 +69,7 @@ namespace Planet.Model.Singleplayer.Craft {
             AddCraftRecipe(330, new CraftIngredient(265, 6)).ResultSize(3);
             // A numeric second argument selects the overload that takes result metadata. Here the
             // result is item 351 with metadata 15.
-            AddCraftRecipe(351, ColorCountLastIndex, new CraftIngredient(352)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, ColorCountLastIndex, new CraftIngredient(352)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(280, new CraftIngredient(5, 2)).ResultSize(4).Inventory();
             AddCraftRecipe(65, new CraftIngredient(5, 7)).ResultSize(3);
             AddCraftRecipe(61, new CraftIngredient(4, 8));
@@ -104,36 +104,36 @@ namespace Planet.Model.Singleplayer.Craft {
             // Nine metadata-15 dyes make item 216, and the next line turns 216 back into nine of
             // them.
             AddCraftRecipe(216, new CraftIngredient(351, 9, ColorCountLastIndex)).CheckMetadata();
-            AddCraftRecipe(351, ColorCountLastIndex, new CraftIngredient(216)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, ColorCountLastIndex, new CraftIngredient(216)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // Item 38 with metadata 4 and item 38 with metadata 0 (next line) both yield 351 with
             // metadata 1. The metadata 0 entry does not set check_metadata on its own.
-            AddCraftRecipe(351, 1, new CraftIngredient(38, metadata: 4)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 1, new CraftIngredient(38)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 11, new CraftIngredient(37)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 13, new CraftIngredient(38, metadata: 2)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 12, new CraftIngredient(38, metadata: 1)).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, 1, new CraftIngredient(38, metadata: 4)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 1, new CraftIngredient(38)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 11, new CraftIngredient(37)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 13, new CraftIngredient(38, metadata: 2)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 12, new CraftIngredient(38, metadata: 1)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // Several recipes may share one result. Each is a separate list entry with its own id.
             // This block has five recipes that all yield 351 with metadata 7.
-            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 6)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 8)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 3)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 7, new CraftIngredient(351, 1, 8), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 6)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 8)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 7, new CraftIngredient(38, metadata: 3)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 7, new CraftIngredient(351, 1, 8), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // CraftIngredient(351) is metadata 0, one item. Together with two metadata-15 items it
             // yields three.
-            AddCraftRecipe(351, 7, new CraftIngredient(351), new CraftIngredient(351, 2, ColorCountLastIndex)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 9, new CraftIngredient(38, metadata: 7)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 14, new CraftIngredient(38, metadata: 5)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 14, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, 11)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 5, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, 4)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 6, new CraftIngredient(351, 1, 2), new CraftIngredient(351, 1, 4)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 8, new CraftIngredient(351), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 10, new CraftIngredient(351, 1, 2), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 9, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 12, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 9), new CraftIngredient(351, 1, 5)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, 7, new CraftIngredient(351), new CraftIngredient(351, 2, ColorCountLastIndex)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 9, new CraftIngredient(38, metadata: 7)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 14, new CraftIngredient(38, metadata: 5)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 14, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, 11)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 5, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, 4)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 6, new CraftIngredient(351, 1, 2), new CraftIngredient(351, 1, 4)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 8, new CraftIngredient(351), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 10, new CraftIngredient(351, 1, 2), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 9, new CraftIngredient(351, 1, 1), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 12, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, ColorCountLastIndex)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 9), new CraftIngredient(351, 1, 5)).ResultSize(2).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // Three ingredient stacks total four items, and the result size is 4.
-            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, ColorCountLastIndex), new CraftIngredient(351, 2, 1)).ResultSize(4).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, 9), new CraftIngredient(351, 1, 1)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, ColorCountLastIndex), new CraftIngredient(351, 2, 1)).ResultSize(4).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 13, new CraftIngredient(351, 1, 4), new CraftIngredient(351, 1, 9), new CraftIngredient(351, 1, 1)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // The only ingredient has metadata 0, so any metadata checking comes from the chained
             // call, not from AddCraftRecipe.
             AddCraftRecipe(53, new CraftIngredient(5, 6)).CheckMetadata();
@@ -183,93 +183,93 @@ namespace Planet.Model.Singleplayer.Craft {
             AddCraftRecipe(46, new CraftIngredient(289, 5), new CraftIngredient(12, 4));
             AddCraftRecipe(355, new CraftIngredient(35, 3), new CraftIngredient(5, 3));
             AddCraftRecipe(323, new CraftIngredient(5, 6), new CraftIngredient(280)).ResultSize(3);
-            AddCraftRecipe(271, new CraftIngredient(280, 2), new CraftIngredient(5, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(290, new CraftIngredient(280, 2), new CraftIngredient(5, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(269, new CraftIngredient(280, 2), new CraftIngredient(5)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(270, new CraftIngredient(280, 2), new CraftIngredient(5, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(268, new CraftIngredient(280), new CraftIngredient(5, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(50, new CraftIngredient(280), new CraftIngredient(263)).ResultSize(4).Inventory().Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(76, new CraftIngredient(280), new CraftIngredient(331)).Inventory().Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(275, new CraftIngredient(280, 2), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(291, new CraftIngredient(280, 2), new CraftIngredient(4, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(273, new CraftIngredient(280, 2), new CraftIngredient(4)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(274, new CraftIngredient(280, 2), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(272, new CraftIngredient(280), new CraftIngredient(4, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(259, new CraftIngredient(265), new CraftIngredient(318)).ResultSize(4).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(258, new CraftIngredient(280, 2), new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(292, new CraftIngredient(280, 2), new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(256, new CraftIngredient(280, 2), new CraftIngredient(265)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(257, new CraftIngredient(280, 2), new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(267, new CraftIngredient(280), new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(359, new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(325, new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(286, new CraftIngredient(280, 2), new CraftIngredient(266, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(294, new CraftIngredient(280, 2), new CraftIngredient(266, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(284, new CraftIngredient(280, 2), new CraftIngredient(266)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(285, new CraftIngredient(280, 2), new CraftIngredient(266, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(283, new CraftIngredient(280), new CraftIngredient(266, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(279, new CraftIngredient(280, 2), new CraftIngredient(264, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(293, new CraftIngredient(280, 2), new CraftIngredient(264, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(277, new CraftIngredient(280, 2), new CraftIngredient(264)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(278, new CraftIngredient(280, 2), new CraftIngredient(264, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(276, new CraftIngredient(280), new CraftIngredient(264, 2)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(261, new CraftIngredient(280, 3), new CraftIngredient(287, 3)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(471, new CraftIngredient(280, 3), new CraftIngredient(287, 2), new CraftIngredient(265), new CraftIngredient(131)).Category(pCraftingRecipeCategory.Other);
-            AddCraftRecipe(262, new CraftIngredient(318), new CraftIngredient(280), new CraftIngredient(288)).ResultSize(4).Category(pCraftingRecipeCategory.Other);
+            AddCraftRecipe(271, new CraftIngredient(280, 2), new CraftIngredient(5, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(290, new CraftIngredient(280, 2), new CraftIngredient(5, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(269, new CraftIngredient(280, 2), new CraftIngredient(5)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(270, new CraftIngredient(280, 2), new CraftIngredient(5, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(268, new CraftIngredient(280), new CraftIngredient(5, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(50, new CraftIngredient(280), new CraftIngredient(263)).ResultSize(4).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(76, new CraftIngredient(280), new CraftIngredient(331)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(275, new CraftIngredient(280, 2), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(291, new CraftIngredient(280, 2), new CraftIngredient(4, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(273, new CraftIngredient(280, 2), new CraftIngredient(4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(274, new CraftIngredient(280, 2), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(272, new CraftIngredient(280), new CraftIngredient(4, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(259, new CraftIngredient(265), new CraftIngredient(318)).ResultSize(4).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(258, new CraftIngredient(280, 2), new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(292, new CraftIngredient(280, 2), new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(256, new CraftIngredient(280, 2), new CraftIngredient(265)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(257, new CraftIngredient(280, 2), new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(267, new CraftIngredient(280), new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(359, new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(325, new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(286, new CraftIngredient(280, 2), new CraftIngredient(266, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(294, new CraftIngredient(280, 2), new CraftIngredient(266, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(284, new CraftIngredient(280, 2), new CraftIngredient(266)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(285, new CraftIngredient(280, 2), new CraftIngredient(266, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(283, new CraftIngredient(280), new CraftIngredient(266, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(279, new CraftIngredient(280, 2), new CraftIngredient(264, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(293, new CraftIngredient(280, 2), new CraftIngredient(264, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(277, new CraftIngredient(280, 2), new CraftIngredient(264)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(278, new CraftIngredient(280, 2), new CraftIngredient(264, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(276, new CraftIngredient(280), new CraftIngredient(264, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(261, new CraftIngredient(280, 3), new CraftIngredient(287, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(471, new CraftIngredient(280, 3), new CraftIngredient(287, 2), new CraftIngredient(265), new CraftIngredient(131)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(262, new CraftIngredient(318), new CraftIngredient(280), new CraftIngredient(288)).ResultSize(4).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // Storage pairs like this one convert nine items into one and back. Changing one side
             // without the other breaks the round trip.
-            AddCraftRecipe(281, new CraftIngredient(5)).ResultSize(4).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(297, new CraftIngredient(296, 3)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(282, new CraftIngredient(281), new CraftIngredient(40), new CraftIngredient(39)).Inventory().Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(353, new CraftIngredient(338)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(436, new CraftIngredient(281), new CraftIngredient(434, 6)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(322, new CraftIngredient(266, 8), new CraftIngredient(260)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(322, 1, new CraftIngredient(41, 8), new CraftIngredient(260)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(354, 1, new CraftIngredient(335, 3), new CraftIngredient(353, 2), new CraftIngredient(344), new CraftIngredient(296, 3)).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(357, new CraftIngredient(351, 1, 3), new CraftIngredient(296, 2)).ResultSize(8).Category(pCraftingRecipeCategory.Food);
-            AddCraftRecipe(379, new CraftIngredient(369), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(374, new CraftIngredient(20, 3)).ResultSize(3).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(377, new CraftIngredient(369)).ResultSize(2).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(396, new CraftIngredient(391), new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(105, new CraftIngredient(360), new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(378, new CraftIngredient(377), new CraftIngredient(341)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(376, new CraftIngredient(353), new CraftIngredient(375), new CraftIngredient(39)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(170, new CraftIngredient(296, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(296, new CraftIngredient(170)).ResultSize(9).Category(pCraftingRecipeCategory.Decorations);
+            AddCraftRecipe(281, new CraftIngredient(5)).ResultSize(4).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(297, new CraftIngredient(296, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(282, new CraftIngredient(281), new CraftIngredient(40), new CraftIngredient(39)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(353, new CraftIngredient(338)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(436, new CraftIngredient(281), new CraftIngredient(434, 6)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(322, new CraftIngredient(266, 8), new CraftIngredient(260)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(322, 1, new CraftIngredient(41, 8), new CraftIngredient(260)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(354, 1, new CraftIngredient(335, 3), new CraftIngredient(353, 2), new CraftIngredient(344), new CraftIngredient(296, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(357, new CraftIngredient(351, 1, 3), new CraftIngredient(296, 2)).ResultSize(8).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD);
+            AddCraftRecipe(379, new CraftIngredient(369), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(374, new CraftIngredient(20, 3)).ResultSize(3).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(377, new CraftIngredient(369)).ResultSize(2).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(396, new CraftIngredient(391), new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(105, new CraftIngredient(360), new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(378, new CraftIngredient(377), new CraftIngredient(341)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(376, new CraftIngredient(353), new CraftIngredient(375), new CraftIngredient(39)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(170, new CraftIngredient(296, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(296, new CraftIngredient(170)).ResultSize(9).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             // Item 266 has two recipes, from nine of item 371 here and from one item 41 further
             // down.
-            AddCraftRecipe(266, new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(371, new CraftIngredient(266)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(334, new CraftIngredient(415, 4)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(264, new CraftIngredient(57)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(42, new CraftIngredient(265, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(265, new CraftIngredient(42)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(266, new CraftIngredient(41)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(331, new CraftIngredient(152)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(152, new CraftIngredient(331, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(89, new CraftIngredient(348, 4)).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(41, new CraftIngredient(266, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(57, new CraftIngredient(264, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(165, new CraftIngredient(341, 9)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(341, new CraftIngredient(165)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(351, 4, new CraftIngredient(22)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(22, new CraftIngredient(351, 9, 4)).Category(pCraftingRecipeCategory.Decorations);
-            AddCraftRecipe(301, new CraftIngredient(334, 4)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(299, new CraftIngredient(334, 8)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(298, new CraftIngredient(334, 5)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(300, new CraftIngredient(334, 6)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(309, new CraftIngredient(265, 4)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(307, new CraftIngredient(265, 8)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(306, new CraftIngredient(265, 5)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(308, new CraftIngredient(265, 6)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(317, new CraftIngredient(266, 4)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(315, new CraftIngredient(266, 8)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(314, new CraftIngredient(266, 5)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(316, new CraftIngredient(266, 6)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(313, new CraftIngredient(264, 4)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(311, new CraftIngredient(264, 8)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(310, new CraftIngredient(264, 5)).Category(pCraftingRecipeCategory.Tools);
-            AddCraftRecipe(312, new CraftIngredient(264, 6)).Category(pCraftingRecipeCategory.Tools);
+            AddCraftRecipe(266, new CraftIngredient(371, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(371, new CraftIngredient(266)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(334, new CraftIngredient(415, 4)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(264, new CraftIngredient(57)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(42, new CraftIngredient(265, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(265, new CraftIngredient(42)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(266, new CraftIngredient(41)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(331, new CraftIngredient(152)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(152, new CraftIngredient(331, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(89, new CraftIngredient(348, 4)).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(41, new CraftIngredient(266, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(57, new CraftIngredient(264, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(165, new CraftIngredient(341, 9)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(341, new CraftIngredient(165)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(351, 4, new CraftIngredient(22)).ResultSize(9).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(22, new CraftIngredient(351, 9, 4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(301, new CraftIngredient(334, 4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(299, new CraftIngredient(334, 8)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(298, new CraftIngredient(334, 5)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(300, new CraftIngredient(334, 6)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(309, new CraftIngredient(265, 4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(307, new CraftIngredient(265, 8)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(306, new CraftIngredient(265, 5)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(308, new CraftIngredient(265, 6)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(317, new CraftIngredient(266, 4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(315, new CraftIngredient(266, 8)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(314, new CraftIngredient(266, 5)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(316, new CraftIngredient(266, 6)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(313, new CraftIngredient(264, 4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(311, new CraftIngredient(264, 8)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(310, new CraftIngredient(264, 5)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
+            AddCraftRecipe(312, new CraftIngredient(264, 6)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS);
             // Furnace pairs map one input item to one output item. Only Id and Metadata are
             // copied, so any Size on either side is dropped.
             AddFurnaceRecipe(new CraftIngredient(319), new CraftIngredient(320));
@@ -308,7 +308,7 @@ namespace Planet.Model.Singleplayer.Craft {
             pItemStack result = EventServiceFactory.CreatePItemStack(id, metadata);
             // Defaults are category Building and requires_workbench true. The id is taken before
             // Add, so it equals the recipe's index in the list.
-            pCraftingRecipe recipe = new pCraftingRecipe() { id = this.CraftRecipes.Count, category = pCraftingRecipeCategory.Building, result = result, requires_workbench = true };
+            pCraftingRecipe recipe = new pCraftingRecipe() { id = this.CraftRecipes.Count, category = pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK, result = result, requires_workbench = true };
 
             // Set only when some ingredient has nonzero metadata. Ingredients that all use
             // metadata 0, including a metadata-0 variant of a multi-variant item, leave it false.

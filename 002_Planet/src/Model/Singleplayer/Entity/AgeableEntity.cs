@@ -46,7 +46,7 @@ namespace Planet.Model.Singleplayer.Entity
             get { return new HashSet<short> { 0 }; }
         }
 
-        public abstract IAgeableEntity CreateChild(IAgeableEntity ageableEntity);
+        public virtual IAgeableEntity CreateChild(IAgeableEntity ageableEntity) => null;
 
         #region Overrides of Mob
 

@@ -39,7 +39,7 @@ namespace Planet.Model.Singleplayer.Entity
 
         #region Constructor
 
-        protected AggresiveMob(Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor)
+        protected AggresiveMob(Model.Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor)
             : base(map, toolsService, mobAiTaskFactory, compositor)
         {
             // MaxHealth is a virtual member, so here it is read from the derived override before
@@ -114,7 +114,7 @@ namespace Planet.Model.Singleplayer.Entity
                 var creeper = source as Creeper;
                 // damage >= Health means this hit is lethal. The check must come before
                 // base.DamageEntity lowers Health.
-                if (creeper != null && damage >= Health && type == pDamageType.Explosion && creeper.IsCharged)
+                if (creeper != null && damage >= Health && type == pDamageType.EXPLOSION && creeper.IsCharged)
                 {
                     _killedByChargedCreeper = true;
                 }

@@ -3,7 +3,6 @@ using MathU = UnityEngine.MathU;
 using Planet.Controller.Environment;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Service.Singleplayer.AI;
 using Planet.Service.Singleplayer.Components;
 using Planet.Tools.Map;
 using protocol;

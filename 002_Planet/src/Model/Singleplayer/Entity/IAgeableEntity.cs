@@ -6,8 +6,6 @@ using Planet.Service.Path;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Controller.Map;
-using Planet.Controller.Particle;
-using Planet.Controller.Sound;
 using Planet.Model.Entity;
 using Planet.Model.Options;
 using Planet.Model.Singleplayer.Entity.Age;

@@ -10,8 +10,6 @@ using System;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Controller.Environment;
 using Planet.Controller.Map;
-using Planet.Controller.Particle;
-using Planet.Controller.Sound;
 using Planet.Model.Entity;
 using Planet.Model.Options;
 using Planet.Model.Particles;

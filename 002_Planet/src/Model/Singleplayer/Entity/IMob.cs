@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Planet.Controller.Map;
-using Planet.Controller.Particle;
-using Planet.Controller.Sound;
 using Planet.Enums;
 using Planet.Model.Entity;
 using Planet.Model.Map.Item;

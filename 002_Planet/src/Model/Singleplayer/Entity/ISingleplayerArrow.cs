@@ -1,12 +1,9 @@
 using Planet.Controller.Environment;
 using Planet.Model.Network.Protobuf.Event;
-using Planet.Model.Sound;
 using Planet.Tools;
 using protocol;
 using LibNbt.Tags;
 using Planet.Controller.Map;
-using Planet.Controller.Particle;
-using Planet.Controller.Sound;
 using Planet.Model.Entity;
 using Planet.Model.Options;
 using Planet.Model.Particles;

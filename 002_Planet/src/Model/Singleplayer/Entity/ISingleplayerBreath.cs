@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Planet.Controller.Environment;
-using Planet.Controller.Status;
 using LibNbt.Tags;
 using Planet.Service.Singleplayer.Components;
 using Planet.Tools.Map;

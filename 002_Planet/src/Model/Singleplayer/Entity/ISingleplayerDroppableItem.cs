@@ -3,7 +3,6 @@ using Planet.Model.Map.Item;
 using Planet.Controller.Map;
 using Planet.Model.Entity;
 using Planet.Model.Options;
-using Planet.Model.Sound;
 using Planet.Service.Singleplayer.AITask;
 using UnityEngine;
 using Zenjector.Interface;

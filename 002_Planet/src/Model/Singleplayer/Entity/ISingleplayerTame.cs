@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Model.Map.Item;
 using Planet.Service.Singleplayer.Components;
-using Planet.Settings;
 using protocol;
 
 namespace Planet.Model.Singleplayer.Entity

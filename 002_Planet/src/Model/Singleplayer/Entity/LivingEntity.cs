@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using I2.Loc;
 using LibNbt.Tags;
+using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.StatusEffects;
 using Planet.Service.Singleplayer.ActionProcessor;
 using Planet.Service.Singleplayer.Components;
+using Planet.Service.Tools;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using protocol;
@@ -48,7 +50,7 @@ namespace Planet.Model.Singleplayer.Entity
         /// <summary>
         /// Максимальное число здоровья
         /// </summary>
-        public abstract float MaxHealth { get; }
+        public virtual float MaxHealth => 20f;
         
         /// <summary>
         /// Количество здоровья
@@ -253,7 +255,7 @@ namespace Planet.Model.Singleplayer.Entity
             // Only an active invisibility effect hides the target. The processor itself is
             // expected to exist for every entity.
             var isHide = targetEntity.StatusEffectsFactory
-                .GetProcessor<InvisibilityStatusEffect>(pStatusEffectType.Invisibility.FastToString())
+                .GetProcessor<InvisibilityStatusEffect>(pStatusEffectType.INVISIBILITY.FastToString())
                 .IsActive;
             
             return !isHide;
@@ -464,7 +466,7 @@ namespace Planet.Model.Singleplayer.Entity
         private void BreathOnChangeHealth(int diff)
         {
             // Air damage from breathing is reported as drowning with no attacker.
-            DamageEntity(diff, pDamageType.DrawningByWater, null);
+            DamageEntity(diff, pDamageType.DROWN, null);
         }
 
         protected virtual void JumpHeightModifierOnChangeValue()

@@ -68,7 +68,7 @@ namespace Planet.Model.Singleplayer.Entity
         {
             _waterPush = Compositor.GetComponent<WaterPush>();
 
-            Animation = pMobAnimation.Stands;
+            Animation = pMobAnimation.NO_ANIMATION;
             SkinId = (byte) _random.Next(0, SkinCount);
             Health = MaxHealth;
             CactusCollision.Initialize(this);
@@ -207,7 +207,7 @@ namespace Planet.Model.Singleplayer.Entity
                 n *= 0.2f;
             }
 
-            DamageEntity(n, pDamageType.Fall);
+            DamageEntity(n, pDamageType.FALL);
         }
 
         public override void Initialize(long id, Vector3 position, float rotation, pMapEntityType mapEntityType, bool isSurvival)
@@ -242,7 +242,7 @@ namespace Planet.Model.Singleplayer.Entity
         {
             // This cast throws if the entity is not an ILivingEntity.
             RevengeTarget = (ILivingEntity) entity;
-            entity.DamageEntity((int) AttackPoints.Result, pDamageType.Mob, this);
+            entity.DamageEntity((int) AttackPoints.Result, pDamageType.HIT, this);
         }
 
         public virtual bool CanAttackEntity(ILivingEntity entity)

@@ -1,4 +1,5 @@
 using LibNbt.Tags;
+using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer;

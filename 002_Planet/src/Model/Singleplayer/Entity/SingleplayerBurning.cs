@@ -23,7 +23,7 @@ namespace Planet.Model.Singleplayer.Entity
     {
         private const float DefaultBurningTime = 8f;
 
-        private static readonly string FireResistanceEffectName = pStatusEffectType.FireResistance.FastToString();
+        private static readonly string FireResistanceEffectName = pStatusEffectType.FIRE_RESISTANCE.FastToString();
 
         private readonly IToolsService _toolsService;
         private readonly IWeatherSettings _weatherSettings;
@@ -170,7 +170,7 @@ namespace Planet.Model.Singleplayer.Entity
             if (IsBurning && _toolsService.TimeController.Ticks - _lastFireDamage > 20)
             {
                 _lastFireDamage = _toolsService.TimeController.Ticks;
-                Owner.DamageEntity(1, pDamageType.DAMAGE_FIRE);
+                Owner.DamageEntity(1, pDamageType.FIRE);
             }
         }
 

@@ -13,7 +13,7 @@ namespace Planet.Model.Singleplayer.Entity
     /// Builds singleplayer entities by resolving them from the DI container, keyed either by the
     /// network map type or by the local entity type.
     /// </summary>
-    public class SingleplayerEntityFactory : Factory, ISingleplayerEntityFactory
+    public class SingleplayerEntityFactory : Zenjector.Factory, ISingleplayerEntityFactory
     {
         public SingleplayerEntityFactory(Zenject.DiContainer container) : base(container)
         {
@@ -37,7 +37,7 @@ namespace Planet.Model.Singleplayer.Entity
             {
                 case pMapEntityType.OCELOT:
                     return Container.Resolve<IOcelot>();
-                case pMapEntityType.ITEM:
+                case pMapEntityType.ITEM_ENTITY:
                     return Container.Resolve<ISingleplayerDroppableItem>();
                 case pMapEntityType.PIG:
                     return Container.Resolve<IPig>();
@@ -49,17 +49,17 @@ namespace Planet.Model.Singleplayer.Entity
                     return Container.Resolve<IZombie>();
                 case pMapEntityType.SPIDER:
                     return Container.Resolve<ISpider>();
-                case pMapEntityType.SILVER_FISH:
+                case pMapEntityType.SILVERFISH:
                     return Container.Resolve<ISilverfish>();
                 case pMapEntityType.IRON_GOLEM:
                     return Container.Resolve<IIronGolem>();
                 // The network WOLFLING value resolves the adult wolf interface. No separate
                 // wolfling binding exists here.
-                case pMapEntityType.WOLFLING:
+                case pMapEntityType.WOLF:
                     return Container.Resolve<IWolf>();
                 case pMapEntityType.CREEPER:
                     return Container.Resolve<ICreeper>();
-                case pMapEntityType.TNT:
+                case pMapEntityType.PRIMED_TNT:
                     return Container.Resolve<ISingleplayerTNT>();
                 case pMapEntityType.WITCH:
                     return Container.Resolve<IWitch>();

@@ -24,7 +24,7 @@ namespace Planet.Model.Singleplayer.Entity
         public override EntityType EntityType => EntityType.Fireball;
         protected override float MaxVelocity => 0.1f;
 
-        public SingleplayerFireball(Map.IMap map, IToolsService toolsService, IMovingFireballComponent movingFireballComponent, IEntityPhysicsService entityPhysicsService) : base(map, toolsService, movingFireballComponent, entityPhysicsService)
+        public SingleplayerFireball(Model.Map.IMap map, IToolsService toolsService, IMovingFireballComponent movingFireballComponent, IEntityPhysicsService entityPhysicsService) : base(map, toolsService, movingFireballComponent, entityPhysicsService)
         {
         }
         

@@ -21,7 +21,7 @@ namespace Planet.Model.Singleplayer.Entity
 
         public override EntityType EntityType => EntityType.GhastFireball;
 
-        public SingleplayerGhastFireball(Map.IMap map, IToolsService toolsService, IMovingFireballComponent movingFireballComponent, IEntityPhysicsService entityPhysicsService, 
+        public SingleplayerGhastFireball(Model.Map.IMap map, IToolsService toolsService, IMovingFireballComponent movingFireballComponent, IEntityPhysicsService entityPhysicsService, 
             IExplosionService explosionService, IProcessEventService processEventService) : base(map, toolsService, movingFireballComponent, entityPhysicsService)
         {
             _explosionService = explosionService;

@@ -26,7 +26,7 @@ namespace Planet.Model.Singleplayer.Entity
         public IMovingProjectileEntityComponent MovingProjectileEntityComponent { get; protected set; }
         public long SourceEntityId { get; set; }
         public Vector3 Velocity => MovingProjectileEntityComponent.CurrentVelocity;
-        protected virtual pDamageType DamageType => pDamageType.THROWN;
+        protected virtual pDamageType DamageType => pDamageType.SHOT;
 
         protected SingleplayerProjectileEntity(IMap map, IToolsService toolsService, IMovingProjectileEntityComponent movingProjectileEntityComponent, IEntityPhysicsService entityPhysicsService) : base(map, toolsService)
         {

@@ -16,7 +16,7 @@ namespace Planet.Model.Singleplayer.Entity
         public override float Height => 0.25f;
         public override float Width => 0.25f;
 
-        public SingleplayerSnowball(Map.IMap map, IToolsService toolsService, IMovingProjectileEntityComponent movingProjectileEntityComponent, IEntityPhysicsService entityPhysicsService) : base(map, toolsService, movingProjectileEntityComponent, entityPhysicsService)
+        public SingleplayerSnowball(Model.Map.IMap map, IToolsService toolsService, IMovingProjectileEntityComponent movingProjectileEntityComponent, IEntityPhysicsService entityPhysicsService) : base(map, toolsService, movingProjectileEntityComponent, entityPhysicsService)
         {
         }
     }

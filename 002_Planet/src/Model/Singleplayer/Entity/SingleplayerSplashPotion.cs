@@ -24,7 +24,7 @@ namespace Planet.Model.Singleplayer.Entity
 
         public int Metadata { get; private set; }
 
-        public SingleplayerSplashPotion(Map.IMap map, IToolsService toolsService, IMovingProjectileEntityComponent movingProjectileEntityComponent, IEntityPhysicsService entityPhysicsService, ISplashService splashService) : base(map, toolsService, movingProjectileEntityComponent, entityPhysicsService)
+        public SingleplayerSplashPotion(Model.Map.IMap map, IToolsService toolsService, IMovingProjectileEntityComponent movingProjectileEntityComponent, IEntityPhysicsService entityPhysicsService, ISplashService splashService) : base(map, toolsService, movingProjectileEntityComponent, entityPhysicsService)
         {
             _splashService = splashService;
         }

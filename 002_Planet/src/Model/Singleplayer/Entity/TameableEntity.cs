@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Model.Network.Protobuf.Event;
-using Planet.Model.Singleplayer.Entity.Animal;
-using Planet.Model.Singleplayer.Entity.Mob;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Tools;
 using Planet.Service.Singleplayer.Components;

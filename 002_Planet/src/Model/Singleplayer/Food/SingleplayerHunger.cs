@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using LibNbt.Tags;
-using Planet.Managers.Entity;
 using Planet.Model.Network.Protobuf.Event;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Difficulty;
-using Planet.Service.Singleplayer.Entity.Living;
 using Planet.Service.Tools;
 using protocol;
 using Zenjector.Interface;
@@ -149,15 +147,15 @@ namespace Planet.Model.Singleplayer.Food
         {
             switch (type)
             {
-                case pMovementType.Running:
+                case pMovementType.SPRINTING:
                     ChangeHunger(0.4f);
                     break;
 
-                case pMovementType.Jumping:
+                case pMovementType.JUMPING:
                     ChangeHunger(0.2f);
                     break;
 
-                case pMovementType.Swimming:
+                case pMovementType.SWIMMING:
                     // _dist is accumulated by Moved. Each call spends at most one block of
                     // distance, so a large backlog drains over several calls.
                     if (_dist > 1)
@@ -167,7 +165,7 @@ namespace Planet.Model.Singleplayer.Food
                     }
                     break;
 
-                case pMovementType.Flying:
+                case pMovementType.FLYING:
                     if (_dist > 1)
                     {
                         _dist--;
@@ -175,8 +173,8 @@ namespace Planet.Model.Singleplayer.Food
                     }
                     break;
 
-                case pMovementType.Walking:
-                case pMovementType.Crouching:
+                case pMovementType.WALKING:
+                case pMovementType.SNEAKING:
                     if (_dist > 1)
                     {
                         _dist--;

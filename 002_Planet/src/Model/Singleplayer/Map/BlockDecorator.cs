@@ -23,7 +23,7 @@ namespace Planet.Model.Singleplayer.Map
         protected static System.Random Random = new System.Random();
         private List<KeyValuePair<DropData, float>> _weightDropData;
 
-        public virtual Block.Block Block { get; protected set; }
+        public virtual Block Block { get; protected set; }
         public pMapEntityType? MapEntityType { get; private set; }
 
         public virtual byte DamageDropped(byte blockMetaData)
@@ -100,7 +100,7 @@ namespace Planet.Model.Singleplayer.Map
         }
 
         [NotNull]
-        public BlockDecorator SetBlock([NotNull] Block.Block block)
+        public BlockDecorator SetBlock([NotNull] Block block)
         {
             // Resets drops to the block itself, so SetDataDrops must be called after SetBlock to
             // take effect.

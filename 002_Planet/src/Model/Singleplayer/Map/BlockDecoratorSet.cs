@@ -38,6 +38,18 @@ namespace Planet.Model.Singleplayer.Map
             }
         }
 
+        /// <summary>
+        /// The decorator of the block the block set knows by this name; null when it knows none.
+        /// </summary>
+        public BlockDecorator this[string name]
+        {
+            get
+            {
+                var block = _blockSet[name];
+                return block == null ? null : this[block.Id];
+            }
+        }
+
         private readonly System.Collections.Generic.Dictionary<int, BlockDecorator> _blockDict =
             new System.Collections.Generic.Dictionary<int, BlockDecorator>();
         private readonly BlockDecorator _defaultBlock = new BlockDecorator();
@@ -112,7 +124,7 @@ namespace Planet.Model.Singleplayer.Map
             Add(46, new TntBlockDecorator(map, putBlockService));
 
             Add(97, new BlockDecorator()
-                .SetEntityType(pMapEntityType.Silverfish));
+                .SetEntityType(pMapEntityType.SILVERFISH));
 
             Add(60, new FarmlandBlockDecorator(map, weatherService, putBlockService))
                 .SetDataDrops(new DropData(3));

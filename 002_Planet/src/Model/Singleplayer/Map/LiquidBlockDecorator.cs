@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Data;

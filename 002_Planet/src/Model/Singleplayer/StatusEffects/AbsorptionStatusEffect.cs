@@ -11,7 +11,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class AbsorptionStatusEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Absorption;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.ABSORPTION;
 
 		private ISurvivalSingleplayerPlayer _singleplayerPlayer;
 

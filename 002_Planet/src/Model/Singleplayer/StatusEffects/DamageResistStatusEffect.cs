@@ -9,7 +9,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class DamageResistStatusEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.DamageResist;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.DAMAGE_RESISTANCE;
 
 		public float Coefficient => Mathf.Clamp01(0.2f * (Data.Value.Level + 1));
 		public float PreviousCoefficient => Mathf.Clamp01(0.2f * (PreviousLevel + 1));

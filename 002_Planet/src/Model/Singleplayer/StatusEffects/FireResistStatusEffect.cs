@@ -8,7 +8,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class FireResistStatusEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.FireResist;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.FIRE_RESISTANCE;
 
 		public FireResistStatusEffect(IToolsService toolsService, IStatusEffectService statusEffectService) : base(toolsService, statusEffectService)
 		{

@@ -10,7 +10,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class HarmingStatusEffect : InstantStatusEffect
 	{
-		protected override pStatusEffectType EffectType => pStatusEffectType.Harming;
+		protected override pStatusEffectType EffectType => pStatusEffectType.INSTANT_DAMAGE;
 
 		private readonly IStatusEffectService _statusEffectService;
 
@@ -26,13 +26,13 @@ namespace Planet.Model.Singleplayer.StatusEffects
 			// Splash damage scales with distance and is 0 at distance 4 or more. Example: level 0
 			// at distance 2 gives 3.
 			var data = _statusEffectService.GetEffectData(EffectType, 438, metadata);
-			((ISingleplayerEntity) LivingEntity).DamageEntity((int) (HpPerLevel * (data.Level + 1) * Mathf.Clamp01((4 - distance) / 4)), pDamageType.ForceHarming);
+			((ISingleplayerEntity) LivingEntity).DamageEntity((int) (HpPerLevel * (data.Level + 1) * Mathf.Clamp01((4 - distance) / 4)), pDamageType.POTION);
 		}
 
 		public override void Eat(int id, int metadata)
 		{
 			var data = _statusEffectService.GetEffectData(EffectType, id, metadata);
-			((ISingleplayerEntity) LivingEntity).DamageEntity(HpPerLevel * (data.Level + 1), pDamageType.ForceHarming);
+			((ISingleplayerEntity) LivingEntity).DamageEntity(HpPerLevel * (data.Level + 1), pDamageType.POTION);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class HealingStatusEffect : InstantStatusEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Healing;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.INSTANT_HEALTH;
 
 		private readonly IStatusEffectService _statusEffectService;
 

@@ -12,7 +12,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class HungerEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Hunger;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.HUNGER;
 
 		private ISurvivalSingleplayerPlayer _singleplayerPlayer;
 

@@ -7,6 +7,6 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class InfinityInvisibilityStatusEffect : InfinityStatusEffect
 	{
-		protected override pStatusEffectType EffectType => pStatusEffectType.Invisibility;
+		protected override pStatusEffectType EffectType => pStatusEffectType.INVISIBILITY;
 	}
 }

@@ -9,7 +9,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class InfinityRegenerationStatusEffect : InfinityStatusEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Regeneration;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.REGENERATION;
 
 		private const int TicksBetweenApplyEffect = 50;
 

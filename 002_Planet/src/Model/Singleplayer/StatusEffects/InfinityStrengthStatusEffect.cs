@@ -7,7 +7,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class InfinityStrengthStatusEffect : InfinityStatusEffect
 	{
-		protected override pStatusEffectType EffectType => pStatusEffectType.Strength;
+		protected override pStatusEffectType EffectType => pStatusEffectType.STRENGTH;
 
 		protected override void OnDisable()
 		{

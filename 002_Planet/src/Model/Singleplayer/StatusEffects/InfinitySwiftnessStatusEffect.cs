@@ -7,7 +7,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class InfinitySwiftnessStatusEffect : InfinityStatusEffect
 	{
-		protected override pStatusEffectType EffectType => pStatusEffectType.Swiftness;
+		protected override pStatusEffectType EffectType => pStatusEffectType.MOVEMENT_SPEED;
 
 		protected override void OnDisable()
 		{

@@ -10,7 +10,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class InvisibilityStatusEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Invisibility;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.INVISIBILITY;
 
 		public InvisibilityStatusEffect(IToolsService toolsService, IStatusEffectService statusEffectService) : base(toolsService, statusEffectService)
 		{

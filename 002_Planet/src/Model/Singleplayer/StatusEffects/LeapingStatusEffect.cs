@@ -8,7 +8,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 	/// </summary>
 	public class LeapingStatusEffect : EatLastingEffect
 	{
-		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.Leaping;
+		protected override protocol.pStatusEffectType EffectType => protocol.pStatusEffectType.JUMP_BOOST;
 
 		public float Coefficient
 		{

@@ -27,7 +27,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
             if ((Data.Value.DurationPerTicks - Data.Value.TicksLeft) % ticks == 0
                 && LivingEntity.Health > 1)
             {
-                LivingEntity.DamageEntity(1, pDamageType.EFFECT, null);
+                LivingEntity.DamageEntity(1, pDamageType.POISONED, null);
             }
 
             base.TimeControllerOnTick();

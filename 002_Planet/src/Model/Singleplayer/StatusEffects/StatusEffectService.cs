@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using protocol;
 using Zenjector.Interface;
 using Planet.Tools.Extensions;
-using Planet.Tools.Extensions.EnumExtensions;
+using static Planet.Tools.Extensions.EnumExtensions;
 
 namespace Planet.Model.Singleplayer.StatusEffects
 {
@@ -48,15 +48,15 @@ namespace Planet.Model.Singleplayer.StatusEffects
             AddStatusEffect(new StatusEffectData(20, 2, 1), pStatusEffectType.REGENERATION, 322, 1);
             
             // A second IMMEDIATE_HEALTH row for this key is added later with the same values.
-            AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.IMMEDIATE_HEALTH, 322);
-            AddStatusEffect(new StatusEffectData(120, 3, 1), pStatusEffectType.IMMEDIATE_HEALTH, 322, 1);
+            AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.INSTANT_HEALTH, 322);
+            AddStatusEffect(new StatusEffectData(120, 3, 1), pStatusEffectType.INSTANT_HEALTH, 322, 1);
             
             // A duration of 0 makes DurationPerTicks 0 as well, so these effects have no lasting
             // phase.
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HEAL, 373, 8197);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HEAL, 373, 8229);
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HARM, 373, 8204);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HARM, 373, 8236);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_HEALTH, 373, 8197);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_HEALTH, 373, 8229);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_DAMAGE, 373, 8204);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_DAMAGE, 373, 8236);
             
             AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.FIRE_RESISTANCE, 373, 8195);
             AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.FIRE_RESISTANCE, 373, 8259);
@@ -77,9 +77,9 @@ namespace Planet.Model.Singleplayer.StatusEffects
             AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.WEAKNESS, 373, 8200);
             AddStatusEffect(new StatusEffectData(240, 0, 1), pStatusEffectType.WEAKNESS, 373, 8264);
             
-            AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.SPEED, 373, 8194); 
-            AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.SPEED, 373, 8258);
-            AddStatusEffect(new StatusEffectData(90, 1, 1), pStatusEffectType.SPEED, 373, 8226);
+            AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.MOVEMENT_SPEED, 373, 8194); 
+            AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.MOVEMENT_SPEED, 373, 8258);
+            AddStatusEffect(new StatusEffectData(90, 1, 1), pStatusEffectType.MOVEMENT_SPEED, 373, 8226);
             
             AddStatusEffect(new StatusEffectData(90, 0, 1), pStatusEffectType.SLOWNESS, 373, 8202);
             // This has slowness level 3, which gives a 0.2 speed factor; the matching id 438 row
@@ -97,7 +97,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
             // These repeat earlier rows with the same values, so they overwrite the data without
             // changing it.
             AddStatusEffect(new StatusEffectData(4, 0, 1), pStatusEffectType.POISON, 375);
-            AddStatusEffect(new StatusEffectData(300, 0, 1), pStatusEffectType.RESISTANCE, 322, 1);
+            AddStatusEffect(new StatusEffectData(300, 0, 1), pStatusEffectType.DAMAGE_RESISTANCE, 322, 1);
             AddStatusEffect(new StatusEffectData(4, 0, 0.6f), pStatusEffectType.POISON, 394);
             AddStatusEffect(new StatusEffectData(45, 0, 1), pStatusEffectType.POISON, 438, 8196);
             AddStatusEffect(new StatusEffectData(90, 0, 1), pStatusEffectType.POISON, 438, 8260);
@@ -108,22 +108,22 @@ namespace Planet.Model.Singleplayer.StatusEffects
             AddStatusEffect(new StatusEffectData(21, 1, 1), pStatusEffectType.REGENERATION, 438, 8225);
             AddStatusEffect(new StatusEffectData(5, 1, 1), pStatusEffectType.REGENERATION, 322);
             
-            AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.IMMEDIATE_HEALTH, 322);
+            AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.INSTANT_HEALTH, 322);
             
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HEAL, 438, 8197);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HEAL, 438, 8229);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_HEALTH, 438, 8197);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_HEALTH, 438, 8229);
             // These rows are registered only as reverse lookups: with isReverse, the HEAL and HARM
             // keys swap types.
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HEAL, 438, 8204, true);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HEAL, 438, 8236, true);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_HEALTH, 438, 8204, true);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_HEALTH, 438, 8236, true);
             
             // These overwrite the non-reverse type for 8204 and 8236 back to HARM. Order matters,
             // because the earlier HEAL rows went into the reverse map only.
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HARM, 438, 8204);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HARM, 438, 8236);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_DAMAGE, 438, 8204);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_DAMAGE, 438, 8236);
             // After the row below, the reverse map sends HEAL keys to HARM and HARM keys to HEAL.
-            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.HARM, 438, 8197, true);
-            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.HARM, 438, 8229, true);
+            AddStatusEffect(new StatusEffectData(0, 0, 1), pStatusEffectType.INSTANT_DAMAGE, 438, 8197, true);
+            AddStatusEffect(new StatusEffectData(0, 1, 1), pStatusEffectType.INSTANT_DAMAGE, 438, 8229, true);
             
             AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.FIRE_RESISTANCE, 438, 8195);
             AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.FIRE_RESISTANCE, 438, 8259);
@@ -141,9 +141,9 @@ namespace Planet.Model.Singleplayer.StatusEffects
             AddStatusEffect(new StatusEffectData(120, 0, 1), pStatusEffectType.WEAKNESS, 438, 8200);
             AddStatusEffect(new StatusEffectData(240, 0, 1), pStatusEffectType.WEAKNESS, 438, 8264);
             
-            AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.SPEED, 438, 8194);
-            AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.SPEED, 438, 8258);
-            AddStatusEffect(new StatusEffectData(90, 1, 1), pStatusEffectType.SPEED, 438, 8226);
+            AddStatusEffect(new StatusEffectData(180, 0, 1), pStatusEffectType.MOVEMENT_SPEED, 438, 8194);
+            AddStatusEffect(new StatusEffectData(480, 0, 1), pStatusEffectType.MOVEMENT_SPEED, 438, 8258);
+            AddStatusEffect(new StatusEffectData(90, 1, 1), pStatusEffectType.MOVEMENT_SPEED, 438, 8226);
             
             AddStatusEffect(new StatusEffectData(90, 0, 1), pStatusEffectType.SLOWNESS, 438, 8202);
             AddStatusEffect(new StatusEffectData(20, 1, 1), pStatusEffectType.SLOWNESS, 438, 8234);

@@ -12,7 +12,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 
         public float PreviousCoefficient => 1 + (Data.HasValue ? 0.2f * (PreviousLevel + 1) : 0);
 
-        protected override pStatusEffectType EffectType => pStatusEffectType.SPEED;
+        protected override pStatusEffectType EffectType => pStatusEffectType.MOVEMENT_SPEED;
         
         public SwiftnessStatusEffect(IToolsService toolsService, IStatusEffectService statusEffectService)
             : base(toolsService, statusEffectService)

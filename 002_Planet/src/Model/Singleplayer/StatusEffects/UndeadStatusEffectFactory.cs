@@ -14,7 +14,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
         private static readonly HashSet<string> ImmunityCache = new HashSet<string>
         {
             pStatusEffectType.POISON.ToString(),
-            pStatusEffectType.HARM.ToString()
+            pStatusEffectType.INSTANT_DAMAGE.ToString()
         };
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using LibNbt.Tags;
-using Planet.Controller.Block;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Service.Network;

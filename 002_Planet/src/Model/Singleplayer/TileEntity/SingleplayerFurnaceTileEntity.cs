@@ -75,7 +75,7 @@ namespace Planet.Model.Singleplayer.TileEntity
         public override ItemStack[] Inventory => _furnaceContents;
         public bool IsBurning => FurnaceBurnTime > 0;
         public override bool TicksUpdated => true;
-        public override pBlockEntityType Type => pBlockEntityType.ENTITY_FURNACE;
+        public override pBlockEntityType Type => pBlockEntityType.FURNACE;
 
         public SingleplayerFurnaceTileEntity(
             IItemStackFactory itemStackFactory, 

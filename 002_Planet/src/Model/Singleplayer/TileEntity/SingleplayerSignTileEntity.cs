@@ -17,7 +17,7 @@ namespace Planet.Model.Singleplayer.TileEntity
         public override string Id => TileEntityType.Sign.ToString();
         public string Title { get; private set; }
         public override bool HasInventory => false;
-        public override pBlockEntityType Type => pBlockEntityType.ENTITY_SIGN;
+        public override pBlockEntityType Type => pBlockEntityType.SIGN;
 
         public SingleplayerSignTileEntity(IProcessEventService processEventService)
         {
@@ -49,7 +49,7 @@ namespace Planet.Model.Singleplayer.TileEntity
                     z = ChunkPosition.Z
                 },
                 block_index = TDLBlockParser.PackPos(BlockPosition),
-                type = pBlockEntityType.ENTITY_SIGN
+                type = pBlockEntityType.SIGN
             });
         }
 

@@ -53,7 +53,7 @@ namespace Planet.Model.View.Friendship
 	    }
 	    public bool IsAway
 	    {
-	        get { return _info.status == protocol.pUserStatus.ONLINE_AWAY; }
+	        get { return _info.status == protocol.pUserStatus.AWAY; }
 	    }
 	    public bool IsEditChunksPermissionRequestSent
 	    {
@@ -61,7 +61,7 @@ namespace Planet.Model.View.Friendship
 	    }
 	    public bool IsOnline
         {
-	        get { return _info.status == protocol.pUserStatus.ONLINE_ACTIVE; }
+	        get { return _info.status == protocol.pUserStatus.ONLINE; }
 	    }
 	    public bool IsOnMap
 	    {

@@ -1,3 +1,4 @@
+using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Map;

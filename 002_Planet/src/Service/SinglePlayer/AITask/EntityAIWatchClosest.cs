@@ -89,7 +89,7 @@ namespace Planet.Service.Singleplayer.AITask
 			var lookRotation = Quaternion.LookRotation(ClosestEntity.Position - Mob.Position);
 			var euler = lookRotation.eulerAngles;
 			// Limits the yaw to 70 and the roll to 85 through ClampAngle.
-			euler = new Vector3(euler.x, Tools.Tools.ClampAngle(euler.y, 70f), Tools.Tools.ClampAngle(euler.z, 85));
+			euler = new Vector3(euler.x, Planet.Tools.Tools.ClampAngle(euler.y, 70f), Planet.Tools.Tools.ClampAngle(euler.z, 85));
 
 			var headRotation = Mob.Rotation.y;
 			headRotation = Mathf.SmoothDampAngle(headRotation, euler.y, ref _headYRotationVelocity, 0.1f,

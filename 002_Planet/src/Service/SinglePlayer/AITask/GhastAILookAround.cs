@@ -52,7 +52,7 @@ namespace Planet.Service.Singleplayer.AITask
             var euler = lookRotation.eulerAngles;
             // A 180 limit lets yaw cover the full circle, unlike the 70 used by
             // EntityAIWatchClosest.
-            euler = new Vector3(euler.x, Tools.Tools.ClampAngle(euler.y, 180f), Tools.Tools.ClampAngle(euler.z, 85f));
+            euler = new Vector3(euler.x, Planet.Tools.Tools.ClampAngle(euler.y, 180f), Planet.Tools.Tools.ClampAngle(euler.z, 85f));
 
             var headRotation = Mob.Rotation.y;
             headRotation = Mathf.SmoothDampAngle(headRotation, euler.y, ref _headYRotationVelocity, 0.1f,

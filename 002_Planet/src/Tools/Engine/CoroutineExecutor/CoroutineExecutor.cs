@@ -11,23 +11,6 @@ using Zenjector.Impl;
 
 namespace Planet.Tools.Engine.CoroutineExecutor
 {
-	#region ICoroutineExecutor
-
-	public interface ICoroutineExecutor
-	{
-		/// <summary>
-		/// Starts the coroutine at Main thread.
-		/// </summary>
-		void StartCoroutine(IEnumerator coroutine);
-
-		/// <summary>
-		/// Stops the all.
-		/// </summary>
-		void StopAll();
-	}
-
-	#endregion ICoroutineExecutor
-
 	public class CoroutineExecutor : TestableComponent, ICoroutineExecutor
 	{
 		/// <summary>

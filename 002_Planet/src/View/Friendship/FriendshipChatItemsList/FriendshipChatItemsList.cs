@@ -72,7 +72,7 @@ namespace Planet.View.Friendship.FriendshipChatItemsList
       else
       {
         Model.Reset();
-        AddBottomItems(Model.Items.Last());
+        AddBottomItems(new[] { Model.Items.Last() });
         ResetPosition();
       }
 

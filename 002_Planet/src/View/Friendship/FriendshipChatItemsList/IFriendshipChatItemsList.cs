@@ -2,7 +2,6 @@ using Planet.Model.View.Friendship;
 using Planet.View.Game.Windows.ListWindows.ItemsList;
 using Planet.View.Friendship.FriendshipChatItem;
 using System;
-using Planet.Model.Resource;
 
 namespace Planet.View.Friendship.FriendshipChatItemsList
 {

@@ -400,7 +400,7 @@ namespace Planet.View.Game.HotbarView
                 // The number of whole cells that fit, scaled, minus the inventory button cells,
                 // capped at 9. For example, width 720 at scale 1 gives floor(720/65.4)=11, minus 1
                 // is 10, capped to 9.
-                _buttonsCount = MathU.FloorToInt(_innerBackground.width / (FullButtonSize * GetLocalScale().x)) - _currentSlotButtons;
+                _buttonsCount = MathU.FloorToInt(_innerBackground.width / (FullButtonSize * this.GetLocalScale().x)) - _currentSlotButtons;
                 if (_buttonsCount > 9)
                 {
                     _buttonsCount = 9;

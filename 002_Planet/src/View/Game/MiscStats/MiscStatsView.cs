@@ -3,6 +3,7 @@ using Zenjector;
 using Zenjector.Impl;
 using Zenjector.Interface;
 using Zenjector.Module;
+using Planet.View.Game.HUD;
 
 namespace Planet.View.Game.MiscStats
 {

@@ -4,6 +4,8 @@ using Planet.View.Shared.Windows.DialogWindow;
 using Planet.View.UIRootInheritor;
 using Zenjector;
 using Zenjector.Module;
+using UnityEngine;
+using Planet.Tools.Extensions;
 
 namespace Planet.View.Game.Survival
 {
@@ -34,7 +36,7 @@ namespace Planet.View.Game.Survival
                 return;
             }
 
-            NegativeButton.Background.SetAnchor(null);
+            NegativeButton.Background.SetAnchor((Transform) null);
             NegativeButton.Background.SetLocalPositionX(0);
         }
     }

@@ -443,7 +443,7 @@ namespace Planet.View.MainMenu.MainMenuView
 
         protected override void UpdateLocalization()
         {
-            _tipsButton.Label.text = Enums.LangResources.Common.Tips;
+            _tipsButton.Label.text = Planet.Enums.LangResources.Common.Tips;
             _tipsButton.Label.ResetAndUpdateAnchors();
             _tipsButton.ResetAndUpdateAnchors();
 
@@ -458,8 +458,8 @@ namespace Planet.View.MainMenu.MainMenuView
                 return;
             }
 
-            _optionsButton.Label.text = Enums.LangResources.Common.Options;
-            _friendshipButton.Label.text = Enums.LangResources.Friendship.Friends;
+            _optionsButton.Label.text = Planet.Enums.LangResources.Common.Options;
+            _friendshipButton.Label.text = Planet.Enums.LangResources.Friendship.Friends;
         }
 
         private void ChangeInterfaceDesign()

@@ -40,7 +40,7 @@ namespace Planet.View.MainMenu.MainMenuView
         {
             // The Controls caption is set after the base captions, on every language change.
             base.UpdateLocalization();
-            _controlsButton.Label.text = Enums.LangResources.Options.Controls;
+            _controlsButton.Label.text = Planet.Enums.LangResources.Options.Controls;
         }
     }
 }

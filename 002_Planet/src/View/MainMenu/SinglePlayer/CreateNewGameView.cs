@@ -98,7 +98,7 @@ namespace Planet.View.MainMenu.SinglePlayer
             // The fade over the biome-size slider shows whenever a single biome is chosen rather
             // than "All". It is compared with the localized text, so both sides must use the same
             // language.
-            _biomeSizeFade.gameObject.SetActive(_dropDownBiome.Value != Tools.LanguageWrapper.Get("All", "Biomes"));
+            _biomeSizeFade.gameObject.SetActive(_dropDownBiome.Value != LanguageWrapper.Get("All", "Biomes"));
         }
 
         private void DropDownOnClicked(string value)
@@ -114,7 +114,7 @@ namespace Planet.View.MainMenu.SinglePlayer
 
         protected override void OnClosed(WindowButtonType result)
         {
-            if (result == WindowButtonType.OK)
+            if (result == WindowButtonType.Positive)
             {
                 // The river value is flipped: slider 1 sends 5 and slider 5 sends 1. Biome size is
                 // sent unchanged.

@@ -99,7 +99,7 @@ namespace Planet.View.Shared.Windows
             // exists.
             if (_negativeButton.Label != null)
             {
-                _negativeButton.Label.text = buttonText ?? Enums.LangResources.Windows.Ok;
+                _negativeButton.Label.text = buttonText ?? Planet.Enums.LangResources.Windows.Ok;
             }
         }
     }

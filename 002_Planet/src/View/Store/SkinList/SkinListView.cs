@@ -264,7 +264,7 @@ namespace Planet.View.Store.SkinList
 
         protected override void UpdateLocalization()
         {
-            _label.text = Skin;
+            _label.text = LangResources.Common.Skin;
             BuyButton.Label.text = LangResources.Store.BuySkinPack;
         }
 

@@ -4,7 +4,7 @@ using Planet.Tools.NGUIExtensions;
 namespace Planet.Controller.Game.HUD.FPS
 {
 	/// <summary>
-	/// Controller side. It exposes only Show, and the view receives the values.
+	/// Frame rate display, anchored like other HUD widgets.
 	/// </summary>
 	public interface IFPSController : IViewController, IReleasable
 	{

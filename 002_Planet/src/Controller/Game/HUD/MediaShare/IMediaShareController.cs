@@ -5,8 +5,7 @@ using System;
 namespace Planet.Controller.Game.HUD.MediaShare
 {
 	/// <summary>
-	/// Video recording flow. User actions on the view come back through MediaShareActionPerformed,
-	/// and ShowRecordedVideo takes the recorded file path.
+	/// Widget for sharing media; ActionPerformed reports each button action to the owner.
 	/// </summary>
 	public interface IMediaShareController : IReleasable, IWidgetController
 	{

@@ -6,7 +6,6 @@ using Planet.Service.Map;
 using Planet.View.Entity;
 using Planet.View.Factory;
 using Planet.View.Game.HUD.Nickname;
-using Planet.View.Shared.NameTag;
 using UnityEngine;
 using Zenjector.Interface;
 

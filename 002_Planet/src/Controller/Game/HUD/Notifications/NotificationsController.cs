@@ -2,7 +2,6 @@ using Planet.Controller.Audio;
 using Planet.Model;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.HUD.Notifications;
-using Planet.View.Shared.TextToast;
 using LangResources = Planet.Enums.LangResources;
 
 namespace Planet.Controller.Game.HUD.Notifications

@@ -9,8 +9,7 @@ using Zenjector.Interface;
 namespace Planet.Controller.Game.Windows.MapWindow
 {
 	/// <summary>
-	/// Map window controller. Server protocol objects such as pPlayer and pRoom are passed straight
-	/// in.
+	/// Map window; Closed passes a chunk position, or null when none is chosen.
 	/// </summary>
 	public interface IMapWindowController : IViewController
 	{

@@ -181,7 +181,7 @@ namespace Planet.Model.Map.Block.Builder
         {
         }
 
-        public override bool Build(Vector3i localPos, Vector3i worldPos, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Data.Block block, int rgb = -1)
+        public override bool Build(Vector3i localPos, Vector3i worldPos, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
         {
             var affectedBlock = (AnvilBlock) block;
             var lightColor = BlockColors.ExtractColor(rgb);
@@ -219,7 +219,7 @@ namespace Planet.Model.Map.Block.Builder
             return true;
         }
 
-        public override IMeshData BuildSimple(Block.Data.Block block, byte metaData = 0)
+        public override IMeshData BuildSimple(Block block, byte metaData = 0)
         {
             var affectedBlock = (AnvilBlock) block;
             var mesh = MeshDataFactory.Create();

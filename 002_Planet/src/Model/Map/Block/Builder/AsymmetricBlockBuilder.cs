@@ -22,7 +22,7 @@ namespace Planet.Model.Map.Block.Builder
         }
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Block.Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             var affectedBlock = (AsymmetricBlock) block;
             var direction = block.GetDirection(blockData.Metadata, worldPos);

@@ -111,7 +111,7 @@ namespace Planet.Model.Map.Block.Builder
         }
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Block.Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             // The outer cube is built first; if it builds nothing, the inner parts are skipped as
             // well.
@@ -150,7 +150,7 @@ namespace Planet.Model.Map.Block.Builder
             return true;
         }
 
-        public override IMeshData BuildSimple(Block.Data.Block block, byte metaData = 0)
+        public override IMeshData BuildSimple(Block block, byte metaData = 0)
         {
             var mesh = base.BuildSimple(block, metaData);
             var atlas = AtlasResources.GetAtlas(block);

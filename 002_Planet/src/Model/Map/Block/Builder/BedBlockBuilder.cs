@@ -43,7 +43,7 @@ namespace Planet.Model.Map.Block.Builder
         }
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Block.Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             var faceMask = blockData.FacesMask;
             var lightColor = BlockColors.ExtractColor(rgb);

@@ -12,6 +12,16 @@ namespace Planet.Model.Map.Block.Builder
     public interface IBlockBuilder
     {
         Vector3[][] Vertices { get; }
+        /// <summary>
+        /// The quads of a unit cube pulled in on every side by ZFightingOffset.
+        /// </summary>
+        Vector3[][] DefaultVerticesWithZFightingOffset { get; }
+        float ZFightingOffset { get; }
+
+        /// <summary>
+        /// The six quads of a box from the origin to size.
+        /// </summary>
+        Vector3[][] Bounds2Vertices(Vector3 size);
 
         /// <summary>
         /// Returns whether anything was added; onlyLight asks for a light-only rebuild, and rgb of

@@ -1,7 +1,6 @@
 namespace Planet.Model.Map.Block.Data
 {
     using Atlas;
-    using Chunks.BlockData.Block;
     using Tools;
     using UnityEngine;
 

@@ -214,6 +214,8 @@ namespace Planet.Model.Map.Block.Data
             var chunk = Map.GetChunk(chunkPos);
 
             // Only West and East, indices 4 and 5, are tested against neighbours.
+            const int West = 4;
+            const int East = 5;
             for (var i = West; i <= East; i++)
             {
                 var dirMask = (byte)(1 << i);

@@ -15,6 +15,7 @@ namespace Planet.Model.Map.Block.Data
 	/// </summary>
 	public class LadderBlock : AsymmetricBlock
 	{
+		private const float ThicknessBlock = 0.125f;
 		private Rect _sideTexture;
 
 		protected override Vector3 DefaultSize

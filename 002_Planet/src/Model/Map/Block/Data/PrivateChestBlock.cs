@@ -1,7 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block.Material;
-using Planet.Model.Map.Chests;
 using Planet.Model.Particles;
 using Planet.Tools.Map;
 using UnityEngine;

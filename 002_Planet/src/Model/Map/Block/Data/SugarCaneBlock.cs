@@ -4,8 +4,6 @@ using Planet.Enums;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using UnityEngine;
-using Planet.Model.ModelGenerators;
-using Planet.Service.Authorization;
 using Planet.Model.Map.Block.Material;
 
 namespace Planet.Model.Map.Block.Data

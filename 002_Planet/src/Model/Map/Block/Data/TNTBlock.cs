@@ -5,7 +5,6 @@ using Planet.Model.Atlas;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using UnityEngine;
-using Planet.Model.Blocks.Behaviour;
 using Planet.Model.Map.Block.Material;
 using Planet.Model.Particles;
 

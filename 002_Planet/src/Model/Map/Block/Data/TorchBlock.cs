@@ -5,7 +5,6 @@ using Planet.Enums;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Particles;
 using Planet.Service.Map;
-using Planet.Service.Particles;
 using Planet.Tools.Map;
 using Planet.Model.Map.Block.Material;
 

@@ -6,10 +6,6 @@ using Planet.Service.Map;
 using Planet.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
-using Planet.Model.Blocks.Processes;
-using Painter;
-using Planet.Ioc;
-using Planet.Ioc.Instantiation;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Block.Material;
 

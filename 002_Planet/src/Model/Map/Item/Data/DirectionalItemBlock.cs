@@ -33,9 +33,9 @@ namespace Planet.Model.Map.Item.Data
             // A pitch above 50 degrees gives Up and below -50 gives Down; anything between,
             // including exactly ±50, uses the player's horizontal direction.
             if (playerAngle > 50)
-                direction = CardinalDirections.Up;
+                direction = CardinalDirections.Top;
             else if (playerAngle < -50)
-                direction = CardinalDirections.Down;
+                direction = CardinalDirections.Bottom;
             else
                 direction = playerController.GetPlayerDirection();
 

@@ -141,7 +141,7 @@ namespace Planet.Model.Map.Item.Data
             }
         }
 
-        public override Boolean Use(ItemStack itemStack, Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
+        public override Boolean Use(ItemStack itemStack, Block.Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
         {
             BlockData hitBlockData = map.GetBlockData(hitPosition);
             IChunk hitChunk = map.GetChunk(Chunk.ToChunkPosition(hitPosition));

@@ -21,7 +21,7 @@ namespace Planet.Model.Map.Item.Data
             MaxDurability = 65;
         }
 
-        public override Boolean Use(ItemStack itemStack, Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
+        public override Boolean Use(ItemStack itemStack, Block.Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
         {
             // position is the cell beside the hit face; hitPosition is the block that was clicked.
             BlockData hitBlockData = map.GetBlockData(position);

@@ -20,7 +20,7 @@ namespace Planet.Model.Map.Item.Data
         {
         }
 
-        public override Boolean Use(ItemStack itemStack, Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
+        public override Boolean Use(ItemStack itemStack, Block.Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
         {
             BlockData blockData = map.GetBlockData(position);
             BlockData blockDataHit = map.GetBlockData(hitPosition);

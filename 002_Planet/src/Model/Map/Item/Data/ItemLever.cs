@@ -22,7 +22,7 @@ namespace Planet.Model.Map.Item.Data
         {
         }
 
-        public override bool Use(ItemStack itemStack, Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
+        public override bool Use(ItemStack itemStack, Block.Block blockInHand, CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map, IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
         {
             if (!blockInHand.CanBePlaced(side, hitPosition))
             {

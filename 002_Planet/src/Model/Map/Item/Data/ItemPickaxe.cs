@@ -51,7 +51,7 @@ namespace Planet.Model.Map.Item.Data
         /// <summary>
         /// Listed ores need a minimum mining level; other stone, iron or anvil blocks always drop.
         /// </summary>
-        public override Boolean CanHarvestBlock(Block block)
+        public override Boolean CanHarvestBlock(Block.Block block)
         {
             switch (block.Id)
             {
@@ -90,7 +90,7 @@ namespace Planet.Model.Map.Item.Data
         /// <summary>
         /// A null block falls to the base strength.
         /// </summary>
-        public override float GetStrengthVsBlock(Block block)
+        public override float GetStrengthVsBlock(Block.Block block)
         {
             if (block != null && (block.Material == BlockMaterial.Stone || block.Material == BlockMaterial.Iron || block.Material == BlockMaterial.Anvil || BlocksEffectiveAgainst.Contains(block.Id)))
             {

@@ -24,7 +24,7 @@ namespace Planet.Model.Map.Item.Data
         /// <summary>
         /// Harvestable: cobweb, dead bush, leaves, tripwire and redstone wire.
         /// </summary>
-        public override bool CanHarvestBlock(Block block)
+        public override bool CanHarvestBlock(Block.Block block)
         {
             return block.Id == (int) BlockTypes.CobwebId || block.Id == (int) BlockTypes.DeadBushId
                 || block.Material == BlockMaterial.Leaves || block.Id == (int) BlockTypes.TripwireId
@@ -34,7 +34,7 @@ namespace Planet.Model.Map.Item.Data
         /// <summary>
         /// Harvestable blocks break at 15x, wool at 5x, everything else at the base rate.
         /// </summary>
-        public override float GetStrengthVsBlock(Block block)
+        public override float GetStrengthVsBlock(Block.Block block)
         {
             if (CanHarvestBlock(block))
             {
@@ -47,7 +47,7 @@ namespace Planet.Model.Map.Item.Data
             return base.GetStrengthVsBlock(block);
         }
 
-        public override bool Use(ItemStack itemStack, Block blockInHand,
+        public override bool Use(ItemStack itemStack, Block.Block blockInHand,
             CardinalDirections side, Vector3i hitPosition, Vector3i position, IMap map,
             IBlockDataFactory blockDataFactory, IPlayerController playerController, IBlocksProcessService blocksProcessService, IBlockSet blockSet)
         {

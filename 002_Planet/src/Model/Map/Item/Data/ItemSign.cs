@@ -4,8 +4,6 @@ using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Material;
-using Planet.Resources;
-using Planet.Service.Data;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 

@@ -1,4 +1,3 @@
-using Planet.Resources;
 
 namespace Planet.Model.Map.Item.Data
 {

@@ -80,7 +80,7 @@ namespace Planet.Model.Map.Item.Data
                 return LangResources.Mobs.Unknown;
 
             string mobName = LangResources.Get(((pMapEntityType)metadata).ToString(), LangResources.SheetMobs);
-            return string.Format(LangResources.Get(LangResources.Items.SpawnEgg, SheetName), mobName);
+            return string.Format(LangResources.Get(LangResources.Items.SpawnEgg, LangResources.Items.FileName), mobName);
         }
 
         public string GetTextureName(short metadata)

@@ -4,7 +4,6 @@ using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block;
-using Planet.Service.Data;
 using Planet.Service.Map;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;

@@ -2,7 +2,6 @@ using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Material;
-using Planet.Service.Data;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Planet.Resources;
 
 namespace Planet.Model.Map.Item.Data
 {

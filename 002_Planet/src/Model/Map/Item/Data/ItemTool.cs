@@ -1,7 +1,6 @@
 using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Model.Map.Block;
-using Planet.Service.Data;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using UnityEngine;

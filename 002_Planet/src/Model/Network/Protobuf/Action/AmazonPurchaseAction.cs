@@ -15,7 +15,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.amazon_inapp_action; }
+      get { return protocol.pMessage.Type.AMAZON_INAPP_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

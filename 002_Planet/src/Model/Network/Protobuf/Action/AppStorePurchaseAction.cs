@@ -15,7 +15,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.app_store_inapp_action; }
+      get { return protocol.pMessage.Type.APP_STORE_INAPP_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

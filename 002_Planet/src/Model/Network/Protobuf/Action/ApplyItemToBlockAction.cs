@@ -18,7 +18,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.apply_item_to_block_action; }
+      get { return protocol.pMessage.Type.APPLY_ITEM_TO_BLOCK_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

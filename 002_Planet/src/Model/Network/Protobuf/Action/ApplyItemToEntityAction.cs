@@ -16,7 +16,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.apply_item_to_entity_action; }
+      get { return protocol.pMessage.Type.APPLY_ITEM_TO_ENTITY_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -16,7 +16,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.change_armor_action; }
+      get { return protocol.pMessage.Type.CHANGE_ARMOR_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

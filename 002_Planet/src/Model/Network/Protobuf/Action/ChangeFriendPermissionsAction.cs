@@ -10,7 +10,7 @@ namespace Planet.Model.Network.Protobuf.Action
   {
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.change_friend_permissions_action; }
+      get { return protocol.pMessage.Type.CHANGE_FRIEND_PERMISSIONS_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -15,7 +15,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.change_password_action; }
+      get { return protocol.pMessage.Type.CHANGE_PASSWORD_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -10,7 +10,7 @@ namespace Planet.Model.Network.Protobuf.Action
   {
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.set_chunk_title_action; }
+      get { return protocol.pMessage.Type.SET_CHUNK_TITLE_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

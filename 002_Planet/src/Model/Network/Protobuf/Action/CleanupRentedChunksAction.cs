@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Action
   {
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.cleanup_rented_chunks_action; }
+      get { return protocol.pMessage.Type.CLEANUP_RENTED_CHUNKS_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

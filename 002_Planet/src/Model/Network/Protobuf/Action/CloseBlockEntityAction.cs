@@ -17,7 +17,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.close_block_entity_action; }
+      get { return protocol.pMessage.Type.CLOSE_BLOCK_ENTITY_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -14,7 +14,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.craft_item_action; }
+      get { return protocol.pMessage.Type.CRAFT_ITEM_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -1,6 +1,4 @@
 using Planet.Enums;
-using Planet.Model.Data;
-using Planet.Model.Managers;
 using protocol;
 
 namespace Planet.Model.Network.Protobuf.Action

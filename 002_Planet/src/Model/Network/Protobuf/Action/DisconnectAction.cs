@@ -15,7 +15,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
     public override protocol.pMessage.Type ProtoActionType
     {
-      get { return protocol.pMessage.Type.disconnect_action; }
+      get { return protocol.pMessage.Type.DISCONNECT_ACTION; }
     }
 
     protected override ProtoBuf.IExtensible ProtoMessage

@@ -1,6 +1,4 @@
 using Planet.Enums;
-using Planet.Model.Data;
-using Planet.Model.Managers;
 using Planet.Model.Network.Protobuf.Elements;
 using protocol;
 

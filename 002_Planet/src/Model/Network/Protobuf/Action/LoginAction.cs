@@ -1,6 +1,4 @@
 using Planet.Enums;
-using Planet.Model.Data;
-using Planet.Model.Managers;
 using Planet.Model.Network.Protobuf.Elements;
 using Planet.Tools;
 using protocol;
@@ -61,7 +59,7 @@ namespace Planet.Model.Network.Protobuf.Action
                 case pCredentialsType.FACEBOOK:
                     return string.Format("{0} [pCredentialsType.FACEBOOK: id={1}, auth_key={2}, device_id={3}, facebook_id={4}]", ProtoActionType, Msg.login_action.login_credentials.id, HiddenAuthKey, Msg.login_action.login_credentials.device_id, Msg.login_action.login_credentials.fb_id);
                 case pCredentialsType.KONGREGATE:
-                case pCredentialsType.DEVICE:
+                case pCredentialsType.GUEST:
                     return string.Format("{0} [ploginCredentials: type={1} id={2}, auth_key={3}, device_id={4}]", ProtoActionType, Msg.login_action.login_credentials.type, Msg.login_action.login_credentials.id, HiddenAuthKey, Msg.login_action.login_credentials.device_id);
                 // An unknown type is reported as an error and falls back to the base text.
                 default:

@@ -32,7 +32,7 @@ namespace Planet.Model.Network.Protobuf.Action
 			// the nickname.
 			var pRegCredentials = new pRegisterCredentials
 			{
-				type = pCredentialsType.CTYPE_FACEBOOK,
+				type = pCredentialsType.FACEBOOK,
 				device_id = deviceId,
 				fb_id = fbId,
 				nickname = fbName,
@@ -97,17 +97,17 @@ namespace Planet.Model.Network.Protobuf.Action
 		{
 			switch (Msg.register_action.register_credentials.type)
 			{
-				case pCredentialsType.CTYPE_GUEST:
+				case pCredentialsType.GUEST:
 					return string.Format("RegisterAction.GUEST Name: {0}, DeviceId: {1}",
 						Msg.register_action.register_credentials.nickname,
 						Msg.register_action.register_credentials.device_id);
-				case pCredentialsType.CTYPE_FACEBOOK:
+				case pCredentialsType.FACEBOOK:
 					return string.Format("RegisterAction.FACEBOOK Name: {0}, fb_access_token: {1}, device_id: {2}, fb_id: {3}",
 						Msg.register_action.register_credentials.nickname,
 						"***",
 						Msg.register_action.register_credentials.device_id,
 						Msg.register_action.register_credentials.fb_id);
-				case pCredentialsType.CTYPE_EMAIL:
+				case pCredentialsType.EMAIL:
 					return string.Format("RegisterAction.EMAIL Name: {0}, DeviceId: {1}, Email: {2}, Password: {3}",
 						Msg.register_action.register_credentials.nickname,
 						Msg.register_action.register_credentials.device_id,

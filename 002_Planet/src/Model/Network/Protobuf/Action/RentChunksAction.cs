@@ -11,7 +11,7 @@ namespace Planet.Model.Network.protobuf.Action
     {
         public override pMessage.Type ProtoActionType
         {
-            get { return pMessage.Type.rent_chunks_action; }
+            get { return pMessage.Type.RENT_CHUNKS_ACTION; }
         }
 
         protected override ProtoBuf.IExtensible ProtoMessage

@@ -19,7 +19,7 @@ namespace Planet.Model.Network.Protobuf.Action
 				updateUserAccountAction.age = age;
 	        // DontCare leaves gender unset; otherwise true means Male and false means any other
 	        // value.
-	        if (gender != Gender.DontCare)
+	        if (gender != Gender.NotSpecified)
 	        {
 		        updateUserAccountAction.gender = gender == Gender.Male;
 	        }

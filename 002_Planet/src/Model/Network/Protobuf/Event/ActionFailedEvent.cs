@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums;
-using Planet.Enums.Network;
 using Planet.Service.Network;
 using Planet.Tools.Extensions;
 using protocol;

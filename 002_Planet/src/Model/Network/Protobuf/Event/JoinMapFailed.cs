@@ -1,4 +1,3 @@
-using Planet.Enums.Network;
 using Planet.Service.Network;
 using Planet.Tools.Extensions;
 using protocol;

@@ -8,7 +8,7 @@ namespace Planet.Model.Network.Protobuf.Event
     /// </summary>
     internal class LogoutSucceeded : ProtoEvent
     {
-        protected override pMessage.Type EventType => pMessage.Type.LOGOUT_SUCCEEDED;
+        protected override pMessage.Type EventType => pMessage.Type.LOGOUT_SUCCEEDED_EVENT;
         public override bool Logging => true;
 
         public LogoutSucceeded(pMessage message) : base(message)

@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.setup_protocol_succeeded_event; }
+      get { return protocol.pMessage.Type.SETUP_PROTOCOL_SUCCEEDED_EVENT; }
     }
 
     public override bool Logging

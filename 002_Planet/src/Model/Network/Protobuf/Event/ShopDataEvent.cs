@@ -15,7 +15,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.shop_data_event; }
+      get { return protocol.pMessage.Type.SHOP_DATA_EVENT; }
     }
 
     public override bool Logging

@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.splash_event; }
+      get { return protocol.pMessage.Type.SPLASH_EVENT; }
     }
 
     /// <summary>

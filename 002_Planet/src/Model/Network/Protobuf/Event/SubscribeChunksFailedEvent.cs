@@ -13,7 +13,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.subscribe_chunks_failed_event; }
+      get { return protocol.pMessage.Type.SUBSCRIBE_CHUNKS_FAILED_EVENT; }
     }
 
     public override bool Logging

@@ -21,7 +21,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.task_updated_event; }
+      get { return protocol.pMessage.Type.TASK_UPDATED_EVENT; }
     }
 
     /// <summary>

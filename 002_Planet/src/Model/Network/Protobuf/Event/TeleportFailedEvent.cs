@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.teleport_failed_event; }
+      get { return protocol.pMessage.Type.TELEPORT_FAILED_EVENT; }
     }
 
     public override bool Logging

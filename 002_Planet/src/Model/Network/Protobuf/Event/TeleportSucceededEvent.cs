@@ -13,7 +13,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.teleport_succeeded_event; }
+      get { return protocol.pMessage.Type.TELEPORT_SUCCEEDED_EVENT; }
     }
 
     public override bool Logging

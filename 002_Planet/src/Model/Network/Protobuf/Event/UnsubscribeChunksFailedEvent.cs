@@ -14,7 +14,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.unsubscribe_chunks_failed_event; }
+      get { return protocol.pMessage.Type.UNSUBSCRIBE_CHUNKS_FAILED_EVENT; }
     }
 
     public override bool Logging

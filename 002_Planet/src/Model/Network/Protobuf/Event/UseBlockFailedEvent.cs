@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.use_block_failed_event; }
+      get { return protocol.pMessage.Type.USE_BLOCK_FAILED_EVENT; }
     }
 
     public override bool Logging

@@ -11,7 +11,7 @@ namespace Planet.Model.Network.Protobuf.Event
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.user_account_updated_event; }
+      get { return protocol.pMessage.Type.USER_ACCOUNT_UPDATED_EVENT; }
     }
 
     public override bool Logging

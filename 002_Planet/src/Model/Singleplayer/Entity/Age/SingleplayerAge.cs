@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Model.Network.Protobuf.Event;
 using Planet.Service.Network;
-using Planet.Service.Singleplayer.BlockActions;
 using Planet.Service.Singleplayer.Components;
 using UnityEngine;
 using Zenjector.Interface;

@@ -3,7 +3,6 @@ using LibNbt.Tags;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Service.Network;
-using Planet.Service.Singleplayer.BlockActions;
 using Planet.Service.Singleplayer.Components;
 using UnityEngine;
 using Zenjector.Interface;

@@ -88,9 +88,9 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             Vector3 result = livingEntity.Position - Position;
             // Horizontal aim is scattered by ±10% on each axis. Vertical aim is taken from
             // bounding-box centre to centre, so it is not randomised.
-            result.x *= Random.Range(0.9f, 1.1f);
+            result.x *= UnityEngine.Random.Range(0.9f, 1.1f);
             result.y = livingEntity.BoundingBox.center.y - BoundingBox.center.y;
-            result.z *= Random.Range(0.9f, 1.1f);
+            result.z *= UnityEngine.Random.Range(0.9f, 1.1f);
             Quaternion quaternion = Quaternion.LookRotation(result);
             Vector3 forward = quaternion * Vector3.forward;
             // The fireball spawns at 80% of the mob's height and half a block toward the target,
@@ -99,7 +99,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             // The fireball carries this mob's Id as its owner.
             _entityPhysicsService.CreateThrowingEntity(EntityType.Fireball, position, forward,
                 quaternion.eulerAngles.y, quaternion.eulerAngles.x, Id, false);
-            SetAnimation(pMobAnimation.MeleeAttack);
+            SetAnimation(pMobAnimation.ATTACK);
         }
 
         /// <summary>

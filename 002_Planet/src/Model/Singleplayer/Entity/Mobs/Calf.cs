@@ -2,7 +2,6 @@ using Planet.Enums;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Tools;
 using UnityEngine;
 using IMap = Planet.Model.Map.IMap;

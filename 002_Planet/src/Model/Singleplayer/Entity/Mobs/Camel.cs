@@ -2,7 +2,6 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Tools;
 
 namespace Planet.Model.Singleplayer.Entity.Mobs

@@ -17,12 +17,12 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         #region Constructors
 
         public Chick(
-            Map.IMap map,
+            Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
             ISingleplayerEntityFactory singleplayerEntityFactory,
             IEntityPhysicsService entityPhysicsService,
-            Map.Item.IItemStackFactory itemStackFactory,
+            Model.Map.Item.IItemStackFactory itemStackFactory,
             ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, singleplayerEntityFactory, entityPhysicsService, itemStackFactory, compositor)
         {
             // Starts the growth countdown; the chick reports as a child until the base class

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Enums;
-using Planet.Enums.Extensions;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer;
@@ -38,7 +37,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         #region Constructors
 
         public Chicken(
-            Map.IMap map,
+            Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
             ISingleplayerEntityFactory singleplayerEntityFactory,

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Enums.Extensions;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;
@@ -27,7 +26,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         #region Constructors
 
         public Cow(
-            Map.IMap map,
+            Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
             ISingleplayerEntityFactory singleplayerEntityFactory,

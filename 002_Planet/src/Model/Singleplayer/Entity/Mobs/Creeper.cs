@@ -43,7 +43,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         private readonly IExplosionService _explosionService;
         private readonly IMobAITaskFactory _mobAiTaskFactory;
 
-        public Creeper(Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, IExplosionService explosionService, ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)
+        public Creeper(Model.Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, IExplosionService explosionService, ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)
         {
             _mobAiTaskFactory = mobAiTaskFactory;
             _explosionService = explosionService;

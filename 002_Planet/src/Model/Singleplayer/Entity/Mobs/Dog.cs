@@ -16,7 +16,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
     public abstract class Dog : Mob, IDog
     {
         public Dog(
-            Map.IMap map,
+            Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
             ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)

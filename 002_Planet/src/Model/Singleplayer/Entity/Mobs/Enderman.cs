@@ -36,7 +36,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         private readonly IEntityPhysicsService _entityPhysicsService;
         private readonly IMobAITaskFactory _mobAiTaskFactory;
 
-        public Enderman(Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory,
+        public Enderman(Model.Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory,
             ILivingEntityCompositor compositor, IEntityPhysicsService entityPhysicsService) : base(map, toolsService, mobAiTaskFactory, compositor)
         {
             _mobAiTaskFactory = mobAiTaskFactory;

@@ -13,7 +13,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         #region Constructors
 
         public Foal(
-            Map.IMap map,
+            Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
             ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)

@@ -23,7 +23,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         /// <summary>
         /// Two task factories are injected; the second one is what this class uses for its tasks.
         /// </summary>
-        public Ghast(Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor, IEntityPhysicsService entityPhysicsService, IMobAITaskFactory mobAiTaskFactory1) : base(map, toolsService, mobAiTaskFactory, compositor)
+        public Ghast(Model.Map.IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor, IEntityPhysicsService entityPhysicsService, IMobAITaskFactory mobAiTaskFactory1) : base(map, toolsService, mobAiTaskFactory, compositor)
         {
             _entityPhysicsService = entityPhysicsService;
             _mobAiTaskFactory = mobAiTaskFactory1;
@@ -63,14 +63,14 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             // Passes this ghast's Id as the projectile owner.
             _entityPhysicsService.CreateThrowingEntity(EntityType.GhastFireball, eyePosition, direction, rotation.eulerAngles.y, rotation.eulerAngles.x, Id);
 
-            SetAnimation(pMobAnimation.Cast);
+            SetAnimation(pMobAnimation.ATTACK);
         }
 
         public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null)
         {
             // Ignite damage is dropped entirely to match IsImmuneToFire; other damage types pass
             // through.
-            if (type == pDamageType.Ignite)
+            if (type == pDamageType.FIRE)
                 return;
 
             base.DamageEntity(damage, type, source);

@@ -108,7 +108,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null)
         {
             // Fall and lava-fall damage are dropped; every other damage type reaches the base.
-            if (type != pDamageType.Fall && type != pDamageType.FallLava)
+            if (type != pDamageType.FALL && type != pDamageType.LAVA)
             {
                 base.DamageEntity(damage, type, source);
             }

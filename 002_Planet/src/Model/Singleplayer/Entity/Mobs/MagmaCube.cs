@@ -64,7 +64,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null)
         {
             // Lava damage is dropped; fire immunity comes from IsImmuneToFire.
-            if (type != pDamageType.Lava)
+            if (type != pDamageType.LAVA)
             {
                 base.DamageEntity(damage, type, source);
             }

@@ -2,7 +2,6 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Mobs;
 using Planet.Model.Singleplayer.Entity.Player;
-using Planet.Model.Utils;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;

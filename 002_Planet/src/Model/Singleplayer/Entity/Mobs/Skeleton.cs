@@ -55,7 +55,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             // shooter's own box.
             var position = Position + Vector3.up * Height * 0.8f + toTargetVector.normalized * 0.5f;
             _entityPhysicsService.CreateSingleplayerArrow(SkinId == 3 ? SlownesMetadata : 0, EntityType.Arrow, position, motion, rotation.eulerAngles.x, rotation.eulerAngles.y, Id, false);
-            SetAnimation(pMobAnimation.cArmsAttackAnimation);
+            SetAnimation(pMobAnimation.ATTACK);
         }
 
         public override float Height => 1.99F;
@@ -80,7 +80,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
                 if (mask == 12 || mask == 13 || mask == 140)
                 {
                     if (Map.CanBlockSeeTheSky(Position3I))
-                        SkinId = (byte)(Random.Range(0, 100) <= ChanceSpawnStraySkin ? StraySkinId : Random.Range(0, 3));
+                        SkinId = (byte)(UnityEngine.Random.Range(0, 100) <= ChanceSpawnStraySkin ? StraySkinId : UnityEngine.Random.Range(0, 3));
                 }
             }
         }

@@ -7,6 +7,7 @@ using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
 using Planet.Service.Tools;
+using Planet.Tools.Extensions;
 using protocol;
 using UnityEngine;
 using Zenject;

@@ -68,13 +68,13 @@ namespace Planet.Model.Singleplayer.Entity.Mobs {
 			if (InfinityStatusEffects.GetAllProcessors().Count == 0 && Random.Next(0, 10) == 0) {
 				var index = Random.Next(0, 5);
 				if (index <= 1)
-					InfinityStatusEffects.GetProcessor<InfinitySwiftnessStatusEffect>(pStatusEffectType.Swiftness.ToString()).Initialize(this);
+					InfinityStatusEffects.GetProcessor<InfinitySwiftnessStatusEffect>(pStatusEffectType.MOVEMENT_SPEED.ToString()).Initialize(this);
 				else if (index <= 2)
-					InfinityStatusEffects.GetProcessor<InfinityStrengthStatusEffect>(pStatusEffectType.Strength.ToString()).Initialize(this);
+					InfinityStatusEffects.GetProcessor<InfinityStrengthStatusEffect>(pStatusEffectType.STRENGTH.ToString()).Initialize(this);
 				else if (index <= 3)
-					InfinityStatusEffects.GetProcessor<InfinityRegenerationStatusEffect>(pStatusEffectType.Regeneration.ToString()).Initialize(this);
+					InfinityStatusEffects.GetProcessor<InfinityRegenerationStatusEffect>(pStatusEffectType.REGENERATION.ToString()).Initialize(this);
 				else
-					InfinityStatusEffects.GetProcessor<InfinityInvisibilityStatusEffect>(pStatusEffectType.Invisibility.ToString()).Initialize(this);
+					InfinityStatusEffects.GetProcessor<InfinityInvisibilityStatusEffect>(pStatusEffectType.INVISIBILITY.ToString()).Initialize(this);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs {
 		/// Fire and explosion damage is cut to 15 percent before the usual handling.
 		/// </summary>
 		public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null) {
-			if (type == pDamageType.Fire || type == pDamageType.Explosion)
+			if (type == pDamageType.FIRE || type == pDamageType.EXPLOSION)
 				damage *= 0.15f;
 			base.DamageEntity(damage, type, source);
 		}

@@ -105,7 +105,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs {
 
 		protected override void InitSurvivalAI() {
 			// The sit task is kept in a field so IsStaying can drive it later.
-			AiSit = _mobAiTaskFactory.CreateEntityAISit().Initialize(this);
+			AiSit = (IEntityAISit) _mobAiTaskFactory.CreateEntityAISit().Initialize(this);
 			Tasks.AddTask(1, _mobAiTaskFactory.CreateEntityAISwimming().Initialize(this));
 			Tasks.AddTask(2, AiSit);
 			Tasks.AddTask(3, _mobAiTaskFactory.CreateEntityAILeapAtTarget().Initialize(this));

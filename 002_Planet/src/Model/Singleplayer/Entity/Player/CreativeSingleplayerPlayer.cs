@@ -3,7 +3,6 @@ using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Service.ChunkContent;
-using Planet.Model.Singleplayer.Entity.Mob;
 using Planet.Service.Tools;
 using Planet.Service.Network;
 using protocol;

@@ -6,21 +6,20 @@ using Planet.Enums;
 using Planet.Model.Entity;
 using Planet.Controller;
 using Planet.Enums.Thread;
-using Planet.Model.ProcessServices.Network.Event;
 using Planet.Model.Singleplayer.Food;
-using Planet.Model.Singleplayer.Item;
+using Planet.Model.Singleplayer.StatusEffects;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Service.Singleplayer;
 using Planet.Service.ChunkContent;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.StatusEffects;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using Planet.Service.Tools;
 using Planet.Service.Network;
 using UnityEngine;
 using protocol;
+using Zenjector.Interface;
 
 namespace Planet.Model.Singleplayer.Entity.Player
 {
@@ -107,7 +106,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
             // A non-positive diff deals -diff starvation damage while Health is above 1. It goes
             // through the armor and absorption reduction, because only fall damage skips it.
             if (diff <= 0 && Health > 1)
-                DamageEntity(diff*-1, pDamageType.starvation);
+                DamageEntity(diff*-1, pDamageType.STARVE);
         }
 
         public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null)
@@ -117,7 +116,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
 
             // Fall damage skips armor and absorption. Every type is then scaled by
             // DamageModifier.Result and truncated: 4 fall damage at modifier 1.5 gives 6.
-            int sauronDamage = (int) ((type == pDamageType.fall ? damage : ApplyArmorCalculations(damage))*DamageModifier.Result);
+            int sauronDamage = (int) ((type == pDamageType.FALL ? damage : ApplyArmorCalculations(damage))*DamageModifier.Result);
             Health = (short) MathU.Max(0, Health - sauronDamage);
 
             Hunger.Punch();

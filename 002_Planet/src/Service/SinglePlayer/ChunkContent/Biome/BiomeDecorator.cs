@@ -203,8 +203,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
                 }
                 catch (Exception e)
                 {
-                    Tools.SLogger.LogException(e, false);
-                    Tools.SLogger.LogForcibly($"x:{blockX}; y:{y}; z:{blockZ}");
+                    Planet.Tools.SLogger.LogException(e, false);
+                    Planet.Tools.SLogger.LogForcibly($"x:{blockX}; y:{y}; z:{blockZ}");
                     throw;
                 }
             }

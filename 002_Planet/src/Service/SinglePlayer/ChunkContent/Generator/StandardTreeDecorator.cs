@@ -41,10 +41,27 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 
         protected virtual int TrunkLengthMin => 4;
 
+        private TreeData? _treeData;
+
         /// <summary>
-        /// Fixed wood and leaves; null lets the sapling or the biome choose.
+        /// Fixed wood and leaves. Unset, a grown sapling keeps its own kind (metadata 0 oak, 1
+        /// spruce, 2 birch, 3 jungle, 4 acacia, 5 dark oak), and during generation it is null so
+        /// the biome picks.
         /// </summary>
-        protected TreeData? TreeData { get; set; }
+        protected TreeData? TreeData
+        {
+            get
+            {
+                if (_treeData.HasValue || Map == null)
+                {
+                    return _treeData;
+                }
+
+                var kind = (byte)(GrowingMetadata & 7);
+                return kind < 4 ? new TreeData(17, kind, 18, kind) : new TreeData(162, (byte)(kind - 4), 161, (byte)(kind - 4));
+            }
+            set { _treeData = value; }
+        }
 
         protected virtual int WidthAround => 1;
 
@@ -198,21 +215,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
             return true;
         }
 
-        /// <summary>
-        /// A grown sapling keeps its own kind (metadata 0 oak, 1 spruce, 2 birch, 3 jungle, 4
-        /// acacia, 5 dark oak); during generation the biome picks.
-        /// </summary>
         protected TreeData PickTreeData(int blockX, int blockY, int blockZ, System.Random random)
         {
-            if (TreeData.HasValue)
+            var treeData = TreeData;
+            if (treeData.HasValue)
             {
-                return TreeData.Value;
-            }
-
-            if (Map != null)
-            {
-                var kind = (byte)(GrowingMetadata & 7);
-                return kind < 4 ? new TreeData(17, kind, 18, kind) : new TreeData(162, (byte)(kind - 4), 161, (byte)(kind - 4));
+                return treeData.Value;
             }
 
             return BiomeLibrary.BiomesList[GetBiome(blockX, blockZ)].PickRandomTree(random, new Vector3i(blockX, blockY, blockZ));

@@ -1,5 +1,4 @@
 using System;
-using Planet.Enums.Survival;
 using Zenjector.Interface;
 using UnityEngine;
 

@@ -194,7 +194,7 @@ namespace Planet.View.Game.Shared.ListItem
         {
             // When labels must use the unicode font, the Unity font overrides whatever type the
             // caller asked for.
-            if (_localizationService.LabelFontType == LabelFontType.UNIFONT)
+            if (_localizationService.LabelFontType == FontType.Unity)
             {
                 type = FontType.Unity;
             }

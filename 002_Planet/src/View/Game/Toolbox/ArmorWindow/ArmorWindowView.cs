@@ -212,7 +212,7 @@ namespace Planet.View.Game.Toolbox.ArmorWindow
 
 		private void InitializeInterface()
 		{
-			AddToolButtonsToPalette(new InventorySlot[_maxInventorySize]);
+			AddToolButtonsToPalette(new InventorySlot[_maxInventorySize], false);
 			
 			var inner = BackgroundInner.GetVector2Scale();
 			float topStripHeight = TopStrip.GetVector2WithAnchorsScale().y;

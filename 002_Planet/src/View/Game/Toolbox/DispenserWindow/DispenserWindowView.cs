@@ -37,7 +37,7 @@ namespace Planet.View.Game.Toolbox.DispenserWindow
             base.UpdateLocalization();
             // The label is looked up in the "Blocks" group, which the dropper window overwrites
             // after calling this method.
-            Label.text = LanguageWrapper.Get(Enums.LangResources.Blocks.Dispenser, "Blocks");
+            Label.text = LanguageWrapper.Get(Planet.Enums.LangResources.Blocks.Dispenser, "Blocks");
         }
     }
 }

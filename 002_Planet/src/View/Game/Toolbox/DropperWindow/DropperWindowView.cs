@@ -30,7 +30,7 @@ namespace Planet.View.Game.Toolbox.DropperWindow
             // The base call runs first so the dropper title overwrites the dispenser label it
             // sets.
             base.UpdateLocalization();
-            Label.text = Enums.LangResources.Blocks.Dropper;
+            Label.text = Planet.Enums.LangResources.Blocks.Dropper;
         }
     }
 }

@@ -217,7 +217,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow
             {
                 amount = 1;
             }
-            OnTileEntitySlotClicked(TileEntity, toolButton.Index, amount, forceClear: false, slot: _source.Selected ? 0 : 1);
+            OnTileEntitySlotClicked(TileEntity, toolButton.Index, amount, toPlayerInventory: false, targetSlot: _source.Selected ? 0 : 1);
         }
 
         protected override ITileEntity CreateTileEntity(IItemStackFactory itemStackFactory)
@@ -283,7 +283,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow
 
         protected override void UpdateLocalization()
         {
-            Label.text = Enums.LangResources.Survival.Furnace;
+            Label.text = Planet.Enums.LangResources.Survival.Furnace;
         }
 
         private void OnNotifySlotUpdated(ItemStack itemStack, FurnaceButtonType slot)
@@ -293,7 +293,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow
 
         private void OnTileEntitySlotClicked(int index, int count)
         {
-            OnTileEntitySlotClicked(_furnaceTileEntity, index, count, forceClear: true, slot: -1);
+            OnTileEntitySlotClicked(_furnaceTileEntity, index, count, toPlayerInventory: true, targetSlot: -1);
         }
 
         private void RemoveAllSelections()

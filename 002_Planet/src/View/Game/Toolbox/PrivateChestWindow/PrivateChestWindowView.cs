@@ -12,7 +12,6 @@ using Planet.View.UIRootInheritor;
 using Zenjector.Module;
 using Planet.Model.Entity.TileEntity;
 using UnityEngine;
-using Debug = Planet.Tools.Debug;
 
 namespace Planet.View.Game.Toolbox.PrivateChestWindow
 {

@@ -1,5 +1,4 @@
 using Planet.Tools.NGUIExtensions;
-using Planet.Enums.View.SignController;
 using Zenjector.Interface;
 
 namespace Planet.View.Game.Toolbox.SignWindow

@@ -456,7 +456,7 @@ namespace Planet.View.Game.Windows.MapViewWindow
         {
             // Moves the pin to the tapped screen point. UpdateCoordinatesInput then puts it back
             // to the last valid spot if the tap is outside the map bounds.
-            _mapPin.SetPosition(_uiRoot.Camera.ScreenToWorldPoint(UICamera.lastEventPosition));
+            _mapPin.transform.position = _uiRoot.Camera.ScreenToWorldPoint(UICamera.lastEventPosition);
             UpdateCoordinatesInput();
 
             _dropDown.Close();

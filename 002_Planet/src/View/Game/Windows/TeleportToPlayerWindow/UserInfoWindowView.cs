@@ -189,7 +189,7 @@ namespace Planet.View.Game.Windows.TeleportToPlayerWindow
                     // 0 when none is set.
                     if (armors[type].Item is UnknownItem)
                     {
-                        _playerIcon.WearArmor(type, ArmorMaterialType.LEATHER, armors[type].RGB ?? default(int));
+                        _playerIcon.WearArmor(type, ArmorMaterialType.Leather, armors[type].RGB ?? default(int));
                     }
                     else if (armors[type].Item.Id == 86 || armors[type].Item.Id == 397)
                     {

@@ -41,7 +41,7 @@ namespace Planet.View.Shared.Windows.ReportProblemView
         {
             // A typed or pasted line break is treated as submit, which then strips the line
             // breaks, keeping the message on one line.
-            if (_messageInput.value.Contains(Environment.NewLine))
+            if (_messageInput.value.Contains(System.Environment.NewLine))
             {
                 _messageInput.SubmitInput();
             }
@@ -49,7 +49,7 @@ namespace Planet.View.Shared.Windows.ReportProblemView
 
         private void MessageInputOnSubmit()
         {
-            _messageInput.value = _messageInput.value.Trim().Replace(Environment.NewLine, string.Empty);
+            _messageInput.value = _messageInput.value.Trim().Replace(System.Environment.NewLine, string.Empty);
             _messageInput.Select(false);
         }
 

@@ -74,7 +74,7 @@ namespace Planet.View.Shared.Windows.ThreeButtonDialogWindow
             if (configuration == Configuration.OneButton)
             {
                 PositiveButton.Enabled = false;
-                NegativeButton.Background.SetAnchor(null);
+                NegativeButton.Background.SetAnchor((Transform) null);
                 NegativeButton.Background.SetLocalPositionX(0);
             }
             else

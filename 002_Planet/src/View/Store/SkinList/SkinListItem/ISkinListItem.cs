@@ -2,8 +2,6 @@ using Planet.Enums;
 using Planet.Enums.Store;
 using Planet.Model;
 using Planet.Model.Store;
-using Planet.Model.Store.Item;
-using Planet.Model.Store.Item.Purchase;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared;
 using Planet.View.Shared.PlayerIcon;

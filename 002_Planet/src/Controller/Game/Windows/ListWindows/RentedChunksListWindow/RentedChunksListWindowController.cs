@@ -7,7 +7,6 @@ using Planet.Model.Options;
 using Planet.Model.RentChunk;
 using Planet.Model.View;
 using Planet.Model.View.Game.Windows.ListWindows.RentedChunksListWindow;
-using Planet.Service.Metrics;
 using Planet.Service.ModalWindowsService;
 using Planet.Service.RentChunk;
 using Planet.Service.Store;

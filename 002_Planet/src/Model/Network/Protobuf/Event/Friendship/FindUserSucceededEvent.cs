@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.find_user_succeeded_event; }
+      get { return protocol.pMessage.Type.FIND_USER_SUCCEEDED_EVENT; }
     }
 
     public override bool Logging

@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.friend_chat_event; }
+      get { return protocol.pMessage.Type.FRIEND_CHAT_EVENT; }
     }
 
     /// <summary>

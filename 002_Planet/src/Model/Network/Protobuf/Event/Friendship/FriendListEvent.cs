@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.friend_list_event; }
+      get { return protocol.pMessage.Type.FRIEND_LIST_EVENT; }
     }
 
     public override bool Logging

@@ -12,7 +12,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.friend_updated_event; }
+      get { return protocol.pMessage.Type.FRIEND_UPDATED_EVENT; }
     }
 
 

@@ -14,7 +14,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.friendship_reply_event; }
+      get { return protocol.pMessage.Type.FRIENDSHIP_REPLY_EVENT; }
     }
 
     public override bool Logging

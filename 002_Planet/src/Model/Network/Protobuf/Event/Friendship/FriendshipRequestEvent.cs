@@ -13,7 +13,7 @@ namespace Planet.Model.Network.Protobuf.Event.Friendship
 
     protected override protocol.pMessage.Type EventType
     {
-      get { return protocol.pMessage.Type.friendship_request_event; }
+      get { return protocol.pMessage.Type.FRIENDSHIP_REQUEST_EVENT; }
     }
 
     public override bool Logging

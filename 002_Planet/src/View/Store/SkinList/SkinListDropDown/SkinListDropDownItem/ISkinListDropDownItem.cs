@@ -1,4 +1,3 @@
-using Planet.Model.Store.Item;
 using Planet.Model.Store;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared;

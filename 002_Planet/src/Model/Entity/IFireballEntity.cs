@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+	/// <summary>
+	/// A flying fireball.
+	/// </summary>
+	public interface IFireballEntity : IMapEntity, IEntity
+	{
+	}
+}

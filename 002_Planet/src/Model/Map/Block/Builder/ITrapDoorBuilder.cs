@@ -1,0 +1,9 @@
+namespace Planet.Model.Map.Block.Builder
+{
+    /// <summary>
+    /// Builds a trap door, open or shut.
+    /// </summary>
+    public interface ITrapDoorBuilder : IBlockBuilder
+    {
+    }
+}

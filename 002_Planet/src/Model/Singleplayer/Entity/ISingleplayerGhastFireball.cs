@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity
+{
+    /// <summary>
+    /// A ghast's fireball, which also explodes.
+    /// </summary>
+    public interface ISingleplayerGhastFireball : ISingleplayerFireball
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity
+{
+    /// <summary>
+    /// A lightning strike.
+    /// </summary>
+    public interface ISingleplayerLightning : ISingleplayerEntity
+    {
+    }
+}

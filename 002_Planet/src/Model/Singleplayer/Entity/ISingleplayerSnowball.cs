@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity
+{
+    /// <summary>
+    /// A thrown snowball.
+    /// </summary>
+    public interface ISingleplayerSnowball : ISingleplayerProjectileEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// A wild dog.
+    /// </summary>
+    public interface IDog : IMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// A ghast: a flying creature that shoots fireballs.
+    /// </summary>
+    public interface IGhast : IEntityFlying
+    {
+    }
+}

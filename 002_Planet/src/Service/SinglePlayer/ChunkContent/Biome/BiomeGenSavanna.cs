@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Planet.Enums;
+using Planet.Model.Map.Block;
+using Planet.Model.Singleplayer;
+using Planet.Service.Singleplayer.ChunkContent.Generator;
+using Planet.Tools.Map;
+
+namespace Planet.Service.Singleplayer.ChunkContent.Biome
+{
+    /// <summary>
+    /// Dry grassland with scattered acacias, much tall grass and horses; it never rains here.
+    /// </summary>
+    public class BiomeGenSavanna : BiomeGenBase
+    {
+        public BiomeGenSavanna(IBlockDataFactory blockDataFactory, IBlockSet blockSet, IDecoratorFactory decoratorFactory, byte id, float baseHeight, float heightVariation, float rainfall) :
+            base(blockDataFactory, blockSet, decoratorFactory, id, baseHeight, heightVariation, rainfall)
+        {
+            Temperature = 1.2f;
+            IsCanPrecipitate = false;
+            SpawnableCreatureList.Add(new SpawnListEntry(EntityType.Horse, 1, 2, 6));
+            this.BiomeDecorator.Decorations = new List<DecoratorsPerChunk>
+            {
+                new DecoratorsPerChunk(1, decoratorFactory.CreateDecorator(DecoratorType.SavannaTree)),
+                new DecoratorsPerChunk(20, decoratorFactory.CreateDecorator(DecoratorType.Grass)),
+                new DecoratorsPerChunk(4, decoratorFactory.CreateDecorator(DecoratorType.Flower)),
+                new DecoratorsPerChunk(7, decoratorFactory.CreateDecorator(DecoratorType.DoublePlants))
+            };
+        }
+
+        /// <summary>
+        /// Four trees in five are acacias, the rest oaks.
+        /// </summary>
+        public override TreeData PickRandomTree(System.Random rand, Vector3i position)
+        {
+            return rand.Next(5) > 0 ? new TreeData(162, 0, 161, 0) : new TreeData(17, 0, 18, 0);
+        }
+    }
+}
