@@ -389,7 +389,7 @@ namespace Planet
 
             if (DeviceInfo.IsDebugBuild)
             {
-                _windowsService.MessageWindowController.View.SetParameters("OnDeviceShook", "Problem report was sent", null);
+                ((View.Shared.Windows.MessageWindow.IMessageWindowView) _windowsService.MessageWindowController.View).SetParameters("OnDeviceShook", "Problem report was sent", null);
                 _windowsService.MessageWindowController.ShowView();
                 Handheld.Vibrate();
             }

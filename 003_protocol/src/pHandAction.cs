@@ -7,11 +7,11 @@ namespace protocol
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"pHandAction")]
     public class pHandAction : global::ProtoBuf.IExtensible
     {
-        private int? _gesture;
+        private HandGesture? _gesture;
         [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"gesture", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        public int gesture
+        public HandGesture gesture
         {
-            get { return _gesture ?? default(int); }
+            get { return _gesture ?? default(HandGesture); }
             set { _gesture = value; }
         }
         [global::System.Xml.Serialization.XmlIgnore]
@@ -19,7 +19,7 @@ namespace protocol
         public bool gestureSpecified
         {
             get { return _gesture != null; }
-            set { if (value == (_gesture == null)) _gesture = value ? this.gesture : (int?)null; }
+            set { if (value == (_gesture == null)) _gesture = value ? this.gesture : (HandGesture?)null; }
         }
         private bool ShouldSerializegesture() { return gestureSpecified; }
         private void Resetgesture() { gestureSpecified = false; }

@@ -15,9 +15,9 @@ namespace protocol
             set { _user_id = value; }
         }
 
-        private int _gesture;
+        private HandGesture _gesture;
         [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name = @"gesture", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        public int gesture
+        public HandGesture gesture
         {
             get { return _gesture; }
             set { _gesture = value; }

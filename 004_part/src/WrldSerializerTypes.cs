@@ -2488,9 +2488,18 @@ private static void Write(protocol.pHandAction a, ProtoBuf.ProtoWriter b)
             typeof(protocol.pHandAction), a.GetType());
     if(a.gestureSpecified)
     {
-        int x1 = a.gesture;
+        protocol.HandGesture x1 = a.gesture;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-        ProtoBuf.ProtoWriter.WriteInt32(x1, b);
+        switch(x1)
+        {
+        case protocol.HandGesture.CLICK: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.HandGesture.HOLD_START: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.HandGesture.HOLD_FINISH: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.HandGesture.AIMING_START: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.HandGesture.AIMING_STOP: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
+        case protocol.HandGesture.EATING: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
+        default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x1); break;
+        }
     }
     if(a.item_slotSpecified)
     {
@@ -2625,9 +2634,18 @@ private static void Write(protocol.pHandEvent a, ProtoBuf.ProtoWriter b)
         ProtoBuf.ProtoWriter.WriteInt64(x1, b);
     }
     {
-        int x2 = a.gesture;
+        protocol.HandGesture x2 = a.gesture;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-        ProtoBuf.ProtoWriter.WriteInt32(x2, b);
+        switch(x2)
+        {
+        case protocol.HandGesture.CLICK: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.HandGesture.HOLD_START: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.HandGesture.HOLD_FINISH: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.HandGesture.AIMING_START: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.HandGesture.AIMING_STOP: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
+        case protocol.HandGesture.EATING: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
+        default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x2); break;
+        }
     }
     ProtoBuf.ProtoWriter.AppendExtensionData(a, b);
 }
@@ -13711,7 +13729,27 @@ private static protocol.pHandAction Read(protocol.pHandAction a, ProtoBuf.ProtoR
             a = new protocol.pHandAction();
             ProtoBuf.ProtoReader.NoteObject(a, b);
         }
-        int x1 = b.ReadInt32();
+        int num1 = b.ReadInt32();
+        protocol.HandGesture x1;
+        switch(num1)
+        {
+        case 1: x1 = protocol.HandGesture.CLICK;
+        break;
+        case 2: x1 = protocol.HandGesture.HOLD_START;
+        break;
+        case 3: x1 = protocol.HandGesture.HOLD_FINISH;
+        break;
+        case 4: x1 = protocol.HandGesture.AIMING_START;
+        break;
+        case 5: x1 = protocol.HandGesture.AIMING_STOP;
+        break;
+        case 6: x1 = protocol.HandGesture.EATING;
+        break;
+        default: 
+        b.ThrowEnumException(typeof(protocol.HandGesture), num1);
+        x1 = default(protocol.HandGesture);
+        break;
+        }
         a.gesture = x1;
         a.gestureSpecified = true;
         break;
@@ -13992,7 +14030,27 @@ private static protocol.pHandEvent Read(protocol.pHandEvent a, ProtoBuf.ProtoRea
             a = new protocol.pHandEvent();
             ProtoBuf.ProtoReader.NoteObject(a, b);
         }
-        int x2 = b.ReadInt32();
+        int num2 = b.ReadInt32();
+        protocol.HandGesture x2;
+        switch(num2)
+        {
+        case 1: x2 = protocol.HandGesture.CLICK;
+        break;
+        case 2: x2 = protocol.HandGesture.HOLD_START;
+        break;
+        case 3: x2 = protocol.HandGesture.HOLD_FINISH;
+        break;
+        case 4: x2 = protocol.HandGesture.AIMING_START;
+        break;
+        case 5: x2 = protocol.HandGesture.AIMING_STOP;
+        break;
+        case 6: x2 = protocol.HandGesture.EATING;
+        break;
+        default: 
+        b.ThrowEnumException(typeof(protocol.HandGesture), num2);
+        x2 = default(protocol.HandGesture);
+        break;
+        }
         a.gesture = x2;
         break;
     default: 

@@ -103,7 +103,7 @@ namespace Planet.Ads
                         .setAge(age);
 
             // When gender is Unknown, no gender is set at all rather than a default.
-            if (gender != Gender.Unknown)
+            if (gender != Gender.NotSpecified)
             {
                 userSettings.setGender(gender == Gender.Male ? UserSettings.Gender.MALE : UserSettings.Gender.FEMALE);
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Planet.Tools;
 using protocol;
 using UnityEngine;
 using Zenjector.Interface;

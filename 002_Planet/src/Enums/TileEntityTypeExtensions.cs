@@ -5,7 +5,7 @@ namespace Planet.Enums
 		/// <summary>
 		/// Ids not listed here, including any unrecognised id, map to TileEntityType.None.
 		/// </summary>
-		public static TileEntityType GetTileEntityTypeByBlockId(byte blockId)
+		public static TileEntityType GetTileEntityTypeByBlockId(this byte blockId)
 		{
 			switch (blockId)
 			{

@@ -25,6 +25,12 @@ namespace Planet.Tools
 
         public T2 Second { get; private set; }
 
+        public void Set(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+
         /// <summary>
         /// Reads "First:Second", split at the last ':'. Returns false and keeps the old values when
         /// the text has no ':' or a part does not convert.

@@ -69,30 +69,40 @@ namespace Planet.Tools
             }
         }
 
-        public static void Log(LogComponents component, Func<string> message, bool stackTrace = false)
+        /// <summary>
+        /// With isLogToConsole false the message is not written.
+        /// </summary>
+        public static void Log(LogComponents component, Func<string> message, bool isLogToConsole = true)
         {
-            if (IsEnabled(component))
+            if (isLogToConsole && IsEnabled(component))
             {
-                Debug.Log(Format(component, message(), stackTrace));
+                Debug.Log(Format(component, message(), false));
             }
         }
 
-        public static void Log(LogComponents component, string message, bool stackTrace = false)
+        public static void Log(LogComponents component, string message, bool isLogToConsole = true)
         {
-            if (IsEnabled(component))
+            if (isLogToConsole && IsEnabled(component))
             {
-                Debug.Log(Format(component, message, stackTrace));
+                Debug.Log(Format(component, message, false));
             }
         }
 
-        public static void LogError(string message, bool stackTrace = true)
+        public static void LogError(string message, bool DisplayStackTrace = true)
         {
-            Debug.LogError(stackTrace ? message + Environment.NewLine + Environment.StackTrace : message);
+            Debug.LogError(DisplayStackTrace ? message + Environment.NewLine + Environment.StackTrace : message);
         }
 
-        public static void LogError(LogComponents component, string message, bool stackTrace = true)
+        /// <summary>
+        /// With logInRelease false the error is written only while logging is Enabled, which
+        /// follows the debug build setting.
+        /// </summary>
+        public static void LogError(LogComponents component, string message, bool logInRelease = true)
         {
-            Debug.LogError(Format(component, message, stackTrace));
+            if (logInRelease || Enabled)
+            {
+                Debug.LogError(Format(component, message, false));
+            }
         }
 
         public static void LogError(LogComponents component, Func<string> message)

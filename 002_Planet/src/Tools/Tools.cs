@@ -12,6 +12,7 @@ using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using Planet.View.UIRootInheritor;
 using UnityEngine;
+using UnityEngine.Networking;
 
 namespace Planet.Tools
 {
@@ -32,6 +33,21 @@ namespace Planet.Tools
         public const int BigMargin = 20;
 
         private static readonly System.Random Random = new System.Random();
+
+        /// <summary>
+        /// Each language's name in its own language, as the language menu lists it.
+        /// </summary>
+        private static readonly Dictionary<SystemLanguage, string> NativeLanguageNames = new Dictionary<SystemLanguage, string>
+        {
+            { SystemLanguage.English, "English" },
+            { SystemLanguage.Russian, "Русский" },
+            { SystemLanguage.German, "Deutsch" },
+            { SystemLanguage.Spanish, "Español" },
+            { SystemLanguage.Swedish, "Svenska" },
+            { SystemLanguage.Japanese, "日本語" },
+            { SystemLanguage.Korean, "한국어" },
+            { SystemLanguage.Chinese, "中文" }
+        };
         private static IUIRootInheritor _uiRoot;
 
         /// <summary>
@@ -81,7 +97,7 @@ namespace Planet.Tools
             return Mathf.Clamp(angle, -limit, limit);
         }
 
-        public static TEnum EnumTryParse<TEnum>(string value, TEnum defaultValue) where TEnum : struct
+        public static TEnum EnumTryParse<TEnum>(this string value, TEnum defaultValue) where TEnum : struct
         {
             TEnum result;
             return !string.IsNullOrEmpty(value) && Enum.TryParse(value, true, out result) ? result : defaultValue;
@@ -90,7 +106,7 @@ namespace Planet.Tools
         /// <summary>
         /// Lowercase hex MD5 of the UTF-8 text.
         /// </summary>
-        public static string GenerateMD5(string text)
+        public static string GenerateMD5(this string text)
         {
             using (var md5 = MD5.Create())
             {
@@ -164,7 +180,7 @@ namespace Planet.Tools
             return file.Exists ? file.LastWriteTimeUtc : DateTime.MinValue;
         }
 
-        public static T GetRandomItem<T>(IList<T> items)
+        public static T GetRandomItem<T>(this IList<T> items)
         {
             return items[Random.Next(items.Count)];
         }
@@ -175,6 +191,24 @@ namespace Planet.Tools
         public static string GetSharedDirectory()
         {
             return Application.persistentDataPath;
+        }
+
+        /// <summary>
+        /// A request fetching the image at the address as a texture; it is not sent yet.
+        /// </summary>
+        public static UnityWebRequest DownloadImage(string uri)
+        {
+            return UnityWebRequestTexture.GetTexture(uri);
+        }
+
+        /// <summary>
+        /// A GET request for the address, not sent yet; null when the address is not an absolute
+        /// URI.
+        /// </summary>
+        public static UnityWebRequest OpenURL(string uri)
+        {
+            Uri parsed;
+            return Uri.TryCreate(uri, UriKind.Absolute, out parsed) ? UnityWebRequest.Get(uri) : null;
         }
 
         /// <summary>
@@ -202,6 +236,47 @@ namespace Planet.Tools
             var builder = new StringBuilder();
             AppendProperties(builder, obj, indent);
             return builder.ToString();
+        }
+
+        /// <summary>
+        /// The vector turned counterclockwise by the angle in degrees.
+        /// </summary>
+        public static Vector2 Rotate(this Vector2 vector, float degrees)
+        {
+            float radians = degrees * Mathf.Deg2Rad;
+            float sin = Mathf.Sin(radians);
+            float cos = Mathf.Cos(radians);
+            return new Vector2(vector.x * cos - vector.y * sin, vector.x * sin + vector.y * cos);
+        }
+
+        /// <summary>
+        /// Sets the collider's width and height and keeps its depth.
+        /// </summary>
+        public static void SetSize(this BoxCollider collider, float width, float height)
+        {
+            collider.size = new Vector3(width, height, collider.size.z);
+        }
+
+        public static void SetSize(this BoxCollider collider, Vector2 size)
+        {
+            collider.SetSize(size.x, size.y);
+        }
+
+        /// <summary>
+        /// The language's name in its own language; languages without one give their English name.
+        /// </summary>
+        public static string ToLocalizedString(this SystemLanguage language)
+        {
+            string name;
+            return NativeLanguageNames.TryGetValue(language, out name) ? name : language.ToString();
+        }
+
+        /// <summary>
+        /// The position inside its chunk of a world position.
+        /// </summary>
+        public static Vector3 ToLocalPosition(this Vector3 worldPosition)
+        {
+            return Model.Map.Chunk.ToLocalPosition(worldPosition);
         }
 
         /// <summary>

@@ -35,6 +35,13 @@ namespace UnityEngine
 
         public void Stop() => m_Playing = false;
 
+        public void Pause() => m_Playing = false;
+
+        public void UnPause() => m_Playing = true;
+
+        // Nothing is heard, so a delayed start starts now.
+        public void PlayDelayed(float delay) => Play();
+
         public void PlayOneShot(AudioClip clip)
         {
         }

@@ -103,6 +103,22 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
 
+        // The active scene objects' components of type T (and the objects themselves when T is GameObject).
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var result = new System.Collections.Generic.List<T>();
+            foreach (var go in GameObject.SceneObjects()) {
+                if (go.m_Destroyed || !go.activeInHierarchy)
+                    continue;
+                if (go is T self)
+                    result.Add(self);
+                foreach (var c in go.m_Components)
+                    if (c is T found && !c.m_Destroyed)
+                        result.Add(found);
+            }
+            return result.ToArray();
+        }
+
         // Copies the instance fields of this object into a fresh object of the same type (used by Instantiate).
         internal Object ShallowCopy() => (Object) MemberwiseClone();
 

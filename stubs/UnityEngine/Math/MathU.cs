@@ -24,10 +24,15 @@ namespace UnityEngine
         public static float Ceil(float f) => (float) Math.Ceiling(f);
         public static int FloorToInt(float f) => (int) Math.Floor(f);
         public static int CeilToInt(float f) => (int) Math.Ceiling(f);
-        public static int RoundToInt(float f) => Mathf.RoundToInt(f);
+        public static int RoundToInt(this float f) => Mathf.RoundToInt(f);
+
+        // Each component rounded to the nearest whole number.
+        public static Vector3 RoundToInt(Vector3 v) =>
+            new Vector3(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y), Mathf.RoundToInt(v.z));
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
+        public static float Max(params float[] values) => Mathf.Max(values);
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Clamp(float value, float min, float max) => Mathf.Clamp(value, min, max);
         public static int Clamp(int value, int min, int max) => Mathf.Clamp(value, min, max);
@@ -37,11 +42,12 @@ namespace UnityEngine
             new Vector3(Mathf.Clamp(value.x, min, max), Mathf.Clamp(value.y, min, max), Mathf.Clamp(value.z, min, max));
         public static float Lerp(float a, float b, float t) => Mathf.Lerp(a, b, t);
         public static float Clamp01(float value) => Mathf.Clamp01(value);
+        public static int Clamp01(this int value) => value < 0 ? 0 : value > 1 ? 1 : value;
         public static float Repeat(float t, float length) => Mathf.Repeat(t, length);
         public static float DeltaAngle(float current, float target) => Mathf.DeltaAngle(current, target);
         public static bool Approximately(float a, float b) => Mathf.Approximately(a, b);
 
-        public static bool Approximately(float a, float b, float epsilon) => Math.Abs(a - b) <= epsilon;
+        public static bool Approximately(this float a, float b, float epsilon) => Math.Abs(a - b) <= epsilon;
 
         // The smaller of value and max.
         public static int ClampMax(int value, int max) => value > max ? max : value;

@@ -63,8 +63,26 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 min => new Vector2(xMin, yMin);
-        public Vector2 max => new Vector2(xMax, yMax);
+        // Setting a corner keeps the opposite one.
+        public Vector2 min
+        {
+            get => new Vector2(xMin, yMin);
+            set
+            {
+                xMin = value.x;
+                yMin = value.y;
+            }
+        }
+
+        public Vector2 max
+        {
+            get => new Vector2(xMax, yMax);
+            set
+            {
+                xMax = value.x;
+                yMax = value.y;
+            }
+        }
 
         public float xMin
         {
@@ -105,6 +123,16 @@ namespace UnityEngine
 
         public bool Contains(Vector3 point) =>
             point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+
+        // allowInverse also accepts a rectangle of negative width or height.
+        public bool Contains(Vector3 point, bool allowInverse)
+        {
+            if (!allowInverse)
+                return Contains(point);
+            var xOk = width < 0f ? point.x <= xMin && point.x > xMax : point.x >= xMin && point.x < xMax;
+            var yOk = height < 0f ? point.y <= yMin && point.y > yMax : point.y >= yMin && point.y < yMax;
+            return xOk && yOk;
+        }
 
         public static bool operator ==(Rect lhs, Rect rhs) => lhs.Equals(rhs);
         public static bool operator !=(Rect lhs, Rect rhs) => !lhs.Equals(rhs);

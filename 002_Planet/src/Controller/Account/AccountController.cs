@@ -970,7 +970,7 @@ namespace Planet.Controller.Account
             _storeService.InitiateProcessDeferredInAppPurchases();
             UpdateAccount(userAccountInfo, sessionSecret);
             _firebaseNotificationService.SendFcmToken();
-            _processActionService.UpdateUserAccountAction(launchLanguage: _optionsService.Options.CurrentLanguage);
+            _processActionService.UpdateUserAccountAction(language: _optionsService.Options.CurrentLanguage);
         }
 
         private void ProcessUpdateUserAccountFailed(ActionError actionError)

@@ -104,8 +104,8 @@ namespace Planet.Controller.Entity
             _player.Enabled = false;
 
             var cameraMode = _options.EnableThirdPersonCamera
-                ? PlayerViewMode.ThirdPerson
-                : PlayerViewMode.FirstPerson;
+                ? PlayerViewMode.ThirdPersonMode
+                : PlayerViewMode.FirstPersonMode;
 
             SetCameraMode(cameraMode, true);
 
@@ -766,8 +766,8 @@ namespace Planet.Controller.Entity
             SelectInventoryItem(CurrentItemSlot);
 
             var cameraMode = _options.EnableThirdPersonCamera
-                ? PlayerViewMode.ThirdPerson
-                : PlayerViewMode.FirstPerson;
+                ? PlayerViewMode.ThirdPersonMode
+                : PlayerViewMode.FirstPersonMode;
             SetCameraMode(cameraMode, setDefaultValue);
 
             if (_options.EnableThirdPersonCamera)
@@ -1323,14 +1323,14 @@ namespace Planet.Controller.Entity
                 {
                     // In water, the first-person walk animation is turned off. Out of water, it
                     // resumes only if the player is moving and it is not already on.
-                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPerson)
+                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPersonMode)
                     {
                         WalkAnimation(false);
                     }
                 }
                 else
                 {
-                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPerson && _player.Moving && !IsWalk)
+                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPersonMode && _player.Moving && !IsWalk)
                     {
                         WalkAnimation(true);
                     }

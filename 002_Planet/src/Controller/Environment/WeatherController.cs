@@ -174,7 +174,7 @@ namespace Planet.Controller.Environment
 			{
 				UpdatePrecipitationMesh();
 				PlayRainSound();
-			}, false, Thread.TaskType.Default);
+			}, false, Enums.Thread.TaskType.Default);
 		}
 
 		private void PlayerControllerOnTransformChanged(PlayerMove move)
@@ -263,7 +263,7 @@ namespace Planet.Controller.Environment
 			if (chunk == null || chunk.IsStub || chunk.IsDisposed)
 				return;
 
-			var precipitationHeight = _map.GetPrecipitationHeight(worldPosition);
+			var precipitationHeight = _map.GetPrecipitationHeight((Vector3i) worldPosition);
 			var precipitation = _weatherSettings.GetPrecipitationTypeForBlock(chunk, precipitationHeight);
 
 			// Columns reach 16 blocks above the higher of the surface and the player, so they

@@ -93,7 +93,7 @@ namespace Planet.Controller.Friendship
         /// </summary>
         private void ViewOnClosed(WindowButtonType buttonType, bool firstCheckboxValue, bool secondCheckboxValue)
         {
-            if (buttonType == WindowButtonType.Decline)
+            if (buttonType == WindowButtonType.Negative)
                 Close(false);
             
             // Raised for every button, Decline included, after that window has been closed.

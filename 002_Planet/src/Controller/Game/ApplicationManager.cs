@@ -10,7 +10,6 @@ namespace Planet.Controller.Game
     using Enums.Store;
     using Enums.Thread;
     using Enums.View.GameConfiguration;
-    using Model.View.Shop;
     using Model.View.Friendship;
     using Model.View.GameConfiguration;
     using Model.View.Windows;
@@ -537,7 +536,6 @@ namespace Planet.Controller.Game
                             ShowEmailLoginWindow();
                             break;
                         case SessionType.Facebook:
-                        case SessionType.Google:
                             _accountController.ProcessLogout();
                             break;
                     }
@@ -1403,7 +1401,7 @@ namespace Planet.Controller.Game
 
         private void SetCamerasClearFlags(CameraClearFlags cameraClearFlags)
         {
-            Tools.Tools.UIRoot.Camera.clearFlags = cameraClearFlags;
+            Tools.UIRoot.Camera.clearFlags = cameraClearFlags;
             _spinnerController.SetClearFlags(cameraClearFlags);
         }
 

@@ -5,7 +5,6 @@ using Planet.Controller.Entity;
 using Planet.Controller.Environment;
 using Planet.Controller.SFX;
 using Planet.Enums;
-using Planet.Enums.Network;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Model.Map;
@@ -13,7 +12,6 @@ using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Data;
 using Planet.Model.Map.Block.Material;
 using Planet.Model.Map.Item.Data;
-using Planet.Model.Map.Network;
 using Planet.Service.Friendship;
 using Planet.Service.Map;
 using Planet.Service.Network;
@@ -316,7 +314,7 @@ namespace Planet.Controller.Game
 
             _processActionService.HandAction(ActionType.HoldStart);
 
-            _playerController.DigStart();
+            _playerController.DigStart(false);
 
             OnDigStarted(_map.GetChunk(Chunk.ToChunkPosition(blockUnderCrosshair.Value)), highlightedBlock.Id);
 
@@ -728,7 +726,7 @@ namespace Planet.Controller.Game
             // In first person the camera ray is used as it is. In other camera modes the aim goes
             // from the head to whatever the screen centre hits within 100 units, or to the point
             // 100 units along the ray, so the projectile matches the crosshair.
-            if (_playerController.PlayerCameraMode == PlayerCameraMode.FirstPerson)
+            if (_playerController.PlayerCameraMode == PlayerViewMode.FirstPersonMode)
                 return ray.direction;
 
             var intersection = _rayBoxCollisionService.Intersection(ray, 100f, false, false, BlockSet.RayMissBlocks).Second;
@@ -783,7 +781,7 @@ namespace Planet.Controller.Game
                     var selectedBoundingBox = hitBlock.GetSelectedBoundingBox(blockUnderCrosshair.Value, blockData.Metadata);
 
                     // A block the player's own box overlaps cannot be activated.
-                    if (!_playerController.BoundingBoxIntersectWith(selectedBoundingBox) && _playerController.CanInteractWithBlock(selectedBoundingBox))
+                    if (!_playerController.BoundingBoxIntersectWith(new[] { selectedBoundingBox }) && _playerController.CanInteractWithBlock(selectedBoundingBox))
                     {
                         if (hitBlock.IsInteractive)
                         {

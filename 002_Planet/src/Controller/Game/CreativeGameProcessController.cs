@@ -37,7 +37,6 @@ using Planet.Service.Tools;
 using Planet.Service.TopNotification;
 using Planet.Service.UserInput;
 using Planet.Tools;
-using Planet.Tools.Thread;
 using Planet.View;
 using Planet.View.Entity;
 using Planet.View.Shared.ToolButton;
@@ -238,7 +237,7 @@ namespace Planet.Controller.Game
 		{
 			if (Map.IsMapRentable)
 			{
-				_hudController.UpdateMyChunksDropDown(highlighted ? RentedChunksHighlightStatus.HighlightsMyRentedChunksActive : RentedChunksHighlightStatus.HighlightsMyRentedChunksInactive);
+				_hudController.UpdateMyChunksDropDown(highlighted ? RentedChunksHighlightStatus.HighlightShow : RentedChunksHighlightStatus.HighlightHide);
 			}
 		}
 
@@ -339,7 +338,7 @@ namespace Planet.Controller.Game
 		{
 			// The hotbar is filled before base processing and the current item is picked after it.
 			// The same order is used in ProcessEventServiceOnJoinMapSucceeded.
-			InitializePlayerInventory(hotbar: playerInfo.hotbar);
+			InitializePlayerInventory(null, hotbar: playerInfo.hotbar);
 			base.RejoinMap(playerInfo, chunkPositions);
 			InitializePlayerCurrentItem(playerInfo);
 		}
@@ -501,7 +500,7 @@ namespace Planet.Controller.Game
 			// Reaching a free, owned or bonus chunk closes the arrow and tells the player they
 			// left the spawn or occupied zone. Otherwise the arrow is re-aimed from the new
 			// position.
-			if (chunk.RentStatus == ChunkRentStatus.None || chunk.RentStatus == ChunkRentStatus.RentedByCurrentPlayer || chunk.RentStatus == ChunkRentStatus.BonusChunk)
+			if (chunk.RentStatus == ChunkRentStatus.AvailableForRent || chunk.RentStatus == ChunkRentStatus.RentedByCurrentPlayer || chunk.RentStatus == ChunkRentStatus.BonusChunk)
 			{
 				DirectionArrowController.Close(false);
 				TopNotificationService.ShowNotification(Map.IsMapRentable ? LangResources.Messages.LeftSpawnZoneMessage : LangResources.Game.CreativeSpawnOccupiedZoneLeave, TopNotificationSource.None,
@@ -520,7 +519,7 @@ namespace Planet.Controller.Game
 			// a friend. A pending status offers to approve. Any other status asks for edit
 			// permission.
 			_friendshipService.AllUsers.TryGetValue(renterId, out user);
-			if (user == null || user.Status == FriendshipStatus.NoFriend)
+			if (user == null || user.Status == FriendshipStatus.None)
 			{
 				TopNotificationService.ShowNotificationDialog(
 					LangResources.Friendship.RentedChunkFriendshipRequestMessage,
@@ -565,7 +564,7 @@ namespace Planet.Controller.Game
 
 		protected override void ProcessEventServiceOnJoinMapSucceeded(protocol.pPlayer playerInfo)
 		{
-			InitializePlayerInventory(hotbar: playerInfo.hotbar);
+			InitializePlayerInventory(null, hotbar: playerInfo.hotbar);
 			base.ProcessEventServiceOnJoinMapSucceeded(playerInfo);
 			InitializePlayerCurrentItem(playerInfo);
 		}
@@ -754,7 +753,7 @@ namespace Planet.Controller.Game
 					var chunk = Map.GetChunk(new Vector2i(x, z));
 					if (!chunk.IsStub)
 					{
-						if (chunk.RentStatus == ChunkRentStatus.None || chunk.RentStatus == ChunkRentStatus.RentedByCurrentPlayer ||
+						if (chunk.RentStatus == ChunkRentStatus.AvailableForRent || chunk.RentStatus == ChunkRentStatus.RentedByCurrentPlayer ||
 							 chunk.RentStatus == ChunkRentStatus.BonusChunk)
 						{
 							// Distance runs from the player to the point at local offset (8, 8)
@@ -818,7 +817,7 @@ namespace Planet.Controller.Game
 				{
 					// Only chunks with status None count here. FindClosestRentableChunkPos also
 					// accepts the player's own chunks and bonus chunks.
-					if (Map.GetChunk(new Vector2i(x, z)).RentStatus == ChunkRentStatus.None)
+					if (Map.GetChunk(new Vector2i(x, z)).RentStatus == ChunkRentStatus.AvailableForRent)
 					{
 						return true;
 					}

@@ -13,10 +13,7 @@ using Planet.Controller.Environment;
 using Planet.Controller.Map;
 using Planet.Controller.Network;
 using Planet.Enums;
-using Planet.Enums.Block;
 using Planet.Enums.Environment;
-using Planet.Enums.Logging;
-using Planet.Enums.Map;
 using Planet.Enums.Store;
 using Planet.Enums.View;
 using Planet.Enums.Thread;
@@ -61,7 +58,6 @@ using Zenject;
 using Planet.Ads;
 using Planet.Controller.Game.Survival;
 using Planet.Service.Survival;
-using Planet.Model.View.Tutorial;
 using Planet.Model.Options;
 
 namespace Planet.Controller.Game
@@ -376,7 +372,7 @@ namespace Planet.Controller.Game
 
 			MapController.RestoreSessionProcess();
 			MapController.AllRequestedChunksLoaded += MapControllerOnAllRequestedChunksLoadedAfterRestoreSession;
-			SpinnerController.Show(TeleportService.IsTeleporting ? WaitingType.Join : WaitingType.Connecting, 3,
+			SpinnerController.Show(TeleportService.IsTeleporting ? WaitingType.Teleporting : WaitingType.Connecting, 3,
 				SpinnerPriority.None);
 
 			PlayerController.MoveActionIntervalMilliseconds = ToolsService.SetupProtocolSettings.MoveActionIntervalMilliseconds;
@@ -492,7 +488,7 @@ namespace Planet.Controller.Game
 			UserInputService.Unregister();
 			_animateTexturesService.Disable();
 			ResetTeleportAction();
-			ThreadController.Clear(Planet.Enums.Thread.TaskType.CriticalAction);
+			ThreadController.Clear(Planet.Enums.Thread.TaskType.Critical);
 			DelayedStartLauncher.StopAll();
 			Map.ClearRoomData();
 			UserInputService.EscapePressed -= UserInputServiceOnEscapePressed;
@@ -893,7 +889,7 @@ namespace Planet.Controller.Game
 		{
 			if (changedOptions.HasFlagFast(OptionsItemType.EnableThirdPersonCamera))
 			{
-				var viewMode = OptionsService.Options.EnableThirdPersonCamera ? PlayerViewMode.Third : PlayerViewMode.First;
+				var viewMode = OptionsService.Options.EnableThirdPersonCamera ? PlayerViewMode.ThirdPersonMode : PlayerViewMode.FirstPersonMode;
 				
 				PlayerController.SetCameraMode(viewMode, GameType == GameType.Creative);
 				if (_directionArrowController != null && _directionArrowController.IsShown)
@@ -1609,8 +1605,8 @@ namespace Planet.Controller.Game
 			}
 
 			TopNotificationService.ShowNotification(string.Format(LangResources.Store.RewardSucceeded, coins),
-				notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: true, iconSet: true, buttonClickable: true, iconId: "Shared/GiftBox",
-				priorityLevel: NotificationLevel.Critical);
+				source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: true, sound: true, priority: true, iconPath: "Shared/GiftBox",
+				notificationLevel: NotificationLevel.Critical);
 			_audioController.PlayBonusReceive();
 		}
 
@@ -1642,17 +1638,17 @@ namespace Planet.Controller.Game
 			HUDController.Close();
 			SpinnerController.Show(WaitingType.Connecting, 3, SpinnerPriority.None);
 			ProcessActionService.LeaveMapActionIgnoringAppState();
-			ThreadController.Clear(Planet.Enums.Thread.TaskType.UpdateProgress);
+			ThreadController.Clear(Planet.Enums.Thread.TaskType.ChunkData | Planet.Enums.Thread.TaskType.BuildChunklet);
 		}
 
 		private void RewardServiceOnActionFailed(RewardService.FailReason reason)
 		{
-			if (HUDController.IsShown && reason == RewardService.FailReason.LoadError)
+			if (HUDController.IsShown && reason == RewardService.FailReason.RewardedAdsArentAvailable)
 			{
 				TopNotificationService.ShowNotification(
 					LangResources.Messages.UnableToLoadRewardedVideo,
-					notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: true, iconSet: true, buttonClickable: false,
-					iconId: string.Empty, priorityLevel: NotificationLevel.Critical
+					source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: true, sound: true, priority: false,
+					iconPath: string.Empty, notificationLevel: NotificationLevel.Critical
 				);
 			}
 			SpinnerController.Close(SpinnerPriority.None);
@@ -1719,8 +1715,8 @@ namespace Planet.Controller.Game
 					HUDController.Show(false);
 					TopNotificationService.ShowNotification(
 						LangResources.ActionErrors.InvalidPlayerPosition,
-						notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: true, iconSet: true, buttonClickable: false,
-						iconId: string.Empty, priorityLevel: NotificationLevel.Critical
+						source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: true, sound: true, priority: false,
+						iconPath: string.Empty, notificationLevel: NotificationLevel.Critical
 					);
 
 					break;
@@ -1993,8 +1989,8 @@ namespace Planet.Controller.Game
 				? $"{LangResources.Options.ThirdPersonNotification} {GameConstants.ThirdCameraDistanceValues[OptionsService.Options.ThirdPersonCameraDistance]}"
 				: LangResources.Options.FirstPersonNotification;
 			TopNotificationService.ShowNotification(notificationMessage,
-				notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: true, iconSet: true, buttonClickable: true, iconId: string.Empty,
-				priorityLevel: NotificationLevel.Critical);
+				source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: true, sound: true, priority: true, iconPath: string.Empty,
+				notificationLevel: NotificationLevel.Critical);
 			HUDControllerOnOptionsWindowClosed(OptionsItemType.EnableThirdPersonCamera | OptionsItemType.ThirdPersonCameraDistance);
 		}
 
@@ -2148,8 +2144,8 @@ namespace Planet.Controller.Game
 			else
 			{
 				chunk.RentStatus = chunk.IsSpawnChunk
-					? ChunkRentStatus.NotAvailableForRentSpawnZone
-					: ChunkRentStatus.NotAvailableForRentNonSpawnZone;
+					? ChunkRentStatus.SpawnZone
+					: ChunkRentStatus.NonRentable;
 			}
 		}
 
@@ -2238,7 +2234,7 @@ namespace Planet.Controller.Game
 			if (ToolsService.GameMode == GameMode.Multiplayer)
 			{
 				var editMapAccess = Map.GetMapEditPermission(PlayerController.Id,
-                    FriendshipService.GetFriendshipStatus(Map.RoomOwnerId)) != EditMapAccessType.None;
+                    FriendshipService.GetFriendshipStatus(Map.RoomOwnerId)) != ProcessBlockResult.Success;
 				HUDController.UpdateHUDColor(rentStatus, Map.IsOwnedRoom, editMapAccess);
 			}
 		}
@@ -2492,8 +2488,8 @@ namespace Planet.Controller.Game
 		{
 			TopNotificationService.ShowNotification(
 				LangResources.ActionErrors.HomePointInSpawnZone,
-				notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: false, iconSet: true, buttonClickable: false,
-				iconId: string.Empty, priorityLevel: NotificationLevel.Critical
+				source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: false, sound: true, priority: false,
+				iconPath: string.Empty, notificationLevel: NotificationLevel.Critical
 			);
 		}
 
@@ -2513,8 +2509,8 @@ namespace Planet.Controller.Game
 			}
 
 			TopNotificationService.ShowNotification(LangResources.Messages.NewRespawnPoint,
-				notificationSource: TopNotificationSource.None, sourceType: null, changeGroup: true, buttonActive: true, iconSet: true, buttonClickable: true, iconId: string.Empty,
-				priorityLevel: NotificationLevel.Critical);
+				source: TopNotificationSource.None, metaData: null, nguiFont: true, enqueue: true, sound: true, priority: true, iconPath: string.Empty,
+				notificationLevel: NotificationLevel.Critical);
 		}
 
 		//This method should not be virtual

@@ -15,7 +15,6 @@ using Planet.Controller.Shared.Spinner;
 using Planet.Controller.Shared.Windows;
 using Planet.Controller.Shared.Windows.DialogWindow;
 using Planet.Enums;
-using Planet.Enums.Network.ActionError;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Enums.View.Store;
@@ -152,8 +151,8 @@ namespace Planet.Controller.Game
                 // First().
                 var parentId = task.parent_id.First().ToString().ToUpper() + task.parent_id.Substring(1) + "/" + task.id;
                 TopNotificationService.ShowNotification(
-                    string.Format(LangResources.Achievements.TaskStateComplete, LanguageWrapper.Get(task.id, LangResourcesNames.Achievements), task.coins_reward),
-                    TopNotificationSource.Achievements, AchievementService[task.id], true, true, true, false, parentId);
+                    string.Format(LangResources.Achievements.TaskStateComplete, LanguageWrapper.Get(task.id, Constants.SheetNames.Achievements), task.coins_reward),
+                    TopNotificationSource.Achievement, AchievementService[task.id], true, true, true, false, parentId);
             }
         }
 
@@ -808,8 +807,8 @@ namespace Planet.Controller.Game
             if (changedOptions.HasFlagFast(OptionsItemType.EnableThirdPersonCamera))
             {
                 var playerViewMode = OptionsService.Options.EnableThirdPersonCamera
-                    ? PlayerViewMode.ThirdPerson
-                    : PlayerViewMode.FirstPerson;
+                    ? PlayerViewMode.ThirdPersonMode
+                    : PlayerViewMode.FirstPersonMode;
                 // A charging shot is cancelled when the camera mode changes, before the base
                 // applies the new mode.
                 if (PlayerController.PlayerCameraMode != playerViewMode && PlayerController.RangeWeaponIsCharging) {
@@ -1337,7 +1336,7 @@ namespace Planet.Controller.Game
                     // In battle, notifications drop to Normal level; out of battle they go to
                     // Critical.
                     TopNotificationService.SetNotificationsLevel(PlayerController.InBattle ?
-                        NotificationLevel.Normal : NotificationLevel.Critical);
+                        NotificationLevel.Default : NotificationLevel.Critical);
                 }
             }
 
@@ -1675,7 +1674,7 @@ namespace Planet.Controller.Game
                 if ((bodyContactsData & 8) == 8)//playerFullHeadInWater
                 {
                     PlayerController.PlayGurgleWaterSound();
-                    if (Map.GetBlockMaterial(PlayerController.Position3I.X, PlayerController.Position3I.Y, PlayerController.Position3I.Z) == Material.BlockMaterial.Water)
+                    if (Map.GetBlockMaterial(PlayerController.Position3I.X, PlayerController.Position3I.Y, PlayerController.Position3I.Z) == Model.Map.Block.Material.BlockMaterial.Water)
                     {
                         // A non-zero water metadata means flowing water, not a source.
                         if (Map.GetBlockData(PlayerController.Position3I).Metadata != 0)//source block - 0

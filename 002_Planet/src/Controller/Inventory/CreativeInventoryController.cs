@@ -67,7 +67,7 @@ namespace Planet.Controller.Inventory
                             continue;
                         }
 
-                        ItemStack itemStack = _itemStackFactory.CreateItemStack(it.Id, itemCount: 1, metadata: i);
+                        ItemStack itemStack = _itemStackFactory.CreateItemStack(it.Id, stackSize: 1, itemDamage: i);
                         // The slot index keeps growing across all categories; MainInventory must
                         // be large enough for every valid variant.
                         Inventory.MainInventory[c++] = itemStack;

@@ -11,7 +11,6 @@ namespace Planet.Controller.Map
 	using Enums.View;
 	using Tools;
 	using Tools.Map;
-	using Tools.Thread;
 	using Zenject;
 	using Zenjector;
 	using Zenjector.Impl;
@@ -274,7 +273,7 @@ namespace Planet.Controller.Map
 						}
 					}
 				};
-				_threadController.AddTask(task, Priority.MainThread, isForceAdd: false);
+				_threadController.AddTask(task, Priority.MainThread, immediate: false);
 			}
 
 			Action task1 = () =>
@@ -308,7 +307,7 @@ namespace Planet.Controller.Map
 				_chunkletsToRemove.Clear();
 			};
 			
-			_threadController.AddTask(task1, Priority.MainThread, isForceAdd:false);
+			_threadController.AddTask(task1, Priority.MainThread, immediate: false);
 		}
 
 		public void UpdateLOD(Vector3i playerChunkletPosition)
@@ -469,7 +468,7 @@ namespace Planet.Controller.Map
 			}
 
 			var atlasTypes = chunkletGo.AtlasTypes;
-			if (atlasTypes == AtlasType.Non)
+			if (atlasTypes == AtlasType.None)
 			{
 				return;
 			}
@@ -505,7 +504,7 @@ namespace Planet.Controller.Map
 				}
 
 				var atlasTypes = chunkletGo.AtlasTypes;
-				if (atlasTypes == AtlasType.Non)
+				if (atlasTypes == AtlasType.None)
 				{
 					continue;
 				}

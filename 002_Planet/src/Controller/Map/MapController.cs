@@ -271,7 +271,7 @@ namespace Planet.Controller.Map
             finally
             {
 				Reset();
-                _threadController.Clear(TaskType.MapAction);
+                _threadController.Clear(TaskType.ChunkData | TaskType.BuildChunklet | TaskType.RebuildMap);
             }
         }
 
@@ -581,7 +581,7 @@ namespace Planet.Controller.Map
             }
             // Pending map tasks are cleared before delayedSubscription runs, so queued work for
             // the old area is not applied to the new one.
-            _threadController.Clear(TaskType.MapAction);
+            _threadController.Clear(TaskType.ChunkData | TaskType.BuildChunklet | TaskType.RebuildMap);
             delayedSubscription();
             if (isTeleportToNearChunk)
             {
@@ -775,7 +775,7 @@ namespace Planet.Controller.Map
                     if (EnableAutoHighlightMyChunks)
                         HighlightPlayersRentedChunks(true);
                 }
-            }, TaskType: TaskType.Default);
+            }, taskType: TaskType.Default);
             UpdateSpawnZoneHighlighter();
         }
 
@@ -1036,7 +1036,7 @@ namespace Planet.Controller.Map
                         _portalBuilder.DeactivatePortal();
                     }
 				    _chunkletsController.DisposeChunklet(chunklet);
-                }, highPriority: true, TaskType: TaskType.Dispose);
+                }, immediate: true, taskType: TaskType.Dispose);
             }
             _threadController.AddTaskToMainThread(() =>
             {
@@ -1044,7 +1044,7 @@ namespace Planet.Controller.Map
                 if (chunk.IsStub) return;
                 chunk.Dispose();
                 OnDisposedChunk(chunk.Position);
-            }, highPriority: true, TaskType: TaskType.Dispose);
+            }, immediate: true, taskType: TaskType.Dispose);
         }
 
         private void DisposeChunks(List<Vector2i> chunksToDispose)
@@ -1352,7 +1352,7 @@ namespace Planet.Controller.Map
         {
             switch (_currentRequestChunksAlgorithm)
             {
-                case RequestChunksAlgorithm.around:
+                case RequestChunksAlgorithm.Simple:
                     _chunkRequestTriggerSizeSqr = 0;
                     break;
                 default:

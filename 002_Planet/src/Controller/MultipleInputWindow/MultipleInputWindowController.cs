@@ -185,7 +185,7 @@ namespace Planet.Controller.MultipleInputWindow
 
         private void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Ok)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 // The shared view model is filled only on Ok; other buttons pass it on as it was
                 // last initialized.

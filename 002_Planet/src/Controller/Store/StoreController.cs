@@ -376,7 +376,7 @@ namespace Planet.Controller.Store
             BuySkinItemWindowController.Value.Closed -= BuySkinItemWindowControllerOnClosed;
             // The skin window's own model becomes the pending purchase, with amount 1, replacing
             // what was pending before.
-            CurrentProductPurchaseData = new Couple<IProductStoreItem, int>(BuySkinItemWindowController.Value.Model, amount: 1);
+            CurrentProductPurchaseData = new Couple<IProductStoreItem, int>(BuySkinItemWindowController.Value.Model, second: 1);
             Purchase(windowButtonType, 1);
         }
 
@@ -733,7 +733,7 @@ namespace Planet.Controller.Store
         {
             WindowsService.DialogWindowController.Closed -= InsufficientFundsDialogWindowControllerOnClosed;
             ProcessActionService.Value.UserActivity();
-            if (windowButtonType == WindowButtonType.Ok)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 SetInAppPurchaseStoreItems();
                 InAppPurchase(CurrentProductPurchaseData.First.Cost.GetValueOrDefault());
@@ -824,7 +824,7 @@ namespace Planet.Controller.Store
         /// </summary>
         protected override void PurchasePack()
         {
-            CurrentProductPurchaseData = new Couple<IProductStoreItem, int>(_currentPack);
+            CurrentProductPurchaseData = new Couple<IProductStoreItem, int>(_currentPack, 1);
             Purchase(_currentPack);
         }
 
@@ -1122,12 +1122,12 @@ namespace Planet.Controller.Store
 
             switch (windowButtonType)
             {
-                case WindowButtonType.Ok:
+                case WindowButtonType.Positive:
                     Purchase(CurrentProductPurchaseData.First, amount);
                     break;
 
-                case WindowButtonType.Cancel:
-                case WindowButtonType.Close:
+                case WindowButtonType.Negative:
+                case WindowButtonType.Neutral:
                     break;
                 default:
                     SLogger.LogException(new ArgumentOutOfRangeException(nameof(windowButtonType)));
@@ -1575,7 +1575,7 @@ namespace Planet.Controller.Store
             // list on that skin and clear it so it is used only once.
             if (_skinListProductStoreItem == null)
             {
-                _skinListController.ShowSkinPack(CurrentProductPurchaseData?.First, shouldReturnToStore: true);
+                _skinListController.ShowSkinPack(CurrentProductPurchaseData?.First, showMoreCoinsButton: true);
             }
             else
             {

@@ -333,7 +333,7 @@ namespace Planet.Controller.Store
             }
             // Subscribed before the request so a success raised during the call is not missed.
             OptionsService.ChangeSkinSucceeded += OptionsServiceOnChangeSkinSucceeded;
-            ProcessActionService.Value.UpdateUserAccountAction(skinId: skinId);
+            ProcessActionService.Value.UpdateUserAccountAction(skin: skinId);
             OptionsService.SetHasEverChangedSkin(true);
         }
     }

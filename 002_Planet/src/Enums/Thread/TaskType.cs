@@ -17,7 +17,13 @@ namespace Planet.Enums.Thread
         Critical = 0x40,
         EnemyActivity = 0x80,
         AutoSave = 0x100,
+        Ping = 0x200,
+        EndFrame = 0x400,
+        MapAction = 0x800,
+        UpdateProgress = 0x1000,
+        CriticalAction = 0x2000,
         All = 0xFFFF,
+        NotCritical = All & ~Critical,
         /// <summary>
         /// Tasks with any of these bits survive a disconnect cleanup. The combined value is 0x64.
         /// </summary>

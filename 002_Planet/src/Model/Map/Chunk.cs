@@ -213,8 +213,8 @@ namespace Planet.Model.Map
 						}
 						// endY is clamped into this chunklet's range. Everything from endY up to
 						// the chunklet's top is counted as empty without a scan.
-						int endY = MathU.Clamp(highestNonEmptyBlockPosition, yShift, yShift + Chunklet.SIZE_Y);
-						maxCount += yShift + Chunklet.SIZE_Y - endY;
+						int endY = MathU.Clamp(highestNonEmptyBlockPosition, yShift, yShift + Chunklet.SizeY);
+						maxCount += yShift + Chunklet.SizeY - endY;
 						for (int y = yShift; y < endY; y++)
 						{
 							BlockData block = Blocks[z + (y << SIZE_X_BITS) + (x << SIZE_YZ_BITS)];
@@ -239,7 +239,7 @@ namespace Planet.Model.Map
 				foreach (pBlockEntity openBlockEntity in content.OpenBlockEntities)
 				{
 					Vector3i blockPos = TDLBlockParser.ExtractPosition(openBlockEntity.block_index);
-					var chunkletIndex = blockPos.Y / Chunklet.SIZE_Y;
+					var chunkletIndex = blockPos.Y / Chunklet.SizeY;
 					var localBlockPos = Chunklet.ToLocalPosition(blockPos);
 					switch (openBlockEntity.type)
 					{
@@ -286,7 +286,7 @@ namespace Planet.Model.Map
 					HeightMap[i][k] = (short)MathU.Clamp(HeightMap[i][k], 0, SIZE_Y - 1);
 					// Flags the chunklet holding the block just below the highest non-empty one.
 					// Max(0) keeps the index from going negative.
-					int highestNonEmptyBlockPosition = MathU.Max(0, HighestNonEmptyBlockPositionY(i, k) - 1) >> Chunklet.SIZE_Y_BITS;
+					int highestNonEmptyBlockPosition = MathU.Max(0, HighestNonEmptyBlockPositionY(i, k) - 1) >> Chunklet.SizeYBits;
 					Chunklets[highestNonEmptyBlockPosition].HasBlockOnHeightMap = true;
 				}
 			}
@@ -314,7 +314,7 @@ namespace Planet.Model.Map
 			// Ignored for stubs, for disposed chunks and for y outside the chunklets.
 			if (IsStub || IsDisposed)
 				return;
-			var chunkletY = y >> Chunklet.SIZE_Y_BITS;
+			var chunkletY = y >> Chunklet.SizeYBits;
 			if (chunkletY < 0 || chunkletY >= Map.MaxChunkletY)
 				return;
 			// Takes the lock per chunklet so the solid and empty counters change together with the
@@ -352,7 +352,7 @@ namespace Planet.Model.Map
 				return;
 			if (y < 0 || y >= SIZE_Y)
 				return;
-			var chunkletY = y >> Chunklet.SIZE_Y_BITS;
+			var chunkletY = y >> Chunklet.SizeYBits;
 			// SyncObjects is read once into a local, so a Dispose running at the same time cannot
 			// null it between the check and the lock.
 			var syncObjects = SyncObjects;

@@ -587,7 +587,7 @@ namespace Planet.Service.Map
 					}
 
 					// Если блок на границе чанков - ставим флаг что чанклет соседний должен быть ребилжен
-					if (heightMapValue % Chunklet.ChunkletSize == 0)
+					if (heightMapValue % Chunklet.SizeY == 0)
 					{
 						var chlPos = Chunklet.ToChunkletPosition(pos.X, heightMapValue - 1, pos.Z);
 						_map.GetChunkletData(chlPos).SetLightDirty();
@@ -671,7 +671,7 @@ namespace Planet.Service.Map
 				}
 
 				// Если блок на границе чанков - ставим флаг что чанклет соседний должен быть ребилжен
-				if (heightMapValue % Chunklet.ChunkletSize == 0)
+				if (heightMapValue % Chunklet.SizeY == 0)
 				{
 					var chlPos = Chunklet.ToChunkletPosition(pos.X, heightMapValue - 1, pos.Z);
 					_map.GetChunkletData(chlPos).SetLightDirty();

@@ -222,7 +222,7 @@ namespace Planet.Service.RentChunk
             var position = this._toolsService.CoordinatesOffsetService.RemoveOffset(chunk.Position);
             // Already bonus chunks, or chunks with any rent status, are never auto-rented or
             // suggested.
-            if (this.Model.BonusChunksPositions.Contains(position) || chunk.RentStatus != ChunkRentStatus.None)
+            if (this.Model.BonusChunksPositions.Contains(position) || chunk.RentStatus != ChunkRentStatus.AvailableForRent)
             {
                 return;
             }

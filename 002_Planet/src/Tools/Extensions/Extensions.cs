@@ -440,6 +440,16 @@ namespace Planet.Tools.Extensions
             return list;
         }
 
+        public static NbtList ToNbtList(float x, float y)
+        {
+            return new[] {x, y}.ToNbtList();
+        }
+
+        public static NbtList ToNbtList(float x, float y, float z)
+        {
+            return new[] {x, y, z}.ToNbtList();
+        }
+
         public static Rect? ToRectByAxis(this Vector3 point, Vector2 size, Vector3 axis)
         {
             // Only the first axis component above 1e-06 is used, checked in x, y, z order. The

@@ -91,7 +91,7 @@ namespace Planet.Tools.FileProcessing
             //set world Height
             WorldHeight = tagCompound.Tags.Exists(t => t.Query<NbtInt>("/Height") != null) ? tagCompound.Get<NbtInt>("Height").Value : 256;
 
-            _toolsService.TimeController.Initialize(tagCompound.Get<NbtLong>("Time").Value);
+            ((Planet.Controller.IChangeTime) _toolsService.TimeController).Initialize(tagCompound.Get<NbtLong>("Time").Value);
 
             mapSeedHolder.SetSeed(tagCompound.Get<NbtInt>("RandomSeed").Value);
             weatherService.Load(tagCompound);

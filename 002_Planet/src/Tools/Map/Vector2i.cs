@@ -58,6 +58,8 @@ namespace Planet.Tools.Map
             return Chunk.ToWorldPosition(this, localPosition);
         }
 
+        public int SqrMagnitude => X * X + Z * Z;
+
         public static int DistanceSquared(Vector2i a, Vector2i b)
         {
             int dx = a.X - b.X;
@@ -81,6 +83,11 @@ namespace Planet.Tools.Map
         }
 
 
+        public static Vector2i operator *(Vector2i a, int scale)
+        {
+            return new Vector2i(a.X * scale, a.Z * scale);
+        }
+
         public static bool operator ==(Vector2i a, Vector2i b)
         {
             return a.X == b.X && a.Z == b.Z;
@@ -102,7 +109,7 @@ namespace Planet.Tools.Map
         /// <summary>
         /// X and Z become the vector's x and y.
         /// </summary>
-        public static explicit operator Vector2(Vector2i v)
+        public static implicit operator Vector2(Vector2i v)
         {
             return new Vector2(v.X, v.Z);
         }

@@ -85,6 +85,14 @@ namespace Planet.Tools.Map
             return d.X * d.X + d.Y * d.Y + d.Z * d.Z;
         }
 
+        /// <summary>
+        /// This position inside its chunk packed into one block index, as the protocol sends it.
+        /// </summary>
+        public int PackPos()
+        {
+            return Model.Network.Protobuf.Elements.TDLBlockParser.PackPos(this);
+        }
+
         public int DistanceSquared(Vector3i other)
         {
             return DistanceSquared(this, other);
@@ -115,27 +123,9 @@ namespace Planet.Tools.Map
             return new Vector3i(a.X * scale, a.Y * scale, a.Z * scale);
         }
 
-        /// <summary>
-        /// Mixed sums and differences with a unity position are unity positions.
-        /// </summary>
-        public static Vector3 operator +(Vector3 a, Vector3i b)
+        public static Vector3i operator *(Vector3i a, Vector3i b)
         {
-            return new Vector3(a.x + b.X, a.y + b.Y, a.z + b.Z);
-        }
-
-        public static Vector3 operator +(Vector3i a, Vector3 b)
-        {
-            return new Vector3(a.X + b.x, a.Y + b.y, a.Z + b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a, Vector3i b)
-        {
-            return new Vector3(a.x - b.X, a.y - b.Y, a.z - b.Z);
-        }
-
-        public static Vector3 operator -(Vector3i a, Vector3 b)
-        {
-            return new Vector3(a.X - b.x, a.Y - b.y, a.Z - b.z);
+            return new Vector3i(a.X * b.X, a.Y * b.Y, a.Z * b.Z);
         }
 
         public static bool operator ==(Vector3i a, Vector3i b)
@@ -151,7 +141,7 @@ namespace Planet.Tools.Map
         /// <summary>
         /// A unity position gives the block that holds it.
         /// </summary>
-        public static implicit operator Vector3i(Vector3 v)
+        public static explicit operator Vector3i(Vector3 v)
         {
             return Unity2MapPosition(v);
         }
@@ -159,6 +149,14 @@ namespace Planet.Tools.Map
         public static implicit operator Vector3(Vector3i v)
         {
             return new Vector3(v.X, v.Y, v.Z);
+        }
+
+        /// <summary>
+        /// The horizontal part (X, Z).
+        /// </summary>
+        public static explicit operator Vector2i(Vector3i v)
+        {
+            return new Vector2i(v.X, v.Z);
         }
 
         /// <summary>

@@ -229,6 +229,15 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
+        /// Ties all four sides to the target with new offsets (left, right, bottom, top); the
+        /// relative positions stay as they are.
+        /// </summary>
+        public static void SetUnifiedAnchor(this UIRect rect, Transform target, int[] absolute)
+        {
+            rect.SetUnifiedAnchor(target, absolute[0], absolute[1], absolute[2], absolute[3]);
+        }
+
+        /// <summary>
         /// absolute and relative are in the order left, right, bottom, top.
         /// </summary>
         public static void SetUnifiedAnchor(this UIRect rect, Transform target, int[] absolute, float[] relative)

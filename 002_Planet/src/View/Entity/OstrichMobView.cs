@@ -8,10 +8,9 @@ using Zenjector.Module;
 namespace Planet.View.Entity
 {
     /// <summary>
-    /// Ostrich view: a chicken view (falling flag from the vertical velocity) with its own prefab
-    /// and a single skin.
+    /// Ostrich view with its own texture name and a single skin; breeding behaviour is inherited.
     /// </summary>
-    public class OstrichMobView : ChickenMobView, IOstrichMobView
+    public class OstrichMobView : BreedableMobEntityView, IOstrichMobView
     {
         protected override int MaxSkinIndex => 0;
 

@@ -86,8 +86,8 @@ namespace Planet.Controller.Game.DebugPanel
                     // The two lowest priorities pass an extra true flag and the other three do
                     // not, so the count semantics differ between them.
                     _view.Update(_threadController.TasksCount,
-                                 _threadController.TasksCountByPriority(Priority.Lowest, true),
-                                 _threadController.TasksCountByPriority(Priority.Low, true),
+                                 _threadController.TasksCountByPriority(0, true),
+                                 _threadController.TasksCountByPriority(1, true),
                                  _threadController.TasksCountByPriority(Priority.Highest),
                                  _threadController.TasksCountByPriority(Priority.High),
                                  _threadController.TasksCountByPriority(Priority.Normal));

@@ -11,18 +11,15 @@ using Planet.Ads;
 using Planet.Enums;
 using Planet.Enums.Store;
 using Planet.Enums.View;
-using Planet.Enums.View.LobbySkinList;
 using Planet.Enums.View.Store;
 using Planet.Model.Inventory;
 using Planet.Model.Map;
-using Planet.Model.Network.Online.Friendship;
 using Planet.Model.View.Friendship;
 using Planet.Scripts.Enums.View;
 using Planet.Service.Map;
 using Planet.Service.Options;
 using Planet.Service.Tools;
 using Planet.Tools;
-using Planet.Tools.ExceptionHandler;
 using Planet.Tools.Extensions;
 using Planet.View;
 using Planet.View.Game.HUD.Controls;
@@ -430,7 +427,7 @@ namespace Planet.Controller.Game.HUD
 
             // Mute and friend tinting apply only to player messages that carry sender info. System
             // lines pass through untouched.
-            if (messageType == ChatMessageType.Player && enemyInfo != null)
+            if (messageType == ChatMessageType.Message && enemyInfo != null)
             {
                 if (OptionsService.Options.MutedEnemyIds.Contains(enemyInfo.Id)) return;
                 if (enemyInfo.IsFriend) mainMessage = "[00FF00]" + mainMessage;
@@ -1184,7 +1181,7 @@ namespace Planet.Controller.Game.HUD
         protected virtual void StoreControllerOnClosed(StoreControllerActionType storeControllerActionType)
         {
             StoreController.Closed -= StoreControllerOnClosed;
-            if (storeControllerActionType != StoreControllerActionType.Closed)
+            if (storeControllerActionType != StoreControllerActionType.Close)
                 LogWarning(() => $"Such StoreControllerActionType {storeControllerActionType} isn't supported");
             Show();
             OnConnectionRequiredViewClosed();
@@ -1661,7 +1658,7 @@ namespace Planet.Controller.Game.HUD
                     break;
 
                 case OffsetDirection.Bottom:
-                    IsReadyFlags &= ~(ReadyFlags.UserInput);
+                    IsReadyFlags &= ~(ReadyFlags.Toolbox);
                     // The toolbox offset is scaled by the device's toolbox scale. For example, a
                     // 50 px banner with ScaleToolbox 1.4 shifts the toolbox by 70.
                     ToolboxController.SetOffset((int)(offset * ScaleToolbox));
@@ -1735,7 +1732,7 @@ namespace Planet.Controller.Game.HUD
                     // offset has been applied. In that case it takes the configured banner side,
                     // so the zero reset lands on a side SetOffset handles. SetOffset only logs an
                     // error for All.
-                    if (_lastOffsetDirection == OffsetDirection.All && AdsToolsController.BannerConfiguration != null)
+                    if (_lastOffsetDirection == OffsetDirection.None && AdsToolsController.BannerConfiguration != null)
                         _lastOffsetDirection = AdsToolsController
                             .BannerConfiguration.Second;
                     SetOffset(0, _lastOffsetDirection);
@@ -2002,11 +1999,11 @@ namespace Planet.Controller.Game.HUD
             TopNotificationService.ShowNotification(message,
                                                     TopNotificationSource.None,
                                                     null,
-                                                    release: true,
-                                                    destroy: true,
-                                                    showTime: true,
-                                                    influenceMode: true,
-                                                    messageLevel: NotificationLevel.Critical);
+                                                    nguiFont: true,
+                                                    enqueue: true,
+                                                    sound: true,
+                                                    priority: true,
+                                                    notificationLevel: NotificationLevel.Critical);
             OnOptionsWindowClosed(OptionsItemType.EnableThirdPersonCamera |
                                   OptionsItemType.ThirdPersonCameraDistance);
         }

@@ -1,7 +1,6 @@
 using System;
 using Planet.Enums;
 using Planet.Enums.View;
-using Planet.Model.Enums;
 using Planet.Model.Map.Item;
 using Planet.Model.StatusEffects;
 using Planet.Tools.Map;

@@ -29,7 +29,6 @@ using Planet.Enums.View.Store;
 using Planet.Model.Achievement;
 using Planet.Model.Inventory;
 using Planet.Model.Map.Item;
-using Planet.Model.Map.Tile.Entities;
 using Planet.Model.Options;
 using Planet.Model.StatusEffects;
 using Planet.Model.View.Friendship;
@@ -51,7 +50,6 @@ using Planet.View.Shared.StatusEffectItem;
 using Planet.View.Shared.ToolButton;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
-using Planet.Tools.Map.Extensions;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using UnityEngine;
@@ -665,7 +663,7 @@ namespace Planet.Controller.Game.HUD
             if (!FriendshipService.IsFriendOnlineOrAway(playerId))
             {
                 TopNotificationService.ShowNotification(LangResources.Friendship.TeleportOnlyOnlineUsers,
-                    TopNotificationSource.Friendship, Level: NotificationLevel.Critical);
+                    TopNotificationSource.Friendship, notificationLevel: NotificationLevel.Critical);
                 Show(false);
                 return;
             }
@@ -680,7 +678,7 @@ namespace Planet.Controller.Game.HUD
                         string.Format(LangResources.Friendship.UserDoesNotAllowTeleports, userInfo1.Nickname),
                         LangResources.Common.Yes, LangResources.ChunkRent.Ignore,
                         TopNotificationServiceOnTeleportToFriendWithNoPermission, TopNotificationSource.Friendship,
-                        userInfo1.Id, true, Level: NotificationLevel.Critical);
+                        userInfo1.Id, true, notificationLevel: NotificationLevel.Critical);
                 }
 
                 Show(false);
@@ -690,7 +688,7 @@ namespace Planet.Controller.Game.HUD
             if (_isInBattle)
             {
                 TopNotificationService.ShowNotification(LangResources.Friendship.TeleportInBattle,
-                    TopNotificationSource.Friendship, Level: NotificationLevel.Critical);
+                    TopNotificationSource.Friendship, notificationLevel: NotificationLevel.Critical);
                 Show(false);
                 return;
             }
@@ -843,7 +841,7 @@ namespace Planet.Controller.Game.HUD
             // Only the Cancel button, labelled Ignore, sends a permission request. Yes and any
             // other button do nothing. metaData carries the user id passed when the dialog was
             // shown.
-            if (windowButtonType == WindowButtonType.Cancel)
+            if (windowButtonType == WindowButtonType.Negative)
             {
                 if (metaData is long)
                 {

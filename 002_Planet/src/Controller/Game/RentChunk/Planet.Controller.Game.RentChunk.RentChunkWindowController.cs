@@ -236,7 +236,7 @@ namespace Planet.Controller.Game.RentChunk
 
             // Only the left button confirms the rental. Any other button just dismisses the
             // slider.
-            if (windowButtonType != WindowButtonType.Left)
+            if (windowButtonType != WindowButtonType.Positive)
             {
                 return;
             }
@@ -261,7 +261,7 @@ namespace Planet.Controller.Game.RentChunk
         {
             _windowsService.DialogWindowController.Closed -= SuccessfullChunkRentDialogOnClosed;
 
-            if (windowButtonType != WindowButtonType.Left)
+            if (windowButtonType != WindowButtonType.Positive)
             {
                 return;
             }
@@ -307,7 +307,7 @@ namespace Planet.Controller.Game.RentChunk
 
             _windowsService.DialogWindowController.Closed += buttonType =>
             {
-                if (buttonType != WindowButtonType.Left)
+                if (buttonType != WindowButtonType.Positive)
                 {
                     return;
                 }

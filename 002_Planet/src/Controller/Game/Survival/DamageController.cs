@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Planet.Model.Map.MapData;
 using Planet.View.Game.Survival;
 using Zenjector.Interface;
 

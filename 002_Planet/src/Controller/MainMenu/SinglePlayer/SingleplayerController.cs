@@ -4,7 +4,6 @@ using System.IO;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Enums;
 using Planet.Enums.View;
-using Planet.Model.Player;
 using Planet.Scripts.Enums;
 using Planet.Service.ModalWindowsService;
 using Planet.Service.Singleplayer;
@@ -182,7 +181,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             _chunkProviderSettings.Initialize(chunkBiomeOverride, biomeSize, 63, riverSize);
 
             // Any difficulty label other than Normal maps to Hard.
-            ISavedGame game = NbtFileService.CreateSavedGame(worldName, _createdGameType, value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Hard);
+            ISavedGame game = NbtFileService.CreateSavedGame(worldName, _createdGameType, value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful);
             if (game.Exists)
             {
                 // This lambda is never removed here, so it stays on the dialog's Closed event for
@@ -192,7 +191,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             }
             else
             {
-                _gameDifficulty.SetCurrentDifficultyType(value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Hard);
+                _gameDifficulty.SetCurrentDifficultyType(value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful);
                 Play(_createdGameType);
                 _createNewGameController.Reset();
             }

@@ -35,7 +35,7 @@ namespace Planet.Controller.MainMenu.UpdateWindow
             // Stored so the close handler can report the urgency; the maintenance path resets it
             // to None.
             _clientUpdateUrgency = clientUpdateUrgency;
-            _view.SetConfiguration(View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.NeutralButton);
+            _view.SetConfiguration(Planet.View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.NeutralButton);
             _view.SetParameters(serverUpdateInfo.Top, serverUpdateInfo.Bottom, LangResources.Windows.Update, LangResources.Common.NeedHelp, LangResources.Common.Later);
             ShowView();
         }
@@ -50,12 +50,12 @@ namespace Planet.Controller.MainMenu.UpdateWindow
             // leading nowhere.
             if (string.IsNullOrEmpty(Constants.Maintenance.WebSite))
             {
-                _view.SetConfiguration(View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.OneButton);
+                _view.SetConfiguration(Planet.View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.OneButton);
                 _view.SetParameters(serverUpdateInfo.Top, serverUpdateInfo.Bottom, string.Empty, LangResources.Windows.PlaySingleplayer);
             }
             else
             {
-                _view.SetConfiguration(View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.Default);
+                _view.SetConfiguration(Planet.View.Shared.Windows.ThreeButtonDialogWindow.ThreeButtonsDialogWindowView.Configuration.Default);
                 _view.SetParameters(serverUpdateInfo.Top, serverUpdateInfo.Bottom, LangResources.Windows.PlaySingleplayer, LangResources.Windows.VisitForum);
             }
 

@@ -288,7 +288,7 @@ namespace Planet.Controller.Shared.Options
 		{
 			this._storeController.Value.Closed -= this.StoreControllerOnClosed;
 
-			if (storeControllerActionType != StoreControllerActionType.GetSkins)
+			if (storeControllerActionType != StoreControllerActionType.Close)
 			{
 				SLogger.LogWarning(() => $"Such StoreControllerActionType {storeControllerActionType}");
 			}
@@ -308,13 +308,13 @@ namespace Planet.Controller.Shared.Options
 
 			switch (clickableOptionsItemType)
 			{
-				case OptionsItemType.NickName:
+				case OptionsItemType.Nickname:
 					this.OnNicknameClicked();
 					break;
 				case OptionsItemType.UserAuthPassword:
 					this.ShowUserAuthPasswordInputWindow();
 					break;
-				case OptionsItemType.SkinList:
+				case OptionsItemType.Skin:
 					this.ShowSkinList();
 					break;
 				case OptionsItemType.EnableSound:
@@ -800,7 +800,7 @@ namespace Planet.Controller.Shared.Options
 			if (newPassword.Length < 4)
 			{
 				error |= MultipleInputWindowController.Errors.Second;
-				this._windowsService.MessageWindowController.ShowPasswordIsShortMessage(minLength: 4, maxLength: 10);
+				this._windowsService.MessageWindowController.ShowPasswordIsShortMessage(from: 4, to: 10);
 			}
 
 			if (error == MultipleInputWindowController.Errors.Ok)
@@ -812,7 +812,7 @@ namespace Planet.Controller.Shared.Options
 			else
 			{
 				this._windowsService.MessageWindowController.Closed += this.NewPasswordErrorMessageWindowControllerOnClosed;
-				model.Initialize(oldPassword, error: error);
+				model.Initialize(oldPassword, null, null, errors: error);
 			}
 
 			this._multipleInputWindowViewModel = model;

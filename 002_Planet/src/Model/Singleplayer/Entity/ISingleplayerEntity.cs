@@ -18,7 +18,7 @@ namespace Planet.Model.Singleplayer.Entity
 	/// Base for every offline world object: movement flags, physics motion, damage and NBT save and
 	/// load.
 	/// </summary>
-	public interface ISingleplayerEntity : IEntity
+	public interface ISingleplayerEntity : IEntity, IReleasable
 	{
 		event Action<ISingleplayerEntity, long> Destroy;
 		/// <summary>

@@ -79,7 +79,7 @@ namespace Planet.Model.Singleplayer.Entity
 
             // The event needs a chunk-relative position, with yaw taken from rotation y and pitch
             // from rotation x.
-            var localPosition = Map.Chunk.ToLocalPosition(_owner.Position);
+            var localPosition = Model.Map.Chunk.ToLocalPosition(_owner.Position);
             var updatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(_owner.Id, _owner.EntityType.ToPType(), _owner.ChunkPosition, localPosition, _owner.Rotation.y,
                 _owner.Rotation.x, false, 0);
 

@@ -223,7 +223,7 @@ namespace Planet.Model.Singleplayer.Map
 
             Add(72, new WoodPressurePlateDecorator(map, putBlockService));
 
-            Add(70, new PlanetModel.Singleplayer.Map.StonePressurePlateDecorator(map, putBlockService));
+            Add(70, new Planet.Model.Singleplayer.Map.StonePressurePlateDecorator(map, putBlockService));
 
             Add(152, new RedstoneBlockDecorator(putBlockService));
 

@@ -1,3 +1,4 @@
+using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Service.SinglePlayer;
 using Planet.Tools.Map;

@@ -63,7 +63,7 @@ namespace Planet.Model.Singleplayer.Map
 						}
 					}
 					Vector3i blockDirection = Vector3i.HorizontalDirections[Random.Next(Vector3i.HorizontalDirections.Length)];
-					BlockMetadata metadata = _blockSet[_blockId].Block.GetMetadata(DirectionToCardinalDirection(blockDirection));
+					BlockMetadata metadata = _blockSet[_blockId].Block.GetMetadata(DirectionToCardinalDirection(blockDirection), pos + blockDirection);
 					byte neighborId = _map.GetBlockData(pos + blockDirection + Vector3i.Down).Id;
 					// The fruit needs an empty cell whose block below has one of the listed ids.
 					if (_map.GetBlockData(pos + blockDirection).IsEmpty && (neighborId == 60 || neighborId == 3 || neighborId == 31))

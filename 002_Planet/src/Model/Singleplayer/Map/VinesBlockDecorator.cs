@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Service.SinglePlayer;
 using Planet.Tools.Map;
 using protocol;

@@ -75,7 +75,7 @@ namespace Planet.View.MainMenu.SinglePlayer
             }
             // In creative the biome dropdown background fills its anchor target. In survival it is
             // inset by -60 and -5 to leave room for the difficulty row.
-            _dropDownBiome.Background.SetUnifiedAnchor(_dropDownBiome.Background.leftAnchor.target, _gameType == GameType.SingleplayerCreative ? new[] { 0, 0, 0, 0 } : new[] { 0, 0, -60, -5 }, _gameType == GameType.SingleplayerCreative ? new[] { 0, 1, 0, 1 } : new[] { 0, 1, 0, 0 });
+            _dropDownBiome.Background.SetUnifiedAnchor(_dropDownBiome.Background.leftAnchor.target, _gameType == GameType.SingleplayerCreative ? new[] { 0, 0, 0, 0 } : new[] { 0, 0, -60, -5 }, _gameType == GameType.SingleplayerCreative ? new[] { 0f, 1f, 0f, 1f } : new[] { 0f, 1f, 0f, 0f });
         }
 
         public void Reset()

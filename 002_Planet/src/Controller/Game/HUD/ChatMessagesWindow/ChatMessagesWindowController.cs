@@ -55,7 +55,7 @@ namespace Planet.Controller.Game.HUD.ChatMessagesWindow
         {
             // System and other message types are always shown. Only the Chat type depends on the
             // EnableChat option.
-            if(messageType == ChatMessageType.Chat && !_options.EnableChat)
+            if(messageType == ChatMessageType.Message && !_options.EnableChat)
             {
                 // Callers are expected to check EnableChat first, so this is only logged and the
                 // message is dropped.

@@ -80,7 +80,7 @@ namespace Planet.Controller.Game.HUD.FilterChatWindow
         /// </summary>
         public override void Close(bool forcibly = false)
         {
-            if(_view.Result == ResultState.Accept)
+            if(_view.Result == Planet.Enums.View.WindowButtonType.Positive)
             {
                 List<string> deselectedCountries = new List<string>();
                 foreach(var item in _dropDownItemFactory)

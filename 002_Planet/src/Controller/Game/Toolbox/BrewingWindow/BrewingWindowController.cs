@@ -6,12 +6,10 @@ using Planet.View.Game.Toolbox.ChestWindow;
 using System;
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Model.Analytics.AnalyticsWrapper.Physical;
 using Planet.Model.Entity.TileEntity;
 using Planet.Model.Inventory;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
-using Planet.Tools.Analytics;
 
 namespace Planet.Controller.Game.Toolbox.BrewingWindow
 {

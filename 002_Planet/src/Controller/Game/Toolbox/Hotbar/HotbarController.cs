@@ -1,5 +1,4 @@
 using Planet.Model.Inventory;
-using Planet.Model.StateMachine;
 using Planet.View;
 using Planet.View.Game.HotbarView;
 using Planet.View.Shared.ToolButton;
@@ -62,7 +61,7 @@ namespace Planet.Controller.Game.Toolbox.Hotbar
 
         public ITransform InventoryButton
         {
-            get { return new UnityTransform(_view.InventoryButton.gameObject); }
+            get { return new Zenjector.Impl.UnityTransform(_view.InventoryButton.gameObject); }
         }
 
         public float LocalScale

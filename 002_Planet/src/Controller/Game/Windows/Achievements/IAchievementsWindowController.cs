@@ -1,5 +1,6 @@
 using Planet.Model.Achievement;
 using Planet.Service.Achievement;
+using Planet.Tools;
 using Planet.View.Game.Windows.Achievements;
 using UnityEngine;
 

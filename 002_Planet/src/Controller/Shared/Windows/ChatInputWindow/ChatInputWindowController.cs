@@ -82,7 +82,7 @@ namespace Planet.Controller.Shared.Windows.ChatInputWindow
 
 		private void ViewOnClosed(WindowButtonType buttonType, string message, Color color)
 		{
-			if (buttonType == WindowButtonType.Close)
+			if (buttonType == WindowButtonType.Positive)
 			{
 				Close(false);
 			}

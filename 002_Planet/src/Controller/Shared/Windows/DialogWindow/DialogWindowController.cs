@@ -2,7 +2,6 @@ using System;
 using Planet.Model.Options;
 using Planet.View;
 using Planet.View.Shared.Windows.DialogWindow;
-using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Model.View.Friendship;
@@ -11,6 +10,7 @@ using UnityEngine;
 
 namespace Planet.Controller.Shared.Windows.DialogWindow
 {
+	using static Planet.Enums.LangResources;
 	using Windows = Planet.Enums.LangResources.Windows;
 
 	/// <summary>
@@ -381,12 +381,12 @@ namespace Planet.Controller.Shared.Windows.DialogWindow
 
 
 		/// <summary>
-		/// Only the Close button closes the modal here; other buttons leave closing to the handler.
+		/// Positive closes the modal here; Negative closes through escape, Neutral is left to the handler.
 		/// Handlers run after the ad flag is reset.
 		/// </summary>
 		protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Close)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close(false);
             }

@@ -1,6 +1,5 @@
 using Planet.Controller.MultipleInputWindow;
 using Planet.Controller.Shared.AdsTools;
-using static Planet.Enums.LangResources;
 using Planet.Model.View.Windows;
 using Planet.Service.Tools;
 using Planet.View;
@@ -10,6 +9,7 @@ using LangWindows = Planet.Enums.LangResources.Windows;
 
 namespace Planet.Controller.Shared.Windows.RateUsWindow
 {
+    using static Planet.Enums.LangResources;
     #region Class
 
     /// <summary>

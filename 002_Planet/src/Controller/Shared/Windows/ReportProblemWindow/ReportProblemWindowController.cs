@@ -106,8 +106,8 @@ namespace Planet.Controller.Shared.Windows.ReportProblemWindow
                         _windowsService.DialogWindowController.ShowProblemReportConfirm();
                     }
                     break;
-                case WindowButtonType.OneMoreTime:
-                case WindowButtonType.Show:
+                case WindowButtonType.Negative:
+                case WindowButtonType.Neutral:
                     if (inputData == null)
                     {
                         Show();

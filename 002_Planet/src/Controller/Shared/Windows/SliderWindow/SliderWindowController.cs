@@ -73,7 +73,7 @@ namespace Planet.Controller.Shared.Windows.SliderWindow
         
         protected override void ViewOnClosed(WindowButtonType windowButtonType)
         {            
-            if (windowButtonType == WindowButtonType.Ok)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close();
             }

@@ -28,7 +28,7 @@ namespace Planet.Model.Map.Block.Data
         /// Flat, see-through wire that lets light pass and can act as a power source for
         /// neighbours.
         /// </summary>
-        public RedstoneWireBlock(byte id, Map.Block.Material.BlockMaterial material) : base(id, material)
+        public RedstoneWireBlock(byte id, Model.Map.Block.Material.BlockMaterial material) : base(id, material)
         {
             IsCube = false;
             IsTransparent = true;

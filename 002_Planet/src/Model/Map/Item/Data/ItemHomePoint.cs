@@ -25,7 +25,7 @@ namespace Planet.Model.Map.Item.Data
             {
                 return false;
             }
-            Block block = map.GetBlock(position);
+            Block.Block block = map.GetBlock(position);
             // A null block counts as free space; an existing block must be replaceable.
             if (block != null && !block.IsReplaceable(position))
             {

@@ -57,21 +57,21 @@ namespace Planet.Model.Network.Protobuf.Action
             switch (actionType)
             {
                 case ActionType.Click:
-                    return HandGesture.TAP;
+                    return HandGesture.CLICK;
                 case ActionType.HoldStart:
                     return HandGesture.HOLD_START;
                 case ActionType.HoldFinish:
                     return HandGesture.HOLD_FINISH;
                 case ActionType.StartAiming:
-                    return HandGesture.AIM_START;
+                    return HandGesture.AIMING_START;
                 case ActionType.StopAiming:
-                    return HandGesture.AIM_STOP;
+                    return HandGesture.AIMING_STOP;
                 case ActionType.Eat:
-                    return HandGesture.EAT;
+                    return HandGesture.EATING;
                 // Any unlisted action type falls back to TAP, so new action types send a tap until
                 // they are given a case.
                 default:
-                    return HandGesture.TAP;
+                    return HandGesture.CLICK;
             }
         }
 

@@ -278,7 +278,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
             return position;
         }
 
-        protected NbtList CreateFloatNbtList(float[] floatArray)
+        protected NbtList CreateFloatNbtList(params float[] floatArray)
         {
             NbtList nbtList = new NbtList();
             for (int i = 0; i < floatArray.Length; i++)

@@ -29,11 +29,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         }
 
         /// <summary>
-        /// Dark oak wood and leaves.
+        /// The darkest wood the log block knows, spruce, with its leaves.
         /// </summary>
         public override TreeData PickRandomTree(System.Random rand, Vector3i position)
         {
-            return new TreeData(162, 1, 161, 1);
+            return new TreeData(17, 1, 18, 1);
         }
     }
 }

@@ -28,11 +28,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         }
 
         /// <summary>
-        /// Four trees in five are acacias, the rest oaks.
+        /// Oak wood and leaves; the log block knows no acacia wood, the savanna tree shape makes
+        /// the difference.
         /// </summary>
         public override TreeData PickRandomTree(System.Random rand, Vector3i position)
         {
-            return rand.Next(5) > 0 ? new TreeData(162, 0, 161, 0) : new TreeData(17, 0, 18, 0);
+            return new TreeData(17, 0, 18, 0);
         }
     }
 }

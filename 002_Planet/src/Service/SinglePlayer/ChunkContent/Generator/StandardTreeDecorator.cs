@@ -45,8 +45,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 
         /// <summary>
         /// Fixed wood and leaves. Unset, a grown sapling keeps its own kind (metadata 0 oak, 1
-        /// spruce, 2 birch, 3 jungle, 4 acacia, 5 dark oak), and during generation it is null so
-        /// the biome picks.
+        /// spruce, 2 birch, 3 jungle; the log block knows no other wood, so acacia and dark oak
+        /// grow oak), and during generation it is null so the biome picks.
         /// </summary>
         protected TreeData? TreeData
         {
@@ -58,7 +58,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
                 }
 
                 var kind = (byte)(GrowingMetadata & 7);
-                return kind < 4 ? new TreeData(17, kind, 18, kind) : new TreeData(162, (byte)(kind - 4), 161, (byte)(kind - 4));
+                return kind < 4 ? new TreeData(17, kind, 18, kind) : new TreeData(17, 0, 18, 0);
             }
             set { _treeData = value; }
         }

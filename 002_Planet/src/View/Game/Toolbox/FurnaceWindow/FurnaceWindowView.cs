@@ -159,7 +159,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow
             var topStripScale = TopStrip.GetVector2WithAnchorsScale().y;
             // The top strip is excluded so the palette height matches the area below it.
             backgroundScale.y -= topStripScale;
-            var rightSectionSize = _rightSection.width + 3 * Tools.Tools.SmallMargin;
+            float rightSectionSize = _rightSection.width + 3 * Tools.Tools.SmallMargin;
             var paletteWidth = backgroundScale.x - (rightSectionSize + Tools.Tools.SmallMargin);
             var paletteSizeVector = new Vector2(paletteWidth, backgroundScale.y);
             // Cell edge that would fit every item into the palette area, e.g. 400 x 300 with 120

@@ -5,6 +5,7 @@ using Planet.View.Shared.Windows.DialogWindow;
 using UnityEngine;
 using Zenjector.Impl;
 using Zenjector.Module;
+using Planet.Tools.NGUIExtensions;
 
 namespace Planet.View.Shared.Windows.RateUsWindowView
 {

@@ -97,7 +97,7 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow
 			_uiScrollView.BottomReached += UIScrollViewOnBottomReached;
 			_uiScrollView.MovedBottom += UIScrollViewOnMovedBottom;
 			
-			_background.SetUnifiedAnchor (null);
+			_background.SetUnifiedAnchor ((Transform) null);
 			
 			_initialBackgroundColor = _background.color;
 			_lightRed = new Color (150 / 255f, 60 / 255f, 60 / 255f, _initialBackgroundColor.a);
@@ -133,7 +133,7 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow
 			_messagesHeight = 0;
 			_corner.enabled = false;
 			_maxHeightReached = false;
-			_background.SetUnifiedAnchor (null);
+			_background.SetUnifiedAnchor ((Transform) null);
             foreach (IOnScreenMessage onScreenMessage in new List<IOnScreenMessage>(MessageInUse.Values))
             {
                 CacheMessage(onScreenMessage);

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// A baby zombie pigman.
+    /// </summary>
+    public interface IZombiePigmanBaby : IZombiePigman
+    {
+    }
+}
