@@ -1,14 +1,141 @@
 using System;
+using System.Diagnostics;
+using System.Threading;
+using Planet.DI;
+using Planet.View.UIRootInheritor;
+using UnityEngine;
+using Zenject;
 
 namespace Host
 {
-    /// <summary>The start. The scene and frame loop are added once 002 builds.</summary>
+    /// <summary>
+    /// The start: does the engine's part and no more. It lays out the scene objects the game looks
+    /// up by name, runs a SceneContext with SceneInstaller, then runs frames at the game's target
+    /// frame rate until the game quits or the frame count given on the command line runs out.
+    /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// Scene objects named by the code: GameObject.Find names and the ScenePath values views
+        /// are put under.
+        /// </summary>
+        private static readonly string[] ScenePaths =
+        {
+            "Scripts",
+            "UIRoot/ModalWindowsPanel",
+            "UIRoot/Game/HUD",
+            "UIRoot/Game/Toolbox/Shared",
+            "UIRoot/Game/Windows",
+            "UIRoot/Shared",
+            "UIRoot/MainMenu",
+            "UIRoot/Tutorial/Outline",
+            "Entities/Mobs",
+            "Entities/ThrowableItems",
+            "Entities/TNTs",
+            "Entities/SplashItems",
+            "Entities/Souls",
+            "Entities/NPC",
+            "Entities/LightningEntities",
+            "Entities/FallingBlocks",
+            "Entities/Enemies",
+            "Entities/DroppableItems",
+            "Entities/ArrowItems",
+            "PoolableObject",
+            "Map",
+            "Player",
+            "ActiveGameObject/Sky",
+            "ActiveGameObject/Clouds",
+            "Sky/Stars/Stars",
+            "AudioPoolContainer",
+            "ParticlePoolContainer/Explosion",
+            "ParticlePoolContainer/Torch",
+            "ParticlePoolContainer/RedstoneWireParticle",
+            "ParticlePoolContainer/RedstoneTorch",
+            "ParticlePoolContainer/PrivateChest",
+            "ParticlePoolContainer/LitRedstoneOre",
+            "ParticlePoolContainer/Lava",
+            "ParticlePoolContainer/Furnace",
+            "ParticlePoolContainer/FireBlock",
+            "ParticlePoolContainer/Fertilizer",
+            "ParticlePoolContainer/ExplosionCauldron",
+            "ParticlePoolContainer/Cauldron",
+            "ParticlePoolContainer/BrewingStand"
+        };
+
         public static int Main(string[] args)
         {
-            Console.WriteLine("Planet host: the game is not in the build yet.");
+            var frames = args.Length > 0 ? int.Parse(args[0]) : -1;
+
+            Boot();
+
+            var clock = Stopwatch.StartNew();
+            var next = 0.0;
+            for (var frame = 0; frames < 0 || frame < frames; frame++)
+            {
+                EngineLoop.RunFrame();
+                if (EngineLoop.QuitRequested)
+                {
+                    break;
+                }
+
+                if (Application.targetFrameRate > 0)
+                {
+                    next += 1000.0 / Application.targetFrameRate;
+                    var wait = next - clock.Elapsed.TotalMilliseconds;
+                    if (wait > 0)
+                    {
+                        Thread.Sleep(TimeSpan.FromMilliseconds(wait));
+                    }
+                }
+            }
+
             return 0;
+        }
+
+        /// <summary>
+        /// Lays out the scene and runs its SceneContext, as the engine does when the scene loads.
+        /// </summary>
+        public static SceneContext Boot()
+        {
+            foreach (var path in ScenePaths)
+            {
+                CreatePath(path);
+            }
+
+            // NGUI's root: the root component and a panel, with a child holding the UI camera.
+            var uiRoot = CreatePath("UIRoot");
+            uiRoot.AddComponent<UIRootInheritor>();
+            uiRoot.AddComponent<UIPanel>();
+            var camera = new GameObject("Camera");
+            camera.transform.SetParent(uiRoot.transform, false);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+
+            var context = new SceneContext();
+            context.Installers.Add(new SceneInstaller());
+            context.Run();
+            return context;
+        }
+
+        private static GameObject CreatePath(string path)
+        {
+            GameObject parent = null;
+            foreach (var name in path.Split('/'))
+            {
+                var existing = parent == null ? GameObject.Find("/" + name) : parent.transform.Find(name)?.gameObject;
+                if (existing == null)
+                {
+                    existing = new GameObject(name);
+                    if (parent != null)
+                    {
+                        existing.transform.SetParent(parent.transform, false);
+                    }
+                }
+
+                parent = existing;
+            }
+
+            return parent;
         }
     }
 }

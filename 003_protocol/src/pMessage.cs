@@ -13,8 +13,12 @@ namespace protocol
         [global::ProtoBuf.ProtoContract(Name = @"Type")]
         public enum Type
         {
-            [global::ProtoBuf.ProtoEnum(Name = @"SETUP_PROTOCOL_ACTION", Value = 1)]
-            SETUP_PROTOCOL_ACTION = 1,
+            /// <summary>
+            /// Its number is also the protocol version the client announces: ApplicationManager sends
+            /// (int)SETUP_PROTOCOL_ACTION and ProcessActionService sends 82.
+            /// </summary>
+            [global::ProtoBuf.ProtoEnum(Name = @"SETUP_PROTOCOL_ACTION", Value = 82)]
+            SETUP_PROTOCOL_ACTION = 82,
             [global::ProtoBuf.ProtoEnum(Name = @"LOGIN_ACTION", Value = 2)]
             LOGIN_ACTION = 2,
             [global::ProtoBuf.ProtoEnum(Name = @"REGISTER_ACTION", Value = 3)]
@@ -175,8 +179,8 @@ namespace protocol
             ROOM_CREATED_EVENT = 80,
             [global::ProtoBuf.ProtoEnum(Name = @"ROOM_LIST_EVENT", Value = 81)]
             ROOM_LIST_EVENT = 81,
-            [global::ProtoBuf.ProtoEnum(Name = @"FOUND_ROOM_LIST_EVENT", Value = 82)]
-            FOUND_ROOM_LIST_EVENT = 82,
+            [global::ProtoBuf.ProtoEnum(Name = @"FOUND_ROOM_LIST_EVENT", Value = 1)]
+            FOUND_ROOM_LIST_EVENT = 1,
             [global::ProtoBuf.ProtoEnum(Name = @"JOIN_MAP_FAILED_EVENT", Value = 83)]
             JOIN_MAP_FAILED_EVENT = 83,
             [global::ProtoBuf.ProtoEnum(Name = @"LEAVE_MAP_FAILED_EVENT", Value = 84)]
@@ -316,7 +320,9 @@ namespace protocol
             [global::ProtoBuf.ProtoEnum(Name = @"GARAGE_LOCK_ACTION", Value = 151)]
             GARAGE_LOCK_ACTION = 151,
             [global::ProtoBuf.ProtoEnum(Name = @"GARAGE_REMOVE_PLAYER_ACTION", Value = 152)]
-            GARAGE_REMOVE_PLAYER_ACTION = 152
+            GARAGE_REMOVE_PLAYER_ACTION = 152,
+            [global::ProtoBuf.ProtoEnum(Name = @"LIST_PLAYERS_ACTION", Value = 153)]
+            LIST_PLAYERS_ACTION = 153
         }
 
         private pMessage.Type _type;
@@ -1549,6 +1555,15 @@ namespace protocol
         {
             get { return _friend_chat_event; }
             set { _friend_chat_event = value; }
+        }
+
+        private pListPlayersAction _list_players_action = null;
+        [global::ProtoBuf.ProtoMember(138, IsRequired = false, Name = @"list_players_action", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public pListPlayersAction list_players_action
+        {
+            get { return _list_players_action; }
+            set { _list_players_action = value; }
         }
 
         private global::ProtoBuf.IExtension extensionObject;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LibNbt.Queries;
 
 namespace LibNbt.Tags
 {
@@ -32,9 +33,48 @@ namespace LibNbt.Tags
             return (T) tag;
         }
 
+        /// <summary>True where this compound, or one of its tags, answers the query with a tag of type T.</summary>
+        public bool Contains<T>(string query) where T : NbtTag
+        {
+            var tagQuery = new TagQuery(query);
+            return Answers<T>(this, tagQuery) || Tags.Exists(t => Answers<T>(t, tagQuery));
+        }
+
+        /// <summary>Puts the tag in under that name, in place of a tag of the same name.</summary>
+        public void Set(string name, NbtTag tag)
+        {
+            tag.Name = name;
+            int index = Tags.FindIndex(t => (t.Name ?? string.Empty) == name);
+            if (index >= 0)
+            {
+                Tags[index] = tag;
+            }
+            else
+            {
+                Tags.Add(tag);
+            }
+        }
+
+        private static bool Answers<T>(NbtTag tag, TagQuery query) where T : NbtTag
+        {
+            try
+            {
+                return tag.Query<T>(query) != null;
+            }
+            catch (KeyNotFoundException)
+            {
+                return false;
+            }
+        }
+
         protected override NbtTag Child(string name)
         {
             return Tags.Find(t => (t.Name ?? string.Empty) == name);
+        }
+
+        internal override IEnumerable<NbtTag> Children()
+        {
+            return Tags;
         }
 
         internal override void ReadPayload(Stream stream)
@@ -86,6 +126,11 @@ namespace LibNbt.Tags
         public T Get<T>(int index) where T : NbtTag
         {
             return (T) Tags[index];
+        }
+
+        internal override IEnumerable<NbtTag> Children()
+        {
+            return Tags;
         }
 
         protected override NbtTag Child(string name)

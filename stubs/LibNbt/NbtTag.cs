@@ -43,9 +43,10 @@ namespace LibNbt.Tags
         }
 
         /// <summary>
-        /// The first part of a query names this tag itself: on a name that doesn't fit, or a tag of
-        /// another type at the end, the answer is null. A child that is missing further down throws
-        /// KeyNotFoundException.
+        /// The query reads this tag as the root of a tree: "/A/B" is this tag where it is named A, then
+        /// its child B; "//A/B" is the first tag named A among this one and all below it, then its
+        /// child B. A first name that fits no tag, or a tag of another type at the end, answers null;
+        /// a child missing after it throws KeyNotFoundException.
         /// </summary>
         public T Query<T>(TagQuery query) where T : NbtTag
         {
@@ -53,11 +54,11 @@ namespace LibNbt.Tags
             {
                 return this as T;
             }
-            if (query.Parts[0] != (Name ?? string.Empty))
+            NbtTag tag = query.FromAnyDepth ? Find(query.Parts[0]) : (Name ?? string.Empty) == query.Parts[0] ? this : null;
+            if (tag == null)
             {
                 return null;
             }
-            NbtTag tag = this;
             for (int i = 1; i < query.Parts.Count; i++)
             {
                 tag = tag.Child(query.Parts[i]);
@@ -67,6 +68,28 @@ namespace LibNbt.Tags
                 }
             }
             return tag as T;
+        }
+
+        private NbtTag Find(string name)
+        {
+            if ((Name ?? string.Empty) == name)
+            {
+                return this;
+            }
+            foreach (var child in Children())
+            {
+                var found = child.Find(name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        internal virtual IEnumerable<NbtTag> Children()
+        {
+            return new NbtTag[0];
         }
 
         protected virtual NbtTag Child(string name)
@@ -103,6 +126,7 @@ namespace LibNbt.Tags
                 case NbtTagType.Long: return new NbtLong();
                 case NbtTagType.Float: return new NbtFloat();
                 case NbtTagType.Double: return new NbtDouble();
+                case NbtTagType.ByteArray: return new NbtByteArray();
                 case NbtTagType.String: return new NbtString();
                 case NbtTagType.List: return new NbtList();
                 case NbtTagType.Compound: return new NbtCompound();

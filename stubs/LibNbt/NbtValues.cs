@@ -74,3 +74,20 @@ namespace LibNbt.Tags
         internal override void WritePayload(Stream stream) { WriteString(stream, Value); }
     }
 }
+
+namespace LibNbt.Tags
+{
+    public class NbtByteArray : NbtTag
+    {
+        public NbtByteArray() { Value = new byte[0]; }
+        public NbtByteArray(string name, byte[] value) { Name = name; Value = value; }
+        public byte[] Value { get; set; }
+        public override NbtTagType TagType { get { return NbtTagType.ByteArray; } }
+        internal override void ReadPayload(Stream stream) { Value = ReadBytes(stream, BitConverter.ToInt32(ReadBigEndian(stream, 4), 0)); }
+        internal override void WritePayload(Stream stream)
+        {
+            WriteBigEndian(stream, BitConverter.GetBytes(Value.Length));
+            stream.Write(Value, 0, Value.Length);
+        }
+    }
+}

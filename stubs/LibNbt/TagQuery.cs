@@ -1,4 +1,5 @@
 // Stand-in for the LibNbt library (namespace LibNbt.Queries): a path of tag names such as "//Data/Player".
+using System;
 using System.Collections.Generic;
 
 namespace LibNbt.Queries
@@ -7,23 +8,15 @@ namespace LibNbt.Queries
     {
         private readonly string _query;
 
-        /// <summary>
-        /// "/A/B" names the tag asked (A) and then its child B; "//Data" names an unnamed root and its
-        /// child Data; an empty query names the tag asked.
-        /// </summary>
+        /// <summary>"/A/B": the tag asked, named A, then its child B; "//A/B": a tag named A at any depth; "": the tag asked.</summary>
         public TagQuery(string query)
         {
             _query = query ?? string.Empty;
-            Parts = new List<string>();
-            if (_query.Length > 0)
-            {
-                var parts = _query.Split('/');
-                for (int i = 1; i < parts.Length; i++)
-                {
-                    Parts.Add(parts[i]);
-                }
-            }
+            FromAnyDepth = _query.StartsWith("//");
+            Parts = new List<string>(_query.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
         }
+
+        internal bool FromAnyDepth { get; private set; }
 
         internal List<string> Parts { get; private set; }
 

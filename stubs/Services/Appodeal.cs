@@ -38,6 +38,41 @@ namespace AppodealAds.Unity.Common
 
 namespace AppodealAds.Unity.Api
 {
+    /// <summary>What the game tells the ad network of its user; kept here, sent nowhere.</summary>
+    public class UserSettings
+    {
+        public enum Gender
+        {
+            OTHER,
+            MALE,
+            FEMALE
+        }
+
+        public string UserId { get; private set; }
+
+        public int Age { get; private set; }
+
+        public Gender UserGender { get; private set; }
+
+        public UserSettings setUserId(string userId)
+        {
+            UserId = userId;
+            return this;
+        }
+
+        public UserSettings setAge(int age)
+        {
+            Age = age;
+            return this;
+        }
+
+        public UserSettings setGender(Gender gender)
+        {
+            UserGender = gender;
+            return this;
+        }
+    }
+
     public static class Appodeal
     {
         public const int NONE = 0;

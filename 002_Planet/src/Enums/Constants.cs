@@ -25,7 +25,8 @@ namespace Planet.Enums
 		/// <summary>
 		/// Действенное имя сервера загрузки конфигурации и рекламы.
 		/// </summary>
-		public const string ConfigServerURL = "https://ad.server.example";
+		public static readonly string ServerHost = System.Environment.GetEnvironmentVariable("PLANET_SERVER_HOST") ?? "127.0.0.1";
+		public static readonly string ConfigServerURL = "http://" + ServerHost;
 		public const string ProblemReportServerUrl = "https://report.server.example/";
 		public const int MillisecondsInOneSecond = 1000;
 		public const int ConnectTimeout = 10000;
@@ -368,6 +369,20 @@ namespace Planet.Enums
 			public const string Tips = "Tips";
 			public const string Tutorial = "Tutorial";
 			public const string Windows = "Windows";
+		}
+
+		/// <summary>
+		/// Site offered while the servers are under maintenance; empty shows the maintenance window
+		/// with its single button.
+		/// </summary>
+		public static class Maintenance
+		{
+			public const string WebSite = "";
+		}
+
+		public static class Support
+		{
+			public const string ForumUrl = "http://forum.studio.example/";
 		}
 
 		/// <summary>

@@ -19,19 +19,13 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public float time { get; set; }
-
         public float spatialBlend { get; set; }
 
         public float maxDistance { get; set; } = 500f;
 
         public bool isPlaying => m_Playing && clip != null;
 
-        public void Play()
-        {
-            time = 0f;
-            m_Playing = true;
-        }
+        public void Play() => m_Playing = true;
 
         public void Stop() => m_Playing = false;
 

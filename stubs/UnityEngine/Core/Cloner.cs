@@ -13,8 +13,6 @@ namespace UnityEngine
         private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
                                                 BindingFlags.DeclaredOnly;
 
-        public static Transform TransformOf(Object o) => o is GameObject go ? go.transform : (o as Component)?.transform;
-
         public static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(original, null) || original.m_Destroyed)

@@ -11,12 +11,6 @@ namespace UnityEngine
 
         public Transform transform => m_GameObject?.transform;
 
-        public string tag
-        {
-            get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
-        }
-
         internal override string GetName() => m_GameObject != null ? m_GameObject.name : string.Empty;
 
         internal override void SetName(string value)
@@ -32,8 +26,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-
-        public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
@@ -52,9 +44,6 @@ namespace UnityEngine
         }
 
         public Component[] GetComponentsInChildren(Type type) => transform.FindComponentsInChildren(type, false);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) =>
-            transform.FindComponentsInChildren(type, includeInactive);
 
         // Lifecycle hooks the object tree drives; only MonoBehaviour reacts to them.
         internal virtual void OnAdded()

@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -17,19 +16,14 @@ namespace UnityEngine
     {
         private static readonly object s_Lock = new object();
 
-        public static bool isDebugBuild => true;
+        // A player as shipped is a release build; PLANET_DEBUG_BUILD=1 makes this a development build.
+        public static bool isDebugBuild => Environment.GetEnvironmentVariable("PLANET_DEBUG_BUILD") == "1";
 
         public static void Log(object message) => Write(LogType.Log, message);
 
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-
         public static void LogWarning(object message) => Write(LogType.Warning, message);
 
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-
         public static void LogError(object message) => Write(LogType.Error, message);
-
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
 
         public static void LogException(Exception exception) => LogException(exception, null);
 

@@ -30,12 +30,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var type in components)
-                AddComponent(type);
-        }
-
         internal GameObject(string name, bool isAsset)
         {
             m_Name = name;
@@ -138,9 +132,8 @@ namespace UnityEngine
             if (componentType == typeof(Transform))
                 return m_Transform;
             foreach (var required in componentType.GetCustomAttributes(typeof(RequireComponent), true).Cast<RequireComponent>())
-                foreach (var requiredType in new[] {required.m_Type0, required.m_Type1, required.m_Type2})
-                    if (requiredType != null && GetComponent(requiredType) == null)
-                        AddComponent(requiredType);
+                if (required.m_Type0 != null && GetComponent(required.m_Type0) == null)
+                    AddComponent(required.m_Type0);
             var component = (Component) Activator.CreateInstance(componentType, true);
             AttachComponent(component);
             component.OnAdded();
@@ -178,13 +171,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => GetOrAddOnPlaceholder(type);
 
         public T[] GetComponents<T>() => m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray();
-
-        public Component[] GetComponents(Type type) =>
-            m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray();
-
-        public T GetComponentInChildren<T>() => m_Transform.GetComponentInChildren<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive) => m_Transform.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>() => m_Transform.GetComponentsInChildren<T>();
 

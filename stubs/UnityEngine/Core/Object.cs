@@ -65,6 +65,13 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (ReferenceEquals(obj, null) || obj.m_Destroyed)
+                return;
+            obj.DestroyNow();
+        }
+
         // Tears the object down now. Overridden by GameObject and Component.
         internal virtual void DestroyNow()
         {
@@ -75,31 +82,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             (T) Cloner.Clone(original, parent, false);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T) Cloner.Clone(original, parent, worldPositionStays);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var clone = (T) Cloner.Clone(original, null, false);
-            var t = Cloner.TransformOf(clone);
-            if (t != null) {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var clone = (T) Cloner.Clone(original, parent, false);
-            var t = Cloner.TransformOf(clone);
-            if (t != null) {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
 

@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-
         public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
 
         public static string GetString(string key) => GetString(key, string.Empty);

@@ -115,10 +115,6 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty))
-        {
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;
@@ -144,8 +140,6 @@ namespace UnityEngine
         private volatile bool m_IsDone;
 
         public bool isDone => m_IsDone;
-
-        public float progress => m_IsDone ? 1f : 0f;
 
         internal void MarkDone() => m_IsDone = true;
 

@@ -100,8 +100,6 @@ namespace UnityEngine
 
         public float length { get; set; }
 
-        public AnimationEvent[] events => m_Events.ToArray();
-
         public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 
@@ -146,15 +144,11 @@ namespace UnityEngine
 
         public void SetBool(int id, bool value) => m_Parameters[id] = value;
 
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-
         public bool GetBool(int id) => m_Parameters.TryGetValue(id, out var v) && v is bool b && b;
 
         public void SetFloat(string name, float value) => m_Parameters[StringToHash(name)] = value;
 
         public void SetFloat(int id, float value) => m_Parameters[id] = value;
-
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
 
         public float GetFloat(int id) => m_Parameters.TryGetValue(id, out var v) && v is float f ? f : 0f;
 
@@ -162,17 +156,12 @@ namespace UnityEngine
 
         public void SetInteger(int id, int value) => m_Parameters[id] = value;
 
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-
-        public int GetInteger(int id) => m_Parameters.TryGetValue(id, out var v) && v is int i ? i : 0;
+        public int GetInteger(string name) =>
+            m_Parameters.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0;
 
         public void SetTrigger(string name) => m_Parameters[StringToHash(name)] = true;
 
-        public void SetTrigger(int id) => m_Parameters[id] = true;
-
-        public void Play(string stateName) => Play(stateName, -1);
-
-        public void Play(string stateName, int layer) => Play(StringToHash(stateName), layer);
+        public void Play(string stateName) => Play(StringToHash(stateName), -1);
 
         public void Play(int stateNameHash) => Play(stateNameHash, -1);
 

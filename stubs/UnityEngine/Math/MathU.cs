@@ -23,7 +23,7 @@ namespace UnityEngine
         public static float Floor(float f) => (float) Math.Floor(f);
         public static float Ceil(float f) => (float) Math.Ceiling(f);
         public static int FloorToInt(float f) => (int) Math.Floor(f);
-        public static int CeilToInt(float f) => (int) Math.Ceiling(f);
+        public static int CeilToInt(this float f) => (int) Math.Ceiling(f);
         public static int RoundToInt(this float f) => Mathf.RoundToInt(f);
 
         // Each component rounded to the nearest whole number.

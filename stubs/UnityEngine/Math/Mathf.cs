@@ -36,17 +36,6 @@ namespace UnityEngine
             return m;
         }
 
-        public static int Max(params int[] values)
-        {
-            if (values.Length == 0)
-                return 0;
-            var m = values[0];
-            for (var i = 1; i < values.Length; i++)
-                if (values[i] > m)
-                    m = values[i];
-            return m;
-        }
-
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
         public static float Floor(float f) => (float) Math.Floor(f);
@@ -105,9 +94,6 @@ namespace UnityEngine
             }
             return output;
         }
-
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) =>
-            SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity);
 
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime,
             float maxSpeed)

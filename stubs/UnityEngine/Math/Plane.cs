@@ -30,7 +30,7 @@ namespace UnityEngine
             var t = camera.transform;
             var position = t.position;
             var forward = t.forward;
-            var right = t.right;
+            var right = t.rotation * Vector3.right;
             var up = t.up;
             var tanY = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
             var tanX = tanY * camera.aspect;

@@ -53,17 +53,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 center
-        {
-            get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
-            set
-            {
-                m_XMin = value.x - m_Width / 2f;
-                m_YMin = value.y - m_Height / 2f;
-            }
-        }
-
-        // Setting a corner keeps the opposite one.
+        // Setting the corner keeps the opposite one.
         public Vector2 min
         {
             get => new Vector2(xMin, yMin);
@@ -71,16 +61,6 @@ namespace UnityEngine
             {
                 xMin = value.x;
                 yMin = value.y;
-            }
-        }
-
-        public Vector2 max
-        {
-            get => new Vector2(xMax, yMax);
-            set
-            {
-                xMax = value.x;
-                yMax = value.y;
             }
         }
 

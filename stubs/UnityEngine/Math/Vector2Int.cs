@@ -16,13 +16,9 @@ namespace UnityEngine
 
         public int y { get; set; }
 
-        public static bool operator ==(Vector2Int lhs, Vector2Int rhs) => lhs.x == rhs.x && lhs.y == rhs.y;
+        public bool Equals(Vector2Int other) => x == other.x && y == other.y;
 
-        public static bool operator !=(Vector2Int lhs, Vector2Int rhs) => !(lhs == rhs);
-
-        public bool Equals(Vector2Int other) => this == other;
-
-        public override bool Equals(object other) => other is Vector2Int v && this == v;
+        public override bool Equals(object other) => other is Vector2Int v && Equals(v);
 
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2);
 

@@ -13,7 +13,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         private const string kHttpVerbGET = "GET";
-        private const string kHttpVerbHEAD = "HEAD";
 
         private static readonly HttpClient s_Client = new HttpClient {Timeout = Timeout.InfiniteTimeSpan};
 
@@ -21,26 +20,20 @@ namespace UnityEngine.Networking
         private UnityWebRequestAsyncOperation m_Operation;
         private CancellationTokenSource m_Cancel;
 
-        public UnityWebRequest(string url, string method)
+        internal UnityWebRequest(string url, string method, DownloadHandler downloadHandler)
         {
             this.url = url;
             this.method = method;
-        }
-
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler) : this(url, method)
-        {
             this.downloadHandler = downloadHandler;
         }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer());
 
-        public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
-
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? string.Empty).Replace("%20", "+");
 
-        public string url { get; set; }
+        private string url { get; }
 
-        public string method { get; set; }
+        private string method { get; }
 
         // Seconds; 0 waits as long as it takes.
         public int timeout { get; set; }
@@ -56,7 +49,7 @@ namespace UnityEngine.Networking
         {
             if (m_Operation != null)
                 throw new InvalidOperationException("UnityWebRequest has already been sent; its request can't be sent again.");
-            m_Operation = new UnityWebRequestAsyncOperation(this);
+            m_Operation = new UnityWebRequestAsyncOperation();
             m_Cancel = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
             Task.Run(Send);
             return m_Operation;
@@ -68,7 +61,7 @@ namespace UnityEngine.Networking
                 var uri = new Uri(url);
                 if (uri.IsFile) {
                     if (File.Exists(uri.LocalPath)) {
-                        var bytes = method == kHttpVerbHEAD ? new byte[0] : File.ReadAllBytes(uri.LocalPath);
+                        var bytes = File.ReadAllBytes(uri.LocalPath);
                         downloadHandler?.Receive(bytes);
                         responseCode = 200;
                         m_ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
@@ -108,8 +101,6 @@ namespace UnityEngine.Networking
 
         public Dictionary<string, string> GetResponseHeaders() => m_ResponseHeaders;
 
-        public void Abort() => m_Cancel?.Cancel();
-
         public void Dispose()
         {
             m_Cancel?.Dispose();
@@ -119,12 +110,9 @@ namespace UnityEngine.Networking
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
+        internal UnityWebRequestAsyncOperation()
         {
-            webRequest = request;
         }
-
-        public UnityWebRequest webRequest { get; }
     }
 
     public abstract class DownloadHandler

@@ -1,11 +1,10 @@
-// Stand-in for the Unity engine: Rigidbody. There is no physics simulation; forces only change the velocity it holds.
+// Stand-in for the Unity engine: Rigidbody (of unit mass). There is no physics simulation; forces only change the
+// velocity it holds.
 namespace UnityEngine
 {
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-
-        public float mass { get; set; } = 1f;
 
         // The impulse of an explosion at explosionPosition (falling off linearly to the radius), lifted by
         // upwardsModifier, added to the velocity.
@@ -20,13 +19,12 @@ namespace UnityEngine
                 return;
             var falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
             var impulse = direction.normalized * explosionForce * falloff;
-            velocity += impulse / mass;
+            velocity += impulse;
         }
     }
 
     public enum ForceMode
     {
-        Force = 0,
         Impulse = 1
     }
 }

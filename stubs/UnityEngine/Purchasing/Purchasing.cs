@@ -14,7 +14,6 @@ namespace UnityEngine.Purchasing
 
     public enum FakeStoreUIMode
     {
-        Default,
         StandardUser
     }
 
@@ -37,8 +36,7 @@ namespace UnityEngine.Purchasing
         ProductUnavailable,
         SignatureInvalid,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        DuplicateTransaction
     }
 
     public enum PurchaseProcessingResult
@@ -75,25 +73,22 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             m_Products.RemoveAll(p => p.id == id);
-            m_Products.Add(new ProductDefinition(id, type));
+            m_Products.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public sealed class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
             storeSpecificId = id;
-            this.type = type;
         }
 
         public string id { get; }
 
         public string storeSpecificId { get; }
-
-        public ProductType type { get; }
     }
 
     public sealed class ProductMetadata
@@ -227,7 +222,7 @@ namespace UnityEngine.Purchasing
                 paid = product != null && s_Paid.Remove(productId);
             EngineLoop.Post(() => {
                 if (product == null) {
-                    m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)),
+                    m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId)),
                         PurchaseFailureReason.ProductUnavailable);
                     return;
                 }

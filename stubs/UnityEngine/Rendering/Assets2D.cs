@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Sprite, Font and Light, which keep what is set on them; nothing is drawn.
+// Stand-in for the Unity engine: Sprite and Font, which keep what is set on them, and Gizmos; nothing is drawn.
 namespace UnityEngine
 {
     public sealed class Sprite : Object
@@ -9,11 +9,6 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-    }
-
-    public sealed class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
     }
 
     public static class Gizmos

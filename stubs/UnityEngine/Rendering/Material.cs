@@ -60,8 +60,6 @@ namespace UnityEngine
 
         public void SetFloat(string propertyName, float value) => m_Properties[propertyName] = value;
 
-        public float GetFloat(string propertyName) => Get(propertyName, 0f);
-
         public void SetInt(string propertyName, int value) => m_Properties[propertyName] = (float) value;
 
         public void SetTexture(string propertyName, Texture value) => m_Properties[propertyName] = value;
@@ -69,8 +67,6 @@ namespace UnityEngine
         public Texture GetTexture(string propertyName) => Get<Texture>(propertyName, null);
 
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
-
-        public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
 
         private T Get<T>(string propertyName, T defaultValue) =>
             m_Properties.TryGetValue(propertyName, out var value) && value is T typed ? typed : defaultValue;

@@ -8,8 +8,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-
         public Material sharedMaterial
         {
             get => m_SharedMaterials.Length > 0 ? m_SharedMaterials[0] : null;
@@ -157,8 +155,6 @@ namespace UnityEngine
 
     public sealed class Projector : Behaviour
     {
-        public Material material { get; set; }
-
         public float orthographicSize { get; set; } = 2f;
     }
 }

@@ -30,7 +30,7 @@ namespace Planet.Model.Map
 		/// </summary>
 		private static readonly Vector3i MaxPositionVector = new Vector3i(SizeX - 1, SizeY - 1, SizeZ - 1);
 		private static readonly Vector3i ChunkletCenter = new Vector3i(SizeX / 2, SizeY / 2, SizeZ / 2);
-		public static readonly Vector3 ChunkletSize = new Vector3(SizeX, SizeY, SizeZ);
+		private static readonly Vector3 ChunkletSize = new Vector3(SizeX, SizeY, SizeZ);
 		private bool _currentVisibleState;
 		private bool _nearPlayer;
 

@@ -337,7 +337,7 @@ namespace Planet.Service.Map
             var chunklet = chunk.Chunklets[pos.Y >> 4];
 		    switch (blockData.Id)
 		    {
-		        case (byte) CauldronUtility.CauldronId:
+		        case (byte) BlockIdsEnum.Cauldron:
 		        {
 		            CauldronInfo info;
 		            chunklet.CauldronsInfos.TryRemove(localPos2, out info);

@@ -71,13 +71,13 @@ namespace Planet.Service.Map
         dirtyCollect = new HashSet<Vector3i>();
       }
 
-      int minX = chunk.Position.X * Chunk.WIDTH;
-      int minY = chunk.Position.Z * Chunk.LENGTH;
+      int minX = chunk.Position.X * Chunk.SIZE_X;
+      int minY = chunk.Position.Z * Chunk.SIZE_Z;
 
       // clear non sky light
-      for (int x = 0; x < Chunk.WIDTH; x++)
+      for (int x = 0; x < Chunk.SIZE_X; x++)
       {
-        for (int z = 0; z < Chunk.LENGTH; z++)
+        for (int z = 0; z < Chunk.SIZE_Z; z++)
         {
           short groundHeight = chunk.HeightMap[x][z];
           for (int y = 0; y < groundHeight; y++)
@@ -98,9 +98,9 @@ namespace Planet.Service.Map
       // The spreading pass below runs up to the tallest column, so light can reach sideways into
       // spaces under overhangs in lower columns.
       short globalHeightMax = 0;
-      for (int x = 0; x < Chunk.WIDTH; x++)
+      for (int x = 0; x < Chunk.SIZE_X; x++)
       {
-        for (int z = 0; z < Chunk.LENGTH; z++)
+        for (int z = 0; z < Chunk.SIZE_Z; z++)
         {
           short height = chunk.HeightMap[x][z];
           if (height > globalHeightMax)
@@ -111,9 +111,9 @@ namespace Planet.Service.Map
       }
 
       // smooth sky light
-      for (int x = 0; x < Chunk.WIDTH; x++)
+      for (int x = 0; x < Chunk.SIZE_X; x++)
       {
-        for (int z = 0; z < Chunk.LENGTH; z++)
+        for (int z = 0; z < Chunk.SIZE_Z; z++)
         {
           for (int y = chunk.HeightMap[x][z]; y <= globalHeightMax; y++)
           {
@@ -122,9 +122,9 @@ namespace Planet.Service.Map
         }
       }
 
-      for (int x = 0; x < Chunk.WIDTH; x++)
+      for (int x = 0; x < Chunk.SIZE_X; x++)
       {
-        for (int z = 0; z < Chunk.LENGTH; z++)
+        for (int z = 0; z < Chunk.SIZE_Z; z++)
         {
           // The loop bound is inclusive, so y reaches SIZE_Y, one past the block range used in
           // ComputeRawLightForChunk.
@@ -165,9 +165,9 @@ namespace Planet.Service.Map
     /// </summary>
     public void ComputeRawLightForChunk(IChunk chunk)
     {
-      for (int x = 0; x < Chunk.WIDTH; x++)
+      for (int x = 0; x < Chunk.SIZE_X; x++)
       {
-        for (int z = 0; z < Chunk.LENGTH; z++)
+        for (int z = 0; z < Chunk.SIZE_Z; z++)
         {
           short groundHeight = chunk.HeightMap[x][z];
           for (int y = 0; y < Chunk.SIZE_Y; y++)

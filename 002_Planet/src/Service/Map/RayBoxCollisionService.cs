@@ -120,7 +120,7 @@ namespace Planet.Service.Map
 
       // If the distance is less than the radius, this is 0 and no point is checked.
       int maxCechPoints = (int)(distance / radius);
-      Vector3i lastPos = origin - ray.direction;
+      Vector3i lastPos = (Vector3i)(origin - ray.direction);
 
       List<Vector3i> blocksToIntersect = new List<Vector3i>();
       int r = (int)MathU.Ceil(radius);

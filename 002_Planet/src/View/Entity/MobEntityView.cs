@@ -29,7 +29,7 @@ namespace Planet.View.Entity
 
     #region Readonly fields
 
-    protected readonly int Attack = Animator.StringToHash("Attack");
+    protected new readonly int Attack = Animator.StringToHash("Attack");
     private readonly int _die = Animator.StringToHash("Die");
     private readonly int _eat = Animator.StringToHash("Eat");
     private readonly int _movementSpeed = Animator.StringToHash("MovementSpeed");

@@ -14,7 +14,8 @@ using Planet.Tools.Extensions;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using UnityEngine;
-using Zenjector;using Planet;using Zenjector.Impl;
+using Zenjector;
+using Zenjector.Impl;
 using Zenjector.Module;
 using LogComponents = Planet.Tools.SLogger.LogComponents;
 

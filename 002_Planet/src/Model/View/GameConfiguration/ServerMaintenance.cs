@@ -8,6 +8,11 @@ namespace Planet.Model.View.GameConfiguration
 {
 	public class ServerMaintenance
 	{
+		/// <summary>
+		/// Community link the maintenance dialog's negative button opens; empty opens nothing.
+		/// </summary>
+		public static string DiscordUrl = "";
+
 		private List<LocalizationCaptions> _infos = new List<LocalizationCaptions>();
 
 		[XmlAttribute("enabled")]

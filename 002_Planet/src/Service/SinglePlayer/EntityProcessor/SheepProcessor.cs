@@ -1,3 +1,4 @@
+using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Model.Network.Protobuf.Event;

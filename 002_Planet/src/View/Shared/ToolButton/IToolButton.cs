@@ -15,9 +15,9 @@ namespace Planet.View.Shared.ToolButton
 	public interface IToolButton : IToolIcon
 	{
 		/// <summary>
-		/// new hides the base Parent with the narrower IToolButton type.
+		/// The button this one is nested in, if any.
 		/// </summary>
-		new IToolButton Parent { get; }
+		IToolButton Parent { get; }
 		GameObject gameObject { get; }
 		Transform transform { get; }
 		/// <summary>

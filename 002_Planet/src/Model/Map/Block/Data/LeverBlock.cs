@@ -1,6 +1,7 @@
 using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block.Builder;
+using Planet.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
 

@@ -5,6 +5,7 @@ using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Data;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
+using Planet.Model.Singleplayer.Map;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
 using Planet.Service.Singleplayer.ChunkContent.Generator;
