@@ -1,4 +1,6 @@
 using System.IO;
+using Planet.Model.Network.Protobuf.Action;
+using Planet.Service.Network;
 using ProtoBuf;
 using protocol;
 using Xunit;
@@ -6,8 +8,8 @@ using Xunit;
 namespace Planet.Tests.Protocol
 {
 	/// <summary>
-	/// Messages go through WrldSerializer framed as ProtoMessageSerializer frames them: a 4-byte
-	/// big-endian length, then the body (002's ProtoMessageSerializer does not compile yet).
+	/// Messages go through the game's ProtoMessageSerializer (WrldSerializer with a 4-byte big-endian
+	/// length before each body); an event is framed by WrldSerializer the same way, as a server would.
 	/// </summary>
 	public class WireProtocolTests
 	{
@@ -20,9 +22,9 @@ namespace Planet.Tests.Protocol
 			return stream.ToArray();
 		}
 
-		private static pMessage Unframe(byte[] bytes)
+		private static int Prefix(byte[] bytes)
 		{
-			return (pMessage)Serializer.DeserializeWithLengthPrefix(new MemoryStream(bytes), null, typeof(pMessage), PrefixStyle.Fixed32BigEndian, 0);
+			return (bytes[0] << 24) | (bytes[1] << 16) | (bytes[2] << 8) | bytes[3];
 		}
 
 		private static pRoom RoundTrip(pRoom room)
@@ -52,9 +54,9 @@ namespace Planet.Tests.Protocol
 			sent.room_data_event.subscribed_chunks.Add(new pChunkPosition { x = 3, z = 4 });
 
 			var bytes = Frame(sent);
-			var received = Unframe(bytes);
+			var received = ProtoMessageSerializer.Deserialize(new MemoryStream(bytes));
 
-			Assert.Equal(bytes.Length - 4, (bytes[0] << 24) | (bytes[1] << 16) | (bytes[2] << 8) | bytes[3]);
+			Assert.Equal(bytes.Length - 4, Prefix(bytes));
 			Assert.Equal(pMessage.Type.ROOM_DATA_EVENT, received.type);
 			var data = received.room_data_event;
 			Assert.Equal(42, data.room.id);
@@ -72,27 +74,22 @@ namespace Planet.Tests.Protocol
 		[Fact]
 		public void ActionMessageComesBackEqual()
 		{
-			var sent = new pMessage
-			{
-				type = pMessage.Type.PUT_BLOCK_ACTION,
-				put_block_action = new pPutBlockAction
-				{
-					chunk_position = new pChunkPosition { x = -2, z = 5 },
-					block_index = 1234,
-					block_tdl = 63,
-					block_entity = new pBlockEntity { type = pBlockEntityType.SIGN, block_index = 1234, sign = new pSign { title = "Hi" } }
-				}
-			};
+			var action = new CreateRoomAction(new pRoom { name = "Mine", game_mode = pGameMode.SURVIVAL, join_privilege = pMapPrivilege.OWNER, template_id = 3 });
+			var stream = new MemoryStream();
 
-			var bytes = Frame(sent);
-			var received = Unframe(bytes);
+			ProtoMessageSerializer.Serialize(stream, action);
+			var bytes = stream.ToArray();
+			var received = ProtoMessageSerializer.Deserialize(new MemoryStream(bytes));
 
-			Assert.Equal(pMessage.Type.PUT_BLOCK_ACTION, received.type);
+			Assert.Equal(bytes.Length - 4, Prefix(bytes));
+			Assert.Equal(pMessage.Type.CREATE_ROOM_ACTION, received.type);
 			Assert.Null(received.room_data_event);
-			Assert.Equal(-2, received.put_block_action.chunk_position.x);
-			Assert.Equal(63, received.put_block_action.block_tdl);
-			Assert.Equal(pBlockEntityType.SIGN, received.put_block_action.block_entity.type);
-			Assert.Equal("Hi", received.put_block_action.block_entity.sign.title);
+			var room = received.create_room_action.room;
+			Assert.Equal("Mine", room.name);
+			Assert.Equal(pGameMode.SURVIVAL, room.game_mode);
+			Assert.Equal(pMapPrivilege.OWNER, room.join_privilege);
+			Assert.Equal(3, room.template_id);
+			Assert.False(room.idSpecified);
 			Assert.Equal(bytes, Frame(received));
 		}
 

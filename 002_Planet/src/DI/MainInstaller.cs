@@ -278,7 +278,8 @@ namespace Planet.DI
             Container.Bind<IFirebaseNotificationService>().To<FirebaseNotificationService>().AsSingle();
             Container.Bind<IToolsService>().To<ToolsService>().AsSingle();
             Container.Bind<IProcessEventService>().To<ProcessEventService>().AsSingle();
-            Container.Bind<IConnectionManager>().To<ConnectionManager>().AsSingle();
+            Container.Bind<IConnectionManager>().To<ConnectionManager>().AsSingle()
+                .WithArguments(Constants.MaxReconnectAttemptsCount);
             Container.Bind<ILocalizationService>().To<LocalizationService>().AsSingle();
             Container.Bind<IConnectionService>().To<ConnectionService>().AsSingle();
             Container.Bind<ITopNotificationService>().To<TopNotificationService>().AsSingle();
@@ -438,7 +439,7 @@ namespace Planet.DI
             Container.Bind<IAverageFPS>().To<AverageFPS>().AsSingle();
 
             // tools
-            Container.Bind<IDownloader>().To<Downloader>().AsSingle();
+            Container.Bind<IDownloader>().To<Downloader>().AsTransient();
             Container.Bind<IFileInfoWrapper>().To<FileInfoWrapper>().AsSingle();
             Container.Bind<IApplicationStateManager>().To<ApplicationStateManager>().AsSingle();
             Container.Bind<ICoroutineExecutor>().To<CoroutineExecutor>().AsSingle();
@@ -664,7 +665,7 @@ namespace Planet.DI
             Container.Bind<IZombieMobView>().To<ZombieMobView>().AsTransient();
             Container.Bind<IZombiePigmanBabyMobView>().To<ZombiePigmanBabyMobView>().AsTransient();
             Container.Bind<IZombiePigmanMobView>().To<ZombiePigmanMobView>().AsTransient();
-            Container.Bind<IPlayerBody>().To<GamePlayerBody>().AsSingle();
+            Container.Bind<IPlayerBody>().To<GamePlayerBody>().AsTransient();
             Container.Bind<EnemyMovementInterpolator>().ToSelf().AsSingle();
             Container.Bind<IEntityMovementInterpolator>().To<EntityMovementInterpolator>().AsSingle();
             Container.Bind<ICubeCursor>().To<CubeCursor>().AsSingle();
@@ -763,13 +764,13 @@ namespace Planet.DI
             Container.Bind<IPlayerInventoryController>().WithId(GameType.Survival.ToString())
                 .To<SurvivalInventoryController>().AsTransient();
             Container.Bind<IPlayerInventoryController>().WithId(GameType.Creative.ToString())
-                .To<CreativeInventoryController>().AsTransient();
+                .To<CreativeInventoryController>().AsTransient().WithArguments(44f);
             Container.Bind<IPlayerInventoryController>().WithId(GameType.Tutorial.ToString())
                 .To<TutorialInventoryController>().AsTransient();
             Container.Bind<IPlayerInventoryController>().WithId(GameType.SingleplayerSurvival.ToString())
                 .To<SurvivalInventoryController>().AsTransient();
             Container.Bind<IPlayerInventoryController>().WithId(GameType.SingleplayerCreative.ToString())
-                .To<CreativeInventoryController>().AsTransient();
+                .To<CreativeInventoryController>().AsTransient().WithArguments(44f);
 
             Container.Bind<ITouchInputController>().WithId(GameType.Survival.ToString())
                 .To<SurvivalTouchInputController>().AsTransient();
@@ -803,8 +804,10 @@ namespace Planet.DI
             Container.Bind<ISetupProtocolSettingsUpdater>().WithId(GameMode.Singleplayer.ToString())
                 .To<SingleplayerSetupProtocolSettingsUpdater>().AsSingle();
 
-            Container.Bind<INetworkService>().WithId(ConnectionType.Tcp.ToString()).To<TCPNetworkService>().AsTransient();
-            Container.Bind<INetworkService>().WithId(ConnectionType.Udt.ToString()).To<UDTNetworkService>().AsTransient();
+            Container.Bind<INetworkService>().WithId(ConnectionType.Tcp.ToString()).To<TCPNetworkService>().AsTransient()
+                .WithArguments(Constants.ConnectTimeout, Constants.ReceiveTimeout, Constants.SendTimeout);
+            Container.Bind<INetworkService>().WithId(ConnectionType.Udt.ToString()).To<UDTNetworkService>().AsTransient()
+                .WithArguments(Constants.ConnectTimeout, Constants.ReceiveTimeout, Constants.SendTimeout);
 
             // Taken as a list: every generator is built.
             Container.Bind<IBiomeColorGen>().To<DefaultBiomeColorGen>().AsSingle();

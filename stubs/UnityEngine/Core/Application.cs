@@ -90,6 +90,14 @@ namespace UnityEngine
             Debug.Log("Application.OpenURL: " + url);
         }
 
+        // A new scene: the old scene's log and memory handlers go, and the data path is read again.
+        internal static void Reset()
+        {
+            logMessageReceivedThreaded = null;
+            lowMemory = null;
+            s_PersistentDataPath = null;
+        }
+
         internal static void RaiseLogMessage(string condition, string stackTrace, LogType type)
         {
             logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);

@@ -58,6 +58,12 @@ namespace UnityEngine
                     Finish(co);
         }
 
+        internal static void Reset()
+        {
+            foreach (var co in s_Running.ToArray())
+                Finish(co);
+        }
+
         private static void Finish(Coroutine co)
         {
             co.m_Done = true;

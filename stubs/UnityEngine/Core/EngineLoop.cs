@@ -137,6 +137,34 @@ namespace UnityEngine
                     target.DestroyNow();
         }
 
+        // Ends the current scene: destroys every scene object (OnDisable/OnDestroy sent), drops pending callbacks,
+        // destroys and coroutines, rewinds Time, clears the quit flag and the scene's engine settings and handlers,
+        // and reads PlayerPrefs again from the data path as it is now.
+        public static void Reset()
+        {
+            foreach (var go in GameObject.SceneObjects())
+                if (!go.m_Destroyed && go.transform.m_Parent == null)
+                    go.DestroyNow();
+            foreach (var go in GameObject.SceneObjects())
+                go.DestroyNow();
+            Coroutines.Reset();
+            s_Behaviours.Clear();
+            s_Registered.Clear();
+            s_Destroys.Clear();
+            while (s_Posted.TryDequeue(out _)) {
+            }
+            PlayerPrefs.Reload();
+            s_FramePollers.Clear();
+            Resources.Reset();
+            RenderSettings.Reset();
+            Camera.onPreRender = null;
+            Camera.onPostRender = null;
+            Application.Reset();
+            Time.Reset();
+            s_LastFrameRealTime = -1;
+            QuitRequested = false;
+        }
+
         // The host's window lost or regained the user: sends OnApplicationPause(paused), then OnApplicationFocus(!paused).
         public static void SetPaused(bool paused)
         {

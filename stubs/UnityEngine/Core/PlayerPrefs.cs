@@ -90,6 +90,16 @@ namespace UnityEngine
             }
         }
 
+        // Saves what is pending, then forgets the values so that they are read again from the (current) data path.
+        internal static void Reload()
+        {
+            lock (s_Lock) {
+                if (s_Values != null)
+                    Flush();
+                s_Values = null;
+            }
+        }
+
         internal static void Flush()
         {
             if (s_Dirty)

@@ -55,6 +55,12 @@ namespace UnityEngine
             return set;
         }
 
+        internal static void Reset()
+        {
+            lock (s_Loaded)
+                s_Loaded.Clear();
+        }
+
         public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Completed();
 
         private static string Normalize(string path) => (path ?? string.Empty).Replace('\\', '/').Trim('/');

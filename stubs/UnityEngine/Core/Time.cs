@@ -23,5 +23,15 @@ namespace UnityEngine
         public static float realtimeSinceStartup => (float) s_Clock.Elapsed.TotalSeconds;
 
         internal static double RealSeconds => s_Clock.Elapsed.TotalSeconds;
+
+        internal static void Reset()
+        {
+            time = 0f;
+            deltaTime = 0f;
+            unscaledDeltaTime = 0f;
+            smoothDeltaTime = 0f;
+            timeScale = 1f;
+            frameCount = 0;
+        }
     }
 }

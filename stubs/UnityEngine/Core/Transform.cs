@@ -62,11 +62,12 @@ namespace UnityEngine
             m_Parent = null;
         }
 
-        // Finds the descendant at the slash-separated path. A placeholder makes blank children for missing names.
+        // Finds the descendant at the slash-separated path (a null or empty path is this transform). A placeholder makes
+        // blank children for missing names.
         public Transform Find(string n)
         {
             if (n == null)
-                return null;
+                return this;
             var current = this;
             foreach (var part in n.Split('/')) {
                 if (part.Length == 0)

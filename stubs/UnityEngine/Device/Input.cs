@@ -8,6 +8,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => false;
 
         public static float GetAxis(string axisName) => 0f;
+
+        // No accelerometer: the engine reads zero on a device without one.
+        public static Vector3 acceleration => Vector3.zero;
     }
 
     public static class Cursor

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public sealed class Animation : Behaviour
     {
-        private readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+        private Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         private AnimationState m_Playing;
 
         public AnimationClip clip { get; set; }
@@ -66,6 +66,19 @@ namespace UnityEngine
         public void Sample()
         {
         }
+
+        // A copied component gets its own states (the playing one is looked up again by name).
+        internal override void AfterCopy()
+        {
+            var states = new Dictionary<string, AnimationState>();
+            foreach (var pair in m_States)
+                states[pair.Key] = new AnimationState(pair.Key) {
+                    wrapMode = pair.Value.wrapMode, time = pair.Value.time, speed = pair.Value.speed, layer = pair.Value.layer
+                };
+            m_States = states;
+            if (m_Playing != null)
+                m_Playing = this[m_Playing.name];
+        }
     }
 
     public sealed class AnimationState
@@ -119,9 +132,9 @@ namespace UnityEngine
 
     public sealed class Animator : Behaviour
     {
-        private readonly Dictionary<int, object> m_Parameters = new Dictionary<int, object>();
-        private readonly Dictionary<int, int> m_PlayingByLayer = new Dictionary<int, int>();
-        private readonly Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
+        private Dictionary<int, object> m_Parameters = new Dictionary<int, object>();
+        private Dictionary<int, int> m_PlayingByLayer = new Dictionary<int, int>();
+        private Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
 
         public bool isInitialized => m_GameObject != null && m_GameObject.activeInHierarchy;
 
@@ -181,6 +194,13 @@ namespace UnityEngine
         internal Vector3 lookAtPosition { get; private set; }
 
         public void SetLayerWeight(int layerIndex, float weight) => m_LayerWeights[layerIndex] = weight;
+
+        internal override void AfterCopy()
+        {
+            m_Parameters = new Dictionary<int, object>(m_Parameters);
+            m_PlayingByLayer = new Dictionary<int, int>(m_PlayingByLayer);
+            m_LayerWeights = new Dictionary<int, float>(m_LayerWeights);
+        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo(m_PlayingByLayer.TryGetValue(layerIndex, out var hash) ? hash : 0);

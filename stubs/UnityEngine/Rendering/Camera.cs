@@ -42,6 +42,11 @@ namespace UnityEngine
 
         public float aspect => Screen.height > 0 ? (float) Screen.width / Screen.height : 1f;
 
+        internal override void AfterCopy()
+        {
+            s_Cameras.Add(this);
+        }
+
         internal override void TearDown()
         {
             s_Cameras.Remove(this);

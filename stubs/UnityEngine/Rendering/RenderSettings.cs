@@ -12,5 +12,14 @@ namespace UnityEngine
         public static float fogEndDistance { get; set; } = 300f;
 
         public static Material skybox { get; set; }
+
+        internal static void Reset()
+        {
+            fog = false;
+            fogColor = Color.gray;
+            fogStartDistance = 0f;
+            fogEndDistance = 300f;
+            skybox = null;
+        }
     }
 }

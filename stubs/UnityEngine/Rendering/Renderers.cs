@@ -10,7 +10,11 @@ namespace UnityEngine
 
         public Material sharedMaterial
         {
-            get => m_SharedMaterials.Length > 0 ? m_SharedMaterials[0] : null;
+            get
+            {
+                GiveBlankMaterialOnPlaceholder();
+                return m_SharedMaterials.Length > 0 ? m_SharedMaterials[0] : null;
+            }
             set
             {
                 m_SharedMaterials = new[] {value};
@@ -20,7 +24,11 @@ namespace UnityEngine
 
         public Material[] sharedMaterials
         {
-            get => (Material[]) m_SharedMaterials.Clone();
+            get
+            {
+                GiveBlankMaterialOnPlaceholder();
+                return (Material[]) m_SharedMaterials.Clone();
+            }
             set
             {
                 m_SharedMaterials = (Material[]) (value ?? new Material[0]).Clone();
@@ -49,8 +57,23 @@ namespace UnityEngine
             set => sharedMaterials = value;
         }
 
+        // A renderer of a prefab that isn't shipped draws with a blank material, as a shipped one carries its own.
+        private void GiveBlankMaterialOnPlaceholder()
+        {
+            if (m_SharedMaterials.Length == 0 && gameObject != null && gameObject.m_IsPlaceholder)
+                m_SharedMaterials = new[] {new Material(Shader.Find("Standard")) {name = "Default-Material"}};
+        }
+
+        // A copy shares the materials until it makes its own on first use of .material.
+        internal override void AfterCopy()
+        {
+            m_SharedMaterials = (Material[]) m_SharedMaterials.Clone();
+            m_Instanced = false;
+        }
+
         private void InstantiateMaterials()
         {
+            GiveBlankMaterialOnPlaceholder();
             if (m_Instanced)
                 return;
             for (var i = 0; i < m_SharedMaterials.Length; i++)
@@ -133,6 +156,12 @@ namespace UnityEngine
             }
             set => sharedMesh = value;
         }
+
+        // A copy shares the mesh until it makes its own on first use of .mesh.
+        internal override void AfterCopy()
+        {
+            m_Instanced = false;
+        }
     }
 
     public class LineRenderer : Renderer
@@ -147,6 +176,12 @@ namespace UnityEngine
         {
             get => m_Positions.Length;
             set => System.Array.Resize(ref m_Positions, value);
+        }
+
+        internal override void AfterCopy()
+        {
+            base.AfterCopy();
+            m_Positions = (Vector3[]) m_Positions.Clone();
         }
 
         public void SetPositions(Vector3[] positions) =>

@@ -635,7 +635,7 @@ Commit: {8}",
                     case GlobalGameType.CreativeRentable:
                     case GlobalGameType.OwnedRooms:
                     case GlobalGameType.CreativeEarth:
-                        developerServerAddress = new Couple<string, int>("192.168.0.109", 443);
+                        developerServerAddress = new Couple<string, int>(Constants.ServerHost, 443);
                         break;
                     // Game types not listed leave the input untouched and do not block validation,
                     // because continue skips the rest of this iteration.

@@ -11,6 +11,7 @@ using Zenjector.Impl;
 using Zenjector.Interface;
 using Zenjector.Module;
 using StreamWriter = System.IO.StreamWriter;
+using Planet.Enums;
 
 namespace Planet.View.Game.DebugPanelView
 {
@@ -80,7 +81,7 @@ namespace Planet.View.Game.DebugPanelView
                         max = Mathf.Max(max, i);
                     }
                 }
-                var request = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://203.0.113.10/benchmarkResult({0}).csv", timeString)));
+                var request = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://{0}/benchmarkResult({1}).csv", Constants.ServerHost, timeString)));
                 request.KeepAlive = true;
                 request.UseBinary = true;
                 request.Method = "STOR";

@@ -141,12 +141,12 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         }
 
         /// <summary>
-        /// Positive closes the window here; Negative closes through escape. Ads are
+        /// Cancel closes the window here. Other buttons leave closing to the subscriber. Ads are
         /// re-enabled and the current input text is reported in both cases.
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Positive)
+            if (windowButtonType == WindowButtonType.Negative)
             {
                 Close();
             }
