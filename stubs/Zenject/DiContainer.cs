@@ -178,9 +178,16 @@ namespace Zenject
 			return bindInfo;
 		}
 
+		/// <summary>
+		/// The public constructors are taken first; a type with none is built through its
+		/// non-public ones.
+		/// </summary>
 		private static ConstructorInfo ChooseConstructor(Type type)
 		{
 			var constructors = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public);
+			if (constructors.Length == 0) {
+				constructors = type.GetConstructors(BindingFlags.Instance | BindingFlags.NonPublic);
+			}
 			if (constructors.Length == 1) {
 				return constructors[0];
 			}
@@ -189,7 +196,7 @@ namespace Zenject
 				return marked;
 			}
 			if (constructors.Length == 0) {
-				throw new InvalidOperationException(type + " has no public constructor");
+				throw new InvalidOperationException(type + " has no constructor");
 			}
 			return constructors.OrderByDescending(c => c.GetParameters().Length).First();
 		}
@@ -208,14 +215,24 @@ namespace Zenject
 			return PickOne(matches, context);
 		}
 
+		/// <summary>
+		/// Bindings of the requested type itself; only where there are none, those of its open
+		/// generic type.
+		/// </summary>
 		private List<BindInfo> FindMatches(InjectContext context)
 		{
 			var type = context.MemberType;
-			return _bindings.Where(b =>
-				(b.ContractType == type ||
-				 (b.ContractType.IsGenericTypeDefinition && type.IsGenericType && type.GetGenericTypeDefinition() == b.ContractType)) &&
-				Equals(b.Identifier, context.Identifier) &&
-				(b.Condition == null || b.Condition(context))).ToList();
+			var matches = _bindings.Where(b => b.ContractType == type && IsMatch(b, context)).ToList();
+			if (matches.Count == 0 && type.IsGenericType && !type.IsGenericTypeDefinition) {
+				var definition = type.GetGenericTypeDefinition();
+				matches = _bindings.Where(b => b.ContractType == definition && IsMatch(b, context)).ToList();
+			}
+			return matches;
+		}
+
+		private static bool IsMatch(BindInfo binding, InjectContext context)
+		{
+			return Equals(binding.Identifier, context.Identifier) && (binding.Condition == null || binding.Condition(context));
 		}
 
 		private void InjectMembers(object instance, Type type, InjectContext context)

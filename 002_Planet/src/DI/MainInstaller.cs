@@ -13,6 +13,7 @@ using Planet.Controller.Game.HUD.MediaShare;
 using Planet.Controller.Game.HUD.MicsStats;
 using Planet.Controller.Game.HUD.Module;
 using Planet.Controller.Game.HUD.Nickname;
+using Planet.Controller.Game.HUD.Notifications;
 using Planet.Controller.Game.HUD.PositionInfo;
 using Planet.Controller.Game.HUD.Stats.ArmorStats;
 using Planet.Controller.Game.HUD.Stats.HungerStats;
@@ -34,6 +35,9 @@ using Planet.Controller.Game.Toolbox.DispenserWindow;
 using Planet.Controller.Game.Toolbox.DropperWindow;
 using Planet.Controller.Game.Toolbox.FurnaceWindow;
 using Planet.Controller.Game.Toolbox.Hotbar;
+using Planet.Controller.Game.Toolbox.InventoryWindow.CreativeInventoryWindow;
+using Planet.Controller.Game.Toolbox.InventoryWindow.TutorialInventoryWindow;
+using Planet.Controller.Game.Toolbox.InventoryWindow;
 using Planet.Controller.Game.Toolbox.PrivateChestWindow;
 using Planet.Controller.Game.Toolbox.SignWindow;
 using Planet.Controller.Game.Toolbox.StatusEffectWindow;
@@ -86,6 +90,7 @@ using Planet.Controller.Store;
 using Planet.Controller;
 using Planet.Enums.View;
 using Planet.Enums;
+using Planet.Game.Toolbox.InventoryWindowView;
 using Planet.Model.Atlas;
 using Planet.Model.Audio;
 using Planet.Model.Craft;
@@ -96,6 +101,7 @@ using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
 using Planet.Model.Map;
+using Planet.Model.Network.Multiplayer;
 using Planet.Model.Network.Protobuf;
 using Planet.Model.Options;
 using Planet.Model.Particles;
@@ -160,6 +166,7 @@ using Planet.View.Game.HUD.Controls;
 using Planet.View.Game.HUD.FPS;
 using Planet.View.Game.HUD.MediaShare;
 using Planet.View.Game.HUD.Nickname;
+using Planet.View.Game.HUD.Notifications;
 using Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow;
 using Planet.View.Game.HUD.OnScreenMessagesWindow.SystemMessagesWindowView;
 using Planet.View.Game.HUD.Position;
@@ -221,6 +228,7 @@ using Planet.View.Shared.MapRegionItem;
 using Planet.View.Shared.MiscStatsItem;
 using Planet.View.Shared.OnScreenMessage;
 using Planet.View.Shared.Options;
+using Planet.View.Shared.Outline;
 using Planet.View.Shared.PlayerIcon;
 using Planet.View.Shared.RandomButton;
 using Planet.View.Shared.SpinnerView;
@@ -434,6 +442,14 @@ namespace Planet.DI
             Container.Bind<IDispenserWindowController>().To<DispenserWindowController>().AsSingle();
             Container.Bind<IPumpkinBlurController>().To<PumpkinBlurController>().AsSingle();
             Container.Bind<IBrewingRecipesService>().To<BrewingRecipesService>().AsSingle();
+            Container.Bind<ICreativeHUDController>().To<CreativeHUDController>().AsSingle();
+            Container.Bind<ITutorialHUDController>().To<TutorialHUDController>().AsSingle();
+            Container.Bind<ICreativeToolboxController>().To<CreativeToolboxController>().AsSingle();
+            Container.Bind<ITutorialToolboxController>().To<TutorialToolboxController>().AsSingle();
+            Container.Bind<INotificationsController>().To<NotificationsController>().AsSingle();
+            Container.Bind<IInventoryWindowController>().To<CreativeInventoryWindowController>().AsSingle();
+            Container.Bind<ITutorialInventoryWindowController>().To<TutorialInventoryWindowController>().AsSingle();
+            Container.Bind<ITutorialCraftWindowController>().To<TutorialCraftWindowController>().AsSingle();
 
             // application
             Container.Bind<IAverageFPS>().To<AverageFPS>().AsSingle();
@@ -445,6 +461,7 @@ namespace Planet.DI
             Container.Bind<ICoroutineExecutor>().To<CoroutineExecutor>().AsSingle();
             Container.Bind<IGameObjectPoolFactory>().To<GameObjectPoolFactory>().AsSingle();
             Container.Bind<ISkyCameraController>().To<SkyCameraController>().AsSingle();
+            Container.Bind<IShaker>().To<Shaker>().AsSingle();
 
             // models
             Container.Bind<IAccount>().To<Account>().AsSingle();
@@ -528,6 +545,33 @@ namespace Planet.DI
             Container.Bind<IMovingProjectileEntityComponent>().To<MovingProjectileEntityComponent>().AsSingle();
             Container.Bind<IMovingFishingHookComponent>().To<MovingFishingHookComponent>().AsSingle();
             Container.Bind<IBlockDecoratorSet>().To<BlockDecoratorSet>().AsSingle();
+            Container.Bind<IMap>().To<Map>().AsSingle();
+            Container.Bind<IBlockSet>().To<BlockSet>().AsSingle();
+            Container.Bind<IChunkletBuilder>().To<ChunkletBuilder>().AsSingle();
+            Container.Bind<IMeshDataFactory>().To<MeshDataFactory>().AsSingle();
+            Container.Bind<IItemMeshBuilder>().To<ItemMeshBuilder>().AsSingle();
+            Container.Bind<IBlockFactory>().To<BlockFactory>().AsSingle();
+            Container.Bind<IBlockBuilderFactory>().To<BlockBuilderFactory>().AsSingle();
+            Container.Bind<IPortalBuilder>().To<PortalBuilder>().AsSingle();
+            Container.Bind<IPlayer>().To<Player>().AsTransient();
+            Container.Bind<IEnemy>().To<Enemy>().AsTransient();
+            Container.Bind<ISplashEntity>().To<SplashEntity>().AsTransient();
+            Container.Bind<IZombieBabyMob>().To<ZombieBabyMob>().AsTransient();
+            Container.Bind<IUnknownProjectileEntity>().To<UnknownProjectileEntity>().AsTransient();
+            Container.Bind<IWolflingMob>().To<WolflingMob>().AsTransient();
+            Container.Bind<IEggEntity>().To<EggEntity>().AsTransient();
+            Container.Bind<ICreeperMob>().To<CreeperMob>().AsTransient();
+            Container.Bind<IFishingHookEntity>().To<FishingHookEntity>().AsTransient();
+            Container.Bind<IGoatlingMob>().To<GoatlingMob>().AsTransient();
+            Container.Bind<IOstrichBabyMob>().To<OstrichBabyMob>().AsTransient();
+            Container.Bind<ITraderEntity>().To<TraderEntity>().AsTransient();
+            Container.Bind<IScorpionMob>().To<ScorpionMob>().AsTransient();
+            Container.Bind<IFallingBlockEntity>().To<FallingBlockEntity>().AsTransient();
+            Container.Bind<IOstrichMob>().To<OstrichMob>().AsTransient();
+            Container.Bind<IUnknownMob>().To<UnknownMob>().AsTransient();
+            Container.Bind<ISnowballEntity>().To<SnowballEntity>().AsTransient();
+            Container.Bind<IFireballEntity>().To<FireballEntity>().AsTransient();
+            Container.Bind<IWolfMob>().To<WolfMob>().AsTransient();
 
             // views
             Container.Bind<IBackgroundView>().To<BackgroundView>().AsSingle();
@@ -730,6 +774,10 @@ namespace Planet.DI
             Container.Bind<IStatusEffectsListItem>().To<StatusEffectsListItem>().AsTransient();
             Container.Bind<IPumpkinBlurView>().To<PumpkinBlurView>().AsSingle();
             Container.Bind<IAnimatedIconContainer>().To<AnimatedIconContainer>().AsTransient();
+            Container.Bind<INotificationsView>().To<NotificationsView>().AsSingle();
+            Container.Bind<IInventoryWindowView>().To<InventoryWindowView>().AsSingle();
+            Container.Bind<ITutorialCraftWindowView>().To<TutorialCraftWindowView>().AsSingle();
+            Container.Bind<IOutlineView>().To<OutlineView>().AsTransient();
 
             // A game's controllers and views share its input service and controls: the game
             // process controller resolved under its game type's name picks them.

@@ -7,8 +7,9 @@ namespace Planet.Model.Map.Block.Builder
 {
     /// <summary>
     /// Makes the builder each block kind asks for in its InitBuilder; each call gives a new
-    /// builder, which the block keeps. Shaped blocks without a builder of their own are built
-    /// from their boxes (ShapeBuilder); plain axis-oriented blocks (logs, quartz, hay) as cubes.
+    /// builder, which the block keeps, except the portal builder, which is shared. Shaped blocks
+    /// without a builder of their own are built from their boxes (ShapeBuilder); plain
+    /// axis-oriented blocks (logs, quartz, hay) as cubes.
     /// </summary>
     public class BlockBuilderFactory : IBlockBuilderFactory
     {
@@ -17,11 +18,12 @@ namespace Planet.Model.Map.Block.Builder
         private readonly ILightCalculationService _lightCalcService;
         private readonly IMeshDataFactory _meshDataFactory;
         private readonly IOptions _options;
+        private readonly IPortalBuilder _portalBuilder;
         private readonly IThreadController _threadController;
 
         public BlockBuilderFactory(IAtlasResources atlasResources, ILightCalculationService lightCalcService,
             IMeshDataFactory meshDataFactory, IOptions options, IBiomeColorService biomeColorService,
-            IThreadController threadController)
+            IThreadController threadController, IPortalBuilder portalBuilder)
         {
             _atlasResources = atlasResources;
             _lightCalcService = lightCalcService;
@@ -29,6 +31,7 @@ namespace Planet.Model.Map.Block.Builder
             _options = options;
             _biomeColorService = biomeColorService;
             _threadController = threadController;
+            _portalBuilder = portalBuilder;
         }
 
         public IBlockBuilder CreateAnvilBuilder() => new AnvilBuilder(_atlasResources, _lightCalcService, _meshDataFactory, _options);
@@ -96,7 +99,10 @@ namespace Planet.Model.Map.Block.Builder
 
         public IBlockBuilder CreateLogBlockBuilder() => CreateSimpleBlockBuilder();
 
-        public IBlockBuilder CreatePortalBuilder() => new PortalBuilder(_atlasResources, _lightCalcService, _meshDataFactory, _options);
+        /// <summary>
+        /// The one portal builder the map controller also holds, so both see the active portal.
+        /// </summary>
+        public IBlockBuilder CreatePortalBuilder() => _portalBuilder;
 
         public IBlockBuilder CreatePressurePlateBuilder() => CreateShapeBuilder();
 

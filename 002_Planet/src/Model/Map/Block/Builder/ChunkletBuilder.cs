@@ -58,7 +58,7 @@ namespace Planet.Model.Map.Block.Builder
                             int vertexCount;
                             blockData.FacesMask = block.GetVisibleFaces(blockData, worldPos, out vertexCount);
                             ITextMeshGameObject textMesh;
-                            chunklet.SignBlockText.TryGetValue(worldPos, out textMesh);
+                            chunklet.SignBlockText.TryGetValue(localPos, out textMesh);
                             block.Build(localPos, worldPos, mesh, onlyLight, blockData, block, textMesh);
                         }
                     }

@@ -19,8 +19,8 @@ namespace Planet.Model.Map.Block.Builder
         /// </summary>
         private const float Thickness = 1f;
 
-        private readonly Dictionary<string, KeyValuePair<Mesh, Material[]>> _cache =
-            new Dictionary<string, KeyValuePair<Mesh, Material[]>>();
+        private readonly Dictionary<string, KeyValuePair<Mesh, UnityEngine.Material[]>> _cache =
+            new Dictionary<string, KeyValuePair<Mesh, UnityEngine.Material[]>>();
 
         private readonly object _lock = new object();
         private readonly ITextureMeshCreator _textureMeshCreator;
@@ -88,13 +88,13 @@ namespace Planet.Model.Map.Block.Builder
         /// gets the materials the mesh is drawn with.
         /// </summary>
         private Mesh GetOrBuild(string key, MeshRenderer renderer, System.Func<IMeshData> build,
-            System.Func<Material[]> materials)
+            System.Func<UnityEngine.Material[]> materials)
         {
-            KeyValuePair<Mesh, Material[]> cached;
+            KeyValuePair<Mesh, UnityEngine.Material[]> cached;
             lock (_lock)
             {
                 if (!_cache.TryGetValue(key, out cached))
-                    cached = new KeyValuePair<Mesh, Material[]>(null, null);
+                    cached = new KeyValuePair<Mesh, UnityEngine.Material[]>(null, null);
             }
 
             if (cached.Key == null)
@@ -104,7 +104,7 @@ namespace Planet.Model.Map.Block.Builder
                 meshData.ToMesh(mesh);
                 if (!ReferenceEquals(meshData, MeshData.Empty))
                     meshData.Dispose();
-                cached = new KeyValuePair<Mesh, Material[]>(mesh, materials());
+                cached = new KeyValuePair<Mesh, UnityEngine.Material[]>(mesh, materials());
                 lock (_lock)
                 {
                     _cache[key] = cached;

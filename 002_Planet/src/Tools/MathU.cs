@@ -1,6 +1,6 @@
-// Maths helpers that the game's code calls as UnityEngine.MathU: the Mathf functions plus a few geometric and random
-// helpers (gaussian noise, random angles, circle and sphere intersections). Kept beside the engine stand-in because
-// the callers name it in the engine's namespace.
+// The game's own maths helpers, which its code calls as UnityEngine.MathU: the Mathf functions plus a few geometric
+// and random helpers (gaussian noise, random angles, circle and sphere intersections). Written in the namespace the
+// callers name.
 using System;
 
 namespace UnityEngine
