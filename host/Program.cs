@@ -66,6 +66,16 @@ namespace Host
         {
             var frames = args.Length > 0 ? int.Parse(args[0]) : -1;
 
+            // The game's online server can't be had either: its stand-in answers on 127.0.0.1:7777, where the
+            // bundled configuration points, unless a server already listens there.
+            try
+            {
+                GameServer.Server.Start(7777);
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+            }
+
             Boot();
 
             var clock = Stopwatch.StartNew();

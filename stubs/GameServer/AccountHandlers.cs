@@ -54,6 +54,7 @@ namespace GameServer
             {
                 settings.valid_item_types.Add(i);
             }
+            StoreHandlers.AddSettings(settings);
             session.Send(new pMessage
             {
                 type = pMessage.Type.SETUP_PROTOCOL_SUCCEEDED_EVENT,
@@ -246,6 +247,11 @@ namespace GameServer
             }
 
             var action = message.update_user_account_action;
+            if (action.skinSpecified && !StoreHandlers.OwnsSkin(account, action.skin))
+            {
+                session.Send(Events.ActionFailed(message.type, ActionError.NOT_ENOUGH_CURRENCY));
+                return;
+            }
             if (action.nicknameSpecified)
             {
                 var nickname = action.nickname.Trim();

@@ -24,6 +24,7 @@ namespace GameServer
         {
             AccountHandlers.Register(Handlers);
             MapHandlers.Register(Handlers);
+            StoreHandlers.Register(Handlers);
         }
 
         /// <summary>The world of the running server.</summary>

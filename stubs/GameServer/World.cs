@@ -64,12 +64,14 @@ namespace GameServer
 
         public pUserAccount ToUserAccount()
         {
-            return new pUserAccount
+            var userAccount = new pUserAccount
             {
                 user = ToUser(),
                 coins = Coins,
                 max_owned_rooms_count = 3
             };
+            StoreHandlers.AddAccount(this, userAccount);
+            return userAccount;
         }
     }
 

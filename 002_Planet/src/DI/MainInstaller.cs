@@ -97,6 +97,7 @@ using Planet.Model.Craft;
 using Planet.Model.Entity;
 using Planet.Model.Environment;
 using Planet.Model.Factory;
+using Planet.Model.Inventory;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
@@ -109,7 +110,9 @@ using Planet.Model.RentChunk;
 using Planet.Model.Singleplayer.Map;
 using Planet.Model.Store;
 using Planet.Model.View.Friendship;
+using Planet.Model.View.OwnedRooms;
 using Planet.Model.View.Windows;
+using Planet.Model.View;
 using Planet.Service.Achievement;
 using Planet.Service.Audio;
 using Planet.Service.ChunkContent;
@@ -157,9 +160,11 @@ using Planet.View.Factory.IconListItemFactory;
 using Planet.View.Factory.SkinItemFactory;
 using Planet.View.Factory.StoreItemViewFactory;
 using Planet.View.Factory;
+using Planet.View.Friendship.FriendshipChatItem;
 using Planet.View.Friendship.FriendshipChatItemsList;
 using Planet.View.Friendship.FriendshipItemsList;
 using Planet.View.Friendship;
+using Planet.View.FriendshipListItem.Friendship;
 using Planet.View.Game.DebugPanelView;
 using Planet.View.Game.GameMenu;
 using Planet.View.Game.HUD.Controls;
@@ -179,6 +184,7 @@ using Planet.View.Game.HUD.TTL;
 using Planet.View.Game.HUD.TopButtons;
 using Planet.View.Game.HotbarView;
 using Planet.View.Game.MiscStats;
+using Planet.View.Game.Shared.ListItem.IconListItem;
 using Planet.View.Game.SpawnZoneHighlighter;
 using Planet.View.Game.Survival;
 using Planet.View.Game.Toolbox.ArmorWindow;
@@ -198,6 +204,7 @@ using Planet.View.Game.Windows.Achievements;
 using Planet.View.Game.Windows.FilterChatWindow;
 using Planet.View.Game.Windows.ListWindows.ItemsList;
 using Planet.View.Game.Windows.ListWindows.PlayersListWindowView;
+using Planet.View.Game.Windows.ListWindows.RentedChunksListWindow.ChunkListItem;
 using Planet.View.Game.Windows.MapViewWindow;
 using Planet.View.Game.Windows.RegionsMapWindowView;
 using Planet.View.Game.Windows.RentedChunksListWindow;
@@ -856,6 +863,31 @@ namespace Planet.DI
                 .WithArguments(Constants.ConnectTimeout, Constants.ReceiveTimeout, Constants.SendTimeout);
             Container.Bind<INetworkService>().WithId(ConnectionType.Udt.ToString()).To<UDTNetworkService>().AsTransient()
                 .WithArguments(Constants.ConnectTimeout, Constants.ReceiveTimeout, Constants.SendTimeout);
+
+            // Pooled and listed items: one object per item shown.
+            Container.Bind<ITextMeshGameObjectFactory>().To<TextMeshGameObjectFactory>().AsSingle();
+            Container.Bind<ITextMeshGameObject>().To<TextMeshGameObject>().AsTransient();
+            Container.Bind<IChunkletColliderFactory>().To<ChunkletColliderFactory>().AsSingle();
+            Container.Bind<IChunkletColliderGameObject>().To<ChunkletColliderGameObject>().AsTransient();
+            Container.Bind<IChunkContent>().To<ChunkContent>().AsTransient();
+            Container.Bind<IFriendshipChatItem>().To<FriendshipChatItem>().AsTransient();
+            Container.Bind<IFriendshipListItem>().To<FriendshipListItem>().AsTransient();
+            Container.Bind<IChunkListItem>().To<ChunkListItem>().AsTransient();
+            Container.Bind<IIconListItem>().To<IconListItem>().AsTransient();
+            Container.Bind<IIconToolButton>().To<IconToolButton>().AsTransient();
+            Container.Bind<IOwnedRoomsItemsListViewModel>().To<OwnedRoomsItemsListViewModel>().AsTransient();
+            Container.Bind<IListItemFactory<IChunkListItem>>().To<ChunkListItemFactory>().AsTransient();
+            Container.Bind<IListItemFactory<IFriendshipChatItem>>().To<FriendshipChatItemFactory>().AsTransient();
+            Container.Bind<IListItemFactory<IFriendshipListItem>>().To<FriendshipListItemFactory>().AsTransient();
+            Container.Bind<IListItemFactory<IIconListItem>>().To<IconListItemFactory>().AsTransient();
+            Container.Bind<IListItemFactory<IOwnedRoomsListItem>>().To<OwnedRoomsListItemsFactory>().AsTransient();
+            Container.Bind<IListItemFactory<IOwnedRoomsExtendedListItem>>().To<OwnMapsListItemsFactory>().AsTransient();
+            Container.Bind<IHandBuilder>().To<HandBuilder>().AsSingle();
+            Container.Bind<IViewModelFactory>().To<ViewModelFactory>().AsSingle();
+            // Each inventory controller holds its own inventory; the creative one lists every item.
+            Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsTransient();
+            Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsTransient()
+                .When(c => c.ObjectType == typeof(CreativeInventoryController));
 
             // Taken as a list: every generator is built.
             Container.Bind<IBiomeColorGen>().To<DefaultBiomeColorGen>().AsSingle();

@@ -55,6 +55,13 @@ public class UIInput : MonoBehaviour
     [SerializeField] protected string mDefaultText = string.Empty;
     [SerializeField] protected Color mDefaultColor = new Color(0.7f, 0.7f, 0.7f, 1f);
 
+    // The label a prefab wires in; a field on a placeholder prefab takes the label below it (one is made there).
+    protected virtual void Awake()
+    {
+        if (label == null)
+            label = GetComponentInChildren<UILabel>();
+    }
+
     public string value
     {
         get => mValue;

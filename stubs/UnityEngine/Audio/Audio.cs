@@ -11,6 +11,10 @@ namespace UnityEngine
     {
         private bool m_Playing;
 
+        private float m_StartTime;
+
+        private float m_PausedAt;
+
         public AudioClip clip { get; set; }
 
         public float volume { get; set; } = 1f;
@@ -23,15 +27,29 @@ namespace UnityEngine
 
         public float maxDistance { get; set; } = 500f;
 
-        public bool isPlaying => m_Playing && clip != null;
+        // A clip that isn't looped ends once its length has passed at the source's pitch.
+        public bool isPlaying => m_Playing && clip != null &&
+                                 (loop || Time.realtimeSinceStartup - m_StartTime < clip.length / Mathf.Abs(pitch));
 
-        public void Play() => m_Playing = true;
+        public void Play()
+        {
+            m_Playing = true;
+            m_StartTime = Time.realtimeSinceStartup;
+        }
 
         public void Stop() => m_Playing = false;
 
-        public void Pause() => m_Playing = false;
+        public void Pause()
+        {
+            m_Playing = false;
+            m_PausedAt = Time.realtimeSinceStartup;
+        }
 
-        public void UnPause() => m_Playing = true;
+        public void UnPause()
+        {
+            m_StartTime += Time.realtimeSinceStartup - m_PausedAt;
+            m_Playing = true;
+        }
 
         // Nothing is heard, so a delayed start starts now.
         public void PlayDelayed(float delay) => Play();

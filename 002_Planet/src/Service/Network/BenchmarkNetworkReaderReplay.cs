@@ -217,7 +217,7 @@ namespace Planet.Service.Network
         {
             if ( _thread.IsAlive )
             {
-                _thread.Abort();
+                _stream = null;
             }
 
             _shouldRun = true;
@@ -254,7 +254,6 @@ namespace Planet.Service.Network
             if ( _thread.IsAlive )
             {
                 _shouldRun = false;
-                _thread.Abort();
             }
 
             // Recorded events left unplayed are dropped so a later replay starts from an empty
@@ -270,7 +269,6 @@ namespace Planet.Service.Network
             SLogger.LogForcibly( "Stop and disable Replay" );
             _benchmark.BenchmarkStart -= StartReplay;
             _benchmark.BenchmarkFinish -= BenchmarkOnBenchmarkFinish;
-            _thread.Abort();
             _shouldRun = false;
             _stream    = null;
         }
