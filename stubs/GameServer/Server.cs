@@ -20,6 +20,9 @@ namespace GameServer
         private static readonly List<Session> Sessions = new List<Session>();
         private static TcpListener _listener;
 
+        /// <summary>GAMESERVER_TRACE=1 prints every message in and out.</summary>
+        internal static readonly bool Trace = Environment.GetEnvironmentVariable("GAMESERVER_TRACE") == "1";
+
         static Server()
         {
             AccountHandlers.Register(Handlers);
@@ -67,6 +70,10 @@ namespace GameServer
 
         internal static void Dispatch(Session session, pMessage message)
         {
+            if (Trace)
+            {
+                Console.WriteLine("GameServer <- " + message.type);
+            }
             var world = World;
             lock (world.Sync)
             {
@@ -112,6 +119,10 @@ namespace GameServer
                     return;
                 }
                 catch (ObjectDisposedException)
+                {
+                    return;
+                }
+                catch (InvalidOperationException)
                 {
                     return;
                 }

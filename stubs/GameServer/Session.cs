@@ -40,6 +40,10 @@ namespace GameServer
         {
             if (!_closed)
             {
+                if (Server.Trace)
+                {
+                    Console.WriteLine("GameServer -> " + message.type);
+                }
                 _outgoing.Add(message);
             }
         }

@@ -233,6 +233,11 @@ namespace GameServer
                 purchase_succeeded_event = new pPurchaseSucceededEvent { shop_id = action.shop_id, shop_item_id = item.id }
             });
             session.Send(Events.UserAccountUpdated(account));
+            // Achievements are a survival game's: a purchase counts while on a survival map.
+            if (account.Player != null && account.Player.Room.GameMode == pGameMode.SURVIVAL)
+            {
+                AchievementHandlers.Count(account, pTaskType.PURCHASE, 1);
+            }
         }
 
         private static void RewardTask(Session session, pMessage message)

@@ -187,7 +187,9 @@ namespace Planet.Ads
             // before it is used below.
             if (UnityEngine.GameObject.Find("AppodealAdAgent") == null)
             {
-                UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("AppodealAdAgent"));
+                // The agent prefab carries the AppodealAd behaviour; asking for it finds it (a
+                // placeholder prefab adds it).
+                ((UnityEngine.GameObject) UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("AppodealAdAgent"))).GetComponent<AppodealAd>();
             }
 
             SLogger.Log(SLogger.LogComponents.Ads, () =>

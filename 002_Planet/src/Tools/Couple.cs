@@ -1,11 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace Planet.Tools
 {
     /// <summary>
     /// Two values kept together. As text it is "First:Second" (for example a server address and
-    /// its port, "example.org:443"), which Parse reads back.
+    /// its port, "example.org:443"), which Parse reads back. Two couples are equal when their
+    /// First and Second values are, so an address read twice compares equal.
     /// </summary>
     public class Couple<T1, T2>
     {
@@ -66,6 +68,29 @@ namespace Planet.Tools
             {
                 return false;
             }
+        }
+
+        public static bool operator ==(Couple<T1, T2> a, Couple<T1, T2> b)
+        {
+            return ReferenceEquals(a, b) || !ReferenceEquals(a, null) && a.Equals(b);
+        }
+
+        public static bool operator !=(Couple<T1, T2> a, Couple<T1, T2> b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            var other = obj as Couple<T1, T2>;
+            return !ReferenceEquals(other, null) &&
+                   EqualityComparer<T1>.Default.Equals(First, other.First) &&
+                   EqualityComparer<T2>.Default.Equals(Second, other.Second);
+        }
+
+        public override int GetHashCode()
+        {
+            return EqualityComparer<T1>.Default.GetHashCode(First) * 397 ^ EqualityComparer<T2>.Default.GetHashCode(Second);
         }
 
         public override string ToString()

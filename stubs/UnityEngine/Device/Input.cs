@@ -7,6 +7,9 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => false;
 
+        // No mouse: the pointer stays at the screen's corner.
+        public static Vector3 mousePosition => Vector3.zero;
+
         public static float GetAxis(string axisName) => 0f;
 
         // No accelerometer: the engine reads zero on a device without one.
