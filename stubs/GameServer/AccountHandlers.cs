@@ -190,7 +190,7 @@ namespace GameServer
                 session.Send(new pMessage
                 {
                     type = pMessage.Type.RESTORE_USER_SESSION_FAILED_EVENT,
-                    restore_user_session_failed_event = new pRestoreUserSessionFailedEvent { error_code = ActionError.INVALID_OR_EXPIRED_SESSION }
+                    restore_user_session_failed_event = new pRestoreUserSessionFailedEvent { error_code = ActionError.SessionExpired }
                 });
                 return;
             }

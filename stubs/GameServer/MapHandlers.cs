@@ -93,13 +93,15 @@ namespace GameServer
             room.Players.Add(player);
             account.Player = player;
 
+            var ownPlayer = player.ToPlayer();
+            AchievementHandlers.AddAchievements(account, ownPlayer);
             session.Send(new pMessage
             {
                 type = pMessage.Type.ROOM_DATA_EVENT,
                 room_data_event = new pRoomDataEvent
                 {
                     room = room.ToRoom(),
-                    player = player.ToPlayer()
+                    player = ownPlayer
                 }
             });
             foreach (var other in room.Players)
@@ -193,7 +195,8 @@ namespace GameServer
             {
                 return;
             }
-            if (Distance(WorldPosition(player.Position), WorldPosition(action.player_position)) > MaxMoveDistance)
+            var distance = Distance(WorldPosition(player.Position), WorldPosition(action.player_position));
+            if (distance > MaxMoveDistance)
             {
                 session.Send(new pMessage
                 {
@@ -207,6 +210,10 @@ namespace GameServer
                 return;
             }
             player.Position = Player.Copy(action.player_position);
+            if (player.Room.GameMode == pGameMode.SURVIVAL)
+            {
+                AchievementHandlers.Count(player.Account, pTaskType.WALK, distance);
+            }
             SendToOthers(player, Events.PlayerMoved(player, action.moved_at, action.duration, false));
         }
 

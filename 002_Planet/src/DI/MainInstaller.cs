@@ -469,6 +469,7 @@ namespace Planet.DI
             Container.Bind<IGameObjectPoolFactory>().To<GameObjectPoolFactory>().AsSingle();
             Container.Bind<ISkyCameraController>().To<SkyCameraController>().AsSingle();
             Container.Bind<IShaker>().To<Shaker>().AsSingle();
+            Container.Bind<IFingerGesturesWrapper>().To<FingerGesturesWrapper>().AsSingle();
 
             // models
             Container.Bind<IAccount>().To<Account>().AsSingle();
@@ -482,6 +483,7 @@ namespace Planet.DI
             Container.Bind<IAudio>().To<Audio>().AsSingle();
             Container.Bind<IChunkletFactory>().To<ChunkletFactory>().AsSingle();
             Container.Bind<IChunkletGameObjectFactory>().To<ChunkletGameObjectFactory>().AsSingle();
+            Container.Bind<IChunkletGameObject>().To<ChunkletGameObject>().AsTransient();
             Container.Bind<IStoreItemFactory>().To<StoreItemFactory>().AsSingle();
             Container.Bind<IRentChunkModel>().To<RentChunkModel>().AsSingle();
             Container.Bind<IWeatherSettings>().To<WeatherSettings>().AsSingle();
@@ -491,12 +493,12 @@ namespace Planet.DI
             Container.Bind<IEnvironmentControllersFactory>().To<EnvironmentControllersFactory>().AsSingle();
             Container.Bind<IRender>().To<Render>().AsSingle();
             Container.Bind<IGuiAudio>().To<GuiAudio>().AsSingle();
-            Container.Bind<IDefaultProductStoreItem>().To<DefaultProductStoreItem>().AsSingle();
-            Container.Bind<IFakeInAppPurchaseStoreItem>().To<FakeInAppPurchaseStoreItem>().AsSingle();
-            Container.Bind<IInAppPurchaseStoreItem>().To<InAppPurchaseStoreItem>().AsSingle();
-            Container.Bind<IInventoryProductStoreItem>().To<InventoryProductStoreItem>().AsSingle();
-            Container.Bind<IProductStoreItem>().To<ProductStoreItem>().AsSingle();
-            Container.Bind<IRewardStoreItem>().To<RewardStoreItem>().AsSingle();
+            Container.Bind<IDefaultProductStoreItem>().To<DefaultProductStoreItem>().AsTransient();
+            Container.Bind<IFakeInAppPurchaseStoreItem>().To<FakeInAppPurchaseStoreItem>().AsTransient();
+            Container.Bind<IInAppPurchaseStoreItem>().To<InAppPurchaseStoreItem>().AsTransient();
+            Container.Bind<IInventoryProductStoreItem>().To<InventoryProductStoreItem>().AsTransient();
+            Container.Bind<IProductStoreItem>().To<ProductStoreItem>().AsTransient();
+            Container.Bind<IRewardStoreItem>().To<RewardStoreItem>().AsTransient();
             Container.Bind<IBlockDataFactory>().To<BlockDataFactory>().AsSingle();
             Container.Bind<IItemFactory>().To<ItemFactory>().AsSingle();
             Container.Bind<IParticleFactory>().To<ParticleFactory>().AsSingle();
@@ -582,6 +584,7 @@ namespace Planet.DI
 
             // views
             Container.Bind<IBackgroundView>().To<BackgroundView>().AsSingle();
+            Container.Bind<IScreenFader>().To<ScreenFader>().AsSingle();
             Container.Bind<ISpinnerView>().To<SpinnerView>().AsSingle();
             Container.Bind<IViewStack>().To<ViewStack>().AsSingle();
             Container.Bind<SelectServerView>().ToSelf().AsSingle();
@@ -636,6 +639,9 @@ namespace Planet.DI
             Container.Bind<ISpawnZoneDropDownItem>().To<SpawnZoneDropDownItem>().AsTransient();
             Container.Bind<INicknameView>().To<NicknameView>().AsTransient();
             Container.Bind<IFriendsRoomsPartialView>().To<FriendsRoomsPartialView>().AsSingle();
+            Container.Bind<ICreateOwnedRoomPartialView>().To<CreateOwnedRoomPartialView>().AsSingle();
+            Container.Bind<IFindRoomsPartialView>().To<FindRoomsPartialView>().AsSingle();
+            Container.Bind<IOwnMapsPartialView>().To<OwnMapsPartialView>().AsSingle();
             Container.Bind<IRecentRoomsPartialView>().To<RecentRoomsPartialView>().AsSingle();
             Container.Bind<ITemplateListItem>().To<TemplateListItem>().AsTransient();
             Container.Bind<IPlayersListItemsList>().To<PlayersListItemsList>().AsSingle();
@@ -646,6 +652,8 @@ namespace Planet.DI
             Container.Bind<IRentChunkButtonTypeDropDownItem>().To<RentChunkButtonTypeDropDownItem>().AsTransient();
             Container.Bind<IToolMeshFactory>().To<ToolMeshFactory>().AsSingle();
             Container.Bind<IRewardStoreItemView>().To<RewardStoreItemView>().AsTransient();
+            Container.Bind<Planet.View.Store.StoreItem.IStoreItemView>().To<Planet.View.Store.StoreItem.StoreItemView>().AsTransient();
+            Container.Bind<Planet.View.Store.SkinList.SkinListItem.ISkinListItem>().To<Planet.View.Store.SkinList.SkinListItem.SkinListItem>().AsTransient();
             Container.Bind<IDailyBonusItem>().To<DailyBonusItem>().AsTransient();
             Container.Bind<ITopNotificationDialogView>().To<TopNotificationDialogView>().AsSingle();
             Container.Bind<ITopNotificationView>().To<TopNotificationView>().AsSingle();
@@ -872,6 +880,8 @@ namespace Planet.DI
             Container.Bind<IChunkContent>().To<ChunkContent>().AsTransient();
             Container.Bind<IFriendshipChatItem>().To<FriendshipChatItem>().AsTransient();
             Container.Bind<IFriendshipListItem>().To<FriendshipListItem>().AsTransient();
+            Container.Bind<IOwnedRoomsListItem>().To<OwnedRoomsListItem>().AsTransient();
+            Container.Bind<IOwnedRoomsExtendedListItem>().To<OwnedRoomsExtendedListItem>().AsTransient();
             Container.Bind<IChunkListItem>().To<ChunkListItem>().AsTransient();
             Container.Bind<IIconListItem>().To<IconListItem>().AsTransient();
             Container.Bind<IIconToolButton>().To<IconToolButton>().AsTransient();

@@ -741,6 +741,9 @@ namespace Planet.DI
             // the creative branch.
             Container.Bind<IProcessActionService>().To<LocalProcessActionService>().AsCached()
                .WhenAnyParentNamedExceptWhenInjectedInto<IGPCModule>(GameType.SingleplayerCreative.ToString());
+            // The tutorial's branch: TutorialServer and the tutorial goals take it as the local one.
+            Container.Bind<IProcessActionService>().To<LocalProcessActionService>().AsCached()
+               .WhenAnyParentNamedExceptWhenInjectedInto<IGPCModule>(GameType.Tutorial.ToString());
             // Serves the controller and whatever is built beneath it. This is a third instance,
             // distinct from the two named-branch ones.
             Container.Bind<IProcessActionService>().To<LocalProcessActionService>().AsCached()

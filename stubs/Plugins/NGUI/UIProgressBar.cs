@@ -19,6 +19,13 @@ public class UIProgressBar : UIWidgetContainer
 
     public Transform cachedTransform => transform;
 
+    // The widgets a prefab wires in; a bar on a placeholder prefab takes the widget below it (one is made there).
+    protected virtual void Awake()
+    {
+        if (mFG == null && mBG == null)
+            mFG = GetComponentInChildren<UIWidget>();
+    }
+
     public UIWidget foregroundWidget
     {
         get => mFG;

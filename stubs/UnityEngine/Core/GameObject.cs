@@ -154,7 +154,12 @@ namespace UnityEngine
             var found = FindComponent(type);
             if (found == null && m_IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract &&
                 !type.IsInterface && !type.ContainsGenericParameters)
+            {
                 found = AddComponent(type);
+                // A prefab's "Main Camera" carries Unity's MainCamera tag, which Camera.main looks for.
+                if (found is Camera && m_Name == "Main Camera")
+                    tag = "MainCamera";
+            }
             return found;
         }
 

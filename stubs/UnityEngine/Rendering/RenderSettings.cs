@@ -11,7 +11,8 @@ namespace UnityEngine
 
         public static float fogEndDistance { get; set; } = 300f;
 
-        public static Material skybox { get; set; }
+        // A scene holds a skybox material from the start (Unity's default sky).
+        public static Material skybox { get; set; } = new Material(Shader.Find("Skybox/Procedural"));
 
         internal static void Reset()
         {
@@ -19,7 +20,7 @@ namespace UnityEngine
             fogColor = Color.gray;
             fogStartDistance = 0f;
             fogEndDistance = 300f;
-            skybox = null;
+            skybox = new Material(Shader.Find("Skybox/Procedural"));
         }
     }
 }

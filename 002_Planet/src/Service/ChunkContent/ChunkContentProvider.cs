@@ -6,6 +6,8 @@ using Planet.Enums.Thread;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Material;
+using Planet.Model.Network.Protobuf.Elements;
+using Planet.Service.Network;
 using Planet.Tools;
 using Planet.Tools.Map;
 using protocol;
@@ -28,8 +30,10 @@ namespace Planet.Service.ChunkContent
 
     public class ChunkContentProvider : IChunkContentProvider
     {
+        private readonly IBlockDataFactory _blockDataFactory;
         private readonly IBlockSet _blockSet;
         private readonly IChunkletsController _chunkletsController;
+        private PreCalcValue[] _preCalcValues;
 
         protected readonly IChunkContentFactory ChunkContentFactory;
         protected readonly Model.Map.IMap Map;
@@ -40,13 +44,19 @@ namespace Planet.Service.ChunkContent
             Model.Map.IMap map,
             IThreadController threadController,
             IBlockSet blockSet,
-            IChunkContentFactory chunkContentFactory)
+            IChunkContentFactory chunkContentFactory,
+            IProcessEventService processEventService = null,
+            IBlockDataFactory blockDataFactory = null)
         {
             _chunkletsController = chunkletsController;
             ChunkContentFactory = chunkContentFactory;
             Map = map;
             _blockSet = blockSet;
             ThreadController = threadController;
+            _blockDataFactory = blockDataFactory;
+            // Chunks sent by the server (online, tutorial); the single-player subclass passes none.
+            if (processEventService != null)
+                processEventService.ChunkDataEvent += ProcessEventServiceOnChunkDataEvent;
         }
 
         public event Action<Vector2i, pChunkDataEvent> ChunkMetadataUpdated;
@@ -60,6 +70,14 @@ namespace Planet.Service.ChunkContent
         public virtual void PreCalculate()
         {
             ChunkContentFactory.Recreate();
+            // Where each block of packed_tdls goes: the server orders blocks by block index (y, then
+            // z, then x), the chunk's array by z, then y, then x.
+            _preCalcValues = new PreCalcValue[Chunk.BLOCKS_COUNT];
+            for (var i = 0; i < _preCalcValues.Length; i++)
+            {
+                var pos = TDLBlockParser.ExtractPosition(i);
+                _preCalcValues[i] = new PreCalcValue(pos.X, pos.Y, pos.Z, pos.Z + (pos.Y << Chunk.SIZE_X_BITS) + (pos.X << Chunk.SIZE_YZ_BITS));
+            }
         }
 
         public void ResizeMap(uint loadDiameter)
@@ -148,6 +166,33 @@ namespace Planet.Service.ChunkContent
             }
 
             return chunk;
+        }
+
+        /// <summary>
+        /// packed_tdls holds one little-endian int per block (TDLBlockParser's type, data and light),
+        /// light included, so the chunk needs no light pass of its own.
+        /// </summary>
+        private void ProcessEventServiceOnChunkDataEvent(Vector2i chunkPosition, pChunkDataEvent protoEvent)
+        {
+            var chunkContent = ChunkContentFactory.Create();
+            for (var i = 0; i < _preCalcValues.Length; i++)
+            {
+                var tdl = BitConverter.ToInt32(protoEvent.packed_tdls, i * 4);
+                chunkContent.Blocks[_preCalcValues[i].BlockIndex] = _blockDataFactory.CreateBlockData(TDLBlockParser.ExtractType(tdl), TDLBlockParser.ExtractData(tdl), TDLBlockParser.ExtractLight(tdl));
+            }
+            chunkContent.TTL = protoEvent.changes_ttl;
+            chunkContent.IsRentable = protoEvent.is_rentable;
+            chunkContent.RenterId = protoEvent.renter_id;
+            chunkContent.RentTimeLeft = protoEvent.rent_time_left;
+            chunkContent.OpenBlockEntities = protoEvent.open_block_entities;
+            chunkContent.AroundDependDataCalculated = true;
+            CalculateHeightMaps(chunkContent);
+
+            IChunk chunk = UpdateChunkData(chunkPosition, chunkContent, protoEvent.is_spawn);
+            if (chunk == null)
+                return;
+            OnChunkMetadataUpdated(chunkPosition, protoEvent);
+            OnSetChunk(chunk);
         }
 
         //====================================================CALCULATION=========================================================

@@ -130,7 +130,7 @@ namespace Planet.Service.Options
 				SetEnableChat(Options.EnableChat);
 			}
 
-			_options.SetUniqueIdentifier(Options.UniqueIdentifier);
+			SetUniqueIdentifier(Options.UniqueIdentifier);
 			SetUserAuthId(Options.UserAuthId);
 			SetUserAuthKey(Options.UserAuthKey);
 			SetUserAuthEmail(Options.UserAuthEmail);

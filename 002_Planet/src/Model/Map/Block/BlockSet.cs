@@ -138,6 +138,9 @@ namespace Planet.Model.Map.Block
 
 		private void Init()
 		{
+			// The stub block stands for the cells of chunks that are not loaded; the single-player
+			// block decorators register one for it.
+			Add(_blockFactory.CreateUnknownBlock((byte) Planet.Enums.BlocksList.StubBlock).SetBlockUnbreakable());
 			Add(_blockFactory.CreateActiveFurnaceBlock());
 			Add(_blockFactory.CreateAnvilBlock());
 			Add(_blockFactory.CreateBarrierBlock());
