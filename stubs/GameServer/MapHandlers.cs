@@ -93,7 +93,7 @@ namespace GameServer
             room.Players.Add(player);
             account.Player = player;
 
-            var ownPlayer = player.ToPlayer();
+            var ownPlayer = player.ToPlayer(true);
             AchievementHandlers.AddAchievements(account, ownPlayer);
             session.Send(new pMessage
             {

@@ -84,14 +84,18 @@ namespace GameServer
         public bool IsActive = true;
         public readonly HashSet<ChunkKey> SubscribedChunks = new HashSet<ChunkKey>();
 
-        public pPlayer ToPlayer()
+        /// <summary>
+        /// The player as others see it; only the player's own copy carries its inventory (the
+        /// client takes the first stack of another's inventory as the item in hand).
+        /// </summary>
+        public pPlayer ToPlayer(bool own = false)
         {
             return new pPlayer
             {
                 user = Account.ToUser(),
                 position = Copy(Position),
                 home = Copy(Home),
-                inventory = new pInventory(),
+                inventory = own ? new pInventory() : null,
                 health = 20,
                 food_points = 20
             };

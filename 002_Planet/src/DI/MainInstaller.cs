@@ -562,7 +562,7 @@ namespace Planet.DI
             Container.Bind<IBlockFactory>().To<BlockFactory>().AsSingle();
             Container.Bind<IBlockBuilderFactory>().To<BlockBuilderFactory>().AsSingle();
             Container.Bind<IPortalBuilder>().To<PortalBuilder>().AsSingle();
-            Container.Bind<IPlayer>().To<Player>().AsTransient();
+            Container.Bind<IPlayer>().To<Player>().AsSingle();
             Container.Bind<IEnemy>().To<Enemy>().AsTransient();
             Container.Bind<ISplashEntity>().To<SplashEntity>().AsTransient();
             Container.Bind<IZombieBabyMob>().To<ZombieBabyMob>().AsTransient();

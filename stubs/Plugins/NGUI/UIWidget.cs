@@ -103,6 +103,19 @@ public class UIWidget : UIRect
         mHeight = h;
         if (autoResizeBoxCollider)
             ResizeCollider();
+        mChanged = true;
+    }
+
+    // The dimensions changed since the last update: onChange is raised on the widget's next update, once the
+    // layout pass (anchors) has run, so views that subscribe right after anchoring a widget hear of it.
+    private bool mChanged;
+
+    public override void Update()
+    {
+        base.Update();
+        if (!mChanged)
+            return;
+        mChanged = false;
         onChange?.Invoke();
     }
 

@@ -111,6 +111,9 @@ namespace UnityEngine
         internal Transform CreatePlaceholderChild(string childName)
         {
             var go = new GameObject(childName, m_GameObject.m_IsAsset) {m_IsPlaceholder = true, layer = m_GameObject.layer};
+            // The engine's own convention: the object named "Main Camera" carries the "MainCamera" tag (Camera.main).
+            if (childName == "Main Camera")
+                go.tag = "MainCamera";
             go.transform.m_Parent = this;
             m_Children.Add(go.transform);
             return go.transform;

@@ -47,7 +47,6 @@ namespace Planet.Service.Singleplayer
         public IList<IReleasable> Release()
         {
             Stop();
-            _autoSaveThread.Abort();
 
             return null;
         }

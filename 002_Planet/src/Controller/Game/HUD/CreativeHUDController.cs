@@ -318,6 +318,29 @@ namespace Planet.Controller.Game.HUD
             _ttlController.HideDropDown();
         }
 
+        /// <summary>
+        /// The creative menu's own buttons: the map and chunk rent windows open in place of the
+        /// HUD, which the menu has hidden.
+        /// </summary>
+        protected override void ProcessGameMenuButtonPressed(GameMenuButtonType gameMenuButtonType)
+        {
+            switch (gameMenuButtonType)
+            {
+                case GameMenuButtonType.Map:
+                    MapWindowController.Closed += MapWindowControllerOnClosed;
+                    MapWindowController.Show(CurrentChunkPosition, LangResources.Common.Teleport, OptionsService.Options.LastMapType);
+                    break;
+
+                case GameMenuButtonType.RentChunk:
+                    ShowRentChunkWindow();
+                    break;
+
+                default:
+                    base.ProcessGameMenuButtonPressed(gameMenuButtonType);
+                    break;
+            }
+        }
+
         protected override void SetComponentsColor(Color color)
         {
             base.SetComponentsColor(color);

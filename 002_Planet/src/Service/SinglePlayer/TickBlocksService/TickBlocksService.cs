@@ -53,10 +53,6 @@ namespace Planet.Service.Singleplayer.TickBlocksService
             Stop();
             _blocksWithTickOnChunks.Clear();
             _blocksWithTick.Clear();
-            if (_tickBlockThread.IsAlive)
-            {
-                _tickBlockThread.Abort();
-            }
 
             return null;
         }
