@@ -1,7 +1,7 @@
 // Stand-in for the game's online server: achievements (tasks grouped in categories). Each account
-// keeps its own progress in memory; the server counts what it sees a player do (a purchase in the
-// store, the distance walked on a survival map), tells the client each change and pays a finished
-// task's reward.
+// keeps its own progress in memory; the server counts what it sees a player do on a survival map (a
+// first purchase in the store, blocks placed and broken), tells the client each change and pays a
+// finished task's reward.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,12 +29,14 @@ namespace GameServer
 
     public static class AchievementHandlers
     {
-        public static readonly string[] Categories = { "trading", "travel" };
+        public static readonly string[] Categories = { "newbie", "builder" };
 
+        /// <summary>Of the task types the client shows (it draws each type with its own picture).</summary>
         public static readonly TaskDefinition[] Tasks =
         {
-            new TaskDefinition { Id = "first_purchase", CategoryId = "trading", Type = pTaskType.PURCHASE, Required = 1, Reward = 20 },
-            new TaskDefinition { Id = "walk_100", CategoryId = "travel", Type = pTaskType.WALK, Required = 100, Reward = 10 }
+            new TaskDefinition { Id = "first_purchase", CategoryId = "newbie", Type = pTaskType.FEATURE, Required = 1, Reward = 20 },
+            new TaskDefinition { Id = "place_10", CategoryId = "builder", Type = pTaskType.BLOCK_PLACED, Required = 10, Reward = 10 },
+            new TaskDefinition { Id = "dig_10", CategoryId = "builder", Type = pTaskType.DIG, Required = 10, Reward = 10 }
         };
 
         private static readonly ConditionalWeakTable<Account, AchievementAccount> States = new ConditionalWeakTable<Account, AchievementAccount>();

@@ -236,7 +236,7 @@ namespace GameServer
             // Achievements are a survival game's: a purchase counts while on a survival map.
             if (account.Player != null && account.Player.Room.GameMode == pGameMode.SURVIVAL)
             {
-                AchievementHandlers.Count(account, pTaskType.PURCHASE, 1);
+                AchievementHandlers.Count(account, pTaskType.FEATURE, 1);
             }
         }
 

@@ -775,6 +775,9 @@ namespace Planet.DI
             Container.Bind<IPlayerDeath>().To<PlayerDeath>().AsSingle();
             Container.Bind<IEatingSfxView>().To<EatingSfxView>().AsSingle();
             Container.Bind<ICraftListItemFactory>().To<CraftListItemFactory>().AsSingle();
+            Container.Bind<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.ICraftListItem>().To<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.CraftListItem>().AsTransient();
+            Container.Bind<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.ICategoryCraftListItem>().To<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.CategoryCraftListItem>().AsTransient();
+            Container.Bind<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.ICraftListSubItem>().To<Planet.View.Game.Toolbox.CraftWindow.Components.CraftListItem.CraftListSubItem>().AsTransient();
             Container.Bind<IArmorWindowView>().To<ArmorWindowView>().AsSingle();
             Container.Bind<IFurnaceWindowView>().To<FurnaceWindowView>().AsSingle();
             Container.Bind<IChestWindowView>().To<ChestWindowView>().AsSingle();

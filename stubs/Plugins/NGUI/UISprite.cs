@@ -22,9 +22,10 @@ public class UISprite : UIBasicSprite
         set => mSpriteName = value;
     }
 
-    // The atlas entry of the current sprite, or null when the atlas lacks it. A sprite without an atlas (one on a blank
-    // placeholder prefab, whose art isn't shipped) shows a blank sprite: empty data under its name.
-    public UISpriteData GetAtlasSprite() => mAtlas is INGUIAtlas wired ? wired.GetSprite(mSpriteName) : new UISpriteData {name = mSpriteName};
+    // The atlas entry of the current sprite, or null when the atlas lacks it. A sprite on a blank placeholder prefab,
+    // whose art isn't shipped, has no atlas and shows a blank sprite: empty data under its name.
+    public UISpriteData GetAtlasSprite() => mAtlas is INGUIAtlas wired ? wired.GetSprite(mSpriteName)
+        : gameObject != null && gameObject.m_IsPlaceholder ? new UISpriteData {name = mSpriteName} : null;
 
     public override void MakePixelPerfect()
     {

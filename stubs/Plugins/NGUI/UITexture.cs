@@ -9,8 +9,23 @@ public class UITexture : UIBasicSprite
 
     public override Texture mainTexture
     {
-        get => mTexture != null ? mTexture : mMat != null ? mMat.mainTexture : null;
-        set => mTexture = value;
+        get => mTexture != null ? mTexture : mMat != null ? mMat.mainTexture : mAssigned ? null : PlaceholderTexture();
+        set
+        {
+            mTexture = value;
+            mAssigned = true;
+        }
+    }
+
+    private bool mAssigned;
+
+    // A texture widget on a blank placeholder prefab, whose art isn't shipped, shows a blank texture until the code
+    // sets one (or none).
+    private Texture PlaceholderTexture()
+    {
+        if (gameObject == null || !gameObject.m_IsPlaceholder)
+            return null;
+        return mTexture = new Texture2D(2, 2) {name = gameObject.name};
     }
 
     public override Material material

@@ -19,9 +19,6 @@ namespace Planet.Enums.Thread
         AutoSave = 0x100,
         Ping = 0x200,
         EndFrame = 0x400,
-        MapAction = 0x800,
-        UpdateProgress = 0x1000,
-        CriticalAction = 0x2000,
         All = 0xFFFF,
         NotCritical = All & ~Critical,
         /// <summary>

@@ -8,8 +8,14 @@ namespace Planet.Tools.Engine.CoroutineExecutor
     /// </summary>
     public interface ICoroutineExecutor : ITestableComponent
     {
+        /// <summary>
+        /// Starts the coroutine at Main thread.
+        /// </summary>
         void StartCoroutine(IEnumerator coroutine);
 
+        /// <summary>
+        /// Stops the all.
+        /// </summary>
         void StopAll();
     }
 }

@@ -40,7 +40,7 @@ namespace Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow
                 isRentAvailable ? LangResources.ChunkRent.RentChunk : LangResources.Common.TeleportToFreeChunk,
                 LangResources.Windows.Later, LangResources.Common.TeleportToFreeChunk);
             _view.SetConfiguration(isRentAvailable ? ThreeButtonsDialogWindowView.Configuration.NeutralButton :
-                ThreeButtonsDialogWindowView.Configuration.OneButton);
+                ThreeButtonsDialogWindowView.Configuration.Default);
             ShowView();
         }
 
@@ -51,7 +51,7 @@ namespace Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow
                 LangResources.Common.StartSurvival);
             // Creative-only builds and devices not counted as powerful get only the positive
             // button, hiding the StartSurvival choice.
-            _view.SetConfiguration(Constants.IsCreativeOnlyBuild || !DeviceInfo.IsPowerfulDevice? ThreeButtonsDialogWindowView.Configuration.OneButton : ThreeButtonsDialogWindowView.Configuration.NeutralButton);
+            _view.SetConfiguration(Constants.IsCreativeOnlyBuild || !DeviceInfo.IsPowerfulDevice? ThreeButtonsDialogWindowView.Configuration.Default : ThreeButtonsDialogWindowView.Configuration.NeutralButton);
             ShowView();
         }
 
