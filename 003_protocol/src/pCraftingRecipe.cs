@@ -9,8 +9,30 @@ namespace protocol
 	[ProtoContract(Name="pCraftingRecipe")]
 	public class pCraftingRecipe : IExtensible
 	{
+		[ProtoContract(Name="pCraftingRecipeCategory")]
+		public enum pCraftingRecipeCategory
+		{
+			[ProtoEnum(Name="RECIPE_CATEGORY_BLOCK", Value=0)]
+			RECIPE_CATEGORY_BLOCK,
+			[ProtoEnum(Name="RECIPE_CATEGORY_REDSTONE", Value=1)]
+			RECIPE_CATEGORY_REDSTONE,
+			[ProtoEnum(Name="RECIPE_CATEGORY_TRANSPORT", Value=2)]
+			RECIPE_CATEGORY_TRANSPORT,
+			[ProtoEnum(Name="RECIPE_CATEGORY_MISCELLANEOUS", Value=3)]
+			RECIPE_CATEGORY_MISCELLANEOUS,
+			[ProtoEnum(Name="RECIPE_CATEGORY_TOOLS", Value=4)]
+			RECIPE_CATEGORY_TOOLS,
+			[ProtoEnum(Name="RECIPE_CATEGORY_COMBAT", Value=5)]
+			RECIPE_CATEGORY_COMBAT,
+			[ProtoEnum(Name="RECIPE_CATEGORY_BREWING", Value=6)]
+			RECIPE_CATEGORY_BREWING,
+			[ProtoEnum(Name="RECIPE_CATEGORY_MATERIALS", Value=7)]
+			RECIPE_CATEGORY_MATERIALS,
+			[ProtoEnum(Name="RECIPE_CATEGORY_FOOD", Value=8)]
+			RECIPE_CATEGORY_FOOD
+		}
 		private int _id;
-		private pCraftingRecipeCategory _category;
+		private pCraftingRecipe.pCraftingRecipeCategory _category;
 		private bool _requires_workbench;
 		private pItemStack _result;
 		private readonly List<pItemStack> _ingredients = new List<pItemStack>();
@@ -29,7 +51,7 @@ namespace protocol
 			}
 		}
 		[ProtoMember(2, IsRequired=true, Name="category", DataFormat=DataFormat.TwosComplement)]
-		public pCraftingRecipeCategory category
+		public pCraftingRecipe.pCraftingRecipeCategory category
 		{
 			get
 			{

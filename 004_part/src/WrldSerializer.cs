@@ -281,9 +281,9 @@ private static void Write(protocol.pRoomDataEvent a, ProtoBuf.ProtoWriter b)
         // There is no case writing 0 for weather, so a weather value outside these four throws
         // instead of being written, even with weatherSpecified set.
         case protocol.pWeatherState.CLEAR: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
-        case protocol.pWeatherState.UNKNOWN_WEATHER_STATE: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.pWeatherState.PRECIPITATION: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
         case protocol.pWeatherState.THUNDER: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
-        case protocol.pWeatherState.PRECIPITATION: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.pWeatherState.UNKNOWN_WEATHER_STATE: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x3); break;
         }
     }

@@ -1645,19 +1645,19 @@ private static void Write(protocol.pCraftingRecipe a, ProtoBuf.ProtoWriter b)
         ProtoBuf.ProtoWriter.WriteInt32(x1, b);
     }
     {
-        protocol.pCraftingRecipeCategory x2 = a.category;
+        protocol.pCraftingRecipe.pCraftingRecipeCategory x2 = a.category;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
         switch(x2)
         {
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_REDSTONE: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_TRANSPORT: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_COMBAT: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_BREWING: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_MATERIALS: ProtoBuf.ProtoWriter.WriteInt32(7, b); break;
-        case protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD: ProtoBuf.ProtoWriter.WriteInt32(8, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK: ProtoBuf.ProtoWriter.WriteInt32(0, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_REDSTONE: ProtoBuf.ProtoWriter.WriteInt32(1, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_TRANSPORT: ProtoBuf.ProtoWriter.WriteInt32(2, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS: ProtoBuf.ProtoWriter.WriteInt32(3, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS: ProtoBuf.ProtoWriter.WriteInt32(4, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_COMBAT: ProtoBuf.ProtoWriter.WriteInt32(5, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_BREWING: ProtoBuf.ProtoWriter.WriteInt32(6, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_MATERIALS: ProtoBuf.ProtoWriter.WriteInt32(7, b); break;
+        case protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD: ProtoBuf.ProtoWriter.WriteInt32(8, b); break;
         default: ProtoBuf.ProtoWriter.ThrowEnumException(b, x2); break;
         }
     }
@@ -12170,30 +12170,30 @@ private static protocol.pCraftingRecipe Read(protocol.pCraftingRecipe a, ProtoBu
             ProtoBuf.ProtoReader.NoteObject(a, b);
         }
         int num2 = b.ReadInt32();
-        protocol.pCraftingRecipeCategory x2;
+        protocol.pCraftingRecipe.pCraftingRecipeCategory x2;
         switch(num2)
         {
-        case 0: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK;
+        case 0: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK;
         break;
-        case 1: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_REDSTONE;
+        case 1: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_REDSTONE;
         break;
-        case 2: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_TRANSPORT;
+        case 2: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_TRANSPORT;
         break;
-        case 3: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS;
+        case 3: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS;
         break;
-        case 4: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS;
+        case 4: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_TOOLS;
         break;
-        case 5: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_COMBAT;
+        case 5: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_COMBAT;
         break;
-        case 6: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_BREWING;
+        case 6: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_BREWING;
         break;
-        case 7: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_MATERIALS;
+        case 7: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_MATERIALS;
         break;
-        case 8: x2 = protocol.pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD;
+        case 8: x2 = protocol.pCraftingRecipe.pCraftingRecipeCategory.RECIPE_CATEGORY_FOOD;
         break;
         default: 
-        b.ThrowEnumException(typeof(protocol.pCraftingRecipeCategory), num2);
-        x2 = default(protocol.pCraftingRecipeCategory);
+        b.ThrowEnumException(typeof(protocol.pCraftingRecipe.pCraftingRecipeCategory), num2);
+        x2 = default(protocol.pCraftingRecipe.pCraftingRecipeCategory);
         break;
         }
         a.category = x2;
@@ -23509,11 +23509,11 @@ private static protocol.pRoomDataEvent Read(protocol.pRoomDataEvent a, ProtoBuf.
         {
         case 1: x4 = protocol.pWeatherState.CLEAR;
         break;
-        case 2: x4 = protocol.pWeatherState.UNKNOWN_WEATHER_STATE;
+        case 2: x4 = protocol.pWeatherState.PRECIPITATION;
         break;
         case 3: x4 = protocol.pWeatherState.THUNDER;
         break;
-        case 4: x4 = protocol.pWeatherState.PRECIPITATION;
+        case 4: x4 = protocol.pWeatherState.UNKNOWN_WEATHER_STATE;
         break;
         default: 
         b.ThrowEnumException(typeof(protocol.pWeatherState), num4);

@@ -55,6 +55,7 @@ namespace GameServer
                 settings.valid_item_types.Add(i);
             }
             StoreHandlers.AddSettings(settings);
+            RoomHandlers.AddSettings(settings);
             session.Send(new pMessage
             {
                 type = pMessage.Type.SETUP_PROTOCOL_SUCCEEDED_EVENT,
@@ -93,24 +94,10 @@ namespace GameServer
                         return;
                     }
                     break;
-                case pCredentialsType.FACEBOOK:
-                    if (string.IsNullOrEmpty(credentials.fb_id))
-                    {
-                        RegisterFailed(session, ActionError.InvalidInput);
-                        return;
-                    }
-                    foreach (var known in World.Accounts.Values)
-                    {
-                        if (known.FacebookId == credentials.fb_id)
-                        {
-                            RegisterSucceeded(session, known);
-                            return;
-                        }
-                    }
-                    break;
                 case pCredentialsType.GUEST:
                     break;
                 default:
+                    // FACEBOOK too: social sign-in is not available here.
                     RegisterFailed(session, ActionError.InvalidInput);
                     return;
             }
@@ -141,7 +128,8 @@ namespace GameServer
         {
             var credentials = message.login_action.login_credentials;
             Account account;
-            if (credentials == null || !World.Accounts.TryGetValue(credentials.id, out account) || account.AuthKey != credentials.auth_key)
+            // Social sign-in is not available here: FACEBOOK credentials never log in.
+            if (credentials == null || credentials.type == pCredentialsType.FACEBOOK || !World.Accounts.TryGetValue(credentials.id, out account) || account.AuthKey != credentials.auth_key)
             {
                 session.Send(new pMessage
                 {
@@ -179,6 +167,7 @@ namespace GameServer
                     session_secret = account.SessionSecret
                 }
             });
+            FriendHandlers.LoggedIn(account);
         }
 
         private static void RestoreSession(Session session, pMessage message)
@@ -211,6 +200,7 @@ namespace GameServer
                     session_secret = account.SessionSecret
                 }
             });
+            FriendHandlers.LoggedIn(account);
         }
 
         private static void Logout(Session session, pMessage message)
@@ -232,6 +222,7 @@ namespace GameServer
             {
                 MapHandlers.RemoveFromMap(session.Account);
                 session.Account.Session = null;
+                FriendHandlers.Changed(session.Account);
                 session.Account = null;
             }
             session.Close();
@@ -336,6 +327,7 @@ namespace GameServer
             MapHandlers.RemoveFromMap(account);
             account.SessionSecret = 0;
             account.Session = null;
+            FriendHandlers.Changed(account);
         }
 
         private static void RegisterFailed(Session session, ActionError error)

@@ -210,47 +210,63 @@ namespace GameServer
                 session.Send(Events.ActionFailed(message.type, ActionError.UNKNOWN_USER));
                 return;
             }
-            if (target == account || Find(account.Id, target.Id) != null)
+            if (!Invite(account, target, action.permissions))
             {
                 session.Send(Events.ActionFailed(message.type, ActionError.InvalidTarget));
-                return;
+            }
+        }
+
+        /// <summary>The account invites the target (false when it is itself, or they are friends or invited already).</summary>
+        public static bool Invite(Account account, Account target, int permissions)
+        {
+            if (target == account || Find(account.Id, target.Id) != null)
+            {
+                return false;
             }
             Current.Friendships.Add(Key(account.Id, target.Id), new Friendship
             {
                 RequesterId = account.Id,
                 TargetId = target.Id,
-                Permissions = action.permissions
+                Permissions = permissions
             });
             if (target.Session != null)
             {
                 target.Session.Send(new pMessage
                 {
                     type = pMessage.Type.FRIENDSHIP_REQUEST_EVENT,
-                    friendship_request_event = new pFriendshipRequestEvent { source = UserOf(account), permissions = action.permissions }
+                    friendship_request_event = new pFriendshipRequestEvent { source = UserOf(account), permissions = permissions }
                 });
                 SendFriendList(target);
             }
+            return true;
         }
 
         /// <summary>The invited player accepts (with the permissions it grants) or declines.</summary>
         private static void Reply(Session session, pMessage message)
         {
-            var account = session.Account;
             var action = message.friendship_reply_action;
-            var friendship = account == null ? null : Find(account.Id, action.target_user_id);
-            if (friendship == null || friendship.IsApproved || friendship.TargetId != account.Id)
+            if (session.Account == null || !Answer(session.Account, action.target_user_id, action.is_accepted, action.permissions))
             {
                 session.Send(Events.ActionFailed(message.type, ActionError.InvalidTarget));
-                return;
             }
-            if (action.is_accepted)
+        }
+
+        /// <summary>The account answers the requester's invitation (false when there is none open to it).</summary>
+        public static bool Answer(Account account, long requesterId, bool isAccepted, int permissions)
+        {
+            var friendship = Find(account.Id, requesterId);
+            if (friendship == null || friendship.IsApproved || friendship.TargetId != account.Id)
+            {
+                return false;
+            }
+            if (isAccepted)
             {
                 friendship.IsApproved = true;
-                friendship.Permissions = action.permissions;
+                friendship.Permissions = permissions;
             }
             else
             {
-                Current.Friendships.Remove(Key(account.Id, action.target_user_id));
+                Current.Friendships.Remove(Key(account.Id, requesterId));
             }
             var requester = World.Accounts[friendship.RequesterId];
             if (requester.Session != null)
@@ -261,13 +277,14 @@ namespace GameServer
                     friendship_reply_event = new pFriendshipReplyEvent
                     {
                         source = UserOf(account),
-                        is_accepted = action.is_accepted,
+                        is_accepted = isAccepted,
                         permissions = friendship.Permissions
                     }
                 });
                 SendFriendList(requester);
             }
             SendFriendList(account);
+            return true;
         }
 
         private static void Cancel(Session session, pMessage message)
@@ -331,10 +348,18 @@ namespace GameServer
                 session.Send(Events.ActionFailed(message.type, ActionError.InvalidTarget));
                 return;
             }
-            if (string.IsNullOrWhiteSpace(action.message) || action.message.Length > MapHandlers.MaxChatMessageLength)
+            if (!Chat(account, action))
             {
                 session.Send(Events.ActionFailed(message.type, ActionError.ChatMessageFailed));
-                return;
+            }
+        }
+
+        /// <summary>The friend chat sent by the account now, or once the friend logs in (false for an empty or too long message).</summary>
+        public static bool Chat(Account account, pFriendChatAction action)
+        {
+            if (string.IsNullOrWhiteSpace(action.message) || action.message.Length > MapHandlers.MaxChatMessageLength)
+            {
+                return false;
             }
             var chat = new pMessage
             {
@@ -352,7 +377,7 @@ namespace GameServer
             if (friend.Session != null)
             {
                 friend.Session.Send(chat);
-                return;
+                return true;
             }
             List<pMessage> waiting;
             if (!Current.WaitingChat.TryGetValue(friend.Id, out waiting))
@@ -361,6 +386,14 @@ namespace GameServer
                 Current.WaitingChat.Add(friend.Id, waiting);
             }
             waiting.Add(chat);
+            return true;
+        }
+
+        /// <summary>The friend chat waiting for the account to log in.</summary>
+        public static IEnumerable<pFriendChatEvent> WaitingFor(long accountId)
+        {
+            List<pMessage> waiting;
+            return Current.WaitingChat.TryGetValue(accountId, out waiting) ? waiting.Select(m => m.friend_chat_event) : Enumerable.Empty<pFriendChatEvent>();
         }
     }
 }

@@ -53,6 +53,7 @@ namespace GameServer
             player.Room.Players.Remove(player);
             account.Player = null;
             SendToOthers(player, Events.PlayerRemoved(player));
+            FriendHandlers.Changed(account);
         }
 
         /// <summary>Sends to every other connected player on the player's map.</summary>
@@ -79,6 +80,12 @@ namespace GameServer
             if (!World.Rooms.TryGetValue(message.join_map_action.room_id, out room))
             {
                 JoinMapFailed(session, ActionError.NoAccess);
+                return;
+            }
+            var refused = RoomHandlers.CheckJoin(account, room, message.join_map_action);
+            if (refused.HasValue)
+            {
+                JoinMapFailed(session, refused.Value);
                 return;
             }
 
@@ -112,6 +119,7 @@ namespace GameServer
                 }
             }
             SendToOthers(player, Events.PlayerUpdated(player));
+            RoomHandlers.Joined(player);
         }
 
         private static void LeaveMap(Session session, pMessage message)
@@ -147,16 +155,18 @@ namespace GameServer
                     continue;
                 }
                 player.SubscribedChunks.Add(key);
+                var data = new pChunkDataEvent
+                {
+                    chunk_position = key.ToChunkPosition(),
+                    packed_tdls = player.Room.GetChunk(key).Pack(),
+                    is_rentable = player.Room.IsRentable,
+                    is_spawn = false
+                };
+                RentHandlers.AddChunkData(player.Room, key, data);
                 session.Send(new pMessage
                 {
                     type = pMessage.Type.CHUNK_DATA_EVENT,
-                    chunk_data_event = new pChunkDataEvent
-                    {
-                        chunk_position = key.ToChunkPosition(),
-                        packed_tdls = player.Room.GetChunk(key).Pack(),
-                        is_rentable = player.Room.IsRentable,
-                        is_spawn = false
-                    }
+                    chunk_data_event = data
                 });
             }
             if (failed.Count > 0)
@@ -210,10 +220,6 @@ namespace GameServer
                 return;
             }
             player.Position = Player.Copy(action.player_position);
-            if (player.Room.GameMode == pGameMode.SURVIVAL)
-            {
-                AchievementHandlers.Count(player.Account, pTaskType.WALK, distance);
-            }
             SendToOthers(player, Events.PlayerMoved(player, action.moved_at, action.duration, false));
         }
 
@@ -241,7 +247,7 @@ namespace GameServer
             var column = player.Room.GetChunk(key);
             var type = (byte) (action.block_tdl & 0xff);
             var data = (byte) ((action.block_tdl >> 16) & 0xff);
-            var error = CheckPutBlock(player, key, action.block_index, type, column);
+            var error = RoomHandlers.CheckPutBlock(player, key) ?? CheckPutBlock(player, key, action.block_index, type, column);
             if (error.HasValue)
             {
                 PutBlockFailed(session, error.Value);
@@ -251,6 +257,10 @@ namespace GameServer
             }
 
             column.Set(action.block_index, type, data);
+            if (player.Room.GameMode == pGameMode.SURVIVAL)
+            {
+                AchievementHandlers.Count(player.Account, type == 0 ? pTaskType.DIG : pTaskType.BLOCK_PLACED, 1);
+            }
             var putBlock = Events.PutBlock(key, action.block_index, type, data, player.Account.Id);
             foreach (var other in player.Room.Players)
             {

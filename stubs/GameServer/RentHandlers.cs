@@ -117,7 +117,27 @@ namespace GameServer
             Current.Rooms.Remove(roomId);
         }
 
-        private static RentedChunk Find(long roomId, ChunkKey chunk)
+        /// <summary>The account's rent of the chunk begins, or is extended, by the days (paid for by the caller).</summary>
+        public static void Rent(Account account, Room room, ChunkKey chunk, int days)
+        {
+            Dictionary<ChunkKey, RentedChunk> rents;
+            if (!Current.Rooms.TryGetValue(room.Id, out rents))
+            {
+                rents = new Dictionary<ChunkKey, RentedChunk>();
+                Current.Rooms.Add(room.Id, rents);
+            }
+            RentedChunk rent;
+            if (rents.TryGetValue(chunk, out rent) && rent.IsActive)
+            {
+                rent.Until = rent.Until.AddDays(days);
+            }
+            else
+            {
+                rents[chunk] = new RentedChunk { RenterId = account.Id, Until = DateTime.UtcNow.AddDays(days), DailyPrice = DailyRentPrice };
+            }
+        }
+
+        public static RentedChunk Find(long roomId, ChunkKey chunk)
         {
             Dictionary<ChunkKey, RentedChunk> rents;
             RentedChunk rent;
@@ -177,18 +197,9 @@ namespace GameServer
             }
 
             account.Coins -= price;
-            var now = DateTime.UtcNow;
             foreach (var chunk in chunks)
             {
-                RentedChunk rent;
-                if (rents.TryGetValue(chunk, out rent) && rent.IsActive)
-                {
-                    rent.Until = rent.Until.AddDays(action.days);
-                }
-                else
-                {
-                    rents[chunk] = new RentedChunk { RenterId = account.Id, Until = now.AddDays(action.days), DailyPrice = DailyRentPrice };
-                }
+                Rent(account, player.Room, chunk, action.days);
             }
             session.Send(new pMessage { type = pMessage.Type.RENT_CHUNKS_SUCCEEDED_EVENT });
             session.Send(Events.UserAccountUpdated(account));

@@ -43,7 +43,7 @@ namespace GameServer
 
         public pRoom ToRoom()
         {
-            return new pRoom
+            var room = new pRoom
             {
                 id = Id,
                 name = Name,
@@ -54,6 +54,15 @@ namespace GameServer
                 server_id = 1,
                 is_ready = true
             };
+            if (GameMode == pGameMode.CREATIVE)
+            {
+                // The creative map window lists these and opens on the zone of the player's language.
+                var zone = new pSpawnZone { name = "Centre", center = new pChunkPosition { x = 4, z = -4 }, is_forced = false };
+                zone.language.Add("en");
+                room.spawn_zones.Add(zone);
+            }
+            RoomHandlers.AddRoom(this, room);
+            return room;
         }
 
         public Column GetChunk(ChunkKey key)

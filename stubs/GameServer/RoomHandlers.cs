@@ -80,12 +80,17 @@ namespace GameServer
             settings.owned_room_templates.AddRange(Templates);
         }
 
-        /// <summary>The owned room's part of pRoom: owner, name, privileges, template and ratings.</summary>
+        /// <summary>
+        /// The owned room's part of pRoom: owner, name, privileges, template and ratings. A public
+        /// room is open to all (the client reads an unset privilege as OWNER: no teleport to a friend there).
+        /// </summary>
         public static void AddRoom(Room room, pRoom message)
         {
             var owned = Find(room.Id);
             if (owned == null)
             {
+                message.join_privilege = pMapPrivilege.ALL;
+                message.edit_privilege = pMapPrivilege.ALL;
                 return;
             }
             message.name = owned.Name;
@@ -207,22 +212,29 @@ namespace GameServer
                 return;
             }
 
-            var room = new Room(Current.NextId++, name, requested.game_mode, false);
-            Current.Rooms.Add(room.Id, new OwnedRoom
-            {
-                OwnerId = account.Id,
-                Name = name,
-                JoinPrivilege = requested.join_privilege,
-                EditPrivilege = requested.edit_privilege,
-                TemplateId = requested.template_id,
-                CreatedAt = DateTime.UtcNow
-            });
-            World.AddRoom(room);
+            var room = Create(account, name, requested.game_mode, requested.template_id, requested.join_privilege, requested.edit_privilege);
             session.Send(new pMessage
             {
                 type = pMessage.Type.ROOM_CREATED_EVENT,
                 room_created_event = new pRoomCreatedEvent { room = room.ToRoom() }
             });
+        }
+
+        /// <summary>A new room of the world owned by the account (a player's created room).</summary>
+        public static Room Create(Account owner, string name, pGameMode gameMode, int templateId, pMapPrivilege join, pMapPrivilege edit)
+        {
+            var room = new Room(Current.NextId++, name, gameMode, false);
+            Current.Rooms.Add(room.Id, new OwnedRoom
+            {
+                OwnerId = owner.Id,
+                Name = name,
+                JoinPrivilege = join,
+                EditPrivilege = edit,
+                TemplateId = templateId,
+                CreatedAt = DateTime.UtcNow
+            });
+            World.AddRoom(room);
+            return room;
         }
 
         /// <summary>The owner changes the name and privileges; the game mode and template stay.</summary>

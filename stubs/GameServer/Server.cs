@@ -28,6 +28,9 @@ namespace GameServer
             AccountHandlers.Register(Handlers);
             MapHandlers.Register(Handlers);
             StoreHandlers.Register(Handlers);
+            RoomHandlers.Register(Handlers);
+            RentHandlers.Register(Handlers);
+            FriendHandlers.Register(Handlers);
         }
 
         /// <summary>The world of the running server.</summary>
@@ -101,6 +104,7 @@ namespace GameServer
                 if (session.Account != null && session.Account.Session == session)
                 {
                     session.Account.Session = null;
+                    FriendHandlers.Changed(session.Account);
                 }
             }
         }

@@ -110,6 +110,11 @@ namespace GameServer
             {
                 Close();
             }
+            catch (ArgumentException)
+            {
+                // ProtoWriter: "Cannot write to stream" once the stream was closed under it.
+                Close();
+            }
         }
     }
 }

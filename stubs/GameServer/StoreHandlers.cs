@@ -261,11 +261,13 @@ namespace GameServer
                 session.Send(Events.ActionFailed(message.type, ActionError.RewardedActivityAlreadyAccepted));
                 return;
             }
-            // A sponsored video may be watched again; any other activity pays once.
-            if (type != pPayableTaskType.SPONSORED_VIDEO)
+            // No ad network stands behind the stand-in, so no sponsored video was ever watched: refused.
+            if (type == pPayableTaskType.SPONSORED_VIDEO)
             {
-                state.AcceptedTasks.Add(type);
+                session.Send(Events.ActionFailed(message.type, ActionError.ConditionNotMet));
+                return;
             }
+            state.AcceptedTasks.Add(type);
             account.Coins += task.reward_coins;
             session.Send(new pMessage
             {

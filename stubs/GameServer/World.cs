@@ -85,8 +85,9 @@ namespace GameServer
         public readonly HashSet<ChunkKey> SubscribedChunks = new HashSet<ChunkKey>();
 
         /// <summary>
-        /// The player as others see it; only the player's own copy carries its inventory (the
-        /// client takes the first stack of another's inventory as the item in hand).
+        /// The player as others see it. The own copy carries the (empty) inventory; another's copy
+        /// carries one stack, the item in hand (none): the client takes the first stack of another's
+        /// inventory as the item in hand and the rest as armour, and the players list reads it.
         /// </summary>
         public pPlayer ToPlayer(bool own = false)
         {
@@ -95,7 +96,7 @@ namespace GameServer
                 user = Account.ToUser(),
                 position = Copy(Position),
                 home = Copy(Home),
-                inventory = own ? new pInventory() : null,
+                inventory = own ? new pInventory() : new pInventory { item_stacks = { new pItemStack() } },
                 health = 20,
                 food_points = 20
             };

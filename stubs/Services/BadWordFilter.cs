@@ -1,5 +1,5 @@
 // Stand-in for the Crosstales Bad Word Filter plug-in (namespaces Crosstales.BWF, .Manager, .Model): finds
-// and replaces the words of a small list shipped beside the program (StubData/BadWords.txt, one word a
+// and replaces the words of a small list shipped beside the program (Data/BadWords.txt, one word a
 // line) and domain names, in the text given.
 using System;
 using System.Collections.Generic;
@@ -40,7 +40,7 @@ namespace Crosstales.BWF.Manager
             {
                 if (_words == null)
                 {
-                    var path = Path.Combine(AppContext.BaseDirectory, "StubData", "BadWords.txt");
+                    var path = Path.Combine(AppContext.BaseDirectory, "Data", "BadWords.txt");
                     _words = File.Exists(path)
                         ? File.ReadAllLines(path).Select(w => w.Trim().ToLowerInvariant()).Where(w => w.Length > 0).ToList()
                         : new List<string>();

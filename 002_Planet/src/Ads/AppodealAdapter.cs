@@ -187,9 +187,7 @@ namespace Planet.Ads
             // before it is used below.
             if (UnityEngine.GameObject.Find("AppodealAdAgent") == null)
             {
-                // The agent prefab carries the AppodealAd behaviour; asking for it finds it (a
-                // placeholder prefab adds it).
-                ((UnityEngine.GameObject) UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("AppodealAdAgent"))).GetComponent<AppodealAd>();
+                UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("AppodealAdAgent"));
             }
 
             SLogger.Log(SLogger.LogComponents.Ads, () =>

@@ -133,6 +133,7 @@ using Planet.Service.Network;
 using Planet.Service.Notification;
 using Planet.Service.Options;
 using Planet.Service.ParticleGenerator;
+using Planet.View.Particle;
 using Planet.Service.Rate;
 using Planet.Service.RentChunk;
 using Planet.Service.Rewards;
@@ -397,7 +398,9 @@ namespace Planet.DI
             Container.Bind<ITopNotificationDialogController>().To<TopNotificationDialogController>().AsSingle();
             Container.Bind<ITopNotificationController>().To<TopNotificationController>().AsSingle();
             Container.Bind<IMainMenuController>().To<MainMenuController>().AsSingle();
-            Container.Bind<IEnvironmentController>().To<EnvironmentController>().AsSingle();
+            // The one that runs the sunlight cycle on the world's clock (and the DisableNight option);
+            // the base controller never enables it, so no night ever fell in a single-player world.
+            Container.Bind<IEnvironmentController>().To<CreativeEnvironmentController>().AsSingle();
             Container.Bind<IPlayerController>().To<PlayerController>().AsSingle();
             Container.Bind<IBlockInteractionController>().To<BlockInteractionController>().AsSingle();
             Container.Bind<IBuySkinItemWindowController>().To<BuySkinItemWindowController>().AsSingle();
@@ -502,6 +505,21 @@ namespace Planet.DI
             Container.Bind<IBlockDataFactory>().To<BlockDataFactory>().AsSingle();
             Container.Bind<IItemFactory>().To<ItemFactory>().AsSingle();
             Container.Bind<IParticleFactory>().To<ParticleFactory>().AsSingle();
+            // ParticleFactory's pools resolve one particle each time they run empty.
+            Container.Bind<IBrewingStandParticle>().To<BrewingStandParticle>().AsTransient();
+            Container.Bind<ICauldronParticle>().To<CauldronParticle>().AsTransient();
+            Container.Bind<IExplosionCauldronParticle>().To<ExplosionCauldronParticle>().AsTransient();
+            Container.Bind<IExplosionParticle>().To<ExplosionParticle>().AsTransient();
+            Container.Bind<IFertilizerParticle>().To<FertilizerParticle>().AsTransient();
+            Container.Bind<IFireBlockParticle>().To<FireBlockParticle>().AsTransient();
+            Container.Bind<IFurnaceParticle>().To<FurnaceParticle>().AsTransient();
+            Container.Bind<ILavaParticle>().To<LavaParticle>().AsTransient();
+            Container.Bind<ILitRedstoneOreParticle>().To<LitRedstoneOreParticle>().AsTransient();
+            Container.Bind<IPrivateChestParticle>().To<PrivateChestParticle>().AsTransient();
+            Container.Bind<IRedstoneTorchParticle>().To<RedstoneTorchParticle>().AsTransient();
+            Container.Bind<IRedstoneWireParticle>().To<RedstoneWireParticle>().AsTransient();
+            Container.Bind<ISplashParticle>().To<SplashParticle>().AsTransient();
+            Container.Bind<ITorchParticle>().To<TorchParticle>().AsTransient();
             Container.Bind<IRecipeFactory>().To<RecipeFactory>().AsSingle();
             Container.Bind<ISplashPotionAudio>().To<SplashPotionAudio>().AsSingle();
             Container.Bind<IMobHurtAudio>().To<MobHurtAudio>().AsSingle();
@@ -725,8 +743,8 @@ namespace Planet.DI
             Container.Bind<IZombiePigmanBabyMobView>().To<ZombiePigmanBabyMobView>().AsTransient();
             Container.Bind<IZombiePigmanMobView>().To<ZombiePigmanMobView>().AsTransient();
             Container.Bind<IPlayerBody>().To<GamePlayerBody>().AsTransient();
-            Container.Bind<EnemyMovementInterpolator>().ToSelf().AsSingle();
-            Container.Bind<IEntityMovementInterpolator>().To<EntityMovementInterpolator>().AsSingle();
+            Container.Bind<EnemyMovementInterpolator>().ToSelf().AsTransient();
+            Container.Bind<IEntityMovementInterpolator>().To<EntityMovementInterpolator>().AsTransient();
             Container.Bind<ICubeCursor>().To<CubeCursor>().AsSingle();
             Container.Bind<IBlockCrashSfxView>().To<BlockCrashSfxView>().AsSingle();
             Container.Bind<IBlockHitSfxView>().To<BlockHitSfxView>().AsSingle();
@@ -888,6 +906,7 @@ namespace Planet.DI
             Container.Bind<IChunkListItem>().To<ChunkListItem>().AsTransient();
             Container.Bind<IIconListItem>().To<IconListItem>().AsTransient();
             Container.Bind<IIconToolButton>().To<IconToolButton>().AsTransient();
+            Container.Bind<IToolButton>().To<ToolButton>().AsTransient();
             Container.Bind<IOwnedRoomsItemsListViewModel>().To<OwnedRoomsItemsListViewModel>().AsTransient();
             Container.Bind<IListItemFactory<IChunkListItem>>().To<ChunkListItemFactory>().AsTransient();
             Container.Bind<IListItemFactory<IFriendshipChatItem>>().To<FriendshipChatItemFactory>().AsTransient();
@@ -906,6 +925,12 @@ namespace Planet.DI
             Container.Bind<IBiomeColorGen>().To<DefaultBiomeColorGen>().AsSingle();
             Container.Bind<IBiomeColorGen>().To<SwamplandBiomeColorGen>().AsSingle();
             Container.Bind<IShadowView>().To<BlobShadowView>().AsSingle();
+            // Entity views with no blob shadow projector of their own (TNT, projectiles, falling blocks,
+            // lightning, traders) draw no shadow.
+            Container.Bind<IShadowView>().To<NoShadowView>().AsSingle()
+                .When(c => c.ObjectType == typeof(TNTItemView) || typeof(ProjectileEntityView).IsAssignableFrom(c.ObjectType) ||
+                           c.ObjectType == typeof(FallingBlockEntityView) || c.ObjectType == typeof(LightningEntityView) ||
+                           c.ObjectType == typeof(TraderEntityView));
 
             Container.Bind(typeof(IPoolableFactory<>)).To(typeof(PoolableFactory<>)).AsTransient();
             Container.Bind(typeof(IOwnedRoomsItemsList<>)).To(typeof(OwnedRoomsItemsList<>)).AsTransient();

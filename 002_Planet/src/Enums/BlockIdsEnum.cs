@@ -5,29 +5,29 @@ namespace Planet.Enums
     /// </summary>
     public static class BlockIdsEnum
     {
-        public const int Grass = 2;
-        public const int Dirt = 3;
-        public const int Sapling = 6;
-        public const int Water = 8;
-        public const int WaterStill = 9;
-        public const int Lava = 10;
-        public const int LavaStill = 11;
-        public const int TallGrass = 31;
-        public const int Poppy = 38;
-        public const int BrownMushroomBlock = 39;
-        public const int RedMushroomBlock = 40;
-        public const int Tnt = 46;
-        public const int Fire = 51;
-        public const int WheatBlock = 59;
-        public const int FarmlandWetted = 60;
-        public const int SugarCane = 83;
-        public const int MelonStem = 105;
-        public const int Liana = 106;
-        public const int Cauldron = 118;
-        public const int CocoaPlantBlock = 127;
-        public const int CarrotBlock = 141;
-        public const int PotatoesBlock = 142;
-        public const int BeetrootBlocks = 207;
-        public const int DirtPath = 208;
+        public const int Grass = BlockTypes.GrassId;
+        public const int Dirt = BlockTypes.DirtId;
+        public const int Sapling = BlockTypes.Seedlings;
+        public const int Water = BlockTypes.WaterId;
+        public const int WaterStill = BlockTypes.WaterStationaryId;
+        public const int Lava = BlockTypes.LavaId;
+        public const int LavaStill = BlockTypes.LavaStationaryId;
+        public const int TallGrass = BlockTypes.TallGrassId;
+        public const int Poppy = BlockTypes.PoppyId;
+        public const int BrownMushroomBlock = BlockTypes.BrownMushroomId;
+        public const int RedMushroomBlock = BlockTypes.RedMushroomId;
+        public const int Tnt = BlockTypes.TntId;
+        public const int Fire = BlockTypes.FireId;
+        public const int WheatBlock = BlockTypes.CropsId;
+        public const int FarmlandWetted = BlockTypes.FarmlandId;
+        public const int SugarCane = BlockTypes.SugarCaneId;
+        public const int MelonStem = BlockTypes.MelonStemId;
+        public const int Liana = BlockTypes.VinesId;
+        public const int Cauldron = BlockTypes.CauldronId;
+        public const int CocoaPlantBlock = BlockTypes.CocoaId;
+        public const int CarrotBlock = BlockTypes.CarrotsId;
+        public const int PotatoesBlock = BlockTypes.PotatoesId;
+        public const int BeetrootBlocks = BlockTypes.BeetrootId;
+        public const int DirtPath = BlockTypes.GrassPathId;
     }
 }

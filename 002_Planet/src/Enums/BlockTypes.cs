@@ -1,22 +1,32 @@
 namespace Planet.Enums
 {
     /// <summary>
-    /// Block ids by name, as the block classes and items refer to them.
+    /// Block ids by name, as the block classes and items refer to them: the one place the block ids stand;
+    /// the other block id holders (BlockType, BlockIdsEnum, Ids, ...) name these members.
     /// </summary>
     public static class BlockTypes
     {
+        public const int AirId = 0;
         public const int StoneId = 1;
         public const int GrassId = 2;
         public const int DirtId = 3;
         public const int CobblestoneId = 4;
         public const int Seedlings = 6;
+        public const int BedrockId = 7;
         public const int WaterId = 8;
         public const int WaterStationaryId = 9;
+        public const int LavaId = 10;
+        public const int LavaStationaryId = 11;
+        public const int SandId = 12;
+        public const int GravelId = 13;
         public const int GoldOreId = 14;
         public const int IronOreId = 15;
         public const int CoalOreId = 16;
+        public const int LogId = 17;
+        public const int LeavesId = 18;
         public const int LapisOreId = 21;
         public const int LapisBlockId = 22;
+        public const int DispenserId = 23;
         public const int SandstoneId = 24;
         public const int CobwebId = 30;
         public const int TallGrassId = 31;
@@ -33,18 +43,41 @@ namespace Planet.Enums
         public const int TntId = 46;
         public const int CobblestoneMossyId = 48;
         public const int ObsidianId = 49;
+        public const int TorchId = 50;
         public const int FireId = 51;
         public const int RedstoneWireId = 55;
         public const int DiamondOreId = 56;
         public const int DiamondBlockId = 57;
+        public const int WorkbenchId = 58;
         public const int CropsId = 59;
+        public const int FarmlandId = 60;
+        public const int FurnaceId = 61;
+        public const int ActiveFurnaceId = 62;
+        public const int StandingSignId = 63;
+        public const int WoodDoorId = 64;
+        public const int WallSignId = 68;
+        public const int WoodPressurePlateId = 72;
         public const int RedstoneOreId = 73;
         public const int RedstoneOreIdActice = 74;
+        public const int RedstoneTorchOffId = 75;
+        public const int RedstoneTorchOnId = 76;
+        public const int StoneButtonId = 77;
+        public const int SnowPlateId = 78;
         public const int IceId = 79;
+        public const int SnowBlockId = 80;
+        public const int CactusId = 81;
+        public const int ClayId = 82;
         public const int SugarCaneId = 83;
+        public const int PumpkinId = 86;
         public const int NetherrackId = 87;
+        public const int SoulSandId = 88;
+        public const int PortalId = 90;
+        public const int MonsterEggId = 97;
         public const int PumpkinStemId = 104;
         public const int MelonStemId = 105;
+        public const int VinesId = 106;
+        public const int MyceliumId = 110;
+        public const int LilyPadId = 111;
         public const int CauldronId = 118;
         public const int CocoaId = 127;
         public const int EmeraldOreId = 129;
@@ -52,9 +85,18 @@ namespace Planet.Enums
         public const int EmeraldBlockId = 133;
         public const int CarrotsId = 141;
         public const int PotatoesId = 142;
+        public const int WoodenButtonId = 143;
+        public const int SlimeId = 165;
+        public const int HayBaleId = 170;
         public const int DoublePlantId = 175;
         public const int RedSandstoneId = 179;
         public const int BeetrootId = 207;
         public const int GrassPathId = 208;
+        public const int PrivateChestId = 241;
+        public const int ChestAllocatorId = 242;
+        public const int ChestAlwaysOpenId = 243;
+        public const int BlastFurnaceOffId = 244;
+        public const int SmokerOffId = 245;
+        public const int StubBlockId = 255;
     }
 }

@@ -5,15 +5,15 @@ namespace Planet.Enums
     /// </summary>
     public static class BlocksList
     {
-        public const int Bedrock = 7;
-        public const int Water = 8;
-        public const int StillWater = 9;
-        public const int Lava = 10;
-        public const int StillLava = 11;
-        public const int Torches = 50;
-        public const int WoodenPlate = 72;
-        public const int StoneButton = 77;
-        public const int Portal = 90;
-        public const int StubBlock = 255;
+        public const int Bedrock = BlockTypes.BedrockId;
+        public const int Water = BlockTypes.WaterId;
+        public const int StillWater = BlockTypes.WaterStationaryId;
+        public const int Lava = BlockTypes.LavaId;
+        public const int StillLava = BlockTypes.LavaStationaryId;
+        public const int Torches = BlockTypes.TorchId;
+        public const int WoodenPlate = BlockTypes.WoodPressurePlateId;
+        public const int StoneButton = BlockTypes.StoneButtonId;
+        public const int Portal = BlockTypes.PortalId;
+        public const int StubBlock = BlockTypes.StubBlockId;
     }
 }

@@ -5,23 +5,23 @@ namespace Planet.Enums
     /// </summary>
     public static class Ids
     {
-        public const int Air = 0;
-        public const int Tallgrass = 31;
-        public const int DandelionFlower = 37;
-        public const int BlueFlower = 38;
-        public const int RedFlower = 38;
-        public const int BrownMushroomFlower = 39;
-        public const int TorchWet = 50;
-        public const int cropsWheat = 59;
-        public const int Tilled = 60;
-        public const int RedstoneOreLight = 74;
-        public const int RedstoneTorchOff = 75;
-        public const int RedstoneTorchOn = 76;
-        public const int TorchWet1 = 76;
-        public const int Snow = 78;
-        public const int Sugar = 83;
-        public const int LilyPad = 111;
-        public const int Flowers = 175;
-        public const int Error = 255;
+        public const int Air = BlockTypes.AirId;
+        public const int Tallgrass = BlockTypes.TallGrassId;
+        public const int DandelionFlower = BlockTypes.Yellowflower;
+        public const int BlueFlower = BlockTypes.PoppyId;
+        public const int RedFlower = BlockTypes.PoppyId;
+        public const int BrownMushroomFlower = BlockTypes.BrownMushroomId;
+        public const int TorchWet = BlockTypes.TorchId;
+        public const int cropsWheat = BlockTypes.CropsId;
+        public const int Tilled = BlockTypes.FarmlandId;
+        public const int RedstoneOreLight = BlockTypes.RedstoneOreIdActice;
+        public const int RedstoneTorchOff = BlockTypes.RedstoneTorchOffId;
+        public const int RedstoneTorchOn = BlockTypes.RedstoneTorchOnId;
+        public const int TorchWet1 = BlockTypes.RedstoneTorchOnId;
+        public const int Snow = BlockTypes.SnowPlateId;
+        public const int Sugar = BlockTypes.SugarCaneId;
+        public const int LilyPad = BlockTypes.LilyPadId;
+        public const int Flowers = BlockTypes.DoublePlantId;
+        public const int Error = BlockTypes.StubBlockId;
     }
 }

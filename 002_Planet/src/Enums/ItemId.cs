@@ -5,7 +5,7 @@ namespace Planet.Enums
     /// </summary>
     public static class ItemId
     {
-        public const int Bow = 261;
-        public const int Firework = 401;
+        public const int Bow = ItemIdsEnum.Bow;
+        public const int Firework = ItemIdsEnum.Firework;
     }
 }

@@ -8,6 +8,6 @@ namespace Planet.Enums
         /// <summary>
         /// No item: an empty slot.
         /// </summary>
-        public const int NONE = 0;
+        public const int NONE = ItemIdsEnum.None;
     }
 }

@@ -5,6 +5,6 @@ namespace Planet.Enums
     /// </summary>
     public static class ItemTypes
     {
-        public const int Nether_WartId = 372;
+        public const int Nether_WartId = ItemIdsEnum.NetherWart;
     }
 }

@@ -5,9 +5,9 @@ namespace Planet.Enums
     /// </summary>
     public static class ItemsEnum
     {
-        public const int Pumpkin = 86;
-        public const int BlazePowder = 377;
-        public const int Skull = 397;
-        public const int Elytra = 443;
+        public const int Pumpkin = BlockTypes.PumpkinId;
+        public const int BlazePowder = ItemIdsEnum.BlazePowder;
+        public const int Skull = ItemIdsEnum.Skull;
+        public const int Elytra = ItemIdsEnum.Elytra;
     }
 }

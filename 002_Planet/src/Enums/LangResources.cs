@@ -16,7 +16,7 @@ namespace Planet.Enums
 		/// <summary>
 		/// The sheet the mob names are read from.
 		/// </summary>
-		public const string SheetMobs = "Mobs";
+		public const string SheetMobs = Constants.SheetNames.Mobs;
 		/// <summary>
 		/// Delegates to LanguageWrapper on every read, so the value follows the most recent
 		/// SwitchLanguage call.
@@ -384,7 +384,7 @@ namespace Planet.Enums
 			/// <summary>
 			/// The sheet the block names are read from.
 			/// </summary>
-			public const string FileName = "Blocks";
+			public const string FileName = Constants.SheetNames.Blocks;
 			/// <summary>
 			///     Дерево акации
 			/// </summary>
@@ -1903,7 +1903,7 @@ namespace Planet.Enums
 			/// <summary>
 			/// The sheet the item names are read from.
 			/// </summary>
-			public const string FileName = "Items";
+			public const string FileName = Constants.SheetNames.Items;
 			/// <summary>
 			///     Яблоко
 			/// </summary>

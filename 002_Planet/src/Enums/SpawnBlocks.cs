@@ -5,7 +5,7 @@ namespace Planet.Enums
     /// </summary>
     public static class SpawnBlocks
     {
-        public const int GlowingRedstoneOre = 74;
-        public const int RedstoneTorchOn = 76;
+        public const int GlowingRedstoneOre = BlockTypes.RedstoneOreIdActice;
+        public const int RedstoneTorchOn = BlockTypes.RedstoneTorchOnId;
     }
 }

@@ -5,15 +5,15 @@ namespace Planet.Enums
     /// </summary>
     public static class ToolId
     {
-        public const int IronShovel = 256;
-        public const int WoodenShovel = 269;
-        public const int StoneShovel = 273;
-        public const int DiamondShovel = 277;
-        public const int GoldShovel = 284;
-        public const int WoodenHoe = 290;
-        public const int StoneHoe = 291;
-        public const int IronHoe = 292;
-        public const int DiamondHoe = 293;
-        public const int GoldHoe = 294;
+        public const int IronShovel = ItemIdsEnum.IronShovel;
+        public const int WoodenShovel = ItemIdsEnum.WoodenShovel;
+        public const int StoneShovel = ItemIdsEnum.StoneShovel;
+        public const int DiamondShovel = ItemIdsEnum.DiamondShovel;
+        public const int GoldShovel = ItemIdsEnum.GoldShovel;
+        public const int WoodenHoe = ItemIdsEnum.WoodenHoe;
+        public const int StoneHoe = ItemIdsEnum.StoneHoe;
+        public const int IronHoe = ItemIdsEnum.IronHoe;
+        public const int DiamondHoe = ItemIdsEnum.DiamondHoe;
+        public const int GoldHoe = ItemIdsEnum.GoldHoe;
     }
 }

@@ -5,18 +5,18 @@ namespace Planet.Enums
     /// </summary>
     public static class WellKnownBlock
     {
-        public const int Dirt = 3;
-        public const int Sand = 12;
-        public const int Gravel = 13;
-        public const int Web = 30;
-        public const int Farmland = 60;
-        public const int Sign = 63;
-        public const int WallSign = 68;
-        public const int Snow = 78;
-        public const int SnowBlock = 80;
-        public const int Clay = 82;
-        public const int SoulSand = 88;
-        public const int Mycelium = 110;
-        public const int GrassPath = 208;
+        public const int Dirt = BlockTypes.DirtId;
+        public const int Sand = BlockTypes.SandId;
+        public const int Gravel = BlockTypes.GravelId;
+        public const int Web = BlockTypes.CobwebId;
+        public const int Farmland = BlockTypes.FarmlandId;
+        public const int Sign = BlockTypes.StandingSignId;
+        public const int WallSign = BlockTypes.WallSignId;
+        public const int Snow = BlockTypes.SnowPlateId;
+        public const int SnowBlock = BlockTypes.SnowBlockId;
+        public const int Clay = BlockTypes.ClayId;
+        public const int SoulSand = BlockTypes.SoulSandId;
+        public const int Mycelium = BlockTypes.MyceliumId;
+        public const int GrassPath = BlockTypes.GrassPathId;
     }
 }

@@ -5,9 +5,9 @@ namespace Planet.Enums
     /// </summary>
     public static class ebId
     {
-        public const int WaterFlow = 8;
-        public const int Water = 9;
-        public const int BlocksSlimeBlock = 165;
-        public const int BlocksHayBale = 170;
+        public const int WaterFlow = BlockTypes.WaterId;
+        public const int Water = BlockTypes.WaterStationaryId;
+        public const int BlocksSlimeBlock = BlockTypes.SlimeId;
+        public const int BlocksHayBale = BlockTypes.HayBaleId;
     }
 }

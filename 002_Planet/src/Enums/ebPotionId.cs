@@ -5,6 +5,6 @@ namespace Planet.Enums
     /// </summary>
     public static class ebPotionId
     {
-        public const int InstantHealth = 373;
+        public const int InstantHealth = ItemIdsEnum.PotionItem;
     }
 }

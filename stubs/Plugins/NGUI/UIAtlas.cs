@@ -36,7 +36,6 @@ public class UISpriteData
     public int borderLeft;
     public int borderRight;
     public int borderTop;
-    public int borderBottom;
     public int paddingLeft;
     public int paddingRight;
     public int paddingTop;

@@ -189,11 +189,6 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public void RemoveFocus()
-    {
-        isSelected = false;
-    }
-
     public void UpdateLabel()
     {
         if (label == null)

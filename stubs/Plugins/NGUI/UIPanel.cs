@@ -72,6 +72,17 @@ public class UIPanel : UIRect
         }
     }
 
+    // A drop-down's list (the panel "Items" under the drop-down's button) starts switched off in the prefab and is
+    // switched on when opened; on a blank placeholder prefab it starts off the same way.
+    protected override void Awake()
+    {
+        base.Awake();
+        var parent = transform.parent;
+        if (gameObject.m_IsPlaceholder && gameObject.name == "Items" && parent != null &&
+            parent.gameObject.FindComponent(typeof(UIButton)) != null)
+            gameObject.SetActive(false);
+    }
+
     public float width => GetViewSize().x;
 
     public float height => GetViewSize().y;

@@ -130,7 +130,7 @@ public abstract class UIRect : MonoBehaviour
             OnAnchor();
     }
 
-    public void ResetAndUpdateAnchors()
+    public virtual void ResetAndUpdateAnchors()
     {
         ResetAnchors();
         UpdateAnchors();

@@ -110,6 +110,26 @@ public class UIWidget : UIRect
     // layout pass (anchors) has run, so views that subscribe right after anchoring a widget hear of it.
     private bool mChanged;
 
+    // A widget of a blank placeholder prefab has no anchors from the prefab: its first layout is reported as a change
+    // on its first update, as the prefab's anchored widgets report theirs.
+    protected override void Awake()
+    {
+        base.Awake();
+        mChanged = gameObject.m_IsPlaceholder;
+    }
+
+    // A placeholder widget without the prefab's anchors does not follow what the prefab anchors it to: a re-anchor
+    // is reported as a change, as the prefab's widget reports its new place.
+    public override void ResetAndUpdateAnchors()
+    {
+        base.ResetAndUpdateAnchors();
+        mChanged |= gameObject.m_IsPlaceholder && !isAnchored;
+    }
+
+    // A widget switched off is laid out anew when switched on again: that layout is reported as a change on its first
+    // update back.
+    protected virtual void OnDisable() => mChanged = true;
+
     public override void Update()
     {
         base.Update();
@@ -201,6 +221,7 @@ public class UIWidget : UIRect
         var w = Mathf.FloorToInt(right - left + 0.5f);
         var h = Mathf.FloorToInt(top - bottom + 0.5f);
         t.localPosition = new Vector3(Mathf.Lerp(left, right, offset.x), Mathf.Lerp(bottom, top, offset.y), pos.z);
+        mChanged |= t.localPosition != pos;
         SetDimensions(w, h);
     }
 }

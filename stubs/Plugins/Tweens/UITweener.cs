@@ -27,12 +27,6 @@ public abstract class UITweener : MonoBehaviour
     private float mDirection = 1f;
     private readonly List<EventDelegate> mTemp = new List<EventDelegate>();
 
-    public float tweenFactor
-    {
-        get => mFactor;
-        set => mFactor = Mathf.Clamp01(value);
-    }
-
     private void Start()
     {
         Update();

@@ -47,12 +47,24 @@ namespace UnityEngine
 
         private static void Emit(LogType type, string condition, string stackTrace)
         {
-            lock (s_Lock) {
-                var writer = type == LogType.Log ? Console.Out : Console.Error;
-                writer.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
-                if (type == LogType.Exception && stackTrace.Length > 0)
-                    writer.WriteLine(stackTrace);
+            // The engine's log is no interruption point: a thread interrupted while it waits for the
+            // console keeps its interrupt for its own next wait (the network reader is stopped that way).
+            var interrupted = false;
+            while (true) {
+                try {
+                    lock (s_Lock) {
+                        var writer = type == LogType.Log ? Console.Out : Console.Error;
+                        writer.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
+                        if (type == LogType.Exception && stackTrace.Length > 0)
+                            writer.WriteLine(stackTrace);
+                    }
+                    break;
+                } catch (System.Threading.ThreadInterruptedException) {
+                    interrupted = true;
+                }
             }
+            if (interrupted)
+                System.Threading.Thread.CurrentThread.Interrupt();
             Application.RaiseLogMessage(condition, stackTrace, type);
         }
     }

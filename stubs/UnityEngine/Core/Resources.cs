@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources, loading assets from the folder "Resources" beside the program (the
 // game's data files). A shipped file loads as a TextAsset; a prefab or art asset that isn't shipped loads as a
-// blank placeholder.
+// blank placeholder (a shipped "<name>.prefab" file names the behaviours the placeholder's root carries).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,6 +72,8 @@ namespace UnityEngine
             if (type == typeof(Texture))
                 type = typeof(Texture2D);
             var file = FindFile(path);
+            if (file != null && Path.GetExtension(file) == ".prefab" && !IsData(type))
+                return Prefab(path, type, File.ReadAllLines(file));
             if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
                 return new TextAsset(File.ReadAllBytes(file)) {name = Path.GetFileNameWithoutExtension(file)};
             if (file != null && type == typeof(Texture2D)) {
@@ -94,6 +96,16 @@ namespace UnityEngine
             var name = Path.GetFileName(full);
             return Directory.GetFiles(directory)
                 .FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name);
+        }
+
+        // A prefab described by a shipped "<name>.prefab" file: the full names of the behaviours its root
+        // object carries, one a line; otherwise blank as a placeholder.
+        private static Object Prefab(string path, Type type, string[] behaviours)
+        {
+            var go = (GameObject) Placeholder(path, typeof(GameObject));
+            foreach (var name in behaviours.Select(l => l.Trim()).Where(l => l.Length > 0))
+                go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null));
+            return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
         }
 
         private static Object Placeholder(string path, Type type)

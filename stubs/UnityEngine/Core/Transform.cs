@@ -146,6 +146,9 @@ namespace UnityEngine
         {
             var result = new List<Component>();
             CollectInChildren(type, includeInactive, result);
+            // A placeholder standing for a particle effect holds its particle system (asked for as a list).
+            if (result.Count == 0 && type == typeof(ParticleSystem) && m_GameObject.m_IsPlaceholder)
+                result.Add(m_GameObject.GetOrAddOnPlaceholder(type));
             return result.ToArray();
         }
 

@@ -9,7 +9,14 @@ namespace UnityEngine
         private Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         private AnimationState m_Playing;
 
-        public AnimationClip clip { get; set; }
+        private AnimationClip m_Clip;
+
+        // An animation of a blank placeholder prefab has the prefab's clip, whose art isn't shipped: a blank clip.
+        public AnimationClip clip
+        {
+            get => m_Clip ?? (gameObject != null && gameObject.m_IsPlaceholder ? m_Clip = new AnimationClip {name = "Blank"} : null);
+            set => m_Clip = value;
+        }
 
         public bool isPlaying => m_Playing != null;
 

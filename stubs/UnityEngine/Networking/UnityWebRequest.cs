@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's web requests (UnityEngine.Networking): UnityWebRequest sends through .NET's
-// HttpClient (and reads file: URLs from disk); the request's operation is done once the answer has arrived.
+// HttpClient, only to the host the settings point at ($PLANET_SERVER_HOST, else 127.0.0.1, as the game's
+// Constants.ServerHost); any other host and file: URLs fail as unreachable. The request's operation is done once
+// the answer has arrived.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading;
@@ -15,6 +16,8 @@ namespace UnityEngine.Networking
         private const string kHttpVerbGET = "GET";
 
         private static readonly HttpClient s_Client = new HttpClient {Timeout = Timeout.InfiniteTimeSpan};
+
+        private static readonly string s_ServerHost = Environment.GetEnvironmentVariable("PLANET_SERVER_HOST") ?? "127.0.0.1";
 
         private Dictionary<string, string> m_ResponseHeaders;
         private UnityWebRequestAsyncOperation m_Operation;
@@ -59,18 +62,8 @@ namespace UnityEngine.Networking
         {
             try {
                 var uri = new Uri(url);
-                if (uri.IsFile) {
-                    if (File.Exists(uri.LocalPath)) {
-                        var bytes = File.ReadAllBytes(uri.LocalPath);
-                        downloadHandler?.Receive(bytes);
-                        responseCode = 200;
-                        m_ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
-                            {"Last-Modified", File.GetLastWriteTimeUtc(uri.LocalPath).ToString("R")}
-                        };
-                    }
-                    else {
-                        error = "Cannot connect to destination host";
-                    }
+                if (uri.IsFile || !string.Equals(uri.Host.Trim('[', ']'), s_ServerHost.Trim('[', ']'), StringComparison.OrdinalIgnoreCase)) {
+                    error = "Cannot connect to destination host";
                     return;
                 }
                 using (var request = new HttpRequestMessage(new HttpMethod(method), uri))

@@ -6,6 +6,7 @@ using Planet.Tools;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
 using protocol;
+using pCraftingRecipeCategory = protocol.pCraftingRecipe.pCraftingRecipeCategory;
 using Zenjector.Interface;
 
 namespace Planet.Model.Craft

@@ -36,7 +36,7 @@ namespace Planet.Model.Tutorial
                 if(++_jumpCount >= 2 && !_completed)
                 {
                     _completed = true;
-                    _delayedStartLauncher.PerformAction(() => CompleteGoal(), 750, inMainThread: true);
+                    _delayedStartLauncher.PerformAction(() => CompleteGoal(), 750);
                 }
             }
         }

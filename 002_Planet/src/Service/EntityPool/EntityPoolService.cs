@@ -640,7 +640,7 @@ namespace Planet.Service.EntityPool
 							// player-caused. An id found in neither map entities nor enemies is
 							// treated as the local player, so their own name is used.
 							var strikerName = string.Empty;
-							if (damageType == pDamageType.HIT || damageType == pDamageType.HIT)
+							if (damageType == pDamageType.HIT || damageType == pDamageType.SHOT)
 							{
 								IMapEntityView striker;
 								if (MapEntities.TryGetValue(strikerId, out striker))

@@ -71,7 +71,7 @@ namespace Planet.Tools.FileProcessing
             // constructor's value.
             if (_path.Exists && _path.Parent != null)
             {
-                GameType = _path.Parent.Name.ToLower() == "creative" ? GameType.Creative : GameType.Survival;
+                GameType = _path.Parent.Name.ToLower() == "creative" ? GameType.SingleplayerCreative : GameType.SingleplayerSurvival;
             }
 
             if (LevelFile.Exists)

@@ -1,3 +1,5 @@
+using Planet.Enums;
+
 namespace Planet.Model.Map.Block
 {
     /// <summary>
@@ -8,18 +10,18 @@ namespace Planet.Model.Map.Block
     /// </summary>
     public enum BlockId : byte
     {
-        Air = 0,
-        Water = 8,
-        StillWater = 9,
-        Dispenser = 23,
-        Workbench = 58,
-        FurnaceOff = 61,
-        WoodenDoor = 64,
-        Portal = 90,
-        PrivateChest = 241,
-        ChestAllocator = 242,
-        ChestAlwaysOpen = 243,
-        BlastFurnaceOff = 244,
-        SmokerOff = 245,
+        Air = BlockTypes.AirId,
+        Water = BlockTypes.WaterId,
+        StillWater = BlockTypes.WaterStationaryId,
+        Dispenser = BlockTypes.DispenserId,
+        Workbench = BlockTypes.WorkbenchId,
+        FurnaceOff = BlockTypes.FurnaceId,
+        WoodenDoor = BlockTypes.WoodDoorId,
+        Portal = BlockTypes.PortalId,
+        PrivateChest = BlockTypes.PrivateChestId,
+        ChestAllocator = BlockTypes.ChestAllocatorId,
+        ChestAlwaysOpen = BlockTypes.ChestAlwaysOpenId,
+        BlastFurnaceOff = BlockTypes.BlastFurnaceOffId,
+        SmokerOff = BlockTypes.SmokerOffId,
     }
 }

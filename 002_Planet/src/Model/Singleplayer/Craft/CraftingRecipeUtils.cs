@@ -1,4 +1,5 @@
 using protocol;
+using pCraftingRecipeCategory = protocol.pCraftingRecipe.pCraftingRecipeCategory;
 
 namespace Planet.Model.Singleplayer.Craft
 {

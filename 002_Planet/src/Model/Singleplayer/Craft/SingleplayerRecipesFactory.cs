@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using protocol;
+using pCraftingRecipeCategory = protocol.pCraftingRecipe.pCraftingRecipeCategory;
 using UnityEngine;
 
 namespace Planet.Model.Singleplayer.Craft {

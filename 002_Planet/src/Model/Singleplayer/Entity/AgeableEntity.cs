@@ -46,7 +46,7 @@ namespace Planet.Model.Singleplayer.Entity
             get { return new HashSet<short> { 0 }; }
         }
 
-        public virtual IAgeableEntity CreateChild(IAgeableEntity ageableEntity) => null;
+        public abstract IAgeableEntity CreateChild(IAgeableEntity ageableEntity);
 
         #region Overrides of Mob
 

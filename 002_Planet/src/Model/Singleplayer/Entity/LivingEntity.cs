@@ -50,7 +50,7 @@ namespace Planet.Model.Singleplayer.Entity
         /// <summary>
         /// Максимальное число здоровья
         /// </summary>
-        public virtual float MaxHealth => 20f;
+        public abstract float MaxHealth { get; }
         
         /// <summary>
         /// Количество здоровья

@@ -38,7 +38,7 @@ namespace Planet.Service.Singleplayer.AITask
         public override void StartExecuting()
         {
             // Picks one of two shoot animations with equal odds.
-            Mob.SetAnimation(Random.Range(0, 2) == 0 ? pMobAnimation.IDLE1 : pMobAnimation.IDLE2);
+            Mob.SetAnimation(Random.Range(0, 2) == 0 ? pMobAnimation.ATTACK : pMobAnimation.AIMING);
         }
 
         public override void UpdateTask()

@@ -99,7 +99,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             T process = _diContainer.TryResolveId<T>(actionType);
             if (process == null)
             {
-                process = _diContainer.TryResolveId<T>(actionType + (isSurvival ? GameType.Survival : GameType.Creative).ToString());
+                process = _diContainer.TryResolveId<T>(actionType + (isSurvival ? GameType.SingleplayerSurvival : GameType.SingleplayerCreative).ToString());
             }
 
             if (process != null)

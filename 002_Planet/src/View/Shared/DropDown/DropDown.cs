@@ -113,8 +113,6 @@ namespace Planet.View.Shared.DropDown
             _maxHeight = MathU.Abs(_background.height);
             ItemsTransform = new UnityTransform(_uiScrollView.gameObject);
             _button.Clicked += ButtonOnClicked;
-            // The list starts closed, as the prefab has it.
-            _itemUIPanel.gameObject.SetActive(false);
         }
 
         private void ButtonOnClicked()

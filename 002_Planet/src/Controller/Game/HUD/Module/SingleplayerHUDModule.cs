@@ -15,7 +15,7 @@ namespace Planet.Controller.Game.HUD.Module
         /// Single-player has no ping, so the ping flag is cleared from the base set and readiness
         /// never waits for it.
         /// </summary>
-        public override ReadyFlags AllReadyFlags => base.AllReadyFlags;
+        public override ReadyFlags AllReadyFlags => base.AllReadyFlags & (~ReadyFlags.Chat);
         
         /// <summary>
         /// Left empty because the single-player HUD does not pass chunk-list or map settings to the

@@ -189,7 +189,7 @@ namespace Planet.Controller.Game.Toolbox.CraftWindow
                 // paused. This presumably lets the list position the current recipe first, and the
                 // lambda reads _recipeOutline only when it runs.
                 _delayedStartLauncher.PerformAction(() => { _recipeOutline.SetAnchor(_view.CurrentRecipeTransform); },
-                    50, inMainThread: true);
+                    50);
             }
 
             OnRecipeListItemClicked(testCorrectInfo);

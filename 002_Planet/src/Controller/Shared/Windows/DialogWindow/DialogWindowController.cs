@@ -381,7 +381,7 @@ namespace Planet.Controller.Shared.Windows.DialogWindow
 
 
 		/// <summary>
-		/// Positive closes the modal here; Negative closes through escape, Neutral is left to the handler.
+		/// Only the Close button closes the modal here; other buttons leave closing to the handler.
 		/// Handlers run after the ad flag is reset.
 		/// </summary>
 		protected virtual void ViewOnClosed(WindowButtonType windowButtonType)

@@ -146,7 +146,7 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Negative)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close();
             }

@@ -16,7 +16,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             Model.Map.IMap map,
             IToolsService toolsService,
             IMobAITaskFactory mobAiTaskFactory,
-            ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)
+            ISingleplayerEntityFactory singleplayerEntityFactory,
+            ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, singleplayerEntityFactory, compositor)
         {
         }
 

@@ -11,9 +11,12 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
     /// </summary>
     public class Horse : AgeableEntity, IHorse
     {
+        protected readonly ISingleplayerEntityFactory SingleplayerEntityFactory;
+
         public Horse(IMap map, IToolsService toolsService, 
-            IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)
+            IMobAITaskFactory mobAiTaskFactory, ISingleplayerEntityFactory singleplayerEntityFactory, ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor)
         {
+            SingleplayerEntityFactory = singleplayerEntityFactory;
         }
 
         public override float ExpandWidthBoundingBox
@@ -31,6 +34,14 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             get { return 0.9f; }
         }
 
+        public override float MaxHealth => 10;
+
         public override EntityType EntityType => EntityType.Horse;
+
+        public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity)
+        {
+            // Always a foal, independent of the partner.
+            return (IAgeableEntity)SingleplayerEntityFactory.CreateEntity(EntityType.Foal);
+        }
     }
 }

@@ -16,6 +16,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         {
         }
 
+        public override float MaxHealth => 20;
+
         public override EntityType EntityType => EntityType.PumpkinHead;
 
         /// <summary>

@@ -10,11 +10,21 @@ namespace Planet.Model.Singleplayer.Entity.Mobs {
 	/// Turkey takes all behaviour from AgeableEntity and only sets its size and type.
 	/// </summary>
 	public class Turkey : AgeableEntity, ITurkey {
-		public Turkey(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor)
-			: base(map, toolsService, mobAiTaskFactory, compositor) { }
+		protected readonly ISingleplayerEntityFactory SingleplayerEntityFactory;
+
+		public Turkey(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ISingleplayerEntityFactory singleplayerEntityFactory, ILivingEntityCompositor compositor)
+			: base(map, toolsService, mobAiTaskFactory, compositor) {
+			SingleplayerEntityFactory = singleplayerEntityFactory;
+		}
 
 		public override float Height => 1f;
 		public override float Width => 0.8f;
+		public override float MaxHealth => 4;
 		public override EntityType EntityType => EntityType.Turkey;
+
+		public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity) {
+			// No young turkey type exists: the child is a turkey, whatever the partner.
+			return (IAgeableEntity)SingleplayerEntityFactory.CreateEntity(EntityType.Turkey);
+		}
 	}
 }

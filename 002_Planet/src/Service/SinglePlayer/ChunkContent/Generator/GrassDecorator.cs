@@ -1,5 +1,7 @@
 using Planet.Enums;
 using Planet.Model.Map.Block;
+using Planet.Service.Singleplayer.ChunkContent.Biome;
+using Planet.Tools;
 using Planet.Tools.Map;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Generator
@@ -8,10 +10,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
     /// Tall grass of the biome's kind, scattered on grass and dirt around the spot; grown by bone
     /// meal it is one plant at the given cell.
     /// </summary>
-    public class GrassDecorator : GrowingDecorator
+    public class GrassDecorator : ScatteredPlantDecorator
     {
-        private const int Tries = 16;
-
         public GrassDecorator(IBlockDataFactory blockDataFactory)
             : base(blockDataFactory)
         {
@@ -19,36 +19,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 
         public override DecoratorType Type => DecoratorType.Grass;
 
-        protected override void DecorateAt(int blockX, int blockY, int blockZ, System.Random random)
+        protected override int Tries => 16;
+
+        protected override Couple<byte, byte> Pick(IBiomeGenBase biome, System.Random random, Vector3i position)
         {
-            if (Map != null)
-            {
-                Place(blockX, blockY, blockZ, random);
-                return;
-            }
-
-            for (var i = 0; i < Tries; ++i)
-            {
-                var x = blockX + random.Next(4) - random.Next(4);
-                var z = blockZ + random.Next(4) - random.Next(4);
-                if (x < 0 || x > 15 || z < 0 || z > 15)
-                {
-                    continue;
-                }
-
-                var y = GetHeight(x, z);
-                var groundId = GetBlock(x, y - 1, z).Id;
-                if ((groundId == 2 || groundId == 3) && GetBlock(x, y, z).IsEmpty)
-                {
-                    Place(x, y, z, random);
-                }
-            }
-        }
-
-        private void Place(int x, int y, int z, System.Random random)
-        {
-            var grass = BiomeLibrary.BiomesList[GetBiome(x, z)].PickRandomGrass(random, new Vector3i(x, y, z));
-            SetBlockData(x, y, z, grass.First, grass.Second);
+            return biome.PickRandomGrass(random, position);
         }
     }
 }

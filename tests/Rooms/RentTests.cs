@@ -1,0 +1,133 @@
+using System.Linq;
+using GameServer;
+using Planet.Controller.Game;
+using Planet.Controller.Game.HUD;
+using Planet.Enums;
+using Planet.Enums.View;
+using Planet.Model.Map;
+using Planet.Model.Options;
+using Planet.Service.Configuration;
+using Planet.Tools.Map;
+using protocol;
+using UnityEngine;
+using Xunit;
+using Zenject;
+using static Planet.Tests.GameHarness;
+
+namespace Planet.Tests.Rooms
+{
+	public class RentTests
+	{
+		private const string Windows = "UIRoot/Game/Windows/";
+		private const string RentWindow = Windows + "RentChunkWindow(Clone)/Background/";
+		private const string Modal = "UIRoot/ModalWindowsPanel";
+		private const long RentableRoom = 1;
+
+		[Fact]
+		public void PlayerRentsTheChunkItStandsOnAndTitlesIt()
+		{
+			var container = BootOnline();
+			try
+			{
+				var account = container.Resolve<IAccount>();
+				GiveCoins(account.PlayerId, 1000);
+				var map = JoinRentableRoom(container);
+
+				Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
+				GameObject menu = null;
+				Assert.True(RunUntil(() => (menu = Shown("UIRoot/Game/Windows", "GameMenu")) != null, 10), "no game menu");
+				Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
+				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "Map/Buttons/(0, 0)") != null, 10), "no chunk map in the rent window");
+				Click(RentWindow + "Map/Buttons/(0, 0)");
+				Click(RentWindow + "RentButton");
+				GameObject days = null;
+				Assert.True(RunUntil(() => (days = Shown(Modal, "Slider")) != null, 10), "no rent days window");
+				Click(days.transform.Find("PositiveButton").gameObject);
+
+				var chunk = new ChunkKey(0, 0);
+				Assert.True(RunUntil(() => map.GetChunk(new Vector2i(0, 0)).RentStatus == ChunkRentStatus.RentedByCurrentPlayer, 10), "the chunk is not the player's");
+				lock (Server.World.Sync)
+				{
+					Assert.Equal(account.PlayerId, RentHandlers.Find(RentableRoom, chunk).RenterId);
+					Assert.True(Server.World.Accounts[account.PlayerId].Coins < 1000);
+				}
+
+				// The rented chunks list names it on the server.
+				Assert.True(RunUntil(() => Shown(Modal, "DialogWindow") != null, 10), "no rent succeeded dialog");
+				Click(Shown(Modal, "DialogWindow").transform.Find("NegativeButton").gameObject);
+				Click(RentWindow + "ChunkListButton");
+				Assert.True(RunUntil(() => GameObject.Find(Windows + "RentedChunksList/List/ScrollView/Container/0:0/Rename") != null, 10), "the chunk is not listed");
+				Click(Windows + "RentedChunksList/List/ScrollView/Container/0:0/Rename");
+				RunFrames(2);
+				var input = Shown(Modal, "InputWindow").transform;
+				input.Find("TextInput").GetComponent<UIInput>().value = "Home";
+				Click(input.Find("PositiveButton").gameObject);
+				Assert.True(RunUntil(() => { lock (Server.World.Sync) return RentHandlers.Find(RentableRoom, chunk).Title == "Home"; }, 10), "the title did not reach the server");
+			}
+			finally
+			{
+				Server.Stop();
+			}
+		}
+
+		[Theory]
+		[InlineData(false, ProcessBlockResult.RentedChunk)]
+		[InlineData(true, ProcessBlockResult.Success)]
+		public void AChunkRentedByAnotherIsChangedOnlyByFriendsHeLets(bool friendLetsEdit, ProcessBlockResult expected)
+		{
+			var container = BootOnline();
+			try
+			{
+				var account = container.Resolve<IAccount>();
+				lock (Server.World.Sync)
+				{
+					var bob = Server.World.CreateAccount(pCredentialsType.GUEST);
+					bob.Nickname = "Bobby";
+					RentHandlers.Rent(bob, Server.World.Rooms[RentableRoom], new ChunkKey(0, 0), 5);
+					if (friendLetsEdit)
+					{
+						var player = Server.World.Accounts[account.PlayerId];
+						FriendHandlers.Invite(bob, player, FriendHandlers.AllowChunkEdit);
+						FriendHandlers.Answer(player, bob.Id, true, FriendHandlers.AllowChunkEdit);
+					}
+				}
+				var map = JoinRentableRoom(container);
+				Assert.Equal(ChunkRentStatus.RentedByOtherPlayer, map.GetChunk(new Vector2i(0, 0)).RentStatus);
+
+				Assert.Equal(expected, Digging.DigBelow(container));
+				var broken = RunUntil(() => Digging.ServerBlock(RentableRoom, 0, 0, Digging.SpawnGroundIndex) == 0, friendLetsEdit ? 10 : 1);
+				Assert.Equal(friendLetsEdit, broken);
+			}
+			finally
+			{
+				Server.Stop();
+			}
+		}
+
+		/// <summary>The server tells the client the account's coins, as after a purchase.</summary>
+		private static void GiveCoins(long accountId, long coins)
+		{
+			lock (Server.World.Sync)
+			{
+				var account = Server.World.Accounts[accountId];
+				account.Coins = coins;
+				account.Session.Send(Events.UserAccountUpdated(account));
+			}
+			RunFrames(5);
+		}
+
+		/// <summary>Picks the creative mode with rented chunks in the main menu and waits for the HUD.</summary>
+		internal static IMap JoinRentableRoom(DiContainer container)
+		{
+			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
+			Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.CreativeRentable));
+			var map = container.Resolve<IMap>();
+			Assert.True(RunUntil(() => map.Ready, 30), "the rentable room was not joined");
+			var hud = container.Resolve<ICreativeHUDController>();
+			Assert.True(RunUntil(() => hud.IsShown, 30), "no HUD");
+			// The HUD takes taps once its parts are laid out.
+			RunFrames(40);
+			return map;
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System.Linq;
+using Planet.Controller.Game;
+using Planet.Model.Map;
+using Planet.Service.UserInput;
+using Planet.Tests.World;
+using Planet.Tools.Map;
+using UnityEngine;
+using Xunit;
+
+namespace Planet.Tests.SinglePlayer
+{
+	/// <summary>Job 11: playing a single-player survival world.</summary>
+	public class PlayTests
+	{
+		private const string ForwardButton = "UIRoot/Game/Joystick(Clone)/Buttons/2.ForwardButton";
+
+		/// <summary>
+		/// The joystick walks the player forward and gravity sets it down on the ground; a dirt
+		/// block dug by hand drops and the drop is picked up into the hotbar's selected slot, in the
+		/// player's hand.
+		/// </summary>
+		[Fact]
+		public void PlayerWalksLandsDigsAndPicksUpTheDrop()
+		{
+			using var world = new SurvivalWorld();
+			var container = world.Container;
+			var map = container.Resolve<IMap>();
+			var player = world.Player;
+			var down = new Vector3i(0, -1, 0);
+			var ahead = new Vector3i(0, 0, 1);
+			// On the ground: the height holds for a few frames (plants and water don't hold the player).
+			var height = float.NaN;
+			bool Landed()
+			{
+				var last = height;
+				GameHarness.RunFrames(5);
+				height = player.Position.y;
+				return last == height && map.GetBlockData(WorldTests.Cell(player.Position) + down).Id != 0;
+			}
+
+			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land");
+
+			// The way ahead cleared of whatever grew there.
+			var way = WorldTests.Cell(player.Position);
+			for (var step = 1; step <= 3; step++)
+			{
+				for (var up = 0; up <= 1; up++)
+				{
+					var cell = way + new Vector3i(0, up, step);
+					if (map.GetBlockData(cell).Id != 0)
+					{
+						world.Put(cell, 0);
+					}
+				}
+			}
+
+			var start = player.Position;
+			Hold(ForwardButton, 30);
+			Assert.True(player.Position.z - start.z > 1f, "the joystick did not walk the player forward");
+			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land after walking");
+
+			// Dirt ahead at the head's height, stone under it.
+			var feet = WorldTests.Cell(player.Position);
+			var head = feet + new Vector3i(0, 1, 0);
+			world.Put(feet + ahead, 1);
+			world.Put(head + ahead, 3);
+
+			var inventory = player.SingleplayerInventory;
+			int Dirt() => inventory.MainInventory.Where(s => s?.Item?.Id == 3).Sum(s => s.StackSize);
+			var dirt = Dirt();
+			var blocks = container.Resolve<IBlockInteractionController>();
+			var crosshair = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			blocks.DigStart(crosshair);
+			var dig = new DigEventArgs(Time.time, 0);
+			var result = ProcessBlockResult.Failed;
+			GameHarness.RunUntil(() => result != ProcessBlockResult.Failed || (result = blocks.TryRemoveBlock(crosshair, dig)) != ProcessBlockResult.Failed, 5);
+			Assert.Equal(ProcessBlockResult.Success, result);
+			Assert.Equal(0, map.GetBlockData(head + ahead).Id);
+
+			Assert.True(GameHarness.RunUntil(() => Dirt() > dirt, 5), "the dirt was not picked up");
+			// The pick-up goes to the first free slot: the hotbar's selected one in a new world.
+			Assert.True(inventory.CurrentItem?.Item?.Id == 3, "the dirt is not in the selected slot");
+			var hand = container.Resolve<Planet.Controller.Entity.IPlayerController>();
+			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == 3, 3), "the player's hand doesn't show the dirt");
+		}
+
+		/// <summary>Presses a joystick button for some frames, then lets go.</summary>
+		private static void Hold(string button, int frames)
+		{
+			var target = GameObject.Find(button);
+			UICamera.Notify(target, "OnPress", true);
+			GameHarness.RunFrames(frames);
+			UICamera.Notify(target, "OnPress", false);
+			GameHarness.RunFrames(5);
+		}
+	}
+}

@@ -1,0 +1,126 @@
+using System.Linq;
+using Planet.Enums;
+using Planet.Model.Map;
+using Planet.Model.Singleplayer.Entity;
+using Planet.Service.Singleplayer.Physics;
+using Planet.Tools.Map;
+using protocol;
+using UnityEngine;
+using Xunit;
+
+namespace Planet.Tests.World
+{
+	/// <summary>Job 14: mobs in a survival world entered from the main menu.</summary>
+	public class MobTests : IClassFixture<SurvivalWorld>
+	{
+		private readonly SurvivalWorld _world;
+
+		public MobTests(SurvivalWorld world)
+		{
+			_world = world;
+		}
+
+		private Vector3 NearThePlayer(float dx, float dz)
+		{
+			var p = _world.Player.Position;
+			return new Vector3(p.x + dx, p.y + 0.5f, p.z + dz);
+		}
+
+		/// <summary>As the world's time passes, creatures spawn in the chunks around the player.</summary>
+		[Fact]
+		public void CreaturesSpawnAsTimePasses()
+		{
+			var present = new System.Collections.Generic.HashSet<long>(_world.Mobs().Select(m => m.Id));
+			EngineLoop.FixedStep = 1f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => _world.Mobs().Any(m => m.CreatureType == CreatureType.Creature && !present.Contains(m.Id)), 25), "no creature spawned");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+			}
+		}
+
+		/// <summary>
+		/// The player's hits lower a cow's health; the killing hit removes it and leaves its meat
+		/// (on the ground, or picked up by the player standing by).
+		/// </summary>
+		[Fact]
+		public void HitsHurtACowAndKillingItLeavesItsMeat()
+		{
+			var cow = (ILivingEntity) _world.Spawn(EntityType.Cow, NearThePlayer(1.5f, 0));
+			var id = ((ISingleplayerEntity) cow).Id;
+			_world.Hold(276);
+			_world.Actions.HitEntityAction(id, ((ISingleplayerEntity) cow).ChunkPosition);
+			GameHarness.RunFrames(2);
+			Assert.True(cow.Health < cow.MaxHealth, "the hit did no harm");
+
+			Assert.True(GameHarness.RunUntil(() =>
+			{
+				_world.Actions.HitEntityAction(id, ((ISingleplayerEntity) cow).ChunkPosition);
+				return !cow.IsAlive;
+			}, 15), "the cow did not die");
+			Assert.True(GameHarness.RunUntil(() => _world.Items().Any(i => i.ItemStack.Item.Id == 363 || i.ItemStack.Item.Id == 364) ||
+				_world.Player.SingleplayerInventory.MainInventory.Any(i => i != null && !i.IsEmpty && (i.Item.Id == 363 || i.Item.Id == 364)), 5), "no meat dropped");
+		}
+
+		/// <summary>An arrow shot from the bow at a cow flies and wounds it, and uses an arrow up.</summary>
+		[Fact]
+		public void AnArrowShotFromTheBowWoundsACow()
+		{
+			// A clear stretch of ground between the player and the cow.
+			var p = _world.Player.Position3I;
+			for (var dz = 1; dz <= 4; dz++)
+			{
+				_world.Put(new Vector3i(p.X, p.Y - 1, p.Z - dz), 1);
+				_world.Put(new Vector3i(p.X, p.Y, p.Z - dz), 0);
+				_world.Put(new Vector3i(p.X, p.Y + 1, p.Z - dz), 0);
+			}
+			var cow = _world.Spawn(EntityType.Cow, new Vector3(p.X + 0.5f, p.Y, p.Z - 3.5f));
+			GameHarness.RunFrames(5);
+			var inventory = _world.Player.SingleplayerInventory;
+			inventory[inventory.CurrentInventorySlot + 1] = _world.Resolve<Planet.Model.Map.Item.IItemStackFactory>().CreateItemStack(262, 5);
+			_world.Hold(261);
+			var shots = 0;
+			var frames = 0;
+			// The cow may wander off its spot: the player aims again at it until a shot tells.
+			Assert.True(GameHarness.RunUntil(() =>
+			{
+				if (frames++ % 30 == 0)
+				{
+					var from = _world.Player.Position + Vector3.up * (_world.Player.Height - 0.2f);
+					var to = cow.Position + Vector3.up * (cow.Height / 2);
+					_world.Actions.ShootAction((to - from).normalized * 2f);
+					shots++;
+				}
+				return ((ILivingEntity) cow).Health < ((ILivingEntity) cow).MaxHealth;
+			}, 10), "every arrow missed");
+			Assert.Equal(5 - shots, inventory[inventory.CurrentInventorySlot + 1].StackSize);
+		}
+
+		/// <summary>TNT lit with flint and steel explodes after its fuse and breaks the blocks around it.</summary>
+		[Fact]
+		public void LitTntExplodesAndBreaksTheGroundAround()
+		{
+			var map = _world.Resolve<IMap>();
+			var p = _world.Player.Position3I;
+			var tnt = new Vector3i(p.X + 12, p.Y + 4, p.Z + 12);
+			var ground = tnt + new Vector3i(0, -1, 0);
+			_world.Put(ground, 1);
+			_world.Put(tnt, 46);
+			_world.Use(259, tnt);
+			Assert.Equal(0, map.GetBlockData(tnt).Id);
+
+			EngineLoop.FixedStep = 0.1f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => map.GetBlockData(ground).Id == 0, 15), "the ground stayed");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+			}
+		}
+	}
+}

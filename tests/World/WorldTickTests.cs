@@ -1,0 +1,157 @@
+using System.Linq;
+using Planet.Controller;
+using Planet.Enums;
+using Planet.Model.Singleplayer.Entity;
+using Planet.Model.Singleplayer.Entity.Mobs;
+using Planet.Service.Singleplayer.Physics;
+using Planet.Model.Map;
+using Planet.Service.Environment;
+using Planet.Service.Tools;
+using Planet.Tools.Map;
+using UnityEngine;
+using Xunit;
+
+namespace Planet.Tests.World
+{
+	/// <summary>Job 15: the world's ticks in a survival world entered from the main menu.</summary>
+	public class WorldTickTests : IClassFixture<SurvivalWorld>
+	{
+		private readonly SurvivalWorld _world;
+
+		public WorldTickTests(SurvivalWorld world)
+		{
+			_world = world;
+		}
+
+		/// <summary>A place in the air over the player's ground, away from the player.</summary>
+		private Vector3i Aloft(int dx, int dz)
+		{
+			var p = _world.Player.Position3I;
+			return new Vector3i(p.X + dx, p.Y + 8, p.Z + dz);
+		}
+
+		/// <summary>The world's time runs on: the day turns to night and the sunlight dims.</summary>
+		[Fact]
+		public void TheDayTurnsToNightAndTheSunlightDims()
+		{
+			var time = _world.Resolve<IToolsService>().TimeController;
+			var sun = _world.Resolve<ISunLightService>();
+			Assert.True(time.IsDay);
+			Assert.Equal(0f, sun.LightOffset);
+			var ticks = time.Ticks;
+			GameHarness.RunFrames(10);
+			Assert.True(time.Ticks > ticks, "time stood still");
+
+			// Most of the day is skipped with the game's own time change (as sleeping does); the
+			// last hour of the evening passes tick by tick.
+			((IChangeTime) time).AddTicks(12800 - time.DayTicks);
+			Assert.False(time.IsNight);
+			EngineLoop.FixedStep = 1f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => time.IsNight, 10), "no night came");
+				Assert.True(sun.LightOffset < 0f, "the light stayed");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+			}
+		}
+
+		/// <summary>A water source put on a floor flows out over it.</summary>
+		[Fact]
+		public void WaterFlowsOutFromASource()
+		{
+			var map = _world.Resolve<IMap>();
+			var source = Aloft(0, -8);
+			for (var dx = -2; dx <= 2; dx++)
+				for (var dz = -2; dz <= 2; dz++)
+					_world.Put(source + new Vector3i(dx, -1, dz), 1);
+			_world.Use(326, source);
+
+			var side = source + new Vector3i(1, 0, 0);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(side).Id == 8 || map.GetBlockData(side).Id == 9, 10), "the water stayed put");
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(source + new Vector3i(-2, 0, 0)).Id == 8, 10), "the water did not reach the floor's edge");
+		}
+
+		/// <summary>
+		/// Fire with nothing under it goes out, fire on netherrack burns on, and fire among wool
+		/// catches on and burns it.
+		/// </summary>
+		[Fact]
+		public void FireGoesOutWithoutFuelBurnsOnNetherrackAndBurnsWool()
+		{
+			var map = _world.Resolve<IMap>();
+			var lone = Aloft(0, 8);
+			var hearth = Aloft(-8, 0);
+			_world.Put(hearth + new Vector3i(0, -1, 0), 87);
+			_world.Use(259, hearth);
+			_world.Use(259, lone);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(lone).Id == 0, 15), "the fire burned on in the air");
+
+			var fire = Aloft(8, 0);
+			var wool = new[] {new Vector3i(0, -1, 0), new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 0, 1), new Vector3i(0, 0, -1)};
+			foreach (var w in wool)
+				_world.Put(fire + w, 35);
+			_world.Use(259, fire);
+			Assert.True(GameHarness.RunUntil(() => System.Array.Exists(wool, w => map.GetBlockData(fire + w).Id != 35), 20), "the wool did not burn");
+			Assert.Equal(51, map.GetBlockData(hearth).Id);
+		}
+
+		/// <summary>
+		/// Lightning striking by a mob hits it: a cow is burnt, a pig turns into a zombie pigman, a
+		/// creeper is charged.
+		/// </summary>
+		[Theory]
+		[InlineData(EntityType.Cow, 0)]
+		[InlineData(EntityType.Pig, 8)]
+		[InlineData(EntityType.Creeper, -8)]
+		public void LightningStrikesTheMobBesideIt(EntityType type, int dx)
+		{
+			var physics = _world.Resolve<IEntityPhysicsService>();
+			// High in the air, each case at its own place, so that nothing else stands in the
+			// strike's reach.
+			var place = Aloft(dx, 0) + new Vector3i(0, 12, 0);
+			var mob = _world.Spawn(type, (Vector3) place + new Vector3(0.5f, 0, 0.5f));
+			var pigmen = _world.Mobs().Count(m => m.EntityType == EntityType.ZombiePigman);
+
+			physics.StrikeLightning(place, 3);
+			GameHarness.RunFrames(2);
+
+			switch (type)
+			{
+				case EntityType.Cow:
+					Assert.True(((ILivingEntity) mob).Health < ((ILivingEntity) mob).MaxHealth, "the cow was not burnt");
+					break;
+				case EntityType.Pig:
+					Assert.Null(physics.GetEntity(mob.Id));
+					Assert.Equal(pigmen + 1, _world.Mobs().Count(m => m.EntityType == EntityType.ZombiePigman));
+					break;
+				case EntityType.Creeper:
+					Assert.True(((ICreeper) mob).IsCharged, "the creeper was not charged");
+					break;
+			}
+			if (physics.GetEntity(mob.Id) != null)
+				physics.RemoveEntity(mob.Id);
+		}
+
+		/// <summary>A lever switched on powers the redstone dust beside it; switched off, the dust goes dark.</summary>
+		[Fact]
+		public void ALeverPowersTheRedstoneBesideIt()
+		{
+			var map = _world.Resolve<IMap>();
+			var wire = Aloft(-4, -4);
+			var lever = wire + new Vector3i(1, 0, 0);
+			for (var dx = 0; dx <= 1; dx++)
+				_world.Put(wire + new Vector3i(dx, -1, 0), 1);
+			_world.Put(wire, 55);
+			_world.Put(lever, 69, 5);
+			Assert.Equal(0, map.GetBlockData(wire).Metadata);
+
+			_world.Tap(lever);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata > 0, 5), "the dust stayed dark");
+			_world.Tap(lever);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata == 0, 5), "the dust stayed lit");
+		}
+	}
+}
