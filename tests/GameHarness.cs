@@ -100,8 +100,7 @@ namespace Planet.Tests
 		{
 			var container = Boot();
 			ReachMainMenu(container);
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == Planet.Enums.GlobalGameType.SingleplayerSurvival));
+			ChooseMode(container, Planet.Enums.GlobalGameType.SingleplayerSurvival);
 			Click("UIRoot/MainMenu/Singleplayer/CreateButton");
 			GameObject.Find("UIRoot/MainMenu/CreateNewGame(Clone)/TextInput").GetComponent<UIInput>().Insert(name);
 			Click("UIRoot/MainMenu/CreateNewGame(Clone)/PositiveButton");
@@ -110,6 +109,13 @@ namespace Planet.Tests
 			var player = container.Resolve<Planet.Model.Singleplayer.Entity.Player.ISingleplayerPlayerHolder>().Player;
 			Assert.True(RunUntil(() => player.IsActive, 40), "the player was not activated");
 			return container;
+		}
+
+		/// <summary>Taps the mode of the given type in the main menu's list of modes.</summary>
+		public static void ChooseMode(DiContainer container, Planet.Enums.GlobalGameType type)
+		{
+			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
+			Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == type));
 		}
 
 		/// <summary>Taps a shown object, by its path in the scene or itself, as NGUI does.</summary>

@@ -1,7 +1,6 @@
 using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Windows.MapWindow;
 using Planet.Enums;
-using Planet.Service.Configuration;
 using Planet.Service.Tools;
 using UnityEngine;
 using Xunit;
@@ -22,8 +21,7 @@ namespace Planet.Tests.Interface
 			var container = GameHarness.BootOnline();
 			try
 			{
-				var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-				GameHarness.Click(MainMenuPath + "Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.CreativeRenewable));
+				GameHarness.ChooseMode(container, GlobalGameType.CreativeRenewable);
 				var state = container.Resolve<IToolsService>().ApplicationStateManager;
 				Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 60));
 				var hud = container.Resolve<ICreativeHUDController>();

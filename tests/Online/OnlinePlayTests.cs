@@ -4,7 +4,6 @@ using GameServer;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Options;
-using Planet.Service.Configuration;
 using Planet.Service.Map;
 using Planet.Service.Tools;
 using Planet.Tools.Map;
@@ -164,8 +163,7 @@ namespace Planet.Tests.Online
 			{
 				Click("UIRoot/ModalWindowsPanel/DailyBonusWindow(Clone)/NegativeButton");
 			}
-			var modes = game.Resolve<IConfigurationService>().Configuration.Modes;
-			Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.CreativeRenewable));
+			GameHarness.ChooseMode(game, GlobalGameType.CreativeRenewable);
 			var state = game.Resolve<IToolsService>().ApplicationStateManager;
 			Assert.True(RunUntil(() => state.IsOnMap(), 60));
 			var hud = game.Resolve<Planet.Controller.Game.HUD.ICreativeHUDController>();

@@ -1,7 +1,6 @@
 using System;
 using Planet.Controller;
 using Planet.Enums;
-using Planet.Service.Configuration;
 using Planet.Service.Tools;
 using UnityEngine;
 using Xunit;
@@ -30,9 +29,8 @@ namespace Planet.Tests.Online
 			GameHarness.Click(bonus + "NegativeButton");
 			var state = container.Resolve<IToolsService>().ApplicationStateManager;
 			var mainMenu = container.Resolve<IViewControllerManager>().MainMenuController;
-			var creative = container.Resolve<IConfigurationService>().Configuration.Modes.FindIndex(m => m.Type == GlobalGameType.CreativeRenewable);
 
-			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + creative);
+			GameHarness.ChooseMode(container, GlobalGameType.CreativeRenewable);
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find(MenuButton) != null, 60), "not on the map");
 			GameHarness.Click(MenuButton);
 			GameHarness.RunFrames(5);
@@ -40,7 +38,7 @@ namespace Planet.Tests.Online
 			Assert.True(GameHarness.RunUntil(() => mainMenu.IsShown && !state.IsOnMap(), 30), "not back in the menu");
 			GameHarness.RunFrames(40);
 
-			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + creative);
+			GameHarness.ChooseMode(container, GlobalGameType.CreativeRenewable);
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find(MenuButton) != null, 60), "not on the map again");
 			// The sun, moon and sky camera of the new map find their sky where the first map's was.
 			Assert.NotNull(GameObject.Find("ActiveGameObject/Sky/Sun"));

@@ -6,7 +6,6 @@ using Planet.Controller.Game.HUD;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Options;
-using Planet.Service.Configuration;
 using protocol;
 using UnityEngine;
 using Xunit;
@@ -168,8 +167,7 @@ namespace Planet.Tests.Rooms
 		/// <summary>Picks the owned-rooms mode in the main menu's mode list.</summary>
 		private static void OpenOwnedRooms(DiContainer container)
 		{
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			Click(Menu + "Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.OwnedRooms));
+			ChooseMode(container, GlobalGameType.OwnedRooms);
 			RunUntil(() => GameObject.Find(Rooms + "Background/Tabs/OwnMapsButton") != null, 10);
 		}
 	}

@@ -6,7 +6,6 @@ using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Model.Map;
 using Planet.Model.Options;
-using Planet.Service.Configuration;
 using Planet.Tools.Map;
 using protocol;
 using UnityEngine;
@@ -119,8 +118,7 @@ namespace Planet.Tests.Rooms
 		/// <summary>Picks the creative mode with rented chunks in the main menu and waits for the HUD.</summary>
 		internal static IMap JoinRentableRoom(DiContainer container)
 		{
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.CreativeRentable));
+			GameHarness.ChooseMode(container, GlobalGameType.CreativeRentable);
 			var map = container.Resolve<IMap>();
 			Assert.True(RunUntil(() => map.Ready, 30), "the rentable room was not joined");
 			var hud = container.Resolve<ICreativeHUDController>();

@@ -1,7 +1,6 @@
 using System.Linq;
 using Planet.Controller.MainMenu.SinglePlayer;
 using Planet.Enums;
-using Planet.Service.Configuration;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer;
@@ -82,8 +81,7 @@ namespace Planet.Tests.SinglePlayer
 		internal static void ShowWorldList(DiContainer container)
 		{
 			GameHarness.ReachMainMenu(container);
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.SingleplayerSurvival));
+			GameHarness.ChooseMode(container, GlobalGameType.SingleplayerSurvival);
 			GameHarness.RunFrames(2);
 		}
 

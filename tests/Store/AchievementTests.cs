@@ -3,7 +3,6 @@ using Planet.Controller.Game.Windows.Achievements;
 using Planet.Enums;
 using Planet.Model.Options;
 using Planet.Service.Achievement;
-using Planet.Service.Configuration;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using Planet.Service.Options;
@@ -92,8 +91,7 @@ namespace Planet.Tests.Store
 			var container = GameHarness.BootOnline();
 			StoreTests.CloseDailyBonus(container);
 			TurnTutorialOff(container);
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.Survival));
+			GameHarness.ChooseMode(container, GlobalGameType.Survival);
 			var state = container.Resolve<IToolsService>().ApplicationStateManager;
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find("UIRoot/Game/HUD/TopButtons(Clone)/StoreButton") != null, 60));
 			return container;

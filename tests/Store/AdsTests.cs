@@ -2,7 +2,6 @@ using Planet.Ads;
 using Planet.Controller;
 using Planet.Enums;
 using Planet.Model.Options;
-using Planet.Service.Configuration;
 using Planet.Service.Options;
 using Planet.Service.Tools;
 using UnityEngine;
@@ -75,8 +74,7 @@ namespace Planet.Tests.Store
 		/// <summary>Picks the renewable creative mode in the main menu's list of modes.</summary>
 		private static void ChooseCreative(DiContainer container)
 		{
-			var modes = container.Resolve<IConfigurationService>().Configuration.Modes;
-			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Select/List/Items/" + modes.FindIndex(m => m.Type == GlobalGameType.CreativeRenewable));
+			GameHarness.ChooseMode(container, GlobalGameType.CreativeRenewable);
 		}
 
 		/// <summary>Waits to be on the map, then quits it through the game menu back to the main menu.</summary>

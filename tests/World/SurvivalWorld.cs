@@ -37,12 +37,6 @@ namespace Planet.Tests.World
 			Player = (ISurvivalSingleplayerPlayer) Container.Resolve<ISingleplayerPlayerHolder>().Player;
 		}
 
-		/// <summary>Kept for tests/Store until it calls GameHarness.EnterSurvivalWorld.</summary>
-		public static DiContainer Enter(string name = "World")
-		{
-			return GameHarness.EnterSurvivalWorld(name);
-		}
-
 		public T Resolve<T>()
 		{
 			return Container.Resolve<T>();
