@@ -19,6 +19,16 @@ namespace Planet.Tests
 	public static class GameHarness
 	{
 		/// <summary>
+		/// No test reads or writes the player's own data folder: until the first Boot gives each test its
+		/// own, the process has an empty one (the game reads "ISDB" from player prefs once a process).
+		/// </summary>
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void UseEmptyDataFolder()
+		{
+			Environment.SetEnvironmentVariable("PLANET_DATA_PATH", Path.Combine(Path.GetTempPath(), "planet-test-" + Guid.NewGuid().ToString("N")));
+		}
+
+		/// <summary>
 		/// Fresh player prefs and saves, and a region outside the EU unless another culture is given
 		/// (no consent window waits), then the host's scene and SceneContext. Returns the scene's container.
 		/// </summary>

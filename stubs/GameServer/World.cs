@@ -86,8 +86,9 @@ namespace GameServer
 
         /// <summary>
         /// The player as others see it. The own copy carries the (empty) inventory; another's copy
-        /// carries one stack, the item in hand (none): the client takes the first stack of another's
-        /// inventory as the item in hand and the rest as armour, and the players list reads it.
+        /// carries one stack, the item in hand (an empty item, type 0): the client takes the first
+        /// stack of another's inventory as the item in hand and the rest as armour, and the players
+        /// list and the user info window read the item's type.
         /// </summary>
         public pPlayer ToPlayer(bool own = false)
         {
@@ -96,7 +97,7 @@ namespace GameServer
                 user = Account.ToUser(),
                 position = Copy(Position),
                 home = Copy(Home),
-                inventory = own ? new pInventory() : new pInventory { item_stacks = { new pItemStack() } },
+                inventory = own ? new pInventory() : new pInventory { item_stacks = { new pItemStack { item = new pItem() } } },
                 health = 20,
                 food_points = 20
             };

@@ -31,8 +31,6 @@ namespace Planet.Tests.Interface
 			Assert.False(hud.IsShown);
 			Assert.NotNull(GameObject.Find(GameMenuPath + "Content/7.RespawnButton"));
 			Assert.Null(GameObject.Find(GameMenuPath + "Content/5.PlayersListButton"));
-			// (Back to game, and Options from here, end in HUDController.Show(), which is dropped while
-			// SurvivalInventoryWindowController stays on the view stack from the toolbox's start.)
 			GameHarness.Click(GameMenuPath + "Content/9.QuitButton");
 			// Back at the menu's list of worlds the player came from.
 			var worlds = container.Resolve<ISingleplayerController>();

@@ -1,7 +1,10 @@
+using Planet.Controller.Entity;
 using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Windows.MapWindow;
 using Planet.Enums;
+using Planet.Model.Options;
 using Planet.Service.Tools;
+using Planet.Tools.Map;
 using UnityEngine;
 using Xunit;
 using static Planet.Tests.Interface.InterfaceFlow;
@@ -9,14 +12,14 @@ using static Planet.Tests.Interface.InterfaceFlow;
 namespace Planet.Tests.Interface
 {
 	/// <summary>
-	/// Job 19: the map window of a creative room, from the game menu.
+	/// Job 19: the map window of a creative room, from the game menu: its zones, Back and Teleport.
 	/// </summary>
 	public class MapWindowTests
 	{
 		private const string MapPath = "UIRoot/Shared/MapWindow(Clone)/BackgroundInner/";
 
 		[Fact]
-		public void MapWindowFromTheGameMenuListsTheRoomsSpawnZones()
+		public void MapWindowFromTheGameMenuListsTheZonesAndTeleportsToATypedChunk()
 		{
 			var container = GameHarness.BootOnline();
 			try
@@ -41,8 +44,24 @@ namespace Planet.Tests.Interface
 
 				GameHarness.Click(MapPath + "BackButton");
 				Assert.False(map.IsShown);
-				// (The HUD doesn't come back here yet: CreativeInventoryWindowController stays on the view
-				// stack after the join, and HUDController.Show drops a show while the stack isn't empty.)
+				Assert.True(GameHarness.RunUntil(() => hud.IsShown, 5), "the HUD did not come back");
+
+				// Opened again, a chunk typed in (west and south of the start: inside the drawn map's
+				// bounds) and Teleport: the server moves the player there and the HUD comes back.
+				GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
+				GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/4.Map");
+				var offset = container.Resolve<IToolsService>().CoordinatesOffsetService;
+				var target = offset.RemoveOffset(container.Resolve<IPlayerController>().ChunkPosition) + new Vector2i(-3, 2);
+				var coordinates = GameObject.Find(MapPath + "CoordinatesInput").GetComponent<UIInput>();
+				coordinates.value = string.Empty;
+				coordinates.Insert(target.X + ":" + target.Z);
+				coordinates.Submit();
+				GameHarness.Click(MapPath + "TeleportButton");
+				Assert.False(map.IsShown);
+				var player = GameServer.Server.World.Accounts[container.Resolve<IAccount>().PlayerId].Player;
+				Assert.True(GameHarness.RunUntil(() => { lock (GameServer.Server.World.Sync) return player.Position.chunk_position.x == target.X && player.Position.chunk_position.z == target.Z; }, 10), "the server did not move the player");
+				var gamePlayer = container.Resolve<IPlayerController>();
+				Assert.True(GameHarness.RunUntil(() => offset.RemoveOffset(gamePlayer.ChunkPosition) == target && hud.IsShown, 30), "the game's player is not there with the HUD");
 			}
 			finally
 			{

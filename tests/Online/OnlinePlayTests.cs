@@ -24,6 +24,8 @@ namespace Planet.Tests.Online
 		private const string ChatButton = "UIRoot/Game/HUD/TopButtons(Clone)/ChatButton";
 		private const string ChatInput = "UIRoot/ModalWindowsPanel/ChatInputWindow(Clone)";
 		private const string PlayersList = "UIRoot/Game/Windows/PlayersList/List/ScrollView/Container";
+		private const string TeleportButton = "UIRoot/Game/HUD/TopButtons(Clone)/PlayerTeleport";
+		private static readonly ChunkKey FarChunk = new ChunkKey(30, 30);
 
 		public void Dispose()
 		{
@@ -94,14 +96,7 @@ namespace Planet.Tests.Online
 		{
 			var game = JoinCreativeMap();
 			var name = game.Resolve<IAccount>().PlayerName;
-			lock (GameServer.Server.World.Sync)
-			{
-				var room = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player.Room;
-				var other = GameServer.Server.World.CreateAccount(pCredentialsType.GUEST);
-				other.Nickname = "Faraway";
-				other.Player = new GameServer.Player { Account = other, Room = room, Position = room.TopOf(new ChunkKey(30, 30)), Home = room.Spawn };
-				room.Players.Add(other.Player);
-			}
+			AddFarPlayer(game);
 			TapGameMenu(PlayersListButton);
 			Transform list = null;
 			Assert.True(RunUntil(() => (list = GameObject.Find(PlayersList)?.transform) != null && list.childCount > 0, 10));
@@ -109,6 +104,32 @@ namespace Planet.Tests.Online
 			Assert.True(RunUntil(() => list.childCount == 2, 5));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains(name + " (You)"));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains("Faraway"));
+		}
+
+		/// <summary>
+		/// The HUD's teleport button opens the players list; the player far away on the map is
+		/// tapped and the user info window's Teleport taken: the server moves the player to him and
+		/// the game's player stands in his chunk.
+		/// </summary>
+		[Fact]
+		public void ThePlayerTeleportsToAPlayerFromThePlayersList()
+		{
+			var game = JoinCreativeMap();
+			var player = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player;
+			AddFarPlayer(game);
+			Click(TeleportButton);
+			GameObject faraway = null;
+			Assert.True(RunUntil(() => (faraway = GameObject.Find(PlayersList)?.transform.Cast<Transform>()
+				.FirstOrDefault(item => item.name.Contains("Faraway"))?.gameObject) != null, 10), "Faraway is not listed");
+			Click(faraway);
+			GameObject userInfo = null;
+			Assert.True(RunUntil(() => (userInfo = Shown("UIRoot/ModalWindowsPanel", "UserInfo")) != null, 10), "no user info window");
+			Click(userInfo.transform.Find("PositiveButton").gameObject);
+
+			Assert.True(RunUntil(() => { lock (GameServer.Server.World.Sync) return new ChunkKey(player.Position.chunk_position).Equals(FarChunk); }, 10), "the server did not move the player");
+			var gamePlayer = game.Resolve<Planet.Controller.Entity.IPlayerController>();
+			var offset = game.Resolve<IToolsService>().CoordinatesOffsetService;
+			Assert.True(RunUntil(() => offset.RemoveOffset(gamePlayer.ChunkPosition) == new Vector2i(FarChunk.X, FarChunk.Z), 20), "the game's player was not moved");
 		}
 
 		/// <summary>
@@ -171,6 +192,19 @@ namespace Planet.Tests.Online
 			// The HUD takes taps once its parts are laid out.
 			RunFrames(40);
 			return game;
+		}
+
+		/// <summary>Puts another player, "Faraway", on the player's map, away from the game, far from the spawn.</summary>
+		private static void AddFarPlayer(DiContainer game)
+		{
+			lock (GameServer.Server.World.Sync)
+			{
+				var room = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player.Room;
+				var other = GameServer.Server.World.CreateAccount(pCredentialsType.GUEST);
+				other.Nickname = "Faraway";
+				other.Player = new GameServer.Player { Account = other, Room = room, Position = room.TopOf(FarChunk), Home = room.Spawn };
+				room.Players.Add(other.Player);
+			}
 		}
 
 		private static byte ServerBlock(GameServer.Player player, Vector3i spot)

@@ -1,16 +1,33 @@
 using System.Linq;
 using Planet.Controller;
+using Planet.Controller.Entity;
+using Planet.Controller.Game;
+using Planet.Model.Map;
 using Planet.Model.Map.Item;
+using Planet.Model.Singleplayer.Entity.Player;
+using Planet.Model.Singleplayer.TileEntity;
+using Planet.Service.Singleplayer;
+using Planet.Service.Tools;
 using Planet.Tests.World;
+using Planet.Tools.Map;
+using UnityEngine;
 using Xunit;
 
 namespace Planet.Tests.SinglePlayer
 {
-	/// <summary>Job 12: the crafting window's work in a single-player survival world.</summary>
+	/// <summary>Job 12: the crafting, furnace, chest and armour windows' work in a single-player survival world.</summary>
 	public class WindowsTests
 	{
 		private const int Log = 17;
 		private const int Planks = 5;
+		private const int Stone = 1;
+		private const int Cobblestone = 4;
+		private const int Chest = 54;
+		private const int Furnace = 61;
+		private const int Coal = 263;
+		private const int IronChestplate = 307;
+		private const string Palette = "BackgroundInner/Palette/ScrollView/ItemsGrid/";
+		private const string FurnaceSlots = "BackgroundInner/RightSection/FurnaceSlots/";
 
 		/// <summary>
 		/// The craft window's recipe for planks can't be crafted without a log; with one it is, the
@@ -33,6 +50,219 @@ namespace Planet.Tests.SinglePlayer
 			Assert.Equal(0, Count(Log));
 			Assert.False(recipe.CanBeCrafted(inventory.InventoryController));
 		}
+
+		/// <summary>
+		/// A furnace the player places and opens takes a cobblestone into its source slot and a coal
+		/// into its fuel slot from the window's palette, smelts the stone, and hands it over when
+		/// its result slot is tapped.
+		/// </summary>
+		[Fact]
+		public void FurnaceSmeltsWhatThePlayerPutsIn()
+		{
+			using var world = new SurvivalWorld();
+			var ahead = ClearAhead(world);
+			Give(world, Furnace, 1);
+			Give(world, Cobblestone, 1);
+			Give(world, Coal, 1);
+			var furnace = PlaceAndOpen(world, ahead, Furnace);
+			var window = Window("FurnaceWindow");
+			Press(window, Palette + "0000");
+			GameHarness.Click(window.transform.Find(FurnaceSlots + "0001/BackgroundSprite").gameObject);
+			GameHarness.RunFrames(2);
+			Press(window, Palette + "0000");
+			Assert.True(GameHarness.RunUntil(() => furnace.Inventory[0]?.Item?.Id == Cobblestone, 5), "no cobblestone in the source slot");
+			Assert.True(GameHarness.RunUntil(() => Count(world, Coal) == 0, 5), "no coal put in");
+
+			// An item takes 200 ticks (10 s) to smelt; the world's clock runs faster here.
+			EngineLoop.FixedStep = 0.25f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => furnace.Inventory[2]?.Item?.Id == Stone, 30), "nothing smelted");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+			}
+
+			Assert.True(furnace.Inventory[0].IsEmpty, "the cobblestone was not used up");
+			var result = window.transform.Find(FurnaceSlots + "0002/BackgroundSprite").gameObject;
+			// The window shows the result once the furnace's update has come; a tap before does nothing.
+			Assert.True(GameHarness.RunUntil(() =>
+			{
+				GameHarness.Click(result);
+				return GameHarness.RunUntil(() => Count(world, Stone) == 1, 1);
+			}, 5), "the stone was not handed over");
+			Assert.True(furnace.Inventory[2].IsEmpty);
+		}
+
+		/// <summary>
+		/// A stack held down in the player's side of a placed chest's window goes into the chest;
+		/// after the window is closed and the world saved and loaded again, the chest opened again
+		/// still holds it and hands it back.
+		/// </summary>
+		[Fact]
+		public void ChestKeepsAStackThroughASaveAndLoad()
+		{
+			using var world = new SurvivalWorld();
+			var ahead = ClearAhead(world);
+			Give(world, Chest, 1);
+			Give(world, Cobblestone, 5);
+			var chest = PlaceAndOpen(world, ahead, Chest);
+			var window = Window("ChestWindow");
+			// The chest took the hand's slot; the stack lies in the next.
+			Assert.True(Hold(window, Palette + "0001", () => chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5 && Count(world, Cobblestone) == 0), "the stack is not in the chest");
+			Assert.True(chest.Inventory[0].StackSize == 5 && Count(world, Cobblestone) == 0, "more than the stack moved");
+			GameHarness.Click(window.transform.Find("BackgroundInner/TopStrip/CloseButton").gameObject);
+			GameHarness.RunFrames(5);
+			Assert.False(window.activeInHierarchy, "the window stayed open");
+
+			var container = world.Container;
+			WorldTests.QuitToWorldList(container);
+			GameHarness.Click(WorldTests.ListItems(container).Single().gameObject);
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "the saved world did not open");
+			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
+			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the saved world did not open");
+
+			// Opened again from where the player stands in the loaded world, the chest hands the stack back.
+			Land(world);
+			chest = PlaceAndOpen(world, ahead, 0);
+			window = Window("ChestWindow");
+			Assert.True(chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5, "the loaded chest lost the stack");
+			Assert.True(Hold(window, "BackgroundInner/ChestPalette/ScrollView/ItemsGrid/0000", () => Count(world, Cobblestone) == 5 && chest.Inventory[0].IsEmpty), "the stack did not come back");
+			Assert.Equal(5, Count(world, Cobblestone));
+		}
+
+		/// <summary>
+		/// A chestplate the player gets is put on; in the armour window (opened from the hotbar's
+		/// inventory button and the inventory's armour button) its icon takes it off into the
+		/// inventory, and the inventory's chestplate tapped in the window's palette puts it on again.
+		/// </summary>
+		[Fact]
+		public void ArmourWindowTakesOffAndPutsOnAChestplate()
+		{
+			using var world = new SurvivalWorld();
+			var armour = world.Player.SingleplayerInventory;
+			var inventory = world.Resolve<IPlayerController>().InventoryController.Inventory;
+			bool Worn() => inventory.ArmorInventory[1]?.Item?.Id == IronChestplate && armour.TotalArmorValue > 0 && Count(world, IronChestplate) == 0;
+			Land(world);
+			Give(world, IronChestplate, 1);
+			Assert.True(GameHarness.RunUntil(Worn, 5), "the chestplate got is not worn");
+
+			GameHarness.Click("UIRoot/Game/Toolbox/Hotbar(Clone)/InnerBackground/ShowInventoryButton");
+			GameHarness.RunFrames(5);
+			GameHarness.Click("UIRoot/Game/Toolbox/SurvivalInventoryWindow(Clone)/BackgroundInner/Buttons/ArmorButton");
+			var window = Window("ArmorWindow", false);
+			GameHarness.Click(window.transform.Find("BackgroundInner/Icons/Table/1/BackgroundSprite").gameObject);
+			Assert.True(GameHarness.RunUntil(() => Count(world, IronChestplate) == 1 && inventory.ArmorInventory[1].IsEmpty && armour.TotalArmorValue == 0, 5), "the chestplate was not taken off");
+			GameHarness.RunFrames(5);
+			GameHarness.Click(window.transform.Find(Palette + "0000/BackgroundSprite").gameObject);
+			Assert.True(GameHarness.RunUntil(Worn, 5), "the chestplate was not put on again");
+		}
+
+		/// <summary>Gives the player items as the single-player server's give command does (its chat action).</summary>
+		private static void Give(SurvivalWorld world, int item, int count)
+		{
+			world.Actions.ChatAction($"[FFFFFF]/giveme {item} {count} 0");
+			GameHarness.RunFrames(2);
+		}
+
+		/// <summary>How many of the item the player's inventory (as the game shows it) holds.</summary>
+		private static int Count(SurvivalWorld world, int item)
+		{
+			var inventory = world.Resolve<IPlayerController>().InventoryController.Inventory;
+			return inventory.MainInventory.Where(s => s?.Item?.Id == item).Sum(s => s.StackSize);
+		}
+
+		/// <summary>Runs until the player stands still on the ground.</summary>
+		private static void Land(SurvivalWorld world)
+		{
+			var map = world.Resolve<IMap>();
+			var player = world.Resolve<ISingleplayerPlayerHolder>().Player;
+			var height = float.NaN;
+			bool Landed()
+			{
+				var last = height;
+				GameHarness.RunFrames(5);
+				height = player.Position.y;
+				return last == height && map.GetBlockData(WorldTests.Cell(player.Position) + new Vector3i(0, -1, 0)).Id != 0;
+			}
+
+			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land");
+		}
+
+		/// <summary>
+		/// Once the player has landed, clears the cell in front of its head, with a stone behind to
+		/// put a block against, and returns it. (Set before the player gets the block, with an
+		/// empty hand: the server takes a put block from the hand. Whatever stood there is covered
+		/// by a stone first, which a hand's dig drops nothing of, so no drop comes into the hand.)
+		/// </summary>
+		private static Vector3i ClearAhead(SurvivalWorld world)
+		{
+			Land(world);
+			var ahead = WorldTests.Cell(world.Resolve<ISingleplayerPlayerHolder>().Player.Position) + new Vector3i(0, 1, 1);
+			world.Put(ahead, Stone);
+			world.Put(ahead, 0);
+			world.Put(ahead + new Vector3i(0, 0, 1), Stone);
+			return ahead;
+		}
+
+		/// <summary>
+		/// The block in the hand (unless 0) put at the cell ahead by a tap, then that block opened by
+		/// a tap. Returns the block entity the single-player server keeps for it.
+		/// </summary>
+		private static ISingleplayerTileEntity PlaceAndOpen(SurvivalWorld world, Vector3i ahead, int block)
+		{
+			var map = world.Resolve<IMap>();
+			var taps = world.Resolve<IBlockInteractionController>();
+			var crosshair = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			if (block != 0)
+			{
+				var hand = world.Resolve<IPlayerController>();
+				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == block, 5), "the block is not in the hand");
+				taps.Build(crosshair, out _);
+				Assert.True(GameHarness.RunUntil(() => map.GetBlockData(ahead).Id == block, 5), "the block was not placed");
+			}
+
+			var entities = world.Resolve<ITileEntityService>();
+			ISingleplayerTileEntity entity = null;
+			Assert.True(GameHarness.RunUntil(() => (entity = entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead))) != null, 5), "no block entity");
+			taps.Build(crosshair, out _);
+			return entity;
+		}
+
+		/// <summary>The toolbox window of the name once shown (a block entity's with its contents: its spinner gone).</summary>
+		private static GameObject Window(string name, bool blockEntity = true)
+		{
+			GameObject window = null;
+			Assert.True(GameHarness.RunUntil(() => (window = GameHarness.Shown("UIRoot/Game/Toolbox", name)) != null && !(blockEntity && window.transform.Find("SpinnerPanel").GetComponent<UIPanel>().enabled), 5), name + " not shown");
+			GameHarness.RunFrames(2);
+			return window;
+		}
+
+		/// <summary>A short tap on a palette slot of the window: one item moves.</summary>
+		private static void Press(GameObject window, string slot)
+		{
+			var target = window.transform.Find(slot + "/BackgroundSprite").gameObject;
+			UICamera.Notify(target, "OnPress", true);
+			GameHarness.RunFrames(1);
+			UICamera.Notify(target, "OnPress", false);
+			GameHarness.RunFrames(2);
+		}
+
+		/// <summary>
+		/// A palette slot of the window held down past the long press (2 s), when the whole stack
+		/// moves, and let go once it has moved; returns whether it did.
+		/// </summary>
+		private static bool Hold(GameObject window, string slot, System.Func<bool> moved)
+		{
+			var target = window.transform.Find(slot + "/BackgroundSprite").gameObject;
+			UICamera.Notify(target, "OnPress", true);
+			var done = GameHarness.RunUntil(moved, 10);
+			GameHarness.RunFrames(5);
+			UICamera.Notify(target, "OnPress", false);
+			GameHarness.RunFrames(2);
+			return done;
+		}
 	}
 }
-

@@ -29,7 +29,7 @@ namespace Planet.Tests.Store
 			GameHarness.Click(ModalPanel + "ReportProblem(Clone)/PositiveButton");
 			GameHarness.RunFrames(2);
 
-			var report = File.ReadAllText(Directory.GetFiles(ReportsFolder()).Single());
+			var report = File.ReadAllText(Directory.GetFiles(ReportsFolder(), "*-General.txt").Single());
 			Assert.Contains("Type: General", report);
 			Assert.Contains("Email: player@example.org", report);
 			Assert.Contains("Blocks vanish", report);
@@ -50,11 +50,11 @@ namespace Planet.Tests.Store
 			Type("MessageInput", "Lag");
 			GameHarness.Click(ModalPanel + "ReportProblem(Clone)/PositiveButton");
 			GameHarness.RunFrames(2);
-			Assert.False(Directory.Exists(ReportsFolder()) && Directory.GetFiles(ReportsFolder()).Any());
+			Assert.False(Directory.Exists(ReportsFolder()) && Directory.GetFiles(ReportsFolder(), "*-General.txt").Any());
 
 			GameHarness.Click(ModalPanel + "DialogWindow(Clone)/PositiveButton");
 			GameHarness.RunFrames(2);
-			var report = File.ReadAllText(Directory.GetFiles(ReportsFolder()).Single());
+			var report = File.ReadAllText(Directory.GetFiles(ReportsFolder(), "*-General.txt").Single());
 			Assert.Contains("Email: not-an-address", report);
 			Assert.Contains("Lag", report);
 		}
@@ -74,6 +74,7 @@ namespace Planet.Tests.Store
 			GameObject.Find(ModalPanel + "ReportProblem(Clone)/" + input).GetComponent<UIInput>().Insert(text);
 		}
 
+		// The player's reports; the game files its own automatic ones (Auto) beside them.
 		private static string ReportsFolder()
 		{
 			return Path.Combine(Application.persistentDataPath, "Reports");

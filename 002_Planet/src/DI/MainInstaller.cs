@@ -926,9 +926,10 @@ namespace Planet.DI
             Container.Bind<IBiomeColorGen>().To<SwamplandBiomeColorGen>().AsSingle();
             Container.Bind<IShadowView>().To<BlobShadowView>().AsSingle();
             // Entity views with no blob shadow projector of their own (TNT, projectiles, falling blocks,
-            // lightning, traders) draw no shadow.
+            // lightning, traders, other players) draw no shadow.
             Container.Bind<IShadowView>().To<NoShadowView>().AsSingle()
                 .When(c => c.ObjectType == typeof(TNTItemView) || typeof(ProjectileEntityView).IsAssignableFrom(c.ObjectType) ||
+                           c.ObjectType == typeof(EnemyView) ||
                            c.ObjectType == typeof(FallingBlockEntityView) || c.ObjectType == typeof(LightningEntityView) ||
                            c.ObjectType == typeof(TraderEntityView));
 

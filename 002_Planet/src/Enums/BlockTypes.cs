@@ -45,6 +45,7 @@ namespace Planet.Enums
         public const int ObsidianId = 49;
         public const int TorchId = 50;
         public const int FireId = 51;
+        public const int ChestId = 54;
         public const int RedstoneWireId = 55;
         public const int DiamondOreId = 56;
         public const int DiamondBlockId = 57;
@@ -93,7 +94,6 @@ namespace Planet.Enums
         public const int BeetrootId = 207;
         public const int GrassPathId = 208;
         public const int PrivateChestId = 241;
-        public const int ChestAllocatorId = 242;
         public const int ChestAlwaysOpenId = 243;
         public const int BlastFurnaceOffId = 244;
         public const int SmokerOffId = 245;

@@ -68,6 +68,15 @@ public class UIScrollBar : UISlider
 {
     [SerializeField] protected float mSize = 1f;
 
+    // A scroll bar on a placeholder prefab has its track (the background widget, whose width callers lay out by) in that widget too.
+    protected override void Awake()
+    {
+        var placeholder = mFG == null && mBG == null;
+        base.Awake();
+        if (placeholder)
+            mBG = mFG;
+    }
+
     public float barSize
     {
         get => mSize;

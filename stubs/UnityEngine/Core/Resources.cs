@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources, loading assets from the folder "Resources" beside the program (the
 // game's data files). A shipped file loads as a TextAsset; a prefab or art asset that isn't shipped loads as a
-// blank placeholder (a shipped "<name>.prefab" file names the behaviours the placeholder's root carries).
+// blank placeholder (a shipped "<name>.prefab" file names the behaviours the placeholder's root carries, and with
+// "<child path>: <type>" lines the behaviours its named children carry).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -99,12 +100,17 @@ namespace UnityEngine
         }
 
         // A prefab described by a shipped "<name>.prefab" file: the full names of the behaviours its root
-        // object carries, one a line; otherwise blank as a placeholder.
+        // object carries, one a line ("<child path>: <type>" for a child's, e.g. "0: UISprite"); otherwise blank
+        // as a placeholder.
         private static Object Prefab(string path, Type type, string[] behaviours)
         {
             var go = (GameObject) Placeholder(path, typeof(GameObject));
-            foreach (var name in behaviours.Select(l => l.Trim()).Where(l => l.Length > 0))
-                go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null));
+            foreach (var line in behaviours.Select(l => l.Trim()).Where(l => l.Length > 0)) {
+                var colon = line.IndexOf(':');
+                var owner = colon < 0 ? go : go.transform.Find(line.Substring(0, colon).Trim()).gameObject;
+                var name = line.Substring(colon + 1).Trim();
+                owner.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null));
+            }
             return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
         }
 

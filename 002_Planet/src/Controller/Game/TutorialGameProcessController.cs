@@ -322,10 +322,10 @@ namespace Planet.Controller.Game
             result.Add((ILocalProcessActionService)ProcessActionService);
             result.Add(_tutorialService);
             result.Add(_tutorialServer);
+            _hudController.Reset();
             _tutorialService = null;
             _tutorialServer = null;
             ProcessActionService = null;
-            _hudController.Reset();
             _hudController = null;
             return result;
         }

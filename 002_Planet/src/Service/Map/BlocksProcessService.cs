@@ -160,7 +160,7 @@ namespace Planet.Service.Map
 					if (oldBlock != null && !oldBlock.IsReplaceable(blockData.Metadata) && 
 						((byte) blockInfo.blockType) != blockData.Id)
 					{
-						oldBlock.BreakBlock(this, pos);
+						oldBlock.BreakBlock(this, pos, null, false);
 					}
 
 					// sendEvent false keeps the change from being echoed back. notifyNeighbour

@@ -229,6 +229,7 @@ namespace Planet.Service.Tutorial {
 				OnSuicide(protoAction);
 				break;
 			case pMessage.Type.HIT_ENTITY_ACTION:
+			case pMessage.Type.ACTIVATE_PLAYER_ACTION:
 			case pMessage.Type.USE_BLOCK_ACTION:
 			case pMessage.Type.BREAK_BLOCK:
 			case pMessage.Type.PLAYER_ANIMATION:

@@ -122,10 +122,10 @@ namespace Planet.Service.UserInput
 
 		public void Enable()
 		{
-			TouchInputController.Enable();
+			TouchInputController?.Enable();
 			Enabled = true;
 
-            KeyboardInputService.Enable();
+            KeyboardInputService?.Enable();
             OnUserInputStateChanged(true);
         }
 

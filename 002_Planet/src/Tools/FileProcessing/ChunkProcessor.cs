@@ -7,6 +7,7 @@ using Planet.Scripts.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity;
+using Planet.Model.Singleplayer.TileEntity;
 using Planet.Service.ChunkContent;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
@@ -19,8 +20,8 @@ namespace Planet.Tools.FileProcessing
     /// Reads and writes the chunks of the current save in its region files (32 × 32 chunks a
     /// file, see NbtFileProcessor). A chunk is a "Level" compound holding xPos and zPos, the block
     /// ids, metadata and light as byte arrays in the chunk's own block order, the biomes by
-    /// x * 16 + z, LightPopulated and the Entities list. Each call works on processors of its own,
-    /// so loading and saving may run on different threads.
+    /// x * 16 + z, LightPopulated, the Entities list and the TileEntities list. Each call works
+    /// on processors of its own, so loading and saving may run on different threads.
     /// </summary>
     public class ChunkProcessor : FileBase, IChunkProcessor
     {
@@ -31,14 +32,16 @@ namespace Planet.Tools.FileProcessing
         private readonly IBlockDataFactory _blockDataFactory;
         private readonly IChunkContentFactory _chunkContentFactory;
         private readonly ISingleplayerEntityFactory _entityFactory;
+        private readonly ITileEntityService _tileEntityService;
 
         public ChunkProcessor(IBlockDataFactory blockDataFactory, IChunkContentFactory chunkContentFactory,
-            IBiomeLibrary biomeLibrary, ISingleplayerEntityFactory entityFactory)
+            IBiomeLibrary biomeLibrary, ISingleplayerEntityFactory entityFactory, ITileEntityService tileEntityService)
         {
             _blockDataFactory = blockDataFactory;
             _chunkContentFactory = chunkContentFactory;
             _biomeLibrary = biomeLibrary;
             _entityFactory = entityFactory;
+            _tileEntityService = tileEntityService;
         }
 
         public event Action<ISingleplayerEntity, NbtCompound> EntityLoading;
@@ -212,6 +215,24 @@ namespace Planet.Tools.FileProcessing
                     EntityLoading?.Invoke(entity, entityTag);
             }
 
+            // The chunk's block entities (chests, furnaces, signs...) go back to the tile entity
+            // service, which keeps them while the chunk is loaded.
+            var tileEntities = level.Get<NbtList>("TileEntities");
+            foreach (var tag in tileEntities.Tags)
+            {
+                var tileEntityTag = tag as NbtCompound;
+                var tileEntityId = tileEntityTag?.Get<NbtString>("id");
+                TileEntityType tileEntityType;
+                if (tileEntityId == null || !Enum.TryParse(tileEntityId.Value, out tileEntityType))
+                    continue;
+
+                var tileEntity = _tileEntityService.CreateTileEntity(tileEntityType);
+                if (tileEntity == null)
+                    continue;
+                tileEntity.ReadfromNbtFile(tileEntityTag);
+                _tileEntityService.Add(tileEntity, tileEntity.ChunkPosition, tileEntity.BlockPosition);
+            }
+
             return content;
         }
 
@@ -255,6 +276,14 @@ namespace Planet.Tools.FileProcessing
             var entities = new List<NbtTag>();
             EntitySaving?.Invoke(chunk.Position, entities);
 
+            var tileEntities = new List<NbtTag>();
+            foreach (var tileEntity in _tileEntityService.GetTileEntitiesByChunk(chunk.Position)?.ToArray() ?? new ISingleplayerTileEntity[0])
+            {
+                var tileEntityTag = new NbtCompound();
+                tileEntity.WriteToNbtFile(tileEntityTag);
+                tileEntities.Add(tileEntityTag);
+            }
+
             return new NbtCompound("Level", new List<NbtTag>
             {
                 new NbtInt("xPos", chunk.Position.X),
@@ -264,7 +293,8 @@ namespace Planet.Tools.FileProcessing
                 new NbtByteArray("Light", light),
                 new NbtByteArray("Biomes", biomes),
                 new NbtByte("LightPopulated", (byte) (chunk.LightCalculated ? 1 : 0)),
-                new NbtList("Entities", entities, NbtTagType.Compound)
+                new NbtList("Entities", entities, NbtTagType.Compound),
+                new NbtList("TileEntities", tileEntities, NbtTagType.Compound)
             });
         }
     }

@@ -242,7 +242,7 @@ namespace Planet.Controller.Game.Toolbox
             HotbarController.Ready -= HotbarControllerOnReady;
             _isReady = true;
             InventoryWindowController.InitializePalette();
-            InventoryWindowController.ShowView();
+            InventoryWindowController.ShowView(true);
 
             _delayedStartLauncher.PerformAction(() =>
             {

@@ -19,7 +19,7 @@ namespace Planet.Model.Map.Block
         WoodenDoor = BlockTypes.WoodDoorId,
         Portal = BlockTypes.PortalId,
         PrivateChest = BlockTypes.PrivateChestId,
-        ChestAllocator = BlockTypes.ChestAllocatorId,
+        ChestAllocator = BlockTypes.ChestId,
         ChestAlwaysOpen = BlockTypes.ChestAlwaysOpenId,
         BlastFurnaceOff = BlockTypes.BlastFurnaceOffId,
         SmokerOff = BlockTypes.SmokerOffId,

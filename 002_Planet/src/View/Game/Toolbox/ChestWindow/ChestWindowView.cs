@@ -153,6 +153,8 @@ namespace Planet.View.Game.Toolbox.ChestWindow
 			_chestPalette.ResetPosition();
 
 			UpdateTileEntity();
+			// The player's side is filled by the controller (as the furnace window asks once laid out).
+			OnUpdated();
 		}
 
 		protected override void PaletteOnToolButtonPressed(IToolButton toolButton, float progress)
