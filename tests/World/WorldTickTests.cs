@@ -23,11 +23,11 @@ namespace Planet.Tests.World
 			_world = world;
 		}
 
-		/// <summary>A place in the air over the player's ground, away from the player.</summary>
+		/// <summary>A place in the air over the player's ground, away from the player and above the trees' crowns.</summary>
 		private Vector3i Aloft(int dx, int dz)
 		{
 			var p = _world.Player.Position3I;
-			return new Vector3i(p.X + dx, p.Y + 8, p.Z + dz);
+			return new Vector3i(p.X + dx, p.Y + 24, p.Z + dz);
 		}
 
 		/// <summary>The world's time runs on: the day turns to night and the sunlight dims.</summary>
