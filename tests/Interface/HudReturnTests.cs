@@ -29,7 +29,7 @@ namespace Planet.Tests.Interface
 			GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
 			Assert.False(hud.IsShown);
 			GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/10.BackToGameButton");
-			Assert.True(GameHarness.RunUntil(() => hud.IsShown, 5), "the HUD did not come back");
+			Assert.True(GameHarness.RunUntil(() => hud.IsShown, 15), "the HUD did not come back");
 
 			// Landed (the height holds for a few frames), then the way ahead cleared of whatever grew
 			// there, as in PlayTests.

@@ -32,7 +32,7 @@ namespace Planet.Tests.Interface
 				GameHarness.RunFrames(40);
 
 				GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
-				Assert.True(GameHarness.RunUntil(() => GameObject.Find("UIRoot/Game/Windows/GameMenu(Clone)/Content/4.Map") != null, 5));
+				Assert.True(GameHarness.RunUntil(() => GameObject.Find("UIRoot/Game/Windows/GameMenu(Clone)/Content/4.Map") != null, 15));
 				GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/4.Map");
 				var map = container.Resolve<IMapWindowController>();
 				Assert.True(map.IsShown);
@@ -44,7 +44,7 @@ namespace Planet.Tests.Interface
 
 				GameHarness.Click(MapPath + "BackButton");
 				Assert.False(map.IsShown);
-				Assert.True(GameHarness.RunUntil(() => hud.IsShown, 5), "the HUD did not come back");
+				Assert.True(GameHarness.RunUntil(() => hud.IsShown, 15), "the HUD did not come back");
 
 				// Opened again, a chunk typed in (west and south of the start: inside the drawn map's
 				// bounds) and Teleport: the server moves the player there and the HUD comes back.

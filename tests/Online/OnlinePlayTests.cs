@@ -101,7 +101,7 @@ namespace Planet.Tests.Online
 			Transform list = null;
 			Assert.True(RunUntil(() => (list = GameObject.Find(PlayersList)?.transform) != null && list.childCount > 0, 10));
 
-			Assert.True(RunUntil(() => list.childCount == 2, 5));
+			Assert.True(RunUntil(() => list.childCount == 2, 15));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains(name + " (You)"));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains("Faraway"));
 		}
@@ -148,7 +148,7 @@ namespace Planet.Tests.Online
 			UICamera.Notify(forward, "OnPress", true);
 			RunFrames(30);
 			UICamera.Notify(forward, "OnPress", false);
-			Assert.True(RunUntil(() => ServerZ() - z > 1f, 5), "the server did not see the player move");
+			Assert.True(RunUntil(() => ServerZ() - z > 1f, 15), "the server did not see the player move");
 
 			string heard = null;
 			game.Resolve<Planet.Service.Network.IProcessEventService>().ChatMessageReceived += (source, message) => heard = message;

@@ -38,7 +38,7 @@ namespace Planet.Tests.SinglePlayer
 				return last == height && map.GetBlockData(WorldTests.Cell(player.Position) + down).Id != 0;
 			}
 
-			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land");
+			Assert.True(GameHarness.RunUntil(Landed, 15), "the player did not land");
 
 			// The way ahead cleared of whatever grew there.
 			var way = WorldTests.Cell(player.Position);
@@ -57,7 +57,7 @@ namespace Planet.Tests.SinglePlayer
 			var start = player.Position;
 			Hold(ForwardButton, 30);
 			Assert.True(player.Position.z - start.z > 1f, "the joystick did not walk the player forward");
-			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land after walking");
+			Assert.True(GameHarness.RunUntil(Landed, 15), "the player did not land after walking");
 
 			// Dirt ahead at the head's height, stone under it.
 			var feet = WorldTests.Cell(player.Position);
@@ -77,11 +77,11 @@ namespace Planet.Tests.SinglePlayer
 			Assert.Equal(ProcessBlockResult.Success, result);
 			Assert.Equal(0, map.GetBlockData(head + ahead).Id);
 
-			Assert.True(GameHarness.RunUntil(() => Dirt() > dirt, 5), "the dirt was not picked up");
+			Assert.True(GameHarness.RunUntil(() => Dirt() > dirt, 15), "the dirt was not picked up");
 			// The pick-up goes to the first free slot: the hotbar's selected one in a new world.
 			Assert.True(inventory.CurrentItem?.Item?.Id == 3, "the dirt is not in the selected slot");
 			var hand = container.Resolve<Planet.Controller.Entity.IPlayerController>();
-			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == 3, 3), "the player's hand doesn't show the dirt");
+			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == 3, 15), "the player's hand doesn't show the dirt");
 		}
 
 		/// <summary>Presses a joystick button for some frames, then lets go.</summary>

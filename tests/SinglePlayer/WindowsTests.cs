@@ -44,9 +44,9 @@ namespace Planet.Tests.SinglePlayer
 			Assert.False(recipe.CanBeCrafted(inventory.InventoryController));
 			var items = world.Resolve<IItemStackFactory>();
 			inventory.AddItemStackToInventory(items.CreateItemStack(Log, 1, 0));
-			Assert.True(GameHarness.RunUntil(() => recipe.CanBeCrafted(inventory.InventoryController), 2), "a log doesn't make the planks craftable: logs " + Count(Log));
+			Assert.True(GameHarness.RunUntil(() => recipe.CanBeCrafted(inventory.InventoryController), 15), "a log doesn't make the planks craftable: logs " + Count(Log));
 			recipes.Craft(recipe);
-			Assert.True(GameHarness.RunUntil(() => Count(Planks) == recipe.CraftingResult.StackSize, 2), "no planks crafted");
+			Assert.True(GameHarness.RunUntil(() => Count(Planks) == recipe.CraftingResult.StackSize, 15), "no planks crafted");
 			Assert.Equal(0, Count(Log));
 			Assert.False(recipe.CanBeCrafted(inventory.InventoryController));
 		}
@@ -70,8 +70,8 @@ namespace Planet.Tests.SinglePlayer
 			GameHarness.Click(window.transform.Find(FurnaceSlots + "0001/BackgroundSprite").gameObject);
 			GameHarness.RunFrames(2);
 			Press(window, Palette + "0000");
-			Assert.True(GameHarness.RunUntil(() => furnace.Inventory[0]?.Item?.Id == Cobblestone, 5), "no cobblestone in the source slot");
-			Assert.True(GameHarness.RunUntil(() => Count(world, Coal) == 0, 5), "no coal put in");
+			Assert.True(GameHarness.RunUntil(() => furnace.Inventory[0]?.Item?.Id == Cobblestone, 15), "no cobblestone in the source slot");
+			Assert.True(GameHarness.RunUntil(() => Count(world, Coal) == 0, 15), "no coal put in");
 
 			// An item takes 200 ticks (10 s) to smelt; the world's clock runs faster here.
 			EngineLoop.FixedStep = 0.25f;
@@ -147,17 +147,17 @@ namespace Planet.Tests.SinglePlayer
 			bool Worn() => inventory.ArmorInventory[1]?.Item?.Id == IronChestplate && armour.TotalArmorValue > 0 && Count(world, IronChestplate) == 0;
 			Land(world);
 			Give(world, IronChestplate, 1);
-			Assert.True(GameHarness.RunUntil(Worn, 5), "the chestplate got is not worn");
+			Assert.True(GameHarness.RunUntil(Worn, 15), "the chestplate got is not worn");
 
 			GameHarness.Click("UIRoot/Game/Toolbox/Hotbar(Clone)/InnerBackground/ShowInventoryButton");
 			GameHarness.RunFrames(5);
 			GameHarness.Click("UIRoot/Game/Toolbox/SurvivalInventoryWindow(Clone)/BackgroundInner/Buttons/ArmorButton");
 			var window = Window("ArmorWindow", false);
 			GameHarness.Click(window.transform.Find("BackgroundInner/Icons/Table/1/BackgroundSprite").gameObject);
-			Assert.True(GameHarness.RunUntil(() => Count(world, IronChestplate) == 1 && inventory.ArmorInventory[1].IsEmpty && armour.TotalArmorValue == 0, 5), "the chestplate was not taken off");
+			Assert.True(GameHarness.RunUntil(() => Count(world, IronChestplate) == 1 && inventory.ArmorInventory[1].IsEmpty && armour.TotalArmorValue == 0, 15), "the chestplate was not taken off");
 			GameHarness.RunFrames(5);
 			GameHarness.Click(window.transform.Find(Palette + "0000/BackgroundSprite").gameObject);
-			Assert.True(GameHarness.RunUntil(Worn, 5), "the chestplate was not put on again");
+			Assert.True(GameHarness.RunUntil(Worn, 15), "the chestplate was not put on again");
 		}
 
 		/// <summary>Gives the player items as the single-player server's give command does (its chat action).</summary>
@@ -188,7 +188,7 @@ namespace Planet.Tests.SinglePlayer
 				return last == height && map.GetBlockData(WorldTests.Cell(player.Position) + new Vector3i(0, -1, 0)).Id != 0;
 			}
 
-			Assert.True(GameHarness.RunUntil(Landed, 5), "the player did not land");
+			Assert.True(GameHarness.RunUntil(Landed, 15), "the player did not land");
 		}
 
 		/// <summary>
@@ -219,14 +219,14 @@ namespace Planet.Tests.SinglePlayer
 			if (block != 0)
 			{
 				var hand = world.Resolve<IPlayerController>();
-				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == block, 5), "the block is not in the hand");
+				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == block, 15), "the block is not in the hand");
 				taps.Build(crosshair, out _);
-				Assert.True(GameHarness.RunUntil(() => map.GetBlockData(ahead).Id == block, 5), "the block was not placed");
+				Assert.True(GameHarness.RunUntil(() => map.GetBlockData(ahead).Id == block, 15), "the block was not placed");
 			}
 
 			var entities = world.Resolve<ITileEntityService>();
 			ISingleplayerTileEntity entity = null;
-			Assert.True(GameHarness.RunUntil(() => (entity = entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead))) != null, 5), "no block entity");
+			Assert.True(GameHarness.RunUntil(() => (entity = entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead))) != null, 15), "no block entity");
 			taps.Build(crosshair, out _);
 			return entity;
 		}

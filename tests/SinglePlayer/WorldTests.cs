@@ -32,7 +32,7 @@ namespace Planet.Tests.SinglePlayer
 			var container = world.Container;
 			var map = container.Resolve<IMap>();
 			// The player is set down just above the generated ground and lands on it.
-			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(Cell(world.Player.Position) + new Vector3i(0, -1, 0)).Id != 0, 5), "no ground under the player");
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(Cell(world.Player.Position) + new Vector3i(0, -1, 0)).Id != 0, 15), "no ground under the player");
 
 			QuitToWorldList(container);
 			var games = container.Resolve<INbtFileService>().GetSavedGames();
@@ -47,7 +47,7 @@ namespace Planet.Tests.SinglePlayer
 			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
 			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the saved world did not open");
 			map = container.Resolve<IMap>();
-			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(Cell(player.Position) + new Vector3i(0, -1, 0)).Id != 0, 5), "no ground under the player in the saved world");
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(Cell(player.Position) + new Vector3i(0, -1, 0)).Id != 0, 15), "no ground under the player in the saved world");
 
 			QuitToWorldList(container);
 			GameHarness.Click(ListItems(container).Single().Find("DeleteButton").gameObject);

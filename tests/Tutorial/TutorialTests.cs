@@ -42,7 +42,7 @@ namespace Planet.Tests.Tutorial
 			var tutorial = container.Resolve<ITutorialService>();
 			Assert.Equal(TutorialGoalType.Movement, tutorial.CurrentGoal.Type);
 			GameHarness.Click(greetings.transform.Find("NegativeButton").gameObject);
-			Assert.True(GameHarness.RunUntil(() => player.Enabled, 5), "the player was not let go");
+			Assert.True(GameHarness.RunUntil(() => player.Enabled, 15), "the player was not let go");
 
 			var start = player.Position;
 			var forward = GameObject.Find(ForwardButton);

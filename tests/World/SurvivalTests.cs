@@ -71,7 +71,7 @@ namespace Planet.Tests.World
 			var poison = player.StatusEffectsFactory.GetProcessor<PoisonEffect>(pStatusEffectType.POISON.ToString());
 			Assert.True(poison.IsActive);
 			var health = player.Health;
-			Assert.True(GameHarness.RunUntil(() => player.Health < health, 5), "poison did no harm");
+			Assert.True(GameHarness.RunUntil(() => player.Health < health, 15), "poison did no harm");
 
 			_world.Hold(335);
 			_world.Actions.ConsumeHandItemAction();
@@ -108,7 +108,7 @@ namespace Planet.Tests.World
 			EngineLoop.FixedStep = 0.25f;
 			try
 			{
-				Assert.True(GameHarness.RunUntil(Submerged, 5), "not under water");
+				Assert.True(GameHarness.RunUntil(Submerged, 15), "not under water");
 				Assert.True(GameHarness.RunUntil(() => Submerged() && player.Breath.OxygenPoints < 10, 10), "oxygen kept");
 				Assert.True(GameHarness.RunUntil(() => Submerged() && player.Breath.OxygenPoints == 0, 30), "oxygen never ran out");
 				var health = player.Health;

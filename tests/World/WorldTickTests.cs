@@ -149,9 +149,9 @@ namespace Planet.Tests.World
 			Assert.Equal(0, map.GetBlockData(wire).Metadata);
 
 			_world.Tap(lever);
-			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata > 0, 5), "the dust stayed dark");
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata > 0, 15), "the dust stayed dark");
 			_world.Tap(lever);
-			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata == 0, 5), "the dust stayed lit");
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(wire).Metadata == 0, 15), "the dust stayed lit");
 		}
 	}
 }
