@@ -41,23 +41,30 @@ namespace Planet.Tests.SinglePlayer
 			Assert.True(GameHarness.RunUntil(Landed, 15), "the player did not land");
 
 			// The way ahead cleared of whatever grew there.
-			var way = WorldTests.Cell(player.Position);
-			for (var step = 1; step <= 3; step++)
+			void ClearAhead()
 			{
-				for (var up = 0; up <= 1; up++)
+				var way = WorldTests.Cell(player.Position);
+				for (var step = 1; step <= 3; step++)
 				{
-					var cell = way + new Vector3i(0, up, step);
-					if (map.GetBlockData(cell).Id != 0)
+					for (var up = 0; up <= 1; up++)
 					{
-						world.Put(cell, 0);
+						var cell = way + new Vector3i(0, up, step);
+						if (map.GetBlockData(cell).Id != 0)
+						{
+							world.Put(cell, 0);
+						}
 					}
 				}
 			}
+
+			ClearAhead();
 
 			var start = player.Position;
 			Hold(ForwardButton, 30);
 			Assert.True(player.Position.z - start.z > 1f, "the joystick did not walk the player forward");
 			Assert.True(GameHarness.RunUntil(Landed, 15), "the player did not land after walking");
+			// Nothing (a plant) between the eyes and the dirt put ahead.
+			ClearAhead();
 
 			// Dirt ahead at the head's height, stone under it.
 			var feet = WorldTests.Cell(player.Position);
