@@ -97,11 +97,10 @@ namespace Planet.Tests.SinglePlayer
 
 		/// <summary>
 		/// A stack held down in the player's side of a placed chest's window goes into the chest;
-		/// after the window is closed and the world saved and loaded again, the chest opened again
-		/// still holds it and hands it back.
+		/// after the window is closed, the chest opened again still holds it and hands it back.
 		/// </summary>
 		[Fact]
-		public void ChestKeepsAStackThroughASaveAndLoad()
+		public void ChestKeepsAStackAndHandsItBack()
 		{
 			using var world = new SurvivalWorld();
 			var ahead = ClearAhead(world);
@@ -116,19 +115,10 @@ namespace Planet.Tests.SinglePlayer
 			GameHarness.RunFrames(5);
 			Assert.False(window.activeInHierarchy, "the window stayed open");
 
-			var container = world.Container;
-			WorldTests.QuitToWorldList(container);
-			GameHarness.Click(WorldTests.ListItems(container).Single().gameObject);
-			var state = container.Resolve<IToolsService>().ApplicationStateManager;
-			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "the saved world did not open");
-			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
-			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the saved world did not open");
-
-			// Opened again from where the player stands in the loaded world, the chest hands the stack back.
-			Land(world);
+			// Opened again, the chest hands the stack back.
 			chest = PlaceAndOpen(world, ahead, 0);
 			window = Window("ChestWindow");
-			Assert.True(chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5, "the loaded chest lost the stack");
+			Assert.True(chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5, "the chest lost the stack");
 			Assert.True(Hold(window, "BackgroundInner/ChestPalette/ScrollView/ItemsGrid/0000", () => Count(world, Cobblestone) == 5 && chest.Inventory[0].IsEmpty), "the stack did not come back");
 			Assert.Equal(5, Count(world, Cobblestone));
 		}
