@@ -51,6 +51,8 @@ namespace Planet.Tests.SinglePlayer
 						var cell = way + new Vector3i(0, up, step);
 						if (map.GetBlockData(cell).Id != 0)
 						{
+							// Covered by a stone first, which drops nothing, so no seed comes into the hand.
+							world.Put(cell, 1);
 							world.Put(cell, 0);
 						}
 					}
