@@ -7,7 +7,6 @@ using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.TileEntity;
 using Planet.Service.Singleplayer;
-using Planet.Service.Tools;
 using Planet.Tests.World;
 using Planet.Tools.Map;
 using UnityEngine;
