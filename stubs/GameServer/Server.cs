@@ -133,6 +133,13 @@ namespace GameServer
                 var session = new Session(client);
                 lock (Sessions)
                 {
+                    // Accepted just as Stop ran: Stop has closed the sessions it knew, so this one is closed too
+                    // instead of living on into the next server.
+                    if (_listener != listener)
+                    {
+                        session.Close();
+                        return;
+                    }
                     Sessions.Add(session);
                 }
                 session.Start();

@@ -44,7 +44,14 @@ namespace GameServer
                 {
                     Console.WriteLine("GameServer -> " + message.type);
                 }
-                _outgoing.Add(message);
+                try
+                {
+                    _outgoing.Add(message);
+                }
+                catch (InvalidOperationException)
+                {
+                    // Closed between the check and the Add (another thread's Close): the message is dropped.
+                }
             }
         }
 
@@ -89,6 +96,12 @@ namespace GameServer
             {
                 Console.WriteLine("GameServer: unreadable message, closing the connection: " + e.Message);
             }
+            catch (Exception e)
+            {
+                // Anything else a frame or its handler throws (protobuf-net throws OverflowException on a garbled
+                // varint) ends this session only, not the process the server runs in.
+                Console.WriteLine("GameServer: closing the connection: " + e);
+            }
             Close();
             Server.Disconnected(this);
         }
@@ -113,6 +126,12 @@ namespace GameServer
             catch (ArgumentException)
             {
                 // ProtoWriter: "Cannot write to stream" once the stream was closed under it.
+                Close();
+            }
+            catch (Exception e)
+            {
+                // A message that can't be written ends this session only.
+                Console.WriteLine("GameServer: closing the connection: " + e);
                 Close();
             }
         }
