@@ -169,5 +169,14 @@ namespace DG.Tweening
                 if (!tween.Step(tween.isIndependentUpdate ? unscaled : scaled))
                     DOTween.Running.Remove(tween);
         }
+
+        // The scene ends (EngineLoop.Reset destroys this runner with it): its tweens end too, so none runs on in
+        // the next scene against objects that are gone.
+        private void OnDestroy()
+        {
+            foreach (var tween in DOTween.Running)
+                tween.active = false;
+            DOTween.Running.Clear();
+        }
     }
 }
