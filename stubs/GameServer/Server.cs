@@ -31,6 +31,7 @@ namespace GameServer
             RoomHandlers.Register(Handlers);
             RentHandlers.Register(Handlers);
             FriendHandlers.Register(Handlers);
+            RegionHandlers.Register(Handlers);
         }
 
         /// <summary>The world of the running server.</summary>
