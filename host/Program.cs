@@ -11,7 +11,8 @@ namespace Host
     /// <summary>
     /// The start: does the engine's part and no more. It lays out the scene objects the game looks
     /// up by name, runs a SceneContext with SceneInstaller, then runs frames at the game's target
-    /// frame rate until the game quits or the frame count given on the command line runs out.
+    /// frame rate until the game quits, the frame count given on the command line runs out or Ctrl+C is pressed;
+    /// then it quits as the engine does (OnApplicationQuit) and ends the process, whatever threads the game left.
     /// </summary>
     public static class Program
     {
@@ -62,9 +63,16 @@ namespace Host
             "ParticlePoolContainer/BrewingStand"
         };
 
-        public static int Main(string[] args)
+        private static volatile bool s_Stop;
+
+        public static void Main(string[] args)
         {
             var frames = args.Length > 0 ? int.Parse(args[0]) : -1;
+            Console.CancelKeyPress += (sender, e) =>
+            {
+                e.Cancel = true;
+                s_Stop = true;
+            };
 
             // The game's online server can't be had either: its stand-in answers on 127.0.0.1:7777, where the
             // bundled configuration points, unless a server already listens there.
@@ -80,7 +88,7 @@ namespace Host
 
             var clock = Stopwatch.StartNew();
             var next = 0.0;
-            for (var frame = 0; frames < 0 || frame < frames; frame++)
+            for (var frame = 0; !s_Stop && (frames < 0 || frame < frames); frame++)
             {
                 EngineLoop.RunFrame();
                 if (EngineLoop.QuitRequested)
@@ -99,7 +107,10 @@ namespace Host
                 }
             }
 
-            return 0;
+            // The engine ends its process after the quit, whatever threads the game still runs (a
+            // single-player world's autosave thread is a foreground one).
+            Application.Quit();
+            Environment.Exit(0);
         }
 
         /// <summary>
