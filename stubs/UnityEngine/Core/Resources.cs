@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources, loading assets from the folder "Resources" beside the program (the
 // game's data files). A shipped file loads as a TextAsset; a prefab or art asset that isn't shipped loads as a
-// blank placeholder (a shipped "<name>.prefab" file names the behaviours the placeholder's root carries, and with
-// "<child path>: <type>" lines the behaviours its named children carry).
+// blank placeholder (a shipped "<name>.prefab" file names the behaviours the placeholder's root carries, with
+// "<child path>: <type>" lines the behaviours its named children carry, and with "<child path>: <type>.<field> =
+// <child path>" lines the references between them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,8 +101,9 @@ namespace UnityEngine
         }
 
         // A prefab described by a shipped "<name>.prefab" file: the full names of the behaviours its root
-        // object carries, one a line ("<child path>: <type>" for a child's, e.g. "0: UISprite"); otherwise blank
-        // as a placeholder.
+        // object carries, one a line ("<child path>: <type>" for a child's, e.g. "0: UISprite"), and the references
+        // its behaviours hold ("<child path>: <type>.<field> = <child path>": the field of that behaviour points at
+        // the behaviour of the field's type the other child carries); otherwise blank as a placeholder.
         private static Object Prefab(string path, Type type, string[] behaviours)
         {
             var go = (GameObject) Placeholder(path, typeof(GameObject));
@@ -109,10 +111,21 @@ namespace UnityEngine
                 var colon = line.IndexOf(':');
                 var owner = colon < 0 ? go : go.transform.Find(line.Substring(0, colon).Trim()).gameObject;
                 var name = line.Substring(colon + 1).Trim();
-                owner.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null));
+                var equals = name.IndexOf('=');
+                if (equals >= 0) {
+                    var member = name.Substring(0, equals).Trim();
+                    var component = owner.GetComponent(FindType(member.Substring(0, member.LastIndexOf('.'))));
+                    var field = component.GetType().GetField(member.Substring(member.LastIndexOf('.') + 1));
+                    field.SetValue(component, go.transform.Find(name.Substring(equals + 1).Trim()).GetComponent(field.FieldType));
+                    continue;
+                }
+                owner.AddComponent(FindType(name));
             }
             return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
         }
+
+        private static Type FindType(string name) =>
+            AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
 
         private static Object Placeholder(string path, Type type)
         {
