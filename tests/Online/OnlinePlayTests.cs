@@ -24,6 +24,7 @@ namespace Planet.Tests.Online
 		private const string ChatButton = "UIRoot/Game/HUD/TopButtons(Clone)/ChatButton";
 		private const string ChatInput = "UIRoot/ModalWindowsPanel/ChatInputWindow(Clone)";
 		private const string PlayersList = "UIRoot/Game/Windows/PlayersList/List/ScrollView/Container";
+		private const string SystemMessages = "UIRoot/Game/HUD/SystemMessagesWindow(Clone)/Items";
 		private const string TeleportButton = "UIRoot/Game/HUD/TopButtons(Clone)/PlayerTeleport";
 		private static readonly ChunkKey FarChunk = new ChunkKey(30, 30);
 
@@ -88,8 +89,25 @@ namespace Planet.Tests.Online
 		}
 
 		/// <summary>
+		/// On the online survival map, once its loading bar is gone, a put out of the player's reach
+		/// is refused by the server: its warning shows in the HUD's system messages.
+		/// </summary>
+		[Fact]
+		public void ARefusedPutShowsItsWarningOnTheSurvivalMap()
+		{
+			var game = Planet.Tests.Store.AchievementTests.EnterSurvivalMap();
+			var loading = game.Resolve<Planet.Controller.ProgressBar.IProgressBarController>();
+			Assert.True(RunUntil(() => !loading.IsShown, 30), "the map is still loading");
+
+			game.Resolve<IBlocksProcessService>().PutBlockData(Column.Stone, 0, new Vector3i(9, Room.GroundHeight + 40, 9));
+			var warning = Planet.Enums.LangResources.ActionErrors.PutBlockDistanceExceeded;
+			Assert.True(RunUntil(() => GameObject.Find(SystemMessages).GetComponentsInChildren<UILabel>()
+				.Any(label => label.gameObject.activeInHierarchy && label.text == warning), 10), "no warning shown");
+		}
+
+		/// <summary>
 		/// The game menu's players list asks the server for the map's players and lists them: the
-		/// player itself, marked, and one far away on the same map.
+		/// player itself, marked, and one far away on the same map; no exception is logged on the way.
 		/// </summary>
 		[Fact]
 		public void ThePlayersListNamesThePlayersOnTheMap()
@@ -97,6 +115,14 @@ namespace Planet.Tests.Online
 			var game = JoinCreativeMap();
 			var name = game.Resolve<IAccount>().PlayerName;
 			AddFarPlayer(game);
+			var exceptions = new System.Collections.Concurrent.ConcurrentQueue<string>();
+			Application.logMessageReceivedThreaded += (condition, stackTrace, type) =>
+			{
+				if (type == LogType.Exception)
+				{
+					exceptions.Enqueue(condition + "\n" + stackTrace);
+				}
+			};
 			TapGameMenu(PlayersListButton);
 			Transform list = null;
 			Assert.True(RunUntil(() => (list = GameObject.Find(PlayersList)?.transform) != null && list.childCount > 0, 10));
@@ -104,6 +130,8 @@ namespace Planet.Tests.Online
 			Assert.True(RunUntil(() => list.childCount == 2, 15));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains(name + " (You)"));
 			Assert.Contains(list.Cast<Transform>(), item => item.name.Contains("Faraway"));
+			RunFrames(10);
+			Assert.Empty(exceptions);
 		}
 
 		/// <summary>

@@ -86,7 +86,7 @@ namespace Planet.Tests.Store
 		}
 
 		/// <summary>Logged in, the tutorial switched off, the online survival map joined.</summary>
-		private static Zenject.DiContainer EnterSurvivalMap()
+		internal static Zenject.DiContainer EnterSurvivalMap()
 		{
 			var container = GameHarness.BootOnline();
 			StoreTests.CloseDailyBonus(container);
