@@ -1,9 +1,21 @@
-// Stand-in for NGUI's UIDragScrollView: passes drags on its object to a scroll view.
+// Stand-in for NGUI's UIDragScrollView: passes drags on its object to a scroll view, the one set or else
+// the nearest in its parents.
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
 {
-    public UIScrollView scrollView;
+    private UIScrollView mScrollView;
+
+    public UIScrollView scrollView
+    {
+        get
+        {
+            if (mScrollView == null)
+                mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+            return mScrollView;
+        }
+        set { mScrollView = value; }
+    }
 
     private void OnPress(bool pressed)
     {
