@@ -20,9 +20,15 @@ namespace Planet.Tests.Rooms
 		/// </summary>
 		public static ProcessBlockResult DigBelow(DiContainer container)
 		{
+			return Dig(container, new Vector3(90, 0, 0));
+		}
+
+		/// <summary>As DigBelow, at the block the player sees looking that way.</summary>
+		public static ProcessBlockResult Dig(DiContainer container, Vector3 look)
+		{
 			var player = container.Resolve<IPlayerController>();
 			var blocks = container.Resolve<IBlockInteractionController>();
-			player.Look(new Vector3(90, 0, 0));
+			player.Look(look);
 			RunFrames(5);
 			var finger = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			long? renterId;

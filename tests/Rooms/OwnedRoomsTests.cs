@@ -1,6 +1,7 @@
 using System.Linq;
 using GameServer;
 using Planet.Service.Tools;
+using Planet.Controller.Entity;
 using Planet.Controller.Game;
 using Planet.Controller.Game.HUD;
 using Planet.Enums;
@@ -19,6 +20,7 @@ namespace Planet.Tests.Rooms
 		private const string Menu = "UIRoot/MainMenu/MainMenu(Clone)/";
 		private const string Rooms = "UIRoot/MainMenu/OwnedRooms(Clone)/";
 		private const string Create = Rooms + "Background/InnerBackground/CreatePartial/";
+		private const byte Pumpkin = 86;
 
 		[Fact]
 		public void PlayerCreatesARoomFromTheMenuAndPlaysInIt()
@@ -56,6 +58,24 @@ namespace Planet.Tests.Rooms
 					Assert.Equal(pMapPrivilege.OWNER, owned.EditPrivilege);
 				}
 				Assert.Equal(account.PlayerId, map.RoomOwnerId);
+
+				// The owner takes a pumpkin from the creative inventory (as a tap on it in the inventory
+				// window does; its palette is not laid out here), puts it on the ground ahead and breaks it.
+				var hud = container.Resolve<ICreativeHUDController>();
+				Assert.True(RunUntil(() => hud.IsShown, 30), "no HUD");
+				RunFrames(40);
+				var hand = container.Resolve<IPlayerController>();
+				hand.SetCurrentItemSlot(System.Array.FindIndex(hand.InventoryController.Inventory.MainInventory, s => s?.Item?.Id == Pumpkin));
+				var ahead = Column.Index(8, Room.GroundHeight, 9);
+				var roomId = map.RoomId;
+				hand.Look(new Vector3(50, 0, 0));
+				RunFrames(5);
+				var blocks = container.Resolve<IBlockInteractionController>();
+				var finger = new Vector2(Screen.width / 2f, Screen.height / 2f);
+				Assert.Equal(ProcessBlockResult.Success, blocks.Build(finger, out _));
+				Assert.True(RunUntil(() => Digging.ServerBlock(roomId, 0, 0, ahead) == Pumpkin, 10), "the put block is not on the server");
+				Assert.Equal(ProcessBlockResult.Success, Digging.Dig(container, new Vector3(50, 0, 0)));
+				Assert.True(RunUntil(() => Digging.ServerBlock(roomId, 0, 0, ahead) == 0, 10), "the broken block is still on the server");
 			}
 			finally
 			{

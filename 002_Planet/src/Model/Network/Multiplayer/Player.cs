@@ -5,6 +5,7 @@ using Planet.Enums.View;
 using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
+using Planet.Model.Options;
 using Planet.Model.StatusEffects;
 using Planet.Service.Tools;
 using Planet.Tools.Map;
@@ -41,11 +42,13 @@ namespace Planet.Model.Network.Multiplayer
         private const byte PortalId = 90;
         private const byte VinesId = 106;
 
+        private readonly IAccount _account;
         private int _health = MaxHealth;
         private float _normalizedHeight = 1f;
 
-        public Player(IMap map, IToolsService toolsService) : base(map)
+        public Player(IMap map, IToolsService toolsService, IAccount account) : base(map)
         {
+            _account = account;
             MovingEntityComponent = new MovingEntityComponent(this, map, toolsService);
             FoodPoints = MaxFoodPoints;
             SpeedMultiplier = 1f;
@@ -87,6 +90,12 @@ namespace Planet.Model.Network.Multiplayer
         public override float Height => Mathf.Max(DefaultWidth, DefaultHeight * _normalizedHeight);
 
         public bool HorizontalMovementMode { get; set; }
+
+        /// <summary>
+        /// The logged-in account's id: the id the server knows the player by (room owner, renter,
+        /// source of its actions).
+        /// </summary>
+        public override long Id => _account.PlayerId;
 
         public bool InBattle { get; set; }
 
