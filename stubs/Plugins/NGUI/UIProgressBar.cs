@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1 (snapped to numberOfSteps when
-// set) that runs onChange whenever it changes; a scroll bar also knows its bar size and when a drag ends.
+// set) that runs onChange whenever it changes while the bar is shown; a scroll bar also knows its bar size and when a drag ends.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,7 +50,8 @@ public class UIProgressBar : UIWidgetContainer
         {
             var before = this.value;
             mValue = Mathf.Clamp01(value);
-            if (before == this.value)
+            // As NGUI, a bar that isn't shown takes the value without telling onChange.
+            if (before == this.value || !isActiveAndEnabled)
                 return;
             var previous = current;
             current = this;
