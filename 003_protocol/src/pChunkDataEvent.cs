@@ -124,6 +124,23 @@ namespace protocol
         private bool ShouldSerializerent_time_left() { return rent_time_leftSpecified; }
         private void Resetrent_time_left() { rent_time_leftSpecified = false; }
 
+        private long? _daily_rent_price;
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"daily_rent_price", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public long daily_rent_price
+        {
+            get { return _daily_rent_price ?? default(long); }
+            set { _daily_rent_price = value; }
+        }
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool daily_rent_priceSpecified
+        {
+            get { return _daily_rent_price != null; }
+            set { if (value == (_daily_rent_price == null)) _daily_rent_price = value ? this.daily_rent_price : (long?)null; }
+        }
+        private bool ShouldSerializedaily_rent_price() { return daily_rent_priceSpecified; }
+        private void Resetdaily_rent_price() { daily_rent_priceSpecified = false; }
+
         private global::ProtoBuf.IExtension extensionObject;
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

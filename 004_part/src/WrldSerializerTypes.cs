@@ -1439,6 +1439,12 @@ private static void Write(protocol.pChunkDataEvent a, ProtoBuf.ProtoWriter b)
         ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, b);
         ProtoBuf.ProtoWriter.WriteInt64(x8, b);
     }
+    if(a.daily_rent_priceSpecified)
+    {
+        long x9 = a.daily_rent_price;
+        ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, b);
+        ProtoBuf.ProtoWriter.WriteInt64(x9, b);
+    }
     ProtoBuf.ProtoWriter.AppendExtensionData(a, b);
 }
 private static void Write(protocol.pChunkPosition a, ProtoBuf.ProtoWriter b)
@@ -11737,6 +11743,16 @@ private static protocol.pChunkDataEvent Read(protocol.pChunkDataEvent a, ProtoBu
         long x8 = b.ReadInt64();
         a.rent_time_left = x8;
         a.rent_time_leftSpecified = true;
+        break;
+    case 9: 
+        if((object)a == null)
+        {
+            a = new protocol.pChunkDataEvent();
+            ProtoBuf.ProtoReader.NoteObject(a, b);
+        }
+        long x9 = b.ReadInt64();
+        a.daily_rent_price = x9;
+        a.daily_rent_priceSpecified = true;
         break;
     default: 
         if((object)a == null)

@@ -51,9 +51,13 @@ namespace GameServer
             handlers[pMessage.Type.CLEANUP_RENTED_CHUNKS_ACTION] = CleanupRentedChunks;
         }
 
-        /// <summary>The rent part of a chunk's data: who rents it and for how long.</summary>
+        /// <summary>The rent part of a chunk's data: its daily price in a rentable room, who rents it and for how long.</summary>
         public static void AddChunkData(Room room, ChunkKey chunk, pChunkDataEvent data)
         {
+            if (room.IsRentable)
+            {
+                data.daily_rent_price = DailyRentPrice;
+            }
             var rent = Find(room.Id, chunk);
             if (rent != null && rent.IsActive)
             {

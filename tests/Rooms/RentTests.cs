@@ -1,7 +1,9 @@
 using System.Linq;
 using GameServer;
 using Planet.Controller.Game;
+using Planet.Controller.Game.RentChunk;
 using Planet.Controller.Game.HUD;
+using Planet.Controller.Store;
 using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Model.Map;
@@ -29,8 +31,10 @@ namespace Planet.Tests.Rooms
 			try
 			{
 				var account = container.Resolve<IAccount>();
-				GiveCoins(account.PlayerId, 1000);
+				GiveCoins(account.PlayerId, 50);
 				var map = JoinRentableRoom(container);
+				var sent = 0;
+				container.Resolve<IRentChunkWindowController>().RentChunksClicked += (d, c) => sent++;
 
 				Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
 				GameObject menu = null;
@@ -38,18 +42,33 @@ namespace Planet.Tests.Rooms
 				Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
 				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "Map/Buttons/(0, 0)") != null, 10), "no chunk map in the rent window");
 				Click(RentWindow + "Map/Buttons/(0, 0)");
-				Click(RentWindow + "RentButton");
-				GameObject days = null;
-				Assert.True(RunUntil(() => (days = Shown(Modal, "Slider")) != null, 10), "no rent days window");
-				Click(days.transform.Find("PositiveButton").gameObject);
+				Assert.StartsWith($"Price: {RentHandlers.DailyRentPrice} /", GameObject.Find(RentWindow + "PriceLegend").GetComponent<UILabel>().text);
 
+				// The days offered are those the 50 coins pay for. Asking for 30 sends nothing: with the
+				// store in this flavour the game opens it for the missing coins (the insufficient-funds
+				// message is for builds without it), and the unpaid purchase fails.
+				var days = RentDays();
+				Assert.Equal("5", days.Find("TextInput").GetComponent<UIInput>().value);
+				days.Find("TextInput").GetComponent<UIInput>().value = "30";
+				Click(days.Find("PositiveButton").gameObject);
+				var store = container.Resolve<IStoreController>();
+				Assert.True(store.IsShown, "the store was not opened for the missing coins");
+				Assert.Equal(0, sent);
+				GameObject error = null;
+				Assert.True(RunUntil(() => (error = Shown(Modal, "MessageWindow")) != null, 10), "no purchase error");
+				Click(error.transform.Find("NegativeButton").gameObject);
+				Click("UIRoot/Shared/Store(Clone)/BottomPanel/BackButton");
+				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "RentButton") != null, 10), "not back at the rent window");
+
+				Click(RentDays().Find("PositiveButton").gameObject);
 				var chunk = new ChunkKey(0, 0);
 				Assert.True(RunUntil(() => map.GetChunk(new Vector2i(0, 0)).RentStatus == ChunkRentStatus.RentedByCurrentPlayer, 10), "the chunk is not the player's");
 				lock (Server.World.Sync)
 				{
 					Assert.Equal(account.PlayerId, RentHandlers.Find(RentableRoom, chunk).RenterId);
-					Assert.True(Server.World.Accounts[account.PlayerId].Coins < 1000);
+					Assert.Equal(0, Server.World.Accounts[account.PlayerId].Coins);
 				}
+				Assert.Equal(1, sent);
 
 				// The rented chunks list names it on the server.
 				Assert.True(RunUntil(() => Shown(Modal, "DialogWindow") != null, 10), "no rent succeeded dialog");
@@ -101,6 +120,15 @@ namespace Planet.Tests.Rooms
 			{
 				Server.Stop();
 			}
+		}
+
+		/// <summary>The rent button's days window, once shown.</summary>
+		private static Transform RentDays()
+		{
+			Click(RentWindow + "RentButton");
+			GameObject days = null;
+			Assert.True(RunUntil(() => (days = Shown(Modal, "Slider")) != null, 10), "no rent days window");
+			return days.transform;
 		}
 
 		/// <summary>The server tells the client the account's coins, as after a purchase.</summary>

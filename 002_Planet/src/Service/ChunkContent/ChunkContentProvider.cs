@@ -184,6 +184,7 @@ namespace Planet.Service.ChunkContent
             chunkContent.IsRentable = protoEvent.is_rentable;
             chunkContent.RenterId = protoEvent.renter_id;
             chunkContent.RentTimeLeft = protoEvent.rent_time_left;
+            chunkContent.DailyRentPrice = protoEvent.daily_rent_price;
             chunkContent.OpenBlockEntities = protoEvent.open_block_entities;
             chunkContent.AroundDependDataCalculated = true;
             CalculateHeightMaps(chunkContent);
