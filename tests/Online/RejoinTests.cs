@@ -1,5 +1,6 @@
 using System;
 using Planet.Controller;
+using Planet.Controller.ProgressBar;
 using Planet.Enums;
 using Planet.Service.Tools;
 using UnityEngine;
@@ -18,7 +19,8 @@ namespace Planet.Tests.Online
 
 		/// <summary>
 		/// A map left through the game menu can be joined again in the same run: the sky released
-		/// with the first map is made again for the second.
+		/// with the first map is made again for the second, and the second map's HUD gets ready
+		/// (its loading bar goes) though the chat window it waits for was laid out on the first.
 		/// </summary>
 		[Fact]
 		public void AMapLeftCanBeJoinedAgain()
@@ -29,9 +31,11 @@ namespace Planet.Tests.Online
 			GameHarness.Click(bonus + "NegativeButton");
 			var state = container.Resolve<IToolsService>().ApplicationStateManager;
 			var mainMenu = container.Resolve<IViewControllerManager>().MainMenuController;
+			var loading = container.Resolve<IProgressBarController>();
 
 			GameHarness.ChooseMode(container, GlobalGameType.CreativeRenewable);
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find(MenuButton) != null, 60), "not on the map");
+			Assert.True(GameHarness.RunUntil(() => !loading.IsShown, 30), "the map is still loading");
 			GameHarness.Click(MenuButton);
 			GameHarness.RunFrames(5);
 			GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/9.QuitButton");
@@ -42,6 +46,7 @@ namespace Planet.Tests.Online
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find(MenuButton) != null, 60), "not on the map again");
 			// The sun, moon and sky camera of the new map find their sky where the first map's was.
 			Assert.NotNull(GameObject.Find("ActiveGameObject/Sky/Sun"));
+			Assert.True(GameHarness.RunUntil(() => !loading.IsShown, 30), "the map is still loading again");
 		}
 	}
 }

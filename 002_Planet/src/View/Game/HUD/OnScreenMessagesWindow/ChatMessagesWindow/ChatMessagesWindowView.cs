@@ -161,8 +161,13 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow
 			// 100 ms delay.
 			_delayedStartLauncher.PerformAction (() => Widget.SetAnchorAdvanced (_anchorAdvanced), 100, true, false);
 			
+			// The window outlives the HUD: a later map's HUD initializes it again and waits for its
+			// Ready, so its layout is measured and reported anew, as after SetOffset.
 			if (_initialized)
+			{
+				Widget.onChange += WidgetOnChange;
 				return;
+			}
 
 			_maxSize = maxSize;
 			_initialMaxHeight = _maxSize.y;
