@@ -79,6 +79,7 @@ namespace Planet.Enums
         public const int VinesId = 106;
         public const int MyceliumId = 110;
         public const int LilyPadId = 111;
+        public const int BrewingStandId = 117;
         public const int CauldronId = 118;
         public const int CocoaId = 127;
         public const int EmeraldOreId = 129;
@@ -87,6 +88,7 @@ namespace Planet.Enums
         public const int CarrotsId = 141;
         public const int PotatoesId = 142;
         public const int WoodenButtonId = 143;
+        public const int DropperId = 158;
         public const int SlimeId = 165;
         public const int HayBaleId = 170;
         public const int DoublePlantId = 175;
@@ -94,9 +96,6 @@ namespace Planet.Enums
         public const int BeetrootId = 207;
         public const int GrassPathId = 208;
         public const int PrivateChestId = 241;
-        public const int ChestAlwaysOpenId = 243;
-        public const int BlastFurnaceOffId = 244;
-        public const int SmokerOffId = 245;
         public const int StubBlockId = 255;
     }
 }

@@ -4,9 +4,10 @@ namespace Planet.Model.Map.Block
 {
     /// <summary>
     /// Block ids the controllers, path finder and AI compare block ids against. The classic
-    /// blocks keep their classic ids; the ids above 240 (the rent-exempt block) are the server's
-    /// own blocks: the private chest, and chests and furnaces this client draws as unknown
-    /// blocks but still opens like the tile entities they are.
+    /// blocks keep their classic ids; the private chest (above 240, the rent-exempt block) is the
+    /// server's own. The survival controller opens the six block entities its window lookup
+    /// (GetTileEntityTypeByBlockId) knows: chest, furnace, burning furnace, brewing stand,
+    /// dropper and dispenser.
     /// </summary>
     public enum BlockId : byte
     {
@@ -20,8 +21,8 @@ namespace Planet.Model.Map.Block
         Portal = BlockTypes.PortalId,
         PrivateChest = BlockTypes.PrivateChestId,
         ChestAllocator = BlockTypes.ChestId,
-        ChestAlwaysOpen = BlockTypes.ChestAlwaysOpenId,
-        BlastFurnaceOff = BlockTypes.BlastFurnaceOffId,
-        SmokerOff = BlockTypes.SmokerOffId,
+        ChestAlwaysOpen = BlockTypes.DropperId,
+        BlastFurnaceOff = BlockTypes.ActiveFurnaceId,
+        SmokerOff = BlockTypes.BrewingStandId,
     }
 }

@@ -15,7 +15,7 @@ namespace Planet.Model.Singleplayer.TileEntity
     /// Five slots: 0 holds the ingredient, 1 to 3 hold potions, 4 holds fuel. Slot indices are
     /// stored as-is in the save file, so this layout must stay fixed.
     /// </summary>
-    public class SingleplayerBrewingStandTileEntity : SingleplayerTileEntityInventory, ISingleplayerBrewingStandTileEntity
+    public class SingleplayerBrewingStandTileEntity : SingleplayerTileEntityInventory, ISingleplayerBrewingStandTileEntity, ITicksUpdatedTileEntity
     {
         /// <summary>
         /// Brews paid for by one fuel item. BrewingFuelLevel divides by it, so 10 remaining brews
