@@ -194,7 +194,8 @@ namespace Planet.View.Game.Toolbox.ChestWindow
 		}
 
 		/// <summary>
-		/// Shows the chest's slots as the tile entity holds them.
+		/// Shows the chest's slots as the tile entity holds them. A window laid out before the
+		/// contents have come holds no stacks yet: its slots stay as they are until they come.
 		/// </summary>
 		protected virtual void UpdateTileEntity()
 		{
@@ -203,7 +204,7 @@ namespace Planet.View.Game.Toolbox.ChestWindow
 				return;
 			}
 
-			for (var i = 0; i < TileEntityInventorySize && i < _chestPalette.ItemsCount; i++)
+			for (var i = 0; i < TileEntityInventorySize && i < _chestPalette.ItemsCount && TileEntity[i] != null; i++)
 			{
 				_chestPalette.UpdateSlot(TileEntity[i], i);
 			}
