@@ -55,11 +55,12 @@ public class UIInput : MonoBehaviour
     [SerializeField] protected string mDefaultText = string.Empty;
     [SerializeField] protected Color mDefaultColor = new Color(0.7f, 0.7f, 0.7f, 1f);
 
-    // The label a prefab wires in; a field on a placeholder prefab takes the label below it (one is made there).
+    // The label a prefab wires in: an NGUI field's child "Label". A field on a placeholder prefab takes that child's
+    // label (made there), the one its view finds by the path ".../Label".
     protected virtual void Awake()
     {
         if (label == null)
-            label = GetComponentInChildren<UILabel>();
+            label = gameObject.m_IsPlaceholder ? transform.Find("Label").GetComponent<UILabel>() : GetComponentInChildren<UILabel>();
     }
 
     public string value
