@@ -223,5 +223,13 @@ public class UIWidget : UIRect
         t.localPosition = new Vector3(Mathf.Lerp(left, right, offset.x), Mathf.Lerp(bottom, top, offset.y), pos.z);
         mChanged |= t.localPosition != pos;
         SetDimensions(w, h);
+
+        // A blank placeholder child widget without anchors of its own spans the width its parent is laid out to, as
+        // a prefab's inner widget anchored to the sides of its frame does (an inner background under its frame).
+        foreach (Transform child in t)
+            if (child.gameObject.m_IsPlaceholder)
+                foreach (var widget in child.gameObject.GetComponents<UIWidget>())
+                    if (!widget.isAnchored)
+                        widget.SetDimensions(mWidth, widget.mHeight);
     }
 }
