@@ -916,10 +916,11 @@ namespace Planet.DI
             Container.Bind<IListItemFactory<IOwnedRoomsExtendedListItem>>().To<OwnMapsListItemsFactory>().AsTransient();
             Container.Bind<IHandBuilder>().To<HandBuilder>().AsSingle();
             Container.Bind<IViewModelFactory>().To<ViewModelFactory>().AsSingle();
-            // Each inventory controller holds its own inventory; the creative one lists every item.
+            // Each inventory controller holds its own inventory; the creative one lists every item, and
+            // the creative inventory window shows that same one.
             Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsTransient();
-            Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsTransient()
-                .When(c => c.ObjectType == typeof(CreativeInventoryController));
+            Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsSingle()
+                .When(c => c.ObjectType == typeof(CreativeInventoryController) || c.ObjectType == typeof(CreativeInventoryWindowController));
 
             // Taken as a list: every generator is built.
             Container.Bind<IBiomeColorGen>().To<DefaultBiomeColorGen>().AsSingle();
