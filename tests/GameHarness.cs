@@ -41,11 +41,18 @@ namespace Planet.Tests
 			return Restart();
 		}
 
-		/// <summary>Ends the scene and boots again with the same data folder and region, as a player starts the game again.</summary>
+		private static DiContainer s_Scene;
+
+		/// <summary>
+		/// Ends the scene and boots again with the same data folder and region, as a player starts the game again.
+		/// A single-player world the ended scene left open stops autosaving, as its process would have ended: its
+		/// save thread would go on writing its chunks and player into the save folder of the next scene's world.
+		/// </summary>
 		public static DiContainer Restart()
 		{
+			s_Scene?.Resolve<Planet.Service.Singleplayer.IAutoSaver>().Stop();
 			EngineLoop.Reset();
-			return Host.Program.Boot().Container;
+			return s_Scene = Host.Program.Boot().Container;
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.TileEntity;
 using Planet.Service.Singleplayer;
+using Planet.Service.Tools;
 using Planet.Tests.World;
 using Planet.Tools.Map;
 using UnityEngine;
@@ -14,7 +15,10 @@ using Xunit;
 
 namespace Planet.Tests.SinglePlayer
 {
-	/// <summary>Job 12: the crafting, furnace, chest and armour windows' work in a single-player survival world.</summary>
+	/// <summary>
+	/// Job 12: the crafting, furnace, brewing stand, dropper, chest, sign and armour windows' work in a
+	/// single-player survival world; the creative inventory window and the hotbar in a creative one.
+	/// </summary>
 	public class WindowsTests
 	{
 		private const int Log = 17;
@@ -23,6 +27,10 @@ namespace Planet.Tests.SinglePlayer
 		private const int Cobblestone = 4;
 		private const int Chest = 54;
 		private const int Furnace = 61;
+		private const int BrewingStand = 117;
+		private const int BrewingStandItem = 379;
+		private const int Dropper = 158;
+		private const int Sign = 323;
 		private const int Coal = 263;
 		private const int IronChestplate = 307;
 		private const string Palette = "BackgroundInner/Palette/ScrollView/ItemsGrid/";
@@ -96,10 +104,11 @@ namespace Planet.Tests.SinglePlayer
 
 		/// <summary>
 		/// A stack held down in the player's side of a placed chest's window goes into the chest;
-		/// after the window is closed, the chest opened again still holds it and hands it back.
+		/// after the window is closed and the world saved and loaded again, the chest opened again
+		/// still holds it and hands it back.
 		/// </summary>
 		[Fact]
-		public void ChestKeepsAStackAndHandsItBack()
+		public void ChestKeepsAStackThroughASaveAndLoad()
 		{
 			using var world = new SurvivalWorld();
 			var ahead = ClearAhead(world);
@@ -114,12 +123,104 @@ namespace Planet.Tests.SinglePlayer
 			GameHarness.RunFrames(5);
 			Assert.False(window.activeInHierarchy, "the window stayed open");
 
-			// Opened again, the chest hands the stack back.
+			var container = world.Container;
+			WorldTests.QuitToWorldList(container);
+			GameHarness.Click(WorldTests.ListItems(container).Single().gameObject);
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "the saved world did not open");
+			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
+			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the saved world did not open");
+
+			// Opened again from where the player stands in the loaded world, the chest hands the stack back.
+			Land(world);
 			chest = PlaceAndOpen(world, ahead, 0);
 			window = Window("ChestWindow");
-			Assert.True(chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5, "the chest lost the stack");
+			Assert.True(chest.Inventory[0]?.Item?.Id == Cobblestone && chest.Inventory[0].StackSize == 5, "the loaded chest lost the stack");
 			Assert.True(Hold(window, "BackgroundInner/ChestPalette/ScrollView/ItemsGrid/0000", () => Count(world, Cobblestone) == 5 && chest.Inventory[0].IsEmpty), "the stack did not come back");
 			Assert.Equal(5, Count(world, Cobblestone));
+		}
+
+		/// <summary>
+		/// A brewing stand the player places opens the brewing window; once it is closed and the
+		/// stand broken, a dropper placed in its cell opens the dropper window.
+		/// </summary>
+		[Fact]
+		public void BrewingStandAndDropperOpenTheirWindows()
+		{
+			using var world = new SurvivalWorld();
+			var ahead = ClearAhead(world);
+			Give(world, BrewingStandItem, 1);
+			Assert.IsAssignableFrom<ISingleplayerBrewingStandTileEntity>(PlaceAndOpen(world, ahead, BrewingStand, true));
+			var window = Window("BrewingWindow");
+			GameHarness.Click(window.transform.Find("BackgroundInner/TopStrip/CloseButton").gameObject);
+			GameHarness.RunFrames(5);
+			Assert.False(window.activeInHierarchy, "the brewing window stayed open");
+
+			// The stand is broken (covered by a stone first, as ClearAhead does), and its block entity goes.
+			ahead = ClearAhead(world);
+			Assert.True(GameHarness.RunUntil(() => world.Resolve<ITileEntityService>().Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead)) == null, 15), "the brewing stand's block entity stayed");
+			Give(world, Dropper, 1);
+			Assert.IsType<SingleplayerDropperTileEntity>(PlaceAndOpen(world, ahead, Dropper));
+			Window("DropperWindow");
+		}
+
+		/// <summary>
+		/// A wall sign put against a stone opens the sign window; the text typed and submitted there
+		/// is the placed sign's title.
+		/// </summary>
+		[Fact]
+		public void SignKeepsTheTextTyped()
+		{
+			using var world = new SurvivalWorld();
+			var ahead = ClearAhead(world);
+			Give(world, Sign, 1);
+			var hand = world.Resolve<IPlayerController>();
+			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == Sign, 15), "the sign is not in the hand");
+			world.Resolve<IBlockInteractionController>().Build(new Vector2(Screen.width / 2f, Screen.height / 2f), out _);
+			var window = Window("SignWindow", false);
+			var input = window.transform.Find("BackgroundInner/TextInput").GetComponent<UIInput>();
+			input.Insert("Home");
+			input.Submit();
+			GameHarness.RunFrames(5);
+			Assert.False(window.activeInHierarchy, "the sign window stayed open");
+
+			var entities = world.Resolve<ITileEntityService>();
+			Assert.True(GameHarness.RunUntil(() => (entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead)) as ISingleplayerSignTileEntity)?.Title == "Home", 15), "the sign has no title");
+			Assert.Equal(68, world.Resolve<IMap>().GetBlockData(ahead).Id);
+		}
+
+		/// <summary>
+		/// In a new creative world the inventory window (opened from the hotbar's inventory button)
+		/// lists every item of the creative inventory, and the hotbar's second slot, tapped, is the
+		/// one chosen.
+		/// </summary>
+		[Fact]
+		public void CreativeInventoryListsItemsAndASecondHotbarSlotIsChosen()
+		{
+			var container = GameHarness.Boot();
+			GameHarness.ReachMainMenu(container);
+			GameHarness.ChooseMode(container, Planet.Enums.GlobalGameType.SingleplayerCreative);
+			GameHarness.Click("UIRoot/MainMenu/Singleplayer/CreateButton");
+			GameObject.Find("UIRoot/MainMenu/CreateNewGame(Clone)/TextInput").GetComponent<UIInput>().Insert("World");
+			GameHarness.Click("UIRoot/MainMenu/CreateNewGame(Clone)/PositiveButton");
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "not on the map");
+			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
+			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the player was not activated");
+
+			var hand = container.Resolve<IPlayerController>();
+			var items = hand.InventoryController.Inventory.MainInventory.Count(s => s != null && !s.IsEmpty);
+			Assert.True(items > 9, "the creative inventory holds " + items + " items");
+			const string hotbar = "UIRoot/Game/Toolbox/Hotbar(Clone)/InnerBackground/";
+			GameHarness.Click(hotbar + "ShowInventoryButton");
+			var window = Window("InventoryWindow", false);
+			Assert.Equal(items, window.transform.Find(Palette).childCount);
+
+			GameHarness.Click(window.transform.Find("BackgroundInner/TopStrip/CloseButton").gameObject);
+			GameHarness.RunFrames(5);
+			GameHarness.Click(GameObject.Find(hotbar + "0001/BackgroundSprite"));
+			Assert.True(GameHarness.RunUntil(() => hand.CurrentHotbarSlot == 1, 15), "the second hotbar slot was not chosen");
+			Assert.Equal(hand.InventoryController.Inventory.MainInventory[1].Item.Id, hand.CurrentItem.Item.Id);
 		}
 
 		/// <summary>
@@ -198,17 +299,19 @@ namespace Planet.Tests.SinglePlayer
 
 		/// <summary>
 		/// The block in the hand (unless 0) put at the cell ahead by a tap, then that block opened by
-		/// a tap. Returns the block entity the single-player server keeps for it.
+		/// a tap; a block selected by its base slab only (the brewing stand) is tapped with the player
+		/// looking down at that slab, and level again afterwards. Returns the block entity the
+		/// single-player server keeps for it.
 		/// </summary>
-		private static ISingleplayerTileEntity PlaceAndOpen(SurvivalWorld world, Vector3i ahead, int block)
+		private static ISingleplayerTileEntity PlaceAndOpen(SurvivalWorld world, Vector3i ahead, int block, bool lookDown = false)
 		{
 			var map = world.Resolve<IMap>();
 			var taps = world.Resolve<IBlockInteractionController>();
+			var hand = world.Resolve<IPlayerController>();
 			var crosshair = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			if (block != 0)
 			{
-				var hand = world.Resolve<IPlayerController>();
-				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == block, 15), "the block is not in the hand");
+				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.BlockId == block, 15), "the block is not in the hand");
 				taps.Build(crosshair, out _);
 				Assert.True(GameHarness.RunUntil(() => map.GetBlockData(ahead).Id == block, 15), "the block was not placed");
 			}
@@ -216,7 +319,20 @@ namespace Planet.Tests.SinglePlayer
 			var entities = world.Resolve<ITileEntityService>();
 			ISingleplayerTileEntity entity = null;
 			Assert.True(GameHarness.RunUntil(() => (entity = entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead))) != null, 15), "no block entity");
+			var yaw = (int) hand.CurrentRotationY;
+			if (lookDown)
+			{
+				var eye = hand.ScreenPointToRay(crosshair).origin;
+				var slab = (Vector3) ahead + new Vector3(0.5f, 0.125f, 0.5f);
+				hand.SetRotation(Mathf.RoundToInt(Mathf.Atan2(eye.y - slab.y, slab.z - eye.z) * Mathf.Rad2Deg), yaw);
+			}
+
 			taps.Build(crosshair, out _);
+			if (lookDown)
+			{
+				hand.SetRotation(0, yaw);
+			}
+
 			return entity;
 		}
 
@@ -224,7 +340,7 @@ namespace Planet.Tests.SinglePlayer
 		private static GameObject Window(string name, bool blockEntity = true)
 		{
 			GameObject window = null;
-			Assert.True(GameHarness.RunUntil(() => (window = GameHarness.Shown("UIRoot/Game/Toolbox", name)) != null && !(blockEntity && window.transform.Find("SpinnerPanel").GetComponent<UIPanel>().enabled), 5), name + " not shown");
+			Assert.True(GameHarness.RunUntil(() => (window = GameHarness.Shown("UIRoot/Game/Toolbox", name)) != null && !(blockEntity && window.transform.Find("SpinnerPanel").GetComponent<UIPanel>().enabled), 15), name + " not shown");
 			GameHarness.RunFrames(2);
 			return window;
 		}
