@@ -916,8 +916,9 @@ namespace Planet.DI
             Container.Bind<IListItemFactory<IOwnedRoomsExtendedListItem>>().To<OwnMapsListItemsFactory>().AsTransient();
             Container.Bind<IHandBuilder>().To<HandBuilder>().AsSingle();
             Container.Bind<IViewModelFactory>().To<ViewModelFactory>().AsSingle();
-            // Each inventory controller holds its own inventory; the creative one lists every item.
-            Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsTransient();
+            // The player's one inventory: its inventory controller, the inventory window and the
+            // tutorial's server work on the same; the creative one lists every item.
+            Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsSingle();
             Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsTransient()
                 .When(c => c.ObjectType == typeof(CreativeInventoryController));
 
