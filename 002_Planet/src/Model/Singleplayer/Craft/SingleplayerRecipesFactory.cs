@@ -302,11 +302,11 @@ namespace Planet.Model.Singleplayer.Craft {
 
         /// <summary>
         /// Creates a crafting recipe, appends it to CraftRecipes and returns it for chained
-        /// adjustments. The result stack is created without a size, so the result count comes from
-        /// the chained calls.
+        /// adjustments. The result stack is created with a size of one item, which a chained
+        /// ResultSize replaces.
         /// </summary>
         protected pCraftingRecipe AddCraftRecipe(short id, int metadata, params CraftIngredient[] ingredients) {
-            pItemStack result = EventServiceFactory.CreatePItemStack(id, metadata);
+            pItemStack result = EventServiceFactory.CreatePItemStack(id, metadata, 1);
             // Defaults are category Building and requires_workbench true. The id is taken before
             // Add, so it equals the recipe's index in the list.
             pCraftingRecipe recipe = new pCraftingRecipe() { id = this.CraftRecipes.Count, category = pCraftingRecipeCategory.RECIPE_CATEGORY_BLOCK, result = result, requires_workbench = true };
