@@ -916,9 +916,10 @@ namespace Planet.DI
             Container.Bind<IListItemFactory<IOwnedRoomsExtendedListItem>>().To<OwnMapsListItemsFactory>().AsTransient();
             Container.Bind<IHandBuilder>().To<HandBuilder>().AsSingle();
             Container.Bind<IViewModelFactory>().To<ViewModelFactory>().AsSingle();
-            // Each inventory controller holds its own inventory; the creative one lists every item, and
-            // the creative inventory window shows that same one.
-            Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsTransient();
+            // The player's one inventory: its inventory controller, the inventory window and the
+            // tutorial's server work on the same; the creative one lists every item, and the creative
+            // inventory window shows that same one.
+            Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsSingle();
             Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsSingle()
                 .When(c => c.ObjectType == typeof(CreativeInventoryController) || c.ObjectType == typeof(CreativeInventoryWindowController));
 
