@@ -5,25 +5,28 @@ namespace Planet.Tools.Map
     /// <summary>
     /// A square of cells addressed by horizontal position. Positions from MinX to MaxX - 1 and
     /// from MinZ to MaxZ - 1 are held in GridArray[x - MinX][z - MinZ]; outside them Get gives
-    /// default(T).
+    /// default(T). The array and its bounds are one snapshot, swapped whole by Resize, so a worker
+    /// thread's Get never pairs a new array with old bounds.
     /// </summary>
     public class Grid<T>
     {
+        private Snapshot _snapshot;
+
         public Grid(Vector2i min, Vector2i max)
         {
             Resize(min, max);
         }
 
-        public T[][] GridArray { get; private set; }
+        public T[][] GridArray => _snapshot.Array;
 
-        public int MinX { get; private set; }
-        public int MinZ { get; private set; }
-        public int MaxX { get; private set; }
-        public int MaxZ { get; private set; }
+        public int MinX => _snapshot.MinX;
+        public int MinZ => _snapshot.MinZ;
+        public int MaxX => _snapshot.MaxX;
+        public int MaxZ => _snapshot.MaxZ;
 
         public bool Contains(int x, int z)
         {
-            return x >= MinX && x < MaxX && z >= MinZ && z < MaxZ;
+            return _snapshot.Contains(x, z);
         }
 
         public bool Contains(Vector2i position)
@@ -33,7 +36,8 @@ namespace Planet.Tools.Map
 
         public T Get(int x, int z)
         {
-            return Contains(x, z) ? GridArray[x - MinX][z - MinZ] : default(T);
+            var s = _snapshot;
+            return s.Contains(x, z) ? s.Array[x - s.MinX][z - s.MinZ] : default(T);
         }
 
         public T Get(Vector2i position)
@@ -43,11 +47,12 @@ namespace Planet.Tools.Map
 
         public void Set(Vector2i position, T value)
         {
-            if (!Contains(position))
+            var s = _snapshot;
+            if (!s.Contains(position.X, position.Z))
             {
                 throw new ArgumentOutOfRangeException("position", position + " is outside the grid");
             }
-            GridArray[position.X - MinX][position.Z - MinZ] = value;
+            s.Array[position.X - s.MinX][position.Z - s.MinZ] = value;
         }
 
         /// <summary>
@@ -55,6 +60,7 @@ namespace Planet.Tools.Map
         /// </summary>
         public void Resize(Vector2i min, Vector2i max)
         {
+            var old = _snapshot;
             var array = new T[Math.Max(0, max.X - min.X)][];
             for (int i = 0; i < array.Length; i++)
             {
@@ -63,30 +69,54 @@ namespace Planet.Tools.Map
                 {
                     int x = min.X + i;
                     int z = min.Z + j;
-                    if (GridArray != null && Contains(x, z))
+                    if (old != null && old.Contains(x, z))
                     {
-                        array[i][j] = GridArray[x - MinX][z - MinZ];
+                        array[i][j] = old.Array[x - old.MinX][z - old.MinZ];
                     }
                 }
             }
-            GridArray = array;
-            MinX = min.X;
-            MinZ = min.Z;
-            MaxX = max.X;
-            MaxZ = max.Z;
+            _snapshot = new Snapshot(array, min, max);
         }
 
         public void Clear()
         {
-            for (int i = 0; i < GridArray.Length; i++)
+            var array = _snapshot.Array;
+            for (int i = 0; i < array.Length; i++)
             {
-                Array.Clear(GridArray[i], 0, GridArray[i].Length);
+                Array.Clear(array[i], 0, array[i].Length);
             }
         }
 
         public override string ToString()
         {
-            return string.Format("Grid [({0}, {1}) - ({2}, {3})]", MinX, MinZ, MaxX, MaxZ);
+            var s = _snapshot;
+            return string.Format("Grid [({0}, {1}) - ({2}, {3})]", s.MinX, s.MinZ, s.MaxX, s.MaxZ);
+        }
+
+        /// <summary>
+        /// The cells and the range they cover, never changed once made.
+        /// </summary>
+        private sealed class Snapshot
+        {
+            public readonly T[][] Array;
+            public readonly int MinX;
+            public readonly int MinZ;
+            public readonly int MaxX;
+            public readonly int MaxZ;
+
+            public Snapshot(T[][] array, Vector2i min, Vector2i max)
+            {
+                Array = array;
+                MinX = min.X;
+                MinZ = min.Z;
+                MaxX = max.X;
+                MaxZ = max.Z;
+            }
+
+            public bool Contains(int x, int z)
+            {
+                return x >= MinX && x < MaxX && z >= MinZ && z < MaxZ;
+            }
         }
     }
 }
