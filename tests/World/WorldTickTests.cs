@@ -75,6 +75,35 @@ namespace Planet.Tests.World
 		}
 
 		/// <summary>
+		/// In a stone trench, lava poured at one end flows its three blocks; water poured at the other
+		/// end flows onto the lava's last block and leaves cobblestone there.
+		/// </summary>
+		[Fact]
+		public void WaterFlowingOntoLavaLeavesStone()
+		{
+			var map = _world.Resolve<IMap>();
+			var start = Aloft(-3, 4);
+			for (var dx = -1; dx <= 7; dx++)
+			{
+				var cell = start + new Vector3i(dx, 0, 0);
+				if (dx < 0 || dx > 6)
+				{
+					_world.Put(cell, 1);
+					continue;
+				}
+				_world.Put(cell + Vector3i.Down, 1);
+				_world.Put(cell + Vector3i.Forward, 1);
+				_world.Put(cell + Vector3i.Back, 1);
+			}
+			var lavaEnd = start + new Vector3i(3, 0, 0);
+			_world.Use(327, start);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(lavaEnd).Id == 10 || map.GetBlockData(lavaEnd).Id == 11, 15), "the lava did not flow");
+
+			_world.Use(326, start + new Vector3i(6, 0, 0));
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(lavaEnd).Id == 4, 15), "no cobblestone where the water met the lava");
+		}
+
+		/// <summary>
 		/// Fire with nothing under it goes out, fire on netherrack burns on, and fire among wool
 		/// catches on and burns it.
 		/// </summary>

@@ -372,7 +372,9 @@ namespace Planet.Model.Singleplayer.Map
 
       var block = Map.GetBlock(id);
 
-      return block is PlantBlock;
+      // The other liquid counts too, so that the decorators' ReplaceBlock and Drain reach it and
+      // turn it to stone.
+      return block is PlantBlock || block != null && block.Material.IsLiquid;
     }
 
     private bool IsHasLocalSource(Vector3i worldPos)
