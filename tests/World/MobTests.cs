@@ -2,7 +2,11 @@ using System.Linq;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity;
+using Planet.Service.Singleplayer.ActionProcessor;
+using Planet.Service.Singleplayer.ChunkContent.Biome;
+using Planet.Service.Singleplayer.MobGenerator;
 using Planet.Service.Singleplayer.Physics;
+using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using protocol;
 using UnityEngine;
@@ -40,6 +44,20 @@ namespace Planet.Tests.World
 			{
 				EngineLoop.FixedStep = 0f;
 			}
+		}
+
+		/// <summary>
+		/// Every mob a biome lists (plains and savanna among them) has a spawner bound, so no chunk's
+		/// spawning meets a missing one.
+		/// </summary>
+		[Fact]
+		public void EveryMobABiomeListsHasASpawner()
+		{
+			var spawners = _world.Resolve<IProcessFactory<IMobGenerator>>();
+			foreach (var biome in _world.Resolve<IBiomeLibrary>().BiomesList.Values)
+				foreach (var type in new[] {CreatureType.Creature, CreatureType.Monster})
+					foreach (SpawnListEntry entry in biome.GetSpawnableList(type))
+						Assert.True(spawners.GetProcessor(entry.EntityType.FastToString()) != null, entry.EntityType + " in " + biome.GetType().Name + " has no spawner");
 		}
 
 		/// <summary>

@@ -7,7 +7,8 @@ using Planet.Service.Singleplayer.ChunkContent.Generator;
 namespace Planet.Service.Singleplayer.ChunkContent.Biome
 {
     /// <summary>
-    /// Open grassland with flowers, tall grass and rare trees, where horses also spawn.
+    /// Open grassland with flowers, tall grass and rare trees. It spawns the common creatures only:
+    /// no mob generator is bound for horses.
     /// </summary>
     public class BiomeGenPlains : BiomeGenBase
     {
@@ -16,7 +17,6 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         {
             Temperature = 0.8f;
             IsCanPrecipitate = true;
-            SpawnableCreatureList.Add(new SpawnListEntry(EntityType.Horse, 5, 2, 6));
             this.BiomeDecorator.Decorations = new List<DecoratorsPerChunk>
             {
                 new DecoratorsPerChunk(0, decoratorFactory.CreateDecorator(DecoratorType.StandardTree)),

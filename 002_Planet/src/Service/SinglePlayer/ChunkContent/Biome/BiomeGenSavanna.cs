@@ -8,7 +8,8 @@ using Planet.Tools.Map;
 namespace Planet.Service.Singleplayer.ChunkContent.Biome
 {
     /// <summary>
-    /// Dry grassland with scattered acacias, much tall grass and horses; it never rains here.
+    /// Dry grassland with scattered acacias and much tall grass; it never rains here. It spawns the
+    /// common creatures only: no mob generator is bound for horses.
     /// </summary>
     public class BiomeGenSavanna : BiomeGenBase
     {
@@ -17,7 +18,6 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         {
             Temperature = 1.2f;
             IsCanPrecipitate = false;
-            SpawnableCreatureList.Add(new SpawnListEntry(EntityType.Horse, 1, 2, 6));
             this.BiomeDecorator.Decorations = new List<DecoratorsPerChunk>
             {
                 new DecoratorsPerChunk(1, decoratorFactory.CreateDecorator(DecoratorType.SavannaTree)),
