@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Planet.Enums;
 using Planet.Model.Map;
@@ -115,6 +117,31 @@ namespace Planet.Tests.World
 				return ((ILivingEntity) cow).Health < ((ILivingEntity) cow).MaxHealth;
 			}, 10), "every arrow missed");
 			Assert.Equal(5 - shots, inventory[inventory.CurrentInventorySlot + 1].StackSize);
+		}
+
+		/// <summary>
+		/// A pig follows the carrot in the player's hand along a clear stretch of ground, and no
+		/// automatic "Uncaught exception" report is filed meanwhile.
+		/// </summary>
+		[Fact]
+		public void APigFollowsTheCarrotInThePlayersHand()
+		{
+			var p = _world.Player.Position3I;
+			for (var dx = 1; dx <= 6; dx++)
+			{
+				_world.Put(new Vector3i(p.X + dx, p.Y - 1, p.Z), 1);
+				_world.Put(new Vector3i(p.X + dx, p.Y, p.Z), 0);
+				_world.Put(new Vector3i(p.X + dx, p.Y + 1, p.Z), 0);
+			}
+			var reports = Path.Combine(Application.persistentDataPath, "Reports");
+			Func<int> autoReports = () => Directory.Exists(reports) ? Directory.GetFiles(reports, "*-Auto.txt").Length : 0;
+			var filed = autoReports();
+			var pig = _world.Spawn(EntityType.Pig, new Vector3(p.X + 6.5f, p.Y, p.Z + 0.5f));
+			_world.Hold(391);
+
+			Assert.True(GameHarness.RunUntil(() => Vector3.Distance(pig.Position, _world.Player.Position) < 3.5f, 15), "the pig did not follow the carrot");
+			Assert.Equal(filed, autoReports());
+			_world.Resolve<IEntityPhysicsService>().RemoveEntity(pig.Id);
 		}
 
 		/// <summary>TNT lit with flint and steel explodes after its fuse and breaks the blocks around it.</summary>

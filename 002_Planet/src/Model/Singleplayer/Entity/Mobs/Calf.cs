@@ -44,7 +44,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         {
             Tasks.AddTask(0, MobAiTaskFactory.CreateEntityAISwimming().Initialize(this));
             Tasks.AddTask(1, MobAiTaskFactory.CreateEntityAIPanic().Initialize(this));
-            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this));
+            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this, false));
             Tasks.AddTask(4, MobAiTaskFactory.CreateEntityAIFollowParent().Initialize(this));
             Tasks.AddTask(5, MobAiTaskFactory.CreateEntityAIWander().Initialize(this, 120));
             Tasks.AddTask(6,

@@ -90,7 +90,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             Tasks.AddTask(0, MobAiTaskFactory.CreateEntityAISwimming().Initialize(this));
             Tasks.AddTask(1, MobAiTaskFactory.CreateEntityAIPanic().Initialize(this));
             Tasks.AddTask(2, MobAiTaskFactory.CreateEntityAIMate().Initialize(this));
-            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this));
+            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this, false));
             Tasks.AddTask(5, MobAiTaskFactory.CreateEntityAIEatGrass().Initialize(this));
             Tasks.AddTask(6, MobAiTaskFactory.CreateEntityAIWander().Initialize(this, 120));
             Tasks.AddTask(7, MobAiTaskFactory.CreateEntityAIWatchClosest().Initialize(this,

@@ -105,7 +105,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             Tasks.AddTask(0, MobAiTaskFactory.CreateEntityAISwimming().Initialize(this));
             Tasks.AddTask(1, MobAiTaskFactory.CreateEntityAIPanic().Initialize(this));
             Tasks.AddTask(2, MobAiTaskFactory.CreateEntityAIMate().Initialize(this));
-            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this));
+            Tasks.AddTask(3, MobAiTaskFactory.CreateEntityAITempt().Initialize(this, false));
             Tasks.AddTask(6, MobAiTaskFactory.CreateEntityAIWander().Initialize(this, 120));
             Tasks.AddTask(7, MobAiTaskFactory.CreateEntityAIWatchClosest().Initialize(this,
                 typeof(Player.ISingleplayerPlayer), 6.0f));
