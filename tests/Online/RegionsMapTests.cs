@@ -1,12 +1,10 @@
 using System.Linq;
 using GameServer;
-using Planet.Controller;
 using Planet.Controller.Entity;
 using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Windows.RegionsMapWindow;
 using Planet.Enums;
 using Planet.Model.Options;
-using Planet.Service.Options;
 using Planet.Service.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
@@ -21,7 +19,6 @@ namespace Planet.Tests.Online
 	public class RegionsMapTests : System.IDisposable
 	{
 		private const string Grid = "UIRoot/Shared/RegionsMapWindow(Clone)/BackgroundInner/Map/Panel/Parent/DragScrollView/Grid";
-		private const string Options = "UIRoot/Shared/Options(Clone)/";
 
 		public void Dispose()
 		{
@@ -39,7 +36,7 @@ namespace Planet.Tests.Online
 		{
 			var game = BootOnline();
 			Store.StoreTests.CloseDailyBonus(game);
-			TurnTutorialOff(game);
+			Store.AchievementTests.TurnTutorialOff(game);
 			lock (GameServer.Server.World.Sync)
 			{
 				var spawn = GameServer.Server.World.Rooms[2].GetChunk(new ChunkKey(0, 0));
@@ -86,24 +83,6 @@ namespace Planet.Tests.Online
 		private static Transform[] Items(Transform grid)
 		{
 			return grid.Cast<Transform>().Where(item => item.gameObject.activeInHierarchy).OrderBy(item => int.Parse(item.name.Substring("Region".Length))).ToArray();
-		}
-
-		/// <summary>Options, controls: the tutorial switched off, so survival starts the online game.</summary>
-		private static void TurnTutorialOff(Zenject.DiContainer game)
-		{
-			Click("UIRoot/MainMenu/MainMenu(Clone)/Buttons/Options");
-			RunFrames(5);
-			// The first visit online asks for gender and age first.
-			Click("UIRoot/ModalWindowsPanel/GenderAgeSelection(Clone)/PositiveButton");
-			Click(Options + "GroupsButtons/Background/Table/ControlsGroupButton");
-			RunFrames(2);
-			Click(Options + "Groups/Panel/ControlsGroup/TutorialEnabled");
-			Assert.False(game.Resolve<IOptionsService>().Options.TutorialEnabled);
-			Click(Options + "BackButton");
-			var mainMenu = game.Resolve<IViewControllerManager>().MainMenuController;
-			RunUntil(() => mainMenu.IsShown, 10);
-			// The menu takes no taps for a moment after it shows.
-			RunFrames(40);
 		}
 	}
 }

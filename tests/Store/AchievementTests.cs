@@ -98,7 +98,7 @@ namespace Planet.Tests.Store
 		}
 
 		/// <summary>Options, controls: the tutorial switched off, so survival starts the online game.</summary>
-		private static void TurnTutorialOff(Zenject.DiContainer container)
+		internal static void TurnTutorialOff(Zenject.DiContainer container)
 		{
 			const string options = "UIRoot/Shared/Options(Clone)/";
 			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Buttons/Options");
