@@ -285,12 +285,14 @@ namespace Planet.Tests.SinglePlayer
 		/// Once the player has landed, clears the cell in front of its head, with a stone behind to
 		/// put a block against, and returns it. (Set before the player gets the block, with an
 		/// empty hand: the server takes a put block from the hand. Whatever stood there is covered
-		/// by a stone first, which a hand's dig drops nothing of, so no drop comes into the hand.)
+		/// by a stone first, which a hand's dig drops nothing of, so no drop comes into the hand.
+		/// A tap puts nothing until the chunks around are ready, which in a new world may be later.)
 		/// </summary>
 		private static Vector3i ClearAhead(SurvivalWorld world)
 		{
 			Land(world);
 			var ahead = WorldTests.Cell(world.Resolve<ISingleplayerPlayerHolder>().Player.Position) + new Vector3i(0, 1, 1);
+			Assert.True(GameHarness.RunUntil(() => world.Resolve<IMap>().CheckIsNeighborChunksReady(Chunk.ToChunkPosition(ahead)) == Planet.Enums.NeighborChunkStatus.AllChunksReady, 15), "the chunks around are not ready");
 			world.Put(ahead, Stone);
 			world.Put(ahead, 0);
 			world.Put(ahead + new Vector3i(0, 0, 1), Stone);

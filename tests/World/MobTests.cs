@@ -136,6 +136,8 @@ namespace Planet.Tests.World
 			var reports = Path.Combine(Application.persistentDataPath, "Reports");
 			Func<int> autoReports = () => Directory.Exists(reports) ? Directory.GetFiles(reports, "*-Auto.txt").Length : 0;
 			var filed = autoReports();
+			// No other animal (the wounded cow of the bow test, a spawned one) stands in the way.
+			_world.Mobs().ForEach(m => _world.Resolve<IEntityPhysicsService>().RemoveEntity(m.Id));
 			var pig = _world.Spawn(EntityType.Pig, new Vector3(p.X + 6.5f, p.Y, p.Z + 0.5f));
 			_world.Hold(391);
 
