@@ -60,6 +60,12 @@ namespace Planet.Tests.SinglePlayer
 			}
 
 			ClearAhead();
+			// A level floor of three cells ahead and a wall after it, so the walk ends on the ground whatever the world has there.
+			var from = WorldTests.Cell(player.Position);
+			for (var step = 1; step <= 3; step++)
+				world.Put(from + new Vector3i(0, -1, step), 1);
+			world.Put(from + new Vector3i(0, 0, 4), 1);
+			world.Put(from + new Vector3i(0, 1, 4), 1);
 
 			var start = player.Position;
 			Hold(ForwardButton, 30);
