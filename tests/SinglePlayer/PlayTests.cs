@@ -81,6 +81,8 @@ namespace Planet.Tests.SinglePlayer
 			world.Put(head + ahead, 3);
 
 			var inventory = player.SingleplayerInventory;
+			// Whatever came to hand on the way (a sapling of a cleared tree's leaves) is gone, so the first free slot is the selected one.
+			inventory.Clear();
 			int Dirt() => inventory.MainInventory.Where(s => s?.Item?.Id == 3).Sum(s => s.StackSize);
 			var dirt = Dirt();
 			var blocks = container.Resolve<IBlockInteractionController>();

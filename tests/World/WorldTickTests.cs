@@ -123,7 +123,16 @@ namespace Planet.Tests.World
 			foreach (var w in wool)
 				_world.Put(fire + w, 35);
 			_world.Use(259, fire);
-			Assert.True(GameHarness.RunUntil(() => System.Array.Exists(wool, w => map.GetBlockData(fire + w).Id != 35), 20), "the wool did not burn");
+			// The catching is a roll on each of the fire's ticks: a tenth of a second a frame gives it enough of them.
+			EngineLoop.FixedStep = 0.1f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => System.Array.Exists(wool, w => map.GetBlockData(fire + w).Id != 35), 20), "the wool did not burn");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+			}
 			Assert.Equal(51, map.GetBlockData(hearth).Id);
 		}
 
