@@ -218,12 +218,7 @@ namespace Planet.Tests.Tutorial
 		/// <summary>Holds a button down until done() holds (or the seconds run out), then lets go.</summary>
 		private static void Hold(string button, Func<bool> done, double seconds = 15)
 		{
-			var target = GameObject.Find(button);
-			Assert.True(target != null, button + " is not shown");
-			UICamera.Notify(target, "OnPress", true);
-			GameHarness.RunUntil(done, seconds);
-			UICamera.Notify(target, "OnPress", false);
-			GameHarness.RunFrames(2);
+			Hold(button, () => { GameHarness.RunUntil(done, seconds); });
 		}
 
 		private static void Hold(string button, Action whileHeld)

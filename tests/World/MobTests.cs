@@ -137,13 +137,14 @@ namespace Planet.Tests.World
 			Func<int> autoReports = () => Directory.Exists(reports) ? Directory.GetFiles(reports, "*-Auto.txt").Length : 0;
 			var filed = autoReports();
 			// No other animal (the wounded cow of the bow test, a spawned one) stands in the way.
-			_world.Mobs().ForEach(m => _world.Resolve<IEntityPhysicsService>().RemoveEntity(m.Id));
+			var physics = _world.Resolve<IEntityPhysicsService>();
+			_world.Mobs().ForEach(m => physics.RemoveEntity(m.Id));
 			var pig = _world.Spawn(EntityType.Pig, new Vector3(p.X + 6.5f, p.Y, p.Z + 0.5f));
 			_world.Hold(391);
 
 			Assert.True(GameHarness.RunUntil(() => Vector3.Distance(pig.Position, _world.Player.Position) < 3.5f, 15), "the pig did not follow the carrot");
 			Assert.Equal(filed, autoReports());
-			_world.Resolve<IEntityPhysicsService>().RemoveEntity(pig.Id);
+			physics.RemoveEntity(pig.Id);
 		}
 
 		/// <summary>TNT lit with flint and steel explodes after its fuse and breaks the blocks around it.</summary>
