@@ -54,6 +54,7 @@ namespace Planet.Tests.Rooms
 					Assert.True(FriendHandlers.Chat(bob, new pFriendChatAction { friend_id = account.PlayerId, message = "hi there" }));
 				}
 				Assert.True(RunUntil(() => friends.GetChatHistory(bob.Id)?.Any(m => m.Message == "hi there") == true, 10), "Bobby's answer is not shown");
+				LeaveWithBack(container);
 			}
 			finally
 			{
@@ -95,6 +96,7 @@ namespace Planet.Tests.Rooms
 					// A declined invitation is gone: Bobby may invite again.
 					Assert.Equal(!accept, FriendHandlers.Invite(bob, Server.World.Accounts[account.PlayerId], 0));
 				}
+				LeaveWithBack(container);
 			}
 			finally
 			{
@@ -152,6 +154,14 @@ namespace Planet.Tests.Rooms
 				account.Nickname = nickname;
 				return account;
 			}
+		}
+
+		/// <summary>The window's Back, once the permissions window is answered, leads back to the main menu.</summary>
+		private static void LeaveWithBack(Zenject.DiContainer container)
+		{
+			Click(Window + "BackButton");
+			var mainMenu = container.Resolve<Planet.Controller.IViewControllerManager>().MainMenuController;
+			Assert.True(RunUntil(() => mainMenu.IsShown, 10), "the Friendship window did not close");
 		}
 
 		private static void OpenFriendship()

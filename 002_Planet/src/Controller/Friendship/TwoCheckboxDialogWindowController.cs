@@ -95,6 +95,7 @@ namespace Planet.Controller.Friendship
         {
             if (buttonType == WindowButtonType.Negative)
                 Close(false);
+            base.ViewOnClosed(buttonType);
             
             // Raised for every button, Decline included, after that window has been closed.
             if (Closed != null) Closed(buttonType, firstCheckboxValue, secondCheckboxValue);
