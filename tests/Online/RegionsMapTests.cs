@@ -55,12 +55,31 @@ namespace Planet.Tests.Online
 			RunFrames(40);
 
 			var regionsWindow = game.Resolve<IRegionsMapWindowController>();
+			var gamePlayer = game.Resolve<IPlayerController>();
+			var player = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player;
+			Vector3 ServerPosition() { lock (GameServer.Server.World.Sync) return new Vector3(player.Position.x, 0, player.Position.z); }
+			// Walked into from a stop half a block before it: the game looks at the player's block when
+			// a move enters a new one, a few times a second, so a walk may pass a one block deep wall.
+			gamePlayer.SetPosition(new Vector3(8.5f, gamePlayer.Position.y, 9.6f));
+			Assert.True(RunUntil(() => ServerPosition().z == 9.6f, 10), "the server did not see the stop");
+			RunFrames(30);
 			var forward = GameObject.Find("UIRoot/Game/Joystick(Clone)/Buttons/2.ForwardButton");
 			UICamera.Notify(forward, "OnPress", true);
 			var opened = RunUntil(() => regionsWindow.IsShown, 15);
 			UICamera.Notify(forward, "OnPress", false);
 			Assert.True(opened, "no regions window");
 			Assert.False(hud.IsShown);
+
+			// Closed from a stop just before the wall, touching it: the player is pushed along the wall
+			// and the window stays closed. Then in the wall again.
+			gamePlayer.SetPosition(new Vector3(8.5f, gamePlayer.Position.y, 9.9f));
+			Click("UIRoot/Shared/RegionsMapWindow(Clone)/BackgroundInner/BackButton");
+			Assert.True(RunUntil(() => ServerPosition().x > 9.5f, 10), "the player was not pushed");
+			RunFrames(10);
+			Assert.False(regionsWindow.IsShown, "the regions window opened again");
+			Assert.True(hud.IsShown);
+			gamePlayer.SetPosition(new Vector3(8.5f, gamePlayer.Position.y, 10.5f));
+			Assert.True(RunUntil(() => regionsWindow.IsShown, 10), "no regions window in the wall");
 
 			Transform grid = null;
 			Assert.True(RunUntil(() => (grid = GameObject.Find(Grid)?.transform) != null && Items(grid).Length == 9, 10), "the regions are not listed");
@@ -72,9 +91,7 @@ namespace Planet.Tests.Online
 			Click(items[3].gameObject);
 			Assert.False(regionsWindow.IsShown);
 			var target = new Vector2i(-4, 4);
-			var player = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player;
 			Assert.True(RunUntil(() => { lock (GameServer.Server.World.Sync) return new ChunkKey(player.Position.chunk_position).Equals(new ChunkKey(target.X, target.Z)); }, 10), "the server did not move the player");
-			var gamePlayer = game.Resolve<IPlayerController>();
 			var offset = game.Resolve<IToolsService>().CoordinatesOffsetService;
 			Assert.True(RunUntil(() => offset.RemoveOffset(gamePlayer.ChunkPosition) == target && hud.IsShown, 30), "the game's player is not there with the HUD");
 		}

@@ -140,7 +140,7 @@ namespace Planet.Model.Network.Multiplayer
 
         public bool IsInLava => MovingEntityComponent.IsInLava;
 
-        public bool IsInPortal => IsBlockInBox(BoundingBox, PortalId);
+        public bool IsInPortal => Map.GetBlockData(Position3I).Id == PortalId;
 
         public bool IsInSpawnZone
         {
