@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using Planet.Controller;
 using Planet.Controller.Entity;
+using Planet.Controller.ProgressBar;
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Options;
 using Planet.Service;
 using Planet.Service.Options;
 using Planet.Service.Tools;
@@ -20,6 +23,7 @@ namespace Planet.Tests.Tutorial
 		private const string Greetings = "UIRoot/ModalWindowsPanel/MessageWindow(Clone)";
 		private const string Joystick = "UIRoot/Game/Joystick(Clone)/Buttons/";
 		private const string JumpButton = "UIRoot/Game/Controls(Clone)/BottomRightButtons/3.JumpButton";
+		private const string MenuButton = "UIRoot/Game/HUD/TopButtons(Clone)/MenuButton";
 		private const int Log = 17;
 		private const int Planks = 5;
 		private const int Sticks = 280;
@@ -35,15 +39,12 @@ namespace Planet.Tests.Tutorial
 		/// walks with the joystick, looks round by dragging a finger, jumps, digs four of the logs the
 		/// tutorial puts and picks them up, crafts planks, sticks and a workbench as the craft window
 		/// does, puts the workbench, crafts a wooden pickaxe and climbs the stairs to the portal. The
-		/// tutorial is then switched off and the game goes on to survival (offline: the lost-connection
-		/// dialog).
+		/// tutorial is then switched off and the game goes on to the server's survival world, loaded.
 		/// </summary>
 		[Fact]
 		public void TheTutorialIsPlayedFromItsFirstStartToItsEnd()
 		{
-			var container = GameHarness.Boot();
-			GameHarness.ReachMainMenu(container);
-			GameHarness.ChooseMode(container, GlobalGameType.Survival);
+			var container = StartTheTutorial();
 			var state = container.Resolve<IToolsService>().ApplicationStateManager;
 			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "not on the map");
 			GameObject greetings = null;
@@ -151,6 +152,7 @@ namespace Planet.Tests.Tutorial
 			// (one block deep: the game looks at where the player is a few times a second).
 			var options = container.Resolve<IOptionsService>().Options;
 			var frame = 0;
+			var exceptions = LoggedExceptions();
 			Hold(JumpButton, () => Hold(Joystick + "2.ForwardButton", () =>
 			{
 				if (!options.TutorialEnabled || map.GetBlockData(Vector3i.Unity2MapPosition(player.Position) + Vector3i.Up).Id == Portal)
@@ -168,23 +170,17 @@ namespace Planet.Tests.Tutorial
 			}, 60));
 
 			Assert.True(GameHarness.RunUntil(() => !options.TutorialEnabled, 10), "the portal was not entered: " + player.Position);
-			GameObject dialog = null;
-			Assert.True(GameHarness.RunUntil(() => (dialog = GameObject.Find("UIRoot/ModalWindowsPanel/ThreeButtonsDialogWindow(Clone)")) != null && dialog.activeInHierarchy, 30),
-				"the game did not go on to the survival server");
-			Assert.False(state.IsOnMap());
+			InTheLoadedSurvivalWorld(container, exceptions);
 		}
 
 		/// <summary>
 		/// Skipping the tutorial (the top notification's button, then Yes) switches it off and leaves
-		/// it for the survival mode it stood in for: offline, the game goes to connect to its server
-		/// and shows the lost-connection dialog.
+		/// it for the survival mode it stood in for: the server's survival world, loaded.
 		/// </summary>
 		[Fact]
 		public void SkippingTheTutorialSwitchesItOffAndGoesOnToSurvival()
 		{
-			var container = GameHarness.Boot();
-			GameHarness.ReachMainMenu(container);
-			GameHarness.ChooseMode(container, GlobalGameType.Survival);
+			var container = StartTheTutorial();
 			GameObject greetings = null;
 			Assert.True(GameHarness.RunUntil(() => (greetings = GameObject.Find(Greetings)) != null && greetings.activeInHierarchy, 30), "no tutorial greetings");
 			GameHarness.Click(greetings.transform.Find("NegativeButton").gameObject);
@@ -192,14 +188,53 @@ namespace Planet.Tests.Tutorial
 			Assert.True(GameHarness.RunUntil(() => (skip = GameObject.Find("UIRoot/Shared/TopNotificationDialog(Clone)/Panel/Label/PositiveButton")) != null && skip.activeInHierarchy, 10), "no skip button");
 			GameHarness.Click(skip);
 			GameHarness.RunFrames(2);
+			var exceptions = LoggedExceptions();
 			GameHarness.Click("UIRoot/ModalWindowsPanel/DialogWindow(Clone)/PositiveButton");
 
-			var state = container.Resolve<IToolsService>().ApplicationStateManager;
-			GameObject dialog = null;
-			Assert.True(GameHarness.RunUntil(() => (dialog = GameObject.Find("UIRoot/ModalWindowsPanel/ThreeButtonsDialogWindow(Clone)")) != null && dialog.activeInHierarchy, 30),
-				"the game did not go on to the survival server");
 			Assert.False(container.Resolve<IOptionsService>().Options.TutorialEnabled);
-			Assert.False(state.IsOnMap());
+			InTheLoadedSurvivalWorld(container, exceptions);
+		}
+
+		/// <summary>A first start with the game server stand-in running: logged in, the survival mode chosen.</summary>
+		private static Zenject.DiContainer StartTheTutorial()
+		{
+			var container = GameHarness.BootOnline();
+			Planet.Tests.Store.StoreTests.CloseDailyBonus(container);
+			GameHarness.ChooseMode(container, GlobalGameType.Survival);
+			return container;
+		}
+
+		/// <summary>The exceptions logged from now on (the engine logs them, the game's thread tasks log them as errors).</summary>
+		private static ConcurrentQueue<string> LoggedExceptions()
+		{
+			var exceptions = new ConcurrentQueue<string>();
+			Application.logMessageReceivedThreaded += (condition, stackTrace, type) =>
+			{
+				var message = condition.Split('\n')[0];
+				if (type == LogType.Exception || type == LogType.Error && message.Contains("xception"))
+				{
+					exceptions.Enqueue(message);
+				}
+			};
+			return exceptions;
+		}
+
+		/// <summary>
+		/// On the server's survival map with the HUD up and the loading bar gone, the player standing on
+		/// the server's grass (its ground is lower than the tutorial's), no exception logged on the way.
+		/// The player is the new game's, resolved once it is on the map.
+		/// </summary>
+		private static void InTheLoadedSurvivalWorld(Zenject.DiContainer container, ConcurrentQueue<string> exceptions)
+		{
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			var loading = container.Resolve<IProgressBarController>();
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap() && GameObject.Find(MenuButton) != null && !loading.IsShown, 60), "the survival world was not loaded");
+			var account = container.Resolve<IAccount>();
+			Assert.Equal(protocol.pGameMode.SURVIVAL, GameServer.Server.World.Accounts[account.PlayerId].Player.Room.GameMode);
+			var feet = container.Resolve<IPlayerController>().Position3I;
+			Assert.Equal(GameServer.Room.GroundHeight, feet.Y);
+			Assert.Equal(GameServer.Column.Grass, container.Resolve<IMap>().GetBlockData(feet + Vector3i.Down).Id);
+			Assert.Empty(exceptions);
 		}
 
 		/// <summary>Degrees the view turns for each pixel a finger is dragged (at least).</summary>
@@ -208,11 +243,12 @@ namespace Planet.Tests.Tutorial
 		private IPlayerController _player;
 		private IFingerInputService _input;
 
-		/// <summary>The finger is lifted whatever a test left it doing.</summary>
+		/// <summary>The finger is lifted whatever a test left it doing; the server stops.</summary>
 		public void Dispose()
 		{
 			Input.SetPointerDown(false);
 			Input.MovePointer(Vector2.zero);
+			GameServer.Server.Stop();
 		}
 
 		/// <summary>Holds a button down until done() holds (or the seconds run out), then lets go.</summary>

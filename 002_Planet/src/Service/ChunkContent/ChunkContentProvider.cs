@@ -33,6 +33,7 @@ namespace Planet.Service.ChunkContent
         private readonly IBlockDataFactory _blockDataFactory;
         private readonly IBlockSet _blockSet;
         private readonly IChunkletsController _chunkletsController;
+        private readonly IProcessEventService _processEventService;
         private PreCalcValue[] _preCalcValues;
 
         protected readonly IChunkContentFactory ChunkContentFactory;
@@ -54,6 +55,7 @@ namespace Planet.Service.ChunkContent
             _blockSet = blockSet;
             ThreadController = threadController;
             _blockDataFactory = blockDataFactory;
+            _processEventService = processEventService;
             // Chunks sent by the server (online, tutorial); the single-player subclass passes none.
             if (processEventService != null)
                 processEventService.ChunkDataEvent += ProcessEventServiceOnChunkDataEvent;
@@ -90,6 +92,9 @@ namespace Planet.Service.ChunkContent
         public virtual IList<IReleasable> Release()
         {
             ChunkSet = null;
+            // A released provider (the tutorial's, its chunks 256 high) takes no chunk of the next game.
+            if (_processEventService != null)
+                _processEventService.ChunkDataEvent -= ProcessEventServiceOnChunkDataEvent;
             return null;
         }
 
