@@ -30,6 +30,10 @@ namespace Planet.Model.Map
         /// </summary>
         public static int MaxBlockY => Chunk.SIZE_Y;
 
+        /// <summary>
+        /// The height chunks have until a room names its own (Chunk's first height).
+        /// </summary>
+        private const int DefaultWorldHeight = 128;
         private const byte MaxLight = 15;
         private const char RatedRoomIdsSeparator = ',';
 
@@ -111,7 +115,11 @@ namespace Planet.Model.Map
 
         public List<pSpawnZone> SpawnZones { get; private set; }
 
-        public int WorldHeight => Chunk.SIZE_Y;
+        /// <summary>
+        /// The map's own height: its room's chunk height (a single-player world's room carries the
+        /// level's height), or the default while the room names none.
+        /// </summary>
+        public int WorldHeight => _room != null && _room.chunk_height > 0 ? _room.chunk_height : DefaultWorldHeight;
 
         public bool CanBlockSeeTheSky(int x, int y, int z)
         {
