@@ -8,6 +8,7 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Options;
 using Planet.Service;
+using Planet.Service.Configuration;
 using Planet.Service.Options;
 using Planet.Service.Tools;
 using Planet.Service.Tutorial;
@@ -160,7 +161,9 @@ namespace Planet.Tests.Tutorial
 					return true;
 				}
 
-				if (frame++ % 10 == 0)
+				// Not while input is off: the portal goal, once met, turns it off a frame before the
+				// tutorial switches itself off.
+				if (frame++ % 10 == 0 && input.Enabled)
 				{
 					var ahead = foot + axis * (Vector3.Dot(player.Position - foot, axis) + 2f);
 					Aim(new Vector3(ahead.x, player.ScreenPointToRay(Centre).origin.y, ahead.z), 1);
@@ -195,11 +198,21 @@ namespace Planet.Tests.Tutorial
 			InTheLoadedSurvivalWorld(container, exceptions);
 		}
 
-		/// <summary>A first start with the game server stand-in running: logged in, the survival mode chosen.</summary>
+		/// <summary>
+		/// A first start with the game server stand-in running, the survival mode chosen. The start finds
+		/// no server at the bundled port and the tutorial runs offline; the configuration names the
+		/// stand-in's port before it ends, so its end joins the stand-in. (Started logged in, the
+		/// tutorial's start would race the closing session, see the README.)
+		/// </summary>
 		private static Zenject.DiContainer StartTheTutorial()
 		{
-			var container = GameHarness.BootOnline();
-			Planet.Tests.Store.StoreTests.CloseDailyBonus(container);
+			GameServer.Server.Start(0);
+			var container = GameHarness.Boot();
+			GameHarness.ReachMainMenu(container);
+			foreach (var server in container.Resolve<IConfigurationService>().Configuration.Servers)
+			{
+				server.Port = GameServer.Server.Port;
+			}
 			GameHarness.ChooseMode(container, GlobalGameType.Survival);
 			return container;
 		}
