@@ -107,6 +107,7 @@ using Planet.Model.Network.Protobuf;
 using Planet.Model.Options;
 using Planet.Model.Particles;
 using Planet.Model.RentChunk;
+using Planet.Model.Singleplayer.Inventory;
 using Planet.Model.Singleplayer.Map;
 using Planet.Model.Store;
 using Planet.Model.View.Friendship;
@@ -268,6 +269,7 @@ using Planet.View.UIRootInheritor;
 using Planet.View;
 using UnityEngine;
 using Zenject;
+using Zenjector.Interface;
 using Zenjector.Module;
 using Zenjector;
 
@@ -922,6 +924,9 @@ namespace Planet.DI
             Container.Bind<IInventoryPlayer>().To<InventoryPlayer>().AsSingle();
             Container.Bind<IInventoryPlayer>().To<InventoryCreative>().AsSingle()
                 .When(c => c.ObjectType == typeof(CreativeInventoryController) || c.ObjectType == typeof(CreativeInventoryWindowController));
+            // The single-player server's player holds an inventory of its own, as the online server does.
+            Container.Bind<IGenericFactory<IPlayerInventoryController>>().To<ServerInventoryControllers>().AsTransient()
+                .When(c => c.ObjectType == typeof(SingleplayerInventory));
 
             // Taken as a list: every generator is built.
             Container.Bind<IBiomeColorGen>().To<DefaultBiomeColorGen>().AsSingle();
@@ -950,6 +955,24 @@ namespace Planet.DI
             // engine's assets in UnityInstaller.
             Container.Bind<UIFont>().ToProvider<UIFont, ResourceProvider<UIFont>>().AsTransient().WhenTargetHas(typeof(Resource));
             Container.Bind<UIAtlas>().ToProvider<UIAtlas, ResourceProvider<UIAtlas>>().AsTransient().WhenTargetHas(typeof(Resource));
+        }
+
+        /// <summary>
+        /// The single-player server's inventory controllers. The survival one holds an inventory of
+        /// its own, which the server's inventory events keep in step with the player's one, as online:
+        /// with the player's, its own selected slot (set by the hand actions) swapped the hotbar the
+        /// game shows. The creative one lists the creative inventory, as the game's does.
+        /// </summary>
+        private sealed class ServerInventoryControllers : GenericFactory<IPlayerInventoryController>, IGenericFactory<IPlayerInventoryController>
+        {
+            public ServerInventoryControllers(DiContainer container) : base(container)
+            {
+            }
+
+            IPlayerInventoryController IGenericFactory<IPlayerInventoryController>.Create(string name)
+            {
+                return name == GameType.SingleplayerSurvival.ToString() ? new SurvivalInventoryController(new InventoryPlayer()) : Create(name);
+            }
         }
 
         private void BindPerGameType<TContract, TSurvival, TCreative, TTutorial>()
