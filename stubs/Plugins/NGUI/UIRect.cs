@@ -92,12 +92,37 @@ public abstract class UIRect : MonoBehaviour
 
     public void SetAnchor(Transform t)
     {
+        if (t != null && gameObject.m_IsPlaceholder && HasBlankAnchors)
+            KeepPlace(t);
         leftAnchor.target = t;
         rightAnchor.target = t;
         topAnchor.target = t;
         bottomAnchor.target = t;
         ResetAnchors();
         UpdateAnchors();
+    }
+
+    // Anchor points as NGUI makes them, with no target: sides at the target's sides, which a prefab's values replace.
+    private bool HasBlankAnchors => !isAnchored && leftAnchor.relative == 0f && rightAnchor.relative == 1f &&
+        bottomAnchor.relative == 0f && topAnchor.relative == 1f &&
+        leftAnchor.absolute == 0 && rightAnchor.absolute == 0 && bottomAnchor.absolute == 0 && topAnchor.absolute == 0;
+
+    // A blank placeholder has no anchor values from a prefab, and the blank ones span the target: anchored to the UI
+    // root, a HUD widget covered the whole screen (or more, with offsets from its sides). Its sides are tied to the
+    // target's centre instead, at the offsets that keep its own place and size, as NGUI's editor keeps a widget in
+    // place when it is given a target; offsets set later move its sides from that centre.
+    private void KeepPlace(Transform t)
+    {
+        var centre = new AnchorPoint(0.5f) {target = t};
+        var parent = cachedTransform.parent;
+        var x = centre.GetSide(parent, true);
+        var y = centre.GetSide(parent, false);
+        var pos = cachedTransform.localPosition;
+        var corners = localCorners;
+        leftAnchor.Set(0.5f, pos.x + corners[0].x - x);
+        rightAnchor.Set(0.5f, pos.x + corners[2].x - x);
+        bottomAnchor.Set(0.5f, pos.y + corners[0].y - y);
+        topAnchor.Set(0.5f, pos.y + corners[2].y - y);
     }
 
     public void SetAnchor(GameObject go)
