@@ -17,7 +17,8 @@ namespace Planet.Tests.SinglePlayer
 		/// <summary>
 		/// The joystick walks the player forward and gravity sets it down on the ground; a dirt
 		/// block dug by hand drops and the drop is picked up into the hotbar's selected slot, in the
-		/// player's hand.
+		/// player's hand. Two hotbar buttons tapped in turn each put their own item in the hand, and a
+		/// tap at the screen's middle puts the block in the hand where the dirt was.
 		/// </summary>
 		[Fact]
 		public void PlayerWalksLandsDigsAndPicksUpTheDrop()
@@ -79,6 +80,7 @@ namespace Planet.Tests.SinglePlayer
 			var head = feet + new Vector3i(0, 1, 0);
 			world.Put(feet + ahead, 1);
 			world.Put(head + ahead, 3);
+			world.Put(head + ahead + ahead, 1);
 
 			var inventory = player.SingleplayerInventory;
 			// Whatever came to hand on the way (a sapling of a cleared tree's leaves) is gone, so the first free slot is the selected one.
@@ -99,6 +101,26 @@ namespace Planet.Tests.SinglePlayer
 			Assert.True(inventory.CurrentItem?.Item?.Id == 3, "the dirt is not in the selected slot");
 			var hand = container.Resolve<Planet.Controller.Entity.IPlayerController>();
 			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == 3, 15), "the player's hand doesn't show the dirt");
+
+			const int sand = 12, cobblestone = 4;
+			WindowsTests.Give(world, sand, 12);
+			WindowsTests.Give(world, cobblestone, 2);
+			var shown = hand.InventoryController.Inventory;
+			int Button(int item) => System.Array.IndexOf(shown.HotBar, System.Array.FindIndex(shown.MainInventory, s => s?.Item?.Id == item));
+			Assert.True(GameHarness.RunUntil(() => Button(sand) >= 0 && Button(cobblestone) >= 0, 15), "the hotbar doesn't show the sand and the cobblestone");
+			foreach (var item in new[] { sand, cobblestone })
+			{
+				GameHarness.Click(GameObject.Find($"UIRoot/Game/Toolbox/Hotbar(Clone)/InnerBackground/{Button(item):0000}/BackgroundSprite"));
+				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == item, 5), "the button didn't put " + item + " in the hand");
+			}
+
+			Input.MovePointer(crosshair);
+			Input.SetPointerDown(true);
+			GameHarness.RunFrames(1);
+			Input.SetPointerDown(false);
+			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(head + ahead).Id == cobblestone, 5), "the tap put no cobblestone");
+			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.StackSize == 1, 5), "the cobblestone shown did not go down by one");
+			Assert.Equal(12, shown.MainInventory.Where(s => s?.Item?.Id == sand).Sum(s => s.StackSize));
 		}
 
 		/// <summary>Presses a joystick button for some frames, then lets go.</summary>

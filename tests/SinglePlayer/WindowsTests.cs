@@ -251,7 +251,7 @@ namespace Planet.Tests.SinglePlayer
 		}
 
 		/// <summary>Gives the player items as the single-player server's give command does (its chat action).</summary>
-		private static void Give(SurvivalWorld world, int item, int count)
+		internal static void Give(SurvivalWorld world, int item, int count)
 		{
 			world.Actions.ChatAction($"[FFFFFF]/giveme {item} {count} 0");
 			GameHarness.RunFrames(2);
