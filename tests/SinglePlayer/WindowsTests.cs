@@ -166,12 +166,19 @@ namespace Planet.Tests.SinglePlayer
 
 		/// <summary>
 		/// A wall sign put against a stone opens the sign window; the text typed and submitted there
-		/// is the placed sign's title.
+		/// is the placed sign's title and is drawn on the sign (its text mesh is made), with no error
+		/// logged for the sign's update.
 		/// </summary>
 		[Fact]
 		public void SignKeepsTheTextTyped()
 		{
 			using var world = new SurvivalWorld();
+			var errors = new System.Collections.Concurrent.ConcurrentQueue<string>();
+			Application.logMessageReceivedThreaded += (condition, _, type) =>
+			{
+				if (type == LogType.Error && condition.Contains("SIGN"))
+					errors.Enqueue(condition);
+			};
 			var ahead = ClearAhead(world);
 			Give(world, Sign, 1);
 			var hand = world.Resolve<IPlayerController>();
@@ -187,6 +194,9 @@ namespace Planet.Tests.SinglePlayer
 			var entities = world.Resolve<ITileEntityService>();
 			Assert.True(GameHarness.RunUntil(() => (entities.Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead)) as ISingleplayerSignTileEntity)?.Title == "Home", 15), "the sign has no title");
 			Assert.Equal(68, world.Resolve<IMap>().GetBlockData(ahead).Id);
+			var chunklet = world.Resolve<IMap>().GetChunk(Chunk.ToChunkPosition(ahead)).Chunklets[ahead.Y >> 4];
+			Assert.True(GameHarness.RunUntil(() => chunklet.SignBlockText.ContainsKey(Chunklet.ToLocalPosition(ahead)), 15), "the text is not drawn on the sign");
+			Assert.Empty(errors);
 		}
 
 		/// <summary>

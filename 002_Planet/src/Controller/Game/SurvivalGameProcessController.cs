@@ -1024,6 +1024,7 @@ namespace Planet.Controller.Game
                     }
                     break;
                 case protocol.pBlockEntityType.CHEST:
+                case protocol.pBlockEntityType.SIGN:
                     base.ProcessEventServiceOnBlockEntityUpdated(blockEntity);
                     break;
                 default:
