@@ -158,8 +158,9 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow
 		{
 			_anchorAdvanced = anchor;
 			// Runs on every call, even after initialization, so a new anchor is applied after a
-			// 100 ms delay.
-			_delayedStartLauncher.PerformAction (() => Widget.SetAnchorAdvanced (_anchorAdvanced), 100, true, false);
+			// 100 ms delay. A frame longer than that brings the anchor before the first layout is
+			// reported; that one report then carries both, and counts as the second.
+			_delayedStartLauncher.PerformAction (() => { _wingetOnChangeFiresCount = Math.Max (_wingetOnChangeFiresCount, 1); Widget.SetAnchorAdvanced (_anchorAdvanced); }, 100, true, false);
 			
 			// The window outlives the HUD: a later map's HUD initializes it again and waits for its
 			// Ready, so its layout is measured and reported anew, as after SetOffset.
