@@ -163,14 +163,18 @@ namespace Planet.Tests.Online
 		/// <summary>
 		/// Once the HUD is laid out, the joystick walks the player and the server takes the new
 		/// position; a line typed in the chat input reaches the server, which sends it back to the
-		/// map; the connection still stands after (a block put reaches the server).
+		/// map; the connection still stands after (a block put reaches the server). The frame after
+		/// the HUD shows is held past the chat window's anchoring 100 ms later, as a loaded machine's
+		/// frame may be: the HUD still gets ready and the player is activated.
 		/// </summary>
 		[Fact]
 		public void ThePlayerWalksAndChatsOnline()
 		{
-			var game = JoinCreativeMap();
+			var game = JoinCreativeMap(150);
+			Assert.True(RunUntil(() => game.Resolve<Planet.Controller.Entity.IPlayerController>().Enabled, 10), "the player was not activated");
 			var player = GameServer.Server.World.Accounts[game.Resolve<IAccount>().PlayerId].Player;
-			float ServerZ() { lock (GameServer.Server.World.Sync) return player.Position.z; }
+			// The server keeps the z within the player's chunk: a walk across z 16 starts it over.
+			float ServerZ() { lock (GameServer.Server.World.Sync) return player.Position.chunk_position.z * Chunk.SIZE_Z + player.Position.z; }
 			var z = ServerZ();
 			var forward = GameObject.Find(ForwardButton);
 			UICamera.Notify(forward, "OnPress", true);
@@ -204,7 +208,8 @@ namespace Planet.Tests.Online
 			Click(menu.transform.Find(button).gameObject);
 		}
 
-		private static DiContainer JoinCreativeMap()
+		/// <summary>Joins the creative map from the main menu; the frame after the HUD shows may be held (milliseconds).</summary>
+		private static DiContainer JoinCreativeMap(int heldFrame = 0)
 		{
 			var game = BootOnline();
 			RunUntil(() => GameObject.Find("UIRoot/ModalWindowsPanel/DailyBonusWindow(Clone)")?.activeInHierarchy == true, 5);
@@ -217,6 +222,7 @@ namespace Planet.Tests.Online
 			Assert.True(RunUntil(() => state.IsOnMap(), 60));
 			var hud = game.Resolve<Planet.Controller.Game.HUD.ICreativeHUDController>();
 			Assert.True(RunUntil(() => hud.IsShown, 30));
+			System.Threading.Thread.Sleep(heldFrame);
 			// The HUD takes taps once its parts are laid out.
 			RunFrames(40);
 			return game;
