@@ -45,12 +45,15 @@ namespace Planet.Tests
 
 		/// <summary>
 		/// Ends the scene and boots again with the same data folder and region, as a player starts the game again.
-		/// A single-player world the ended scene left open stops autosaving, as its process would have ended: its
-		/// save thread would go on writing its chunks and player into the save folder of the next scene's world.
+		/// A single-player world the ended scene left open stops autosaving and ticking, as its process would have
+		/// ended: its save thread would go on writing its chunks and player into the save folder of the next scene's
+		/// world, and its tick thread would read its chunks by the next scene's chunk height (the tutorial's 256)
+		/// and log an IndexOutOfRangeException on every tick.
 		/// </summary>
 		public static DiContainer Restart()
 		{
 			s_Scene?.Resolve<Planet.Service.Singleplayer.IAutoSaver>().Stop();
+			s_Scene?.Resolve<Planet.Service.Singleplayer.TickBlocksService.ITickBlocksService>().Stop();
 			EngineLoop.Reset();
 			return s_Scene = Host.Program.Boot().Container;
 		}

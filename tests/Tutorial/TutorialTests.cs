@@ -192,6 +192,10 @@ namespace Planet.Tests.Tutorial
 			GameHarness.Click(skip);
 			GameHarness.RunFrames(2);
 			var exceptions = LoggedExceptions();
+			// The player is hurt just before Yes and the frame outlasts the HUD's health refresh
+			// (150 ms later), as on a loaded machine: the refresh is due as the tutorial is released.
+			container.Resolve<IPlayerController>().Health = 19;
+			System.Threading.Thread.Sleep(300);
 			GameHarness.Click("UIRoot/ModalWindowsPanel/DialogWindow(Clone)/PositiveButton");
 
 			Assert.False(container.Resolve<IOptionsService>().Options.TutorialEnabled);

@@ -47,7 +47,7 @@ namespace Planet.Controller
 					}
 
 					// A stop requested after a timer has already fired still drops the action
-					// here.
+					// here, and one requested while it waits for the main thread drops it there.
 					if (_stopAll)
 					{
 						return;
@@ -55,7 +55,7 @@ namespace Planet.Controller
 
 					if (inMainThread)
 					{
-						_threadController.AddTaskToMainThread(action, true, TaskType.Default);
+						_threadController.AddTaskToMainThread(() => { if (!_stopAll) action(); }, true, TaskType.Default);
 					}
 					else
 					{
