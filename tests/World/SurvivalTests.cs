@@ -88,37 +88,45 @@ namespace Planet.Tests.World
 		public void UnderWaterOxygenRunsOutThenThePlayerDrowns()
 		{
 			var player = _world.Player;
-			var placed = new System.Collections.Generic.List<Vector3i>();
 			var map = _world.Resolve<IMap>();
-			// Keeps water at the player's head and feet, with a stone over the head so it cannot
-			// float up out of it (the player may still be settling after a respawn).
-			bool Submerged()
+			var placed = new System.Collections.Generic.List<(Vector3i cell, byte id, byte metadata)>();
+			void Put(Vector3i cell, byte block)
 			{
-				var head = new Vector3i(player.Position3I.X, (int) (player.BoundingBox.min.y + 1.59f), player.Position3I.Z);
-				foreach (var (cell, block) in new[] {(head + new Vector3i(0, 1, 0), (byte) 1), (head, (byte) 9), (head + new Vector3i(0, -1, 0), (byte) 9)})
-				{
-					if (map.GetBlockData(cell).Id == block || block == 9 && map.GetBlockData(cell).Id == 8)
-						continue;
-					_world.Put(cell, block);
-					placed.Add(cell);
-				}
-				return player.Breath.IsUnderwater;
+				placed.Add((cell, map.GetBlockData(cell).Id, map.GetBlockData(cell).Metadata));
+				_world.Put(cell, block);
 			}
+			Vector3i Feet() => new Vector3i(player.Position3I.X, (int) player.BoundingBox.min.y, player.Position3I.Z);
 
 			EngineLoop.FixedStep = 0.25f;
 			try
 			{
-				Assert.True(GameHarness.RunUntil(Submerged, 15), "not under water");
-				Assert.True(GameHarness.RunUntil(() => Submerged() && player.Breath.OxygenPoints < 10, 10), "oxygen kept");
-				Assert.True(GameHarness.RunUntil(() => Submerged() && player.Breath.OxygenPoints == 0, 30), "oxygen never ran out");
+				// The player may still be falling, or waiting for its chunks, after a respawn; the pool
+				// is built where it stands (the head a cell over the feet, the cap clear of it).
+				Assert.True(GameHarness.RunUntil(() => player.BoundingBox.min.y < Feet().Y + 0.2f && map.GetBlockData(Feet() + new Vector3i(0, -1, 0)).IsOpaque, 30), "not standing: at " + player.BoundingBox.min + " over block " + map.GetBlockData(Feet() + new Vector3i(0, -1, 0)).Id);
+				// Water at the feet and the head, walled and capped with stone: still water has no
+				// flow to push the head out into air (which refills the oxygen at once).
+				var feet = Feet();
+				var head = feet + new Vector3i(0, 1, 0);
+				foreach (var side in new[] {new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 0, 1), new Vector3i(0, 0, -1)})
+				{
+					Put(feet + side, 1);
+					Put(head + side, 1);
+				}
+				Put(head + new Vector3i(0, 1, 0), 1);
+				Put(feet, 9);
+				Put(head, 9);
+
+				Assert.True(GameHarness.RunUntil(() => player.Breath.IsUnderwater, 15), "not under water");
+				Assert.True(GameHarness.RunUntil(() => player.Breath.IsUnderwater && player.Breath.OxygenPoints < 10, 10), "oxygen kept");
+				Assert.True(GameHarness.RunUntil(() => player.Breath.IsUnderwater && player.Breath.OxygenPoints == 0, 30), "oxygen never ran out");
 				var health = player.Health;
-				Assert.True(GameHarness.RunUntil(() => Submerged() && player.Health < health, 10), "no drowning");
+				Assert.True(GameHarness.RunUntil(() => player.Breath.IsUnderwater && player.Health < health, 10), "no drowning");
 			}
 			finally
 			{
 				EngineLoop.FixedStep = 0f;
-				foreach (var cell in placed)
-					_world.Put(cell, 0);
+				for (var i = placed.Count - 1; i >= 0; i--)
+					_world.Put(placed[i].cell, placed[i].id, placed[i].metadata);
 			}
 		}
 
