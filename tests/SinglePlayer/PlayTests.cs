@@ -114,10 +114,14 @@ namespace Planet.Tests.SinglePlayer
 				Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.Item?.Id == item, 5), "the button didn't put " + item + " in the hand");
 			}
 
+			// The tap's two frames have a fixed step, so the press lasts one short step of the game's clock however long a frame takes.
+			EngineLoop.FixedStep = 0.02f;
 			Input.MovePointer(crosshair);
 			Input.SetPointerDown(true);
 			GameHarness.RunFrames(1);
 			Input.SetPointerDown(false);
+			GameHarness.RunFrames(1);
+			EngineLoop.FixedStep = 0f;
 			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(head + ahead).Id == cobblestone, 5), "the tap put no cobblestone");
 			Assert.True(GameHarness.RunUntil(() => hand.CurrentItem?.StackSize == 1, 5), "the cobblestone shown did not go down by one");
 			Assert.Equal(12, shown.MainInventory.Where(s => s?.Item?.Id == sand).Sum(s => s.StackSize));

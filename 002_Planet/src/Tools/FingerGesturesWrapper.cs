@@ -10,6 +10,9 @@ namespace Planet.Tools
     /// stationary until it moves or lifts; moving more than DragThreshold pixels from where it
     /// went down starts a drag, with the moves as DragMove and the release as DragEnd; a quick
     /// press and release without a drag is a Tap. A single pointer never pinches.
+    /// Times are the game's clock (Time.time, taken at each frame's start), as the frames see the
+    /// pointer: what else runs in a frame before this update (a loaded machine, a collection) doesn't
+    /// lengthen a press.
     /// </summary>
     public class FingerGesturesWrapper : IFingerGesturesWrapper
     {
@@ -57,7 +60,7 @@ namespace Planet.Tools
         {
             var pressed = Input.GetMouseButton(MouseFinger);
             var position = (Vector2) Input.mousePosition;
-            var now = Time.realtimeSinceStartup;
+            var now = Time.time;
 
             if (pressed && !_isDown)
             {
