@@ -76,14 +76,21 @@ namespace Planet.Tests.SinglePlayer
 			ClearAhead();
 
 			// Dirt ahead at the head's height, stone under it.
-			var feet = WorldTests.Cell(player.Position);
+			// The cell the front of the player's box is in: the walk may have stopped short of the wall, its box over a cell's edge.
+			var feet = WorldTests.Cell(new Vector3(player.Position.x, player.Position.y, player.BoundingBox.max.z - 0.01f));
 			var head = feet + new Vector3i(0, 1, 0);
 			world.Put(feet + ahead, 1);
 			world.Put(head + ahead, 3);
 			world.Put(head + ahead + ahead, 1);
+			// Stone round the dirt's other sides too, so its drop stays before the player (it can't pop out sideways and fall away).
+			foreach (var side in new[] { new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 1, 0) })
+				world.Put(head + ahead + side, 1);
 
 			var inventory = player.SingleplayerInventory;
 			// Whatever came to hand on the way (a sapling of a cleared tree's leaves) is gone, so the first free slot is the selected one.
+			var physics = world.Resolve<Planet.Service.Singleplayer.Physics.IEntityPhysicsService>();
+			world.Items().ForEach(i => physics.RemoveEntity(i.Id));
+			GameHarness.RunFrames(5);
 			inventory.Clear();
 			int Dirt() => inventory.MainInventory.Where(s => s?.Item?.Id == 3).Sum(s => s.StackSize);
 			var dirt = Dirt();
