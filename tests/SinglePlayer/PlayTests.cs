@@ -82,9 +82,6 @@ namespace Planet.Tests.SinglePlayer
 			world.Put(feet + ahead, 1);
 			world.Put(head + ahead, 3);
 			world.Put(head + ahead + ahead, 1);
-			// Stone round the dirt's other sides too, so its drop stays before the player (it can't pop out sideways and fall away).
-			foreach (var side in new[] { new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 1, 0) })
-				world.Put(head + ahead + side, 1);
 
 			var inventory = player.SingleplayerInventory;
 			// Whatever came to hand on the way (a sapling of a cleared tree's leaves) is gone, so the first free slot is the selected one.
