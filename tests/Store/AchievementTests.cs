@@ -1,4 +1,6 @@
 using Planet.Controller;
+using System.Linq;
+using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Windows.Achievements;
 using Planet.Enums;
 using Planet.Model.Options;
@@ -16,6 +18,7 @@ namespace Planet.Tests.Store
 	public class AchievementTests : System.IDisposable
 	{
 		private const string Store = "UIRoot/Shared/Store(Clone)/";
+		private const string Window = "UIRoot/Game/HUD/AchievementsWindow(Clone)/";
 
 		public void Dispose()
 		{
@@ -25,7 +28,8 @@ namespace Planet.Tests.Store
 		/// <summary>
 		/// On an online survival map the player's achievements come with the map; the first
 		/// purchase in the game's store completes one: the server pays its coins and the
-		/// achievements window, opened from the game menu, shows it done.
+		/// achievements window, opened from the game menu, shows it done. After its deferred layout
+		/// Back closes it and the HUD comes back, and it opens and closes again, with no error logged.
 		/// </summary>
 		[Fact]
 		public void FirstPurchaseOnASurvivalMapCompletesAnAchievement()
@@ -52,11 +56,26 @@ namespace Planet.Tests.Store
 			GameHarness.RunFrames(5);
 			GameHarness.Click(Store + "BottomPanel/BackButton");
 			GameHarness.RunFrames(5);
-			GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
-			GameHarness.RunFrames(5);
-			GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/8.AchievementButton");
-			GameHarness.RunFrames(5);
-			Assert.True(container.Resolve<IAchievementsWindowController>().IsShown);
+			var exceptions = Tutorial.TutorialTests.LoggedExceptions();
+			var window = container.Resolve<IAchievementsWindowController>();
+			var hud = container.Resolve<ISurvivalHUDController>();
+			for (var open = 0; open < 2; open++)
+			{
+				GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
+				GameHarness.RunFrames(5);
+				GameHarness.Click("UIRoot/Game/Windows/GameMenu(Clone)/Content/8.AchievementButton");
+				GameHarness.RunFrames(5);
+				Assert.True(window.IsShown);
+				// The window lays out its list 250 ms after it opens and then selects the open group.
+				Assert.True(GameHarness.RunUntil(() => GameObject.Find(Window + "GroupsButtons/Background/Table")
+					.GetComponentsInChildren<UISprite>().Any(s => s.spriteName == "GroupButtonFocused"), 10), "no group selected: " + string.Join(" | ", exceptions));
+				Assert.Contains(GameObject.Find(Window + "Groups/Panel").GetComponentsInChildren<UILabel>(), l => l.name == "Progress" && l.text == "1/1");
+				GameHarness.Click(Window + "BackButton");
+				Assert.True(GameHarness.RunUntil(() => hud.IsShown, 10), "the HUD is not back");
+				Assert.False(window.IsShown);
+				GameHarness.RunFrames(40);
+			}
+			Assert.Empty(exceptions);
 		}
 
 		/// <summary>

@@ -222,7 +222,7 @@ namespace Planet.Tests.Tutorial
 		}
 
 		/// <summary>The exceptions logged from now on (the engine logs them, the game's thread tasks log them as errors).</summary>
-		private static ConcurrentQueue<string> LoggedExceptions()
+		internal static ConcurrentQueue<string> LoggedExceptions()
 		{
 			var exceptions = new ConcurrentQueue<string>();
 			Application.logMessageReceivedThreaded += (condition, stackTrace, type) =>
