@@ -4,6 +4,7 @@ using Planet.Controller.Shared.Windows.DailyBonusWindow;
 using Planet.Controller.Store;
 using Planet.Enums;
 using Planet.Model.Options;
+using Planet.Service.Configuration;
 using Planet.Service.ModalWindowsService;
 using UnityEngine;
 using Xunit;
@@ -147,6 +148,26 @@ namespace Planet.Tests.Store
 
 			Assert.Equal(80, account.Coins);
 			Assert.DoesNotContain(account.RewardedActivities, t => t.type == protocol.pPayableTaskType.COMMUNITY);
+		}
+
+		/// <summary>
+		/// A game started while the server was down opens the store from the main menu once the
+		/// server is up: the store's session logs in and the shop that then arrives is listed.
+		/// </summary>
+		[Fact]
+		public void StoreOpenedBeforeTheShopCameListsIt()
+		{
+			GameServer.Server.Start(0);
+			var container = GameHarness.Boot();
+			GameHarness.ReachMainMenu(container);
+			foreach (var server in container.Resolve<IConfigurationService>().Configuration.Servers)
+			{
+				server.Port = GameServer.Server.Port;
+			}
+
+			GameHarness.Click("UIRoot/MainMenu/MainMenu(Clone)/Buttons/Store");
+
+			Assert.True(GameHarness.RunUntil(() => GameObject.Find(Store + "Items/Grid/0000003") != null, 20), "the shop is not listed");
 		}
 
 		/// <summary>
