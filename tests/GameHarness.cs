@@ -178,6 +178,21 @@ namespace Planet.Tests
 			return done();
 		}
 
+		/// <summary>The exceptions logged from now on (the engine logs them, the game's thread tasks log them as errors).</summary>
+		public static System.Collections.Concurrent.ConcurrentQueue<string> LoggedExceptions()
+		{
+			var exceptions = new System.Collections.Concurrent.ConcurrentQueue<string>();
+			Application.logMessageReceivedThreaded += (condition, stackTrace, type) =>
+			{
+				var message = condition.Split('\n')[0];
+				if (type == LogType.Exception || type == LogType.Error && message.Contains("xception"))
+				{
+					exceptions.Enqueue(message);
+				}
+			};
+			return exceptions;
+		}
+
 		public static void RunFrames(int n)
 		{
 			for (var i = 0; i < n; i++)

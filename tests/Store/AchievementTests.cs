@@ -1,5 +1,5 @@
-using Planet.Controller;
 using System.Linq;
+using Planet.Controller;
 using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Windows.Achievements;
 using Planet.Enums;
@@ -56,7 +56,7 @@ namespace Planet.Tests.Store
 			GameHarness.RunFrames(5);
 			GameHarness.Click(Store + "BottomPanel/BackButton");
 			GameHarness.RunFrames(5);
-			var exceptions = Tutorial.TutorialTests.LoggedExceptions();
+			var exceptions = GameHarness.LoggedExceptions();
 			var window = container.Resolve<IAchievementsWindowController>();
 			var hud = container.Resolve<ISurvivalHUDController>();
 			for (var open = 0; open < 2; open++)

@@ -153,7 +153,7 @@ namespace Planet.Tests.Tutorial
 			// (one block deep: the game looks at where the player is a few times a second).
 			var options = container.Resolve<IOptionsService>().Options;
 			var frame = 0;
-			var exceptions = LoggedExceptions();
+			var exceptions = GameHarness.LoggedExceptions();
 			Hold(JumpButton, () => Hold(Joystick + "2.ForwardButton", () =>
 			{
 				if (!options.TutorialEnabled || map.GetBlockData(Vector3i.Unity2MapPosition(player.Position) + Vector3i.Up).Id == Portal)
@@ -191,7 +191,7 @@ namespace Planet.Tests.Tutorial
 			Assert.True(GameHarness.RunUntil(() => (skip = GameObject.Find("UIRoot/Shared/TopNotificationDialog(Clone)/Panel/Label/PositiveButton")) != null && skip.activeInHierarchy, 10), "no skip button");
 			GameHarness.Click(skip);
 			GameHarness.RunFrames(2);
-			var exceptions = LoggedExceptions();
+			var exceptions = GameHarness.LoggedExceptions();
 			// The player is hurt just before Yes and the frame outlasts the HUD's health refresh
 			// (150 ms later), as on a loaded machine: the refresh is due as the tutorial is released.
 			container.Resolve<IPlayerController>().Health = 19;
@@ -219,21 +219,6 @@ namespace Planet.Tests.Tutorial
 			}
 			GameHarness.ChooseMode(container, GlobalGameType.Survival);
 			return container;
-		}
-
-		/// <summary>The exceptions logged from now on (the engine logs them, the game's thread tasks log them as errors).</summary>
-		internal static ConcurrentQueue<string> LoggedExceptions()
-		{
-			var exceptions = new ConcurrentQueue<string>();
-			Application.logMessageReceivedThreaded += (condition, stackTrace, type) =>
-			{
-				var message = condition.Split('\n')[0];
-				if (type == LogType.Exception || type == LogType.Error && message.Contains("xception"))
-				{
-					exceptions.Enqueue(message);
-				}
-			};
-			return exceptions;
 		}
 
 		/// <summary>
