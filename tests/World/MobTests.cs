@@ -89,13 +89,15 @@ namespace Planet.Tests.World
 		[Fact]
 		public void AnArrowShotFromTheBowWoundsACow()
 		{
-			// A clear stretch of ground between the player and the cow.
+			// A clear stretch of ground between the player and the cow, roofed and cleared from the top
+			// so no sand or gravel above falls into it.
 			var p = _world.Player.Position3I;
 			for (var dz = 1; dz <= 4; dz++)
 			{
 				_world.Put(new Vector3i(p.X, p.Y - 1, p.Z - dz), 1);
-				_world.Put(new Vector3i(p.X, p.Y, p.Z - dz), 0);
+				_world.Put(new Vector3i(p.X, p.Y + 2, p.Z - dz), 1);
 				_world.Put(new Vector3i(p.X, p.Y + 1, p.Z - dz), 0);
+				_world.Put(new Vector3i(p.X, p.Y, p.Z - dz), 0);
 			}
 			var cow = _world.Spawn(EntityType.Cow, new Vector3(p.X + 0.5f, p.Y, p.Z - 3.5f));
 			GameHarness.RunFrames(5);
