@@ -42,7 +42,7 @@ namespace Zenjector
 		{
 			Type type = typeof(T);
 			// Matches when the target or any enclosing injection target is assignable to T.
-			return binder.When(context => type.IsAssignableFrom(context.MemberType) || context.ParentContexts.Any(pc => type.IsAssignableFrom(pc.MemberType)));
+			return binder.When(context => type.IsAssignableFrom(context.ObjectType) || context.ParentContexts.Any(pc => type.IsAssignableFrom(pc.ObjectType)));
 		}
 
 		public static CopyNonLazyBinder WhenAnyParentNamed(this ArgConditionCopyNonLazyBinder binder, string name)
