@@ -769,7 +769,9 @@ namespace Planet.Ads
 
             if (_isConfigAvailable)
             {
-                _afterSuccessfulParseAction?.Invoke();
+                var action = _afterSuccessfulParseAction;
+                _afterSuccessfulParseAction = null;
+                action?.Invoke();
             }
         }
 
