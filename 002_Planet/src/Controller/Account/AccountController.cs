@@ -399,6 +399,7 @@ namespace Planet.Controller.Account
 
         private void NicknameCorrectedDialogWindowControllerOnClosed(WindowButtonType windowButtonType)
         {
+            _windowsService.DialogWindowController.Closed -= NicknameCorrectedDialogWindowControllerOnClosed;
             if (windowButtonType == WindowButtonType.Negative)
             {
                 _optionsController.ShowAndOpenClickableItem(false, OptionsItemType.Nickname);
