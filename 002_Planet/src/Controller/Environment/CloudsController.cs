@@ -126,8 +126,8 @@ namespace Planet.Controller.Environment
                         if (!_skyRect.Contains(p))
                             p = CalculateNewCloudPosition(p);
                         ICloudGameObject cloud = BuildCloud(p);
-                        // A failed build leaves the slot null, and Update and Release would then
-                        // fail on that slot.
+                        // A failed build leaves the slot null, and Update, later builds and Release
+                        // skip that slot.
                         if (cloud != null)
                             _clouds[counter] = cloud;
                         counter++;
@@ -138,6 +138,7 @@ namespace Planet.Controller.Environment
                     for (int i = 0; i < _clouds.Length; i++)
                     {
                         ICloudGameObject cloud = _clouds[i];
+                        if (cloud == null) continue;
                         Vector3 localPosition = cloud.LocalPosition - _skyCenter;
                         var localPosition2 = new Vector2(localPosition.x, localPosition.z);
                         if (!_skyRect.Contains(localPosition2))
@@ -169,14 +170,16 @@ namespace Planet.Controller.Environment
         public void Update()
         {
             // Если объект выкл - то нет нужды делать перемещение облаков
-            if (!Enabled || !_isActive) return;
+            if (!Enabled || !_isActive || _clouds == null) return;
             UpdateSkyCenter();
             for (int i = 0; i < _clouds.Length; i++)
-                _clouds[i].Translate(CloudsSpeed*Time.smoothDeltaTime, 0, 0);
+                if (_clouds[i] != null)
+                    _clouds[i].Translate(CloudsSpeed*Time.smoothDeltaTime, 0, 0);
 
             for (int i = 0; i < _clouds.Length; i++)
             {
                 ICloudGameObject cloud = _clouds[i];
+                if (cloud == null) continue;
                 Vector3 localPosition = cloud.LocalPosition - _skyCenter;
                 var localPosition2 = new Vector2(localPosition.x, localPosition.z);
 
@@ -198,7 +201,8 @@ namespace Planet.Controller.Environment
         {
             Enabled = false;
             for (int i = 0; i < _clouds.Length; i++)
-                _clouds[i].Destroy();
+                if (_clouds[i] != null)
+                    _clouds[i].Destroy();
             Obj.Destroy();
             // Returns no children to release; the clouds are already destroyed above.
             return null;
