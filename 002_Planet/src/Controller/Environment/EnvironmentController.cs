@@ -149,23 +149,28 @@ namespace Planet.Controller.Environment
             IsDisableNight = Options.DisableNight;
 
             Obj.SetActive(true);
-            _skyCameraController = EnvironmentControllersFactory.CreateSkyCameraController();
+            _skyCameraController = _skyCameraController ?? EnvironmentControllersFactory.CreateSkyCameraController();
             SetFollowCamera(cameraTransform);
             _skyCameraController.SetActive(true);
-            _cloudsController = EnvironmentControllersFactory.CreateCloudsController();
+            _cloudsController = _cloudsController ?? EnvironmentControllersFactory.CreateCloudsController();
             _cloudsController.SetActive(Options.EnableClouds);
             // Cloud building is queued for the main thread, so clouds may appear a frame later.
             _cloudsController.BuildClouds(_currentFancyGraphicsValue);
-            SunController = EnvironmentControllersFactory.CreateSunController();
-            StarsController = EnvironmentControllersFactory.CreateStarsController();
-            MoonController = EnvironmentControllersFactory.CreateMoonController();
-            WeatherController = EnvironmentControllersFactory.CreateWeatherController();
+            SunController = SunController ?? EnvironmentControllersFactory.CreateSunController();
+            StarsController = StarsController ?? EnvironmentControllersFactory.CreateStarsController();
+            MoonController = MoonController ?? EnvironmentControllersFactory.CreateMoonController();
+            SunController.SetActive(!_isWeatherEnabled);
+            StarsController.SetActive(!_isWeatherEnabled);
+            MoonController.SetActive(!_isWeatherEnabled);
+            WeatherController = WeatherController ?? EnvironmentControllersFactory.CreateWeatherController();
             WeatherController.SetActive(true);
+            WeatherController.WeatherChanged -= OnWeatherChanged;
             WeatherController.WeatherChanged += OnWeatherChanged;
             // Reset to Unknown so ChangeEnvironment always applies the first environment.
             _currentEnvironment = EnvironmentType.Unknown;
             ChangeEnvironment(false);
             // Tick stays subscribed after Disable; only Release removes it.
+            TimeController.Tick -= TimeControllerOnTick;
             TimeController.Tick += TimeControllerOnTick;
             SunLightService.LightLevelChanged += SunLightServiceOnLightLevelChanged;
             UpdateLight();
