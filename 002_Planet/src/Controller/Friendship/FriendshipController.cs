@@ -691,6 +691,7 @@ namespace Planet.Controller.Friendship
             }
             else
             {
+                _userBeingInvitedToPlay = userInfo;
                 _windowsService.DialogWindowController.Closed += TeleportPermissionRequiredDialogOnClosed;
                 _windowsService.DialogWindowController.ShowTeleportPermissionRequiredDialog();
             }
@@ -797,8 +798,8 @@ namespace Planet.Controller.Friendship
                 if (userInfo.Status == FriendshipStatus.Approved && _friendshipService.HasUnreadMessages(userInfo.Id))
                 {
                     // With no selection, every friend with unread messages is marked. With a
-                    // selection, only the selected user can be marked.
-                    if (_itemsListViewModel.SelectedUser == null || userInfo.Id == _itemsListViewModel.SelectedUser.Id)
+                    // selection, every such friend except the selected user is marked.
+                    if (_itemsListViewModel.SelectedUser == null || userInfo.Id != _itemsListViewModel.SelectedUser.Id)
                     {
                         _view.ShowUserNotification(userInfo.Id);
                     }
