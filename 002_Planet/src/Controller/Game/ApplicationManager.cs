@@ -606,6 +606,7 @@ namespace Planet.Controller.Game
 
         private void OfflineModeNoConnectionDialogWindowControllerOnClosed(WindowButtonType windowButtonType)
         {
+            _windowsService.DialogWindowController.Closed -= OfflineModeNoConnectionDialogWindowControllerOnClosed;
             switch (windowButtonType)
             {
                 case WindowButtonType.Positive:
@@ -1835,7 +1836,8 @@ namespace Planet.Controller.Game
 
                     if (errors == MultipleInputWindowController.Errors.Ok)
                     {
-                        _account.AuthNickname = password;
+                        _account.AuthNickname = _optionsService.Options.Nickname;
+                        _account.AuthPassword = password;
                         _optionsService.SetUserAuthEmail(email);
 
                         if (_toolsService.ApplicationStateManager.IsCurrentApplicationStateEqualTo(ApplicationState.Account))
