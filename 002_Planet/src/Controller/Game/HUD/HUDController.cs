@@ -982,6 +982,7 @@ namespace Planet.Controller.Game.HUD
         /// </summary>
         private void ChatInputWindowControllerOnClosed(WindowButtonType windowButtonType, string message, Color color)
         {
+            ChatInputWindowController.Closed -= ChatInputWindowControllerOnClosed;
             Show();
             if (windowButtonType != WindowButtonType.Positive) return;
             if (string.IsNullOrEmpty(message) || message.Trim() == string.Empty) return;
