@@ -467,7 +467,7 @@ namespace Planet.Controller.Game
                 // Computed per slot and overwritten on each pass, so only the last slot in the
                 // update decides whether RefreshHotBar treats new items as new. Armor slots are
                 // excluded because they don't index MainInventory.
-                isNewSlot = !PlayerController.InventoryController.IsArmorSlot(index) && !PlayerController.InventoryController.Inventory.MainInventory[slots[i]].IsEmpty;
+                isNewSlot = !PlayerController.InventoryController.IsArmorSlot(index) && PlayerController.InventoryController.Inventory.MainInventory[slots[i]].IsEmpty;
                 // An item type of 0 means the slot is empty on the server.
                 PlayerController.InventoryController.UpdateInventorySlot(pItemStack.item.type != 0 ? ItemStackFactory.CreateItemStack(pItemStack) : ItemStack.Empty, index);
 
