@@ -51,20 +51,24 @@ namespace Planet.Controller.Game.Toolbox.BrewingWindow
 
         protected override void ViewOnTileEntitySlotClicked(ITileEntity tileEntity, int index, int count, bool toPlayerInventory, int targetSlot)
         {
+            // Only a move out of the stand indexes its slots; the other way index is a player slot.
+            var movedItem = toPlayerInventory ? tileEntity[index].Item : null;
+            var movedDamage = toPlayerInventory ? tileEntity[index].ItemDamage : (short)0;
+
             base.ViewOnTileEntitySlotClicked(tileEntity, index, count, toPlayerInventory, targetSlot);
 
             // Logs analytics only for a valid potion moved from a brewing stand into the player's
-            // inventory. The base move runs first, so tileEntity[index] is read after the
-            // transfer.
+            // inventory. The slot is read before the base move, so the values describe the
+            // transferred stack.
             if (toPlayerInventory
                 && tileEntity.Type == TileEntityType.Brewing
-                && tileEntity[index].Item is ItemPotion
-                && tileEntity[index].Item.IsValidMetadata(tileEntity[index].ItemDamage))
+                && movedItem is ItemPotion
+                && movedItem.IsValidMetadata(movedDamage))
             {
                 var eventName = "Crafted Potion";
                 var parameters = new Dictionary<string, string>
                 {
-                    { "Potion", PotionHelper.ItemPotionInfos[tileEntity[index].ItemDamage].PotionType }
+                    { "Potion", PotionHelper.ItemPotionInfos[movedDamage].PotionType }
                 };
 
                 AnalyticsWrapper.LogEventWithParameters(eventName, parameters);
