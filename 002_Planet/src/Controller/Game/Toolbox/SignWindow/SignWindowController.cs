@@ -18,6 +18,8 @@ namespace Planet.Controller.Game.Toolbox.SignWindow
 
         private Action<string> _closed;
 
+        private int _lastLength;
+
         public SignWindowController(ISignWindowView view, IViewStack viewStack, IAdsToolsController adsToolsController) 
             : base(view, viewStack, adsToolsController)
         {
@@ -44,6 +46,7 @@ namespace Planet.Controller.Game.Toolbox.SignWindow
 
         public void Show()
         {
+            _lastLength = _view.Input.Value.Length;
             ShowView(true);
         }
 
@@ -57,7 +60,10 @@ namespace Planet.Controller.Game.Toolbox.SignWindow
                 // Counts the characters after the last newline (LastIndexOf gives -1 when there is
                 // none), so a newline is forced when a line reaches 16. With no newline, "abc...p"
                 // (16 chars) gives 16 - (-1) = 17, so the first break comes after 15 characters.
-                if ((_view.Input.Value.Length - _view.Input.Value.LastIndexOf("\n", StringComparison.Ordinal)) % 16 == 0)
+                var grew = _view.Input.Value.Length > _lastLength;
+                _lastLength = _view.Input.Value.Length;
+
+                if (grew && (_view.Input.Value.Length - _view.Input.Value.LastIndexOf("\n", StringComparison.Ordinal)) % 16 == 0)
                 {
                     // Set with notify true raises onChange again. The new text ends in "\n",
                     // giving a line length of 1, so this does not loop.
