@@ -150,7 +150,9 @@ namespace Planet.Controller.Game.Windows.ListWindows.PlayersList
         {
             // Uses the base close so the owner receives Neutral instead of the Negative sent by
             // this class's Close.
+            _farPlayersRequested = false;
             base.Close(false);
+            _viewModel.UpdateModel(null);
             OnClosed(WindowButtonType.Neutral, null);
         }
 
