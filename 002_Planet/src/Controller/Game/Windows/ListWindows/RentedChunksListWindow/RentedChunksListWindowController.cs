@@ -162,8 +162,10 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
 
         private void RemoveExpiredChunksDialogOnClosed(WindowButtonType windowButtonType)
         {
-            // The dialog handler stays subscribed after it runs. It reports the positions captured
+            // The dialog handler unsubscribes when it runs. It reports the positions captured
             // when the removal was requested.
+            _windowsService.DialogWindowController.Closed -= RemoveExpiredChunksDialogOnClosed;
+
             if (windowButtonType == WindowButtonType.Positive)
                 OnClosed(RentedChunksListWindowActionType.RemoveChunkRent, _positionsToRemove);
         }
@@ -256,10 +258,12 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
             SLogger.Log(SLogger.LogComponents.GUI, () => "Item clicked: " + rentedChunk.Position);
 
             _windowsService.DialogWindowController.ShowTeleportToChunkDialog(rentedChunk.Position, rentedChunk.Title);
-            // This lambda is never unsubscribed, so it stays attached to the shared dialog
+            // This handler unsubscribes itself, so it does not stay attached to the shared dialog
             // controller after this dialog closes.
-            _windowsService.DialogWindowController.Closed += buttonType =>
+            Action<WindowButtonType> teleportDialogOnClosed = null;
+            teleportDialogOnClosed = buttonType =>
             {
+                _windowsService.DialogWindowController.Closed -= teleportDialogOnClosed;
 
                 if (buttonType == WindowButtonType.Positive)
                 {
@@ -277,6 +281,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
                     OnClosed(RentedChunksListWindowActionType.TeleportToChunk, rentedChunk.Position);
                 }
             };
+            _windowsService.DialogWindowController.Closed += teleportDialogOnClosed;
         }
 
         private void ViewOnRemoveRentClicked(List<IRentedChunk> rentedChunks, bool canBeUsed)
