@@ -117,7 +117,7 @@ namespace Planet.Controller.Game.Windows.UserInfoWindow
             _targetPlayerId = enemy.Id;
             _playerName = enemy.Name;
             var texture = _skinService.GetSkinTextureBySkinProductId(enemy.SkinId);
-            var userInfo = string.Format(LangResources.Friendship.UserInfo, enemy.FriendshipStatus.ToLocalizedString());
+            var userInfo = string.Format(LangResources.Friendship.UserInfo, enemy.FriendshipStatus.ToLocalizedString(), "?", "?");
             Dictionary<ArmorType, ItemStack> armor = null;
 
             // Armor is expected as four slots in the order helmet, chest plate, leggings, boots. A
