@@ -186,7 +186,15 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             {
                 // This lambda is never removed here, so it stays on the dialog's Closed event for
                 // later uses of that dialog.
-                _windowsService.DialogWindowController.Closed += t => OverwriteRoomDialogWindowControllerOnClosed(t, game);
+                DifficultyType difficulty = value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful;
+                _windowsService.DialogWindowController.Closed += t =>
+                {
+                    if (t == WindowButtonType.Positive)
+                    {
+                        _gameDifficulty.SetCurrentDifficultyType(difficulty);
+                    }
+                    OverwriteRoomDialogWindowControllerOnClosed(t, game);
+                };
                 _windowsService.DialogWindowController.ShowOverwriteSavedGameDialog(worldName);
             }
             else
