@@ -252,8 +252,8 @@ namespace Planet.Controller
 		/// <param name="state"></param>
 		public void SetFriendshipButtonNotificationState(bool state)
 		{
-			// The flag is not passed on; the view is always set to false whatever state is given.
-			_view.SetFriendshipButtonNotificationState(false);
+			// The flag is passed on to the view as given.
+			_view.SetFriendshipButtonNotificationState(state);
 		}
 
 		/// <summary>
