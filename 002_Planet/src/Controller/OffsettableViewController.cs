@@ -26,6 +26,7 @@ namespace Planet.Controller
 
 		private int _offset;
 		private OffsetDirection _offsetDirection;
+		private bool _bannerHidden;
 
 		/// <inheritdoc />
 		/// <summary>
@@ -44,6 +45,8 @@ namespace Planet.Controller
 
 		private void AdsToolsControllerOnBannerAdDisplayed(Vector2i closeButtonPosition)
 		{
+			_bannerHidden = false;
+
 			// Banner events are ignored while this controller is not handling escape.
 			if (!ProcessingEscape)
 				return;
@@ -58,6 +61,8 @@ namespace Planet.Controller
 
 		private void AdsToolsControllerOnBannerAdFailedToLoad()
 		{
+			_bannerHidden = true;
+
 			if (!ProcessingEscape)
 				return;
 
@@ -67,6 +72,8 @@ namespace Planet.Controller
 
 		private void AdsToolsControllerOnBannerAdHid()
 		{
+			_bannerHidden = true;
+
 			if (!ProcessingEscape)
 				return;
 
@@ -126,9 +133,9 @@ namespace Planet.Controller
 		/// <param name="offsetDirection">The direction of the offset.</param>
 		protected void SetOffset(int offset, OffsetDirection offsetDirection = OffsetDirection.None)
 		{
-			// A zero offset is ignored while banners are enabled, so a passing zero does not undo
-			// a banner offset already set.
-			if (offset == 0 && ShowAds && AdsToolsController.BannerAdsEnabled)
+			// A zero offset is ignored while banners are enabled and not hidden, so a passing zero
+			// does not undo a banner offset already set.
+			if (offset == 0 && ShowAds && AdsToolsController.BannerAdsEnabled && !_bannerHidden)
 				return;
 
 			_adsToolsController.SetBackgroundSize(offset, offsetDirection);
