@@ -228,6 +228,8 @@ namespace Planet.Controller.Shared.Options
 
 		private void InputWindowControllerAverageFPSIntervalOnClosed(WindowButtonType windowButtonType, string interval)
 		{
+			this._windowsService.InputWindowController.Closed -= this.InputWindowControllerAverageFPSIntervalOnClosed;
+
 			int value = 0;
 
 			if (interval != string.Empty)
@@ -252,6 +254,8 @@ namespace Planet.Controller.Shared.Options
 
 		private void RestoreDefaultsDialogWindowControllerOnClosed(WindowButtonType windowButtonType)
 		{
+			this._windowsService.DialogWindowController.Closed -= this.RestoreDefaultsDialogWindowControllerOnClosed;
+
 			if (windowButtonType == WindowButtonType.Positive)
 			{
 				this.RestoreDefaults();
@@ -549,6 +553,9 @@ namespace Planet.Controller.Shared.Options
 		private void ParentalControlRegistrationWindowControllerOnClosed(WindowButtonType windowButtonType,
 			IMultipleInputWindowViewModel model)
 		{
+			this._windowsService.MultipleInputWindowController.Closed -=
+				this.ParentalControlRegistrationWindowControllerOnClosed;
+
 			if (windowButtonType == WindowButtonType.Positive)
 			{
 				var firstPassword = model.FirstInputText;
@@ -612,6 +619,9 @@ namespace Planet.Controller.Shared.Options
 		private void ParentalControlEmailValidationInputWindowControllerOnClosed(WindowButtonType windowButtonType,
 			IMultipleInputWindowViewModel multipleInputWindowViewModel)
 		{
+			this._windowsService.MultipleInputWindowController.Closed -=
+				this.ParentalControlEmailValidationInputWindowControllerOnClosed;
+
 			switch (windowButtonType)
 			{
 				case WindowButtonType.Positive:
@@ -677,13 +687,16 @@ namespace Planet.Controller.Shared.Options
 			string email
 		)
 		{
+			this._windowsService.InputWindowController.Closed -=
+				this.SendConfirmationCodeAgainInputWindowControllerOnClosed;
+
 			switch (windowButtonType)
 			{
 				case WindowButtonType.Positive:
 					if (this._mailService.CheckEmail(email))
 					{
 						this._newEmail = email;
-						this.SendConfirmationEmail(email);
+						this.SendConfirmationEmail(email, this._optionsService.Options.ParentalControlConfirmationCode != int.MaxValue);
 					}
 					else
 					{
@@ -710,6 +723,8 @@ namespace Planet.Controller.Shared.Options
 
 		private void ParentalPasswordInputWindowControllerOnClosed(WindowButtonType windowButtonType, string password)
 		{
+			this._windowsService.InputWindowController.Closed -= this.ParentalPasswordInputWindowControllerOnClosed;
+
 			switch (windowButtonType)
 			{
 				case WindowButtonType.Positive:
@@ -741,6 +756,9 @@ namespace Planet.Controller.Shared.Options
 		private void NewParentalControlPasswordInputWindowControllerOnClosed(WindowButtonType windowButtonType,
 		                                                                     IMultipleInputWindowViewModel model)
 		{
+			this._windowsService.MultipleInputWindowController.Closed -=
+				this.NewParentalControlPasswordInputWindowControllerOnClosed;
+
 			if (windowButtonType == WindowButtonType.Positive)
 			{
 				var firstPassword = model.FirstInputText;
@@ -838,6 +856,8 @@ namespace Planet.Controller.Shared.Options
 
 		private void NewEmailInputWindowControllerOnClosed(WindowButtonType button, string email)
 		{
+			this._windowsService.InputWindowController.Closed -= this.NewEmailInputWindowControllerOnClosed;
+
 			if (button == WindowButtonType.Positive)
 			{
 				email = email.Trim();
