@@ -122,27 +122,27 @@ namespace Planet.Controller.Shared.TopNotification
 		private void ViewOnClicked()
 		{
 			// Dismissing may already show the next queued banner, which replaces
-			// CurrentNotification before the checks below, so the click can be reported for the
-			// new banner.
+			// CurrentNotification, so the clicked banner is captured first.
+			var clickedNotification = CurrentNotification;
 			DismissCurrent();
 
-			if (CurrentNotification == null)
+			if (clickedNotification == null)
 			{
 				return;
 			}
 
-			if (CurrentNotification.Source == TopNotificationSource.None)
+			if (clickedNotification.Source == TopNotificationSource.None)
 			{
 				return;
 			}
 
-			if (CurrentNotification.MetaData == null)
+			if (clickedNotification.MetaData == null)
 			{
 				return;
 			}
 
 			// Clicks are only forwarded when the banner has both a source and metadata.
-			OnClicked(CurrentNotification.Source, CurrentNotification.MetaData);
+			OnClicked(clickedNotification.Source, clickedNotification.MetaData);
 		}
 
 		private void ViewOnComplete()
