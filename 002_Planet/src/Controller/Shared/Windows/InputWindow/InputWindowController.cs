@@ -120,7 +120,7 @@ namespace Planet.Controller.Shared.Windows.InputWindow
             _showAds = false;
             _view.SetParameters(LangResources.ParentalControl.Name, LangResources.ParentalControl.EnterYourPassword,
                 null, null, null, 0, true, false);
-            // Masks the typed characters. Other dialogs do not reset this, except the FPS one.
+            // Masks the typed characters. Close resets this so later dialogs do not inherit it.
             _view.Input.inputType = UIInput.InputType.Password;
             ShowView();
         }
@@ -138,6 +138,13 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         {
             _view.Input.defaultText = null;
             base.Hide();
+        }
+
+        public override void Close(bool forcibly = false)
+        {
+            _view.Input.inputType = UIInput.InputType.Standard;
+            _view.Input.validation = UIInput.Validation.None;
+            base.Close(forcibly);
         }
 
         /// <summary>
