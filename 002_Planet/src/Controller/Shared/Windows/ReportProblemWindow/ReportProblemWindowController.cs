@@ -88,6 +88,8 @@ namespace Planet.Controller.Shared.Windows.ReportProblemWindow
         /// </summary>
         private void ReportProblemIncorrectEmailDialogClosed(WindowButtonType windowButtonType, object reportData)
         {
+            _windowsService.DialogWindowController.ClosedWithArg -= ReportProblemIncorrectEmailDialogClosed;
+
             // reportData is the email and message pair passed to the dialog, so First is the email
             // and Second the message.
             var inputData = reportData as Couple<string, string>;
