@@ -531,7 +531,6 @@ namespace Planet
 
         private void ShowGDPRConsentWindow()
         {
-            GDPRConsentWindowController.Closed += GDPRConsentWindowControllerOnClosed;
             GDPRConsentWindowController.ShowConsentDialog("PlanetCraft");
         }
 
