@@ -221,7 +221,7 @@ namespace Planet.Model.Map.Block.Data {
 					EnhancedMath.Scale(atlasResources.GetBlockTextureRect("anvil_top"), 1.0f, 0.625f), 0, 6);
 			_part4SlightlyDamagedTexture =
 				EnhancedMath.Translate(
-					EnhancedMath.Scale(atlasResources.GetBlockTextureRect("anvil_slightly_ damaged"), 1.0f,
+					EnhancedMath.Scale(atlasResources.GetBlockTextureRect("anvil_slightly_damaged"), 1.0f,
 						0.625f), 0, 6);
 			_part4VeryDamagedTexture =
 				EnhancedMath.Translate(
