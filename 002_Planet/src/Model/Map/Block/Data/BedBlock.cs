@@ -166,10 +166,10 @@ namespace Planet.Model.Map.Block.Data
         public override Bounds GetSelectedBoundingBox(Vector3i position, byte metadata)
         {
             var offset = GetSecondBlockDirection(metadata);
-            // The box is stretched toward the partner cell, 9/16 high. A negative offset shrinks
-            // the size instead, so the box ends up covering only part of a cell.
-            var size = new Vector3(1f + offset.x, 9f / 16f, 1f + offset.z);
-            var center = (Vector3) position + size / 2;
+            // The box is stretched toward the partner cell, 9/16 high. A negative offset moves
+            // the box's lower corner back so it covers both cells.
+            var size = new Vector3(1f + Mathf.Abs(offset.x), 9f / 16f, 1f + Mathf.Abs(offset.z));
+            var center = (Vector3) position + new Vector3(Mathf.Min(offset.x, 0f), 0f, Mathf.Min(offset.z, 0f)) + size / 2;
             return new Bounds(center, size);
         }
 
