@@ -22,6 +22,7 @@ namespace Planet.Model.Map.Block.Data
             "not used",
             "not used",
             "not used",
+            "not used",
             LangResources.Blocks.SmoothDoubleRedSandstoneSlab
         };
 
@@ -86,7 +87,7 @@ namespace Planet.Model.Map.Block.Data
         {
             for (var i = 0; i < this.SubBlocksCount; i++)
             {
-                // Entries marked "not used" keep a null name, so metadata values 1 to 6 have no
+                // Entries marked "not used" keep a null name, so metadata values 1 to 7 have no
                 // localized name.
                 if (!string.Equals(BlockStepTypes[i], "not used", System.StringComparison.InvariantCultureIgnoreCase))
                     this.BlockStepNames[i] = LangResources.Get(BlockStepTypes[i], "Blocks");
