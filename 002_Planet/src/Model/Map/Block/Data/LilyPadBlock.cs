@@ -29,13 +29,13 @@ namespace Planet.Model.Map.Block.Data
 		public override bool CanBePlaced(CardinalDirections side, Vector3i hitPosition)
 		{
 			// The pad goes in the cell above the water hit, and that cell must be empty.
-			Vector3i upPosition = hitPosition + (Vector3i) side + Vector3i.Up;
+			Vector3i upPosition = hitPosition + Vector3i.Up;
 			
 			return 
 				Map.GetBlockMaterial(hitPosition.X, hitPosition.Y,hitPosition.Z) == BlockMaterial.Water &&
 				Map.GetBlockData(hitPosition).Metadata == 0 &&
 				Map.GetBlockData(upPosition).IsEmpty &&
-				base.CanBePlaced(side, upPosition);
+				base.CanBePlaced(side, hitPosition);
 		}
 
 		public override Bounds[] GetCollisionBoundingBoxes(Vector3i position, byte metadata)
