@@ -85,8 +85,8 @@ namespace Planet.Model.Map.Block.Data
             {
                 switch (direction)
                 {
-                    case CardinalDirections.Bottom:
-                    case CardinalDirections.Top:
+                    case CardinalDirections.West:
+                    case CardinalDirections.East:
                         result.DataLo = 3;
                         break;
 
