@@ -68,9 +68,11 @@ namespace Planet.Model.Map.Block.Data
 
         public override string GetName(byte metadata = 0)
         {
-            if (!IsValidMetadata(metadata))
+            // Subtypes 4 and 5 have names but no texture; only subtypes without a name are
+            // marked missing.
+            if ((metadata & 7) >= BlockNames.Length)
             {
-                return BlockNames[MissingBlockTextureIndex];
+                return BlockTextures[MissingBlockTextureIndex];
             }
             return BlockNames[metadata & 7];
         }
