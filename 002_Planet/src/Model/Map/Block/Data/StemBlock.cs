@@ -34,9 +34,9 @@ namespace Planet.Model.Map.Block.Data
         {
             if (face == CubeFace.Top)
                 return _sideTexture;
-            // Metadata is the growth stage and indexes the eight textures; a value of 8 passes
-            // IsValidMetadata but is past the end of the array.
-            return _textures[metadata];
+            // Metadata is the growth stage and indexes the eight textures; a larger value, as
+            // GetState does, counts as fully grown.
+            return _textures[Mathf.Min(metadata, _textures.Length - 1)];
         }
         
         public override UnityEngine.Bounds GetSelectedBoundingBox(Vector3i position, byte metadata)
@@ -96,7 +96,7 @@ namespace Planet.Model.Map.Block.Data
         
         public override bool IsValidMetadata(short metadata)
         {
-            return metadata <= 8;
+            return metadata <= 7;
         }
         
         public override void RegisterTexture(IAtlasResources atlasResources)
