@@ -53,13 +53,13 @@ namespace Planet.Model.Map.Item.Data
 
         public override String GetName(short metadata = 0)
         {
-            // The key is checked against Info, but the name reads the shared potion table
-            // directly, which subclasses may override.
+            // The key is checked against Info, and the name reads the same table,
+            // which subclasses may override.
             if (!Info.ContainsKey(metadata))
             {
                 return "unknown_item";
             }
-            return LangResources.Get(PotionHelper.ItemPotionInfos[metadata].PotionType, LocalizationSheetName) + PotionHelper.ItemPotionInfos[metadata].Suffix;
+            return LangResources.Get(Info[metadata].PotionType, LocalizationSheetName) + Info[metadata].Suffix;
         }
 
         /// <summary>
