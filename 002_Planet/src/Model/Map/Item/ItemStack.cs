@@ -77,7 +77,7 @@ namespace Planet.Model.Map.Item
                 ItemDamage = DecreaseItemDurability(damage);
             }
 
-            if (ItemDamage == MaxDurability)
+            if (IsCurrentItemBroken)
             {
                 DecreaseItemCount();
             }
