@@ -61,7 +61,7 @@ namespace Planet.Model.Network.Protobuf.Action
                     originalAction.bodyContacts.in_fire = (bodyContacts & 32) == 32;
                 //Условие обязательно проверяет маску, т.к. неуказанное значение означает false
                 if ((bodyContacts & 64) == 64)
-                    originalAction.bodyContacts.head_in_water = originalAction.bodyContacts.in_water = (bodyContacts & 128) == 128;
+                    originalAction.bodyContacts.head_in_water = (bodyContacts & 128) == 128;
                 if ((bodyContacts & 256) == 256)
                     originalAction.bodyContacts.touches_cactus = (bodyContacts & 512) == 512;
                 if ((bodyContacts & 1024) == 1024)
