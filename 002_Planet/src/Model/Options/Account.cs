@@ -141,9 +141,11 @@ namespace Planet.Model.Options
 			// An absent age resets to 10 instead of keeping the previous value.
 			Age = userAccountInfo.user.ageSpecified ? userAccountInfo.user.age : 10;
 
-			// Uses the last known BonusTimeLeft even when this message omits it, so the bonus
-			// deadline shifts forward by the time since that value arrived.
-			BonusTime = DateTime.Now.AddMilliseconds( BonusTimeLeft );
+			// The bonus deadline is recomputed only when this message carries BonusTimeLeft.
+			if ( userAccountInfo.regular_bonus_time_leftSpecified )
+			{
+				BonusTime = DateTime.Now.AddMilliseconds( BonusTimeLeft );
+			}
 			RewardedActivities = userAccountInfo.payable_tasks;
 
 			if ( userAccountInfo.max_owned_rooms_countSpecified )
