@@ -45,8 +45,8 @@ namespace Planet.Model.RentChunk
 				else if ( timeLeft > millisecondsBeforeExpiring )
 				{
 					// With between two minutes and an hour left, the warning fires two minutes
-					// after creation, not two minutes before expiry.
-					timeLeft = millisecondsBeforeExpiring;
+					// before expiry.
+					timeLeft -= millisecondsBeforeExpiring;
 				}
 				else
 				{
