@@ -137,10 +137,10 @@ namespace Planet.Model.Singleplayer.Entity.Breeding
             if (InLove > 0)
             {
                 InLove--;
-                // Each flag is reported once, on the tick its counter reaches zero.
+                // Flags are reported on the tick a counter reaches zero.
                 if (InLove <= 0)
                 {
-                    SendBreedingStats(isInLove: IsInLove);
+                    SendBreedingStats(IsHunger, IsInLove);
                 }
             }
 
