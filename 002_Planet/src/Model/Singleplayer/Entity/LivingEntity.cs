@@ -409,7 +409,7 @@ namespace Planet.Model.Singleplayer.Entity
             Breath.LoadFromNbt(entityTag);
             Burning.LoadFromNbt(entityTag);
 
-            if (entityTag.Contains<NbtList>("/StatusEffects"))
+            if (entityTag.Contains<NbtList>("StatusEffects"))
             {
                 var tags = entityTag.Get<NbtList>("StatusEffects");
 
