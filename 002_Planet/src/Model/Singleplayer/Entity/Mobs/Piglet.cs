@@ -18,7 +18,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         {
         }
 
-        public override float Height => IsChild ? 0.45f : base.Width;
+        public override float Height => IsChild ? 0.45f : base.Height;
 
         public override float Width => IsChild ? 0.45f : base.Width;
 
