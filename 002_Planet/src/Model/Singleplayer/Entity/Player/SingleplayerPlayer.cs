@@ -236,7 +236,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
             Vector3 defaultSpawnPos = DefaultSpawnPosition;
             // Writes the same three-float layout that LoadEntity reads back, in x, y, z order.
             nbtCompound.Tags.Add(new NbtList("DefaultSpawnPos", CreateFloatNbtList(new[]
-                    {defaultSpawnPos.x, defaultSpawnPos.y, defaultSpawnPos.z}).Tags, NbtTagType.Compound));
+                    {defaultSpawnPos.x, defaultSpawnPos.y, defaultSpawnPos.z}).Tags, NbtTagType.Float));
             nbtCompound.Tags.Add(new NbtInt("SelectedItemSlot", SingleplayerInventory.CurrentInventorySlot));
             NbtList inventory = new NbtList("Inventory", new List<NbtTag>());
             SingleplayerInventory.WriteToNbtFile(inventory.Tags);
