@@ -206,7 +206,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
             {
                 Vector3 vector3 = SpawnPosition.Value;
                 // Three floats, read back by index 0, 1 and 2 in LoadEntity.
-                nbtCompound.Tags.Add(new NbtList("SpawnPos", CreateFloatNbtList(vector3.x, vector3.y, vector3.z).Tags, NbtTagType.Compound));
+                nbtCompound.Tags.Add(new NbtList("SpawnPos", CreateFloatNbtList(vector3.x, vector3.y, vector3.z).Tags, NbtTagType.Float));
             }
         }
 
