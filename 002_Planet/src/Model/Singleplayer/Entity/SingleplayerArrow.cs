@@ -96,9 +96,9 @@ namespace Planet.Model.Singleplayer.Entity
 
         protected override void MovingProjectileEntityComponentOnHitEntity(ISingleplayerEntity entity)
         {
-            // A Metadata of 0 means no potion effect. A non-zero value casts the target to
-            // ILivingEntity, which throws for a non-living entity.
-            if (Metadata != 0)
+            // A Metadata of 0 means no potion effect. A non-zero value applies the effect only
+            // when the target is an ILivingEntity.
+            if (Metadata != 0 && entity is ILivingEntity)
             {
                 ILivingEntity livingEntity = (ILivingEntity) entity;
                 livingEntity.ApplySplashStatusEffects(Metadata, 0.0f,
