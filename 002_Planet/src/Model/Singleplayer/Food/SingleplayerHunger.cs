@@ -104,9 +104,9 @@ namespace Planet.Model.Singleplayer.Food
                 return;
             }
 
-            // There is no lower clamp here, so an amount larger than HungerLevel leaves it
-            // negative. The zero check below then does not fire.
-            HungerLevel -= (short) amount;
+            // The level is clamped at zero, so an amount larger than HungerLevel leaves it at
+            // zero and the zero check below starts starvation.
+            HungerLevel = (short) System.Math.Max(HungerLevel - amount, 0);
             _saturationLevel = (int)
                                UnityEngine.MathU.Clamp(_saturationLevel, 0, HungerLevel);
             {
@@ -116,7 +116,7 @@ namespace Planet.Model.Singleplayer.Food
                     _foodTickTimer = 0;
                     _toolsService.TimeController.Tick += TimeControllerOnTick;
                 }
-                else if (_isTick && HungerLevel < 17)
+                else if (_isTick && HungerLevel > 0 && HungerLevel < 17)
                 {
                     _isTick = false;
                     _toolsService.TimeController.Tick -= TimeControllerOnTick;
@@ -213,7 +213,7 @@ namespace Planet.Model.Singleplayer.Food
         }
 
         /// <summary>
-        /// Kept in the range 0 to 20 by Eat, Reset and LoadFromNbt. Hunger(int) can push it lower.
+        /// Kept in the range 0 to 20 by Eat, Reset and LoadFromNbt. Hunger(int) keeps it at or above 0.
         /// </summary>
         public short HungerLevel { get; private set; }
 
@@ -324,7 +324,10 @@ namespace Planet.Model.Singleplayer.Food
                         return;
                     }
 
-                    HungerLevel--;
+                    if (HungerLevel > 0)
+                    {
+                        HungerLevel--;
+                    }
 
                     if (!_isTick && HungerLevel == 0)
                     {
@@ -332,7 +335,7 @@ namespace Planet.Model.Singleplayer.Food
                         _foodTickTimer = 0;
                         _toolsService.TimeController.Tick += TimeControllerOnTick;
                     }
-                    else if (_isTick && HungerLevel < 17)
+                    else if (_isTick && HungerLevel > 0 && HungerLevel < 17)
                     {
                         _isTick = false;
                         _toolsService.TimeController.Tick -= TimeControllerOnTick;
