@@ -320,7 +320,7 @@ namespace Planet.Model.Singleplayer.Map
                     86))
                 .SetDataDrops(new DropData(361, 0, 3));
 
-            Add(112, new CropsBlockDecorator(map, sunLightService, putBlockService, this))
+            Add(115, new CropsBlockDecorator(map, sunLightService, putBlockService, this))
                 .SetDataDrops(
                     new DropData(372),
                     new DropData(372, 2, 4));
