@@ -283,7 +283,7 @@ namespace Planet.Model.Singleplayer.Map
             continue;
           }
 
-          if ((block != null && (block.IsSolid || block.Material.IsLiquid && (LiquidId != block.Id ||
+          if ((block != null && (block.IsSolid || block.Material.IsLiquid && (LiquidId != block.Id &&
                                  StillLiquidId != block.Id))))
           {
             continue;
