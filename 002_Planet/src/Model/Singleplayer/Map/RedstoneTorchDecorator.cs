@@ -33,13 +33,13 @@ namespace Planet.Model.Singleplayer.Map
       var currentPositionBlock = _map.GetBlockData(pos);
       var toggleShouldBeOff = ShouldBeOff(pos, currentPositionBlock.Metadata);
 
-      // The first tick at a position only creates its counter. After that, ticks are counted only
-      // while the torch is not burned out.
+      // The first tick at a position only creates its counter. After that, every tick is counted,
+      // so a burned-out torch also gets refilled in time.
       if (!_toggles.ContainsKey(pos))
       {
         _toggles.Add(pos, new Toggle());
       }
-      else if (!_toggles[pos].IsBurnedOut)
+      else
       {
         _toggles[pos].ElapsedTicks++;
       }
