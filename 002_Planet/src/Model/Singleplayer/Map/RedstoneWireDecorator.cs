@@ -64,11 +64,11 @@ namespace Planet.Model.Singleplayer.Map
 				// it may run down the side, so the wire below is notified.
 				if (block != null && block.IsNormalCube)
 				{
-					NotifyWireNeighborsOfStateChange(position + Vector3i.Up);
+					NotifyWireNeighborsOfStateChange(pos + Vector3i.Up);
 				}
 				else
 				{
-					NotifyWireNeighborsOfStateChange(position + Vector3i.Down);
+					NotifyWireNeighborsOfStateChange(pos + Vector3i.Down);
 				}
 			}
 		}
@@ -97,11 +97,11 @@ namespace Planet.Model.Singleplayer.Map
 				Block block = _map.GetBlock(pos);
 				if (block != null && block.IsNormalCube)
 				{
-					NotifyWireNeighborsOfStateChange(worldPosition + Vector3i.Up);
+					NotifyWireNeighborsOfStateChange(pos + Vector3i.Up);
 				}
 				else
 				{
-					NotifyWireNeighborsOfStateChange(worldPosition + Vector3i.Down);
+					NotifyWireNeighborsOfStateChange(pos + Vector3i.Down);
 				}
 			}
 		}
