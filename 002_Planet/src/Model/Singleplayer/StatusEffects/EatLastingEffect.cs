@@ -151,6 +151,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 					{
 						needToUpdate = true;
 						data.Level = effect.Level;
+						Data = data;
 						ApplyEffect();
 					}
 					Data = data;
