@@ -39,6 +39,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
 		public void Initialize(ILivingEntity entity)
 		{
 			LivingEntity = entity;
+			IsInit = true;
 		}
 
 		public virtual void LoadFromNBT(NbtCompound compound)
