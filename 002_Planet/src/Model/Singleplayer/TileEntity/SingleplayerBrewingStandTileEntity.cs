@@ -237,6 +237,7 @@ namespace Planet.Model.Singleplayer.TileEntity
             }
             else
             {
+                count = (byte)Mathf.Min(count, stackAtNewIndex.MaxStackSize - stackAtNewIndex.StackSize);
                 stackAtNewIndex.IncreaseItemCount(count);
             }
 
@@ -292,9 +293,9 @@ namespace Planet.Model.Singleplayer.TileEntity
 
         protected bool CanBrew()
         {
-            // BrewingCount is read first, so a brew with an empty counter pulls in fuel here
-            // before the check.
-            if (BrewingCount <= 0 || _brewingContents[0].IsEmpty)
+            // Before a brew starts, BrewingCount is read first, so an empty counter pulls in fuel
+            // here before the check. A brew already paid for is not charged again.
+            if ((BrewingProgress == 0 && BrewingCount <= 0) || _brewingContents[0].IsEmpty)
             {
                 return false;
             }
