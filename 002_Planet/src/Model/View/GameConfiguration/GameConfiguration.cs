@@ -73,6 +73,7 @@ namespace Planet.Model.View.GameConfiguration
         {
             Modes = new List<GameConfigurationMode>(6);
             Servers = new List<GameConfigurationServer>(3);
+            LogToReportConfigurations = new List<LogToReportConfiguration>();
         }
 
         /// <summary>
