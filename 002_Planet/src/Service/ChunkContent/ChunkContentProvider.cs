@@ -220,9 +220,9 @@ namespace Planet.Service.ChunkContent
                 if (block == null)
                     continue;
 
-                // Because && binds tighter than ||, a fluid block rewrites the height even after a
-                // value was found, so the lowest fluid in the upper run can win.
-                if (!isHeightCalculated && block.LightOpacity != 0 || blockData.IsFluid)
+                // The opacity and fluid tests are grouped, so once a value was found a lower fluid
+                // block does not rewrite the height.
+                if (!isHeightCalculated && (block.LightOpacity != 0 || blockData.IsFluid))
                 {
                     // Heights are stored as one above the top block, so 0 means nothing was found.
                     chunkContent.HeightMap[x][z] = (short) (y + 1);
@@ -230,9 +230,9 @@ namespace Planet.Service.ChunkContent
                 }
 
                 BlockMaterial material = block.Material;
-                // The same precedence applies here: a liquid overrides a height that was already
-                // found.
-                if (!isPrecipitationHeightCalculated && material.BlocksMovement || material.IsLiquid)
+                // The same grouping applies here: a liquid does not override a height that was
+                // already found.
+                if (!isPrecipitationHeightCalculated && (material.BlocksMovement || material.IsLiquid))
                 {
                     chunkContent.PrecipitationHeightMap[x][z] = (byte) (y + 1);
                     isPrecipitationHeightCalculated = true;
