@@ -52,9 +52,10 @@ namespace Planet.Service.Collision
             UnityEngine.Bounds entityAABB,
             Dictionary<Vector2i, List<Model.Singleplayer.Entity.ISingleplayerEntity>> mapEntityPool)
         {
-            // The player's box counts for every requested type, so a block under the player is
-            // never reported as empty.
-            if (_singleplayerPlayerHolder.Player.BoundingBox.Overlaps(entityAABB))
+            // The living player's box counts for every requested type, so a block under the
+            // player is not reported as empty; a dead player's box no longer counts.
+            if (_singleplayerPlayerHolder.Player.IsAlive &&
+                _singleplayerPlayerHolder.Player.BoundingBox.Overlaps(entityAABB))
                 return true;
 
             foreach (var entityList in GetEntitiesWithinAABBCheckingNearChunks(entityAABB, mapEntityPool))
