@@ -35,6 +35,7 @@ namespace Planet.Service.Configuration
         private readonly IDownloader _downloader;
         private readonly IOptionsService _optionsService;
         private readonly IResourceLoader _resourceLoader;
+        private readonly Planet.Controller.IThreadController _threadController;
 
         private GameConfiguration _configuration;
         private string _configurationURL;
@@ -44,9 +45,11 @@ namespace Planet.Service.Configuration
             IDownloader downloader,
             IOptionsService optionsService,
             IResourceLoader resourceLoader,
-            IFileInfoWrapper cachedConfigurationFIWrapper)
+            IFileInfoWrapper cachedConfigurationFIWrapper,
+            Planet.Controller.IThreadController threadController)
         {
             _downloader = downloader;
+            _threadController = threadController;
             _optionsService = optionsService;
             _resourceLoader = resourceLoader;
             _cachedConfigurationFIWrapper = cachedConfigurationFIWrapper;
@@ -320,8 +323,10 @@ namespace Planet.Service.Configuration
                     // downloading the image.
                     webRequest.Method = "HEAD";
                     // The request is passed as async state so the callback can end it. The
-                    // callback runs on a worker thread.
-                    webRequest.BeginGetResponse(a => UpdateModeImageWebRequestFinished(a, mode), webRequest);
+                    // callback is posted back to the main thread, and the pending check counts
+                    // as a download until it finishes.
+                    _downloadCount++;
+                    webRequest.BeginGetResponse(a => _threadController.AddTaskToMainThread(() => UpdateModeImageWebRequestFinished(a, mode), false, Planet.Enums.Thread.TaskType.Critical), webRequest);
                 }
                 catch (WebException e)
                 {
@@ -664,11 +669,22 @@ namespace Planet.Service.Configuration
         {
             // EndGetResponse throws on HTTP errors, so the status check below only sees non-error
             // codes.
-            var webResponse = (HttpWebResponse)((WebRequest)result.AsyncState).EndGetResponse(result);
+            HttpWebResponse webResponse;
+            try
+            {
+                webResponse = (HttpWebResponse)((WebRequest)result.AsyncState).EndGetResponse(result);
+            }
+            catch (WebException e)
+            {
+                SLogger.LogException(SLogger.LogComponents.GameConfiguration, e);
+                DownloaderOnImageDownloaded(null, mode);
+                return;
+            }
             if (webResponse.StatusCode != HttpStatusCode.OK)
             {
                 SLogger.LogWarning(SLogger.LogComponents.GameConfiguration,
                     () => $"WebRequestFinished webResponse.StatusCode == {webResponse.StatusCode} for {mode.Type}");
+                DownloaderOnImageDownloaded(null, mode);
                 return;
             }
 
@@ -683,6 +699,7 @@ namespace Planet.Service.Configuration
             if (remoteIsNewer)
                 DownloadImage(mode);
             webResponse.Close();
+            DownloaderOnImageDownloaded(null, mode);
         }
     }
 }
