@@ -161,6 +161,7 @@ namespace Planet.Service.EntityPool
 
         private void OnMovementCompleted(IEntityView entityView)
         {
+            ((IDroppableItemView)entityView).MovementCompleted -= OnMovementCompleted;
             EntityFactory.Release((IMapEntityView)entityView);
         }
 
