@@ -83,9 +83,9 @@ namespace Planet.Service.Map
           for (int y = 0; y < groundHeight; y++)
           {
             BlockData blockData = chunk.GetBlockData(x, y, z);
-            // Below ground, only light under RawSkyLight is cleared. Values at or above it, such
-            // as the raw value set by ComputeRawLightForChunk, are kept.
-            if (blockData.SkyLight < RawSkyLight)
+            // Below ground, light at or under RawSkyLight is cleared, including the raw value set
+            // by ComputeRawLightForChunk. Values above it are kept.
+            if (blockData.SkyLight <= RawSkyLight)
             {
               blockData.SkyLight = 0;
             }
