@@ -56,7 +56,7 @@ namespace Planet.Service.Network
         {
             // Loops until Stop; a null stream ends the loop so Start must be preceded by
             // SetStream.
-            while ( _shouldRun )
+            while ( _shouldRun && _thread == Thread.CurrentThread )
             {
                 ProtoEvent protoEvent = null;
 
@@ -68,6 +68,10 @@ namespace Planet.Service.Network
                     }
 
                     protoEvent = _protoEventParser.Parse( _stream );
+                    if ( _thread != Thread.CurrentThread )
+                    {
+                        break;
+                    }
                     // Recording happens before dispatch, so recorded order matches arrival order.
                     TryWrite(protoEvent);
                     if (protoEvent != null)
@@ -80,6 +84,10 @@ namespace Planet.Service.Network
                 }
                 catch
                 {
+                    if ( _thread != Thread.CurrentThread )
+                    {
+                        break;
+                    }
                     if ( IOFailed != null )
                     {
                         IOFailed();
