@@ -177,6 +177,8 @@ namespace Planet.Service.Network
                 catch ( IOException ioException )
                 {
                     SLogger.LogForcibly( "Catch IOException: " + ioException );
+                    IOFailed?.Invoke();
+                    break;
                 }
                 catch ( Exception e )
                 {
