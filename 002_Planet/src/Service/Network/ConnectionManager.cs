@@ -217,6 +217,7 @@ namespace Planet.Service.Network
                          () => $"Calling OnConnectionSuccessful on {_currentConnectionState} state" );
             // A success stops any pending reconnect attempt.
             _connectLaterTimer.Stop();
+            _reconnectsCount = 0;
             var action = _currentConnectionState.ProcessConnectionSuccessful();
             if ( action == ProcessConnectionStateResult.FireEvent )
             {
