@@ -138,6 +138,14 @@ namespace Planet.Service.Network
             parameters.Add("protocol",networkService.ToString());
             AnalyticsWrapper.LogEventWithParameters(logEventTitle,parameters);
             
+            // The old service is only unhooked, not released: it shares the single reader and writer
+            // that this one has just started, and releasing it would stop them.
+            if (_networkService != null && _networkService != networkService)
+            {
+                _networkService.EventReceived -= NetworkServiceOnEventReceived;
+                _networkService.ConnectionLost -= NetworkServiceOnConnectionLost;
+                _networkService.Disconnected -= NetworkServiceOnDisconnected;
+            }
             // Stored before swapping handlers so IsConnected and SendAction use this service once
             // listeners are notified.
             _networkService = networkService;
