@@ -113,7 +113,7 @@ namespace Planet.Service.Network
             _stream = null;
             // Interrupt wakes the thread if it is blocked in a wait, so it can see _shouldRun is
             // false.
-            _thread.Interrupt();
+            _thread?.Interrupt();
         }
 
         public void SetStream(Stream stream)
