@@ -32,13 +32,16 @@ namespace Planet.Service.Network
         }
         private void Write()
         {
-            while (_shouldRun)
+            while (_shouldRun && _thread == Thread.CurrentThread)
             {
                 while (_queue.Count > 0)
                 {
                     // Checked per item so Stop ends sending without draining the rest.
-                    if (!_shouldRun)
+                    if (!_shouldRun || _thread != Thread.CurrentThread)
+                    {
+                        _waitSync.Set();
                         return;
+                    }
 
                     try
                     {
@@ -68,6 +71,9 @@ namespace Planet.Service.Network
                 // next wait pass at once.
                 _waitSync.WaitOne();
             }
+
+            // Passes the signal on in case a newer writer thread was meant to receive it.
+            _waitSync.Set();
         }
 
         public void Start()
