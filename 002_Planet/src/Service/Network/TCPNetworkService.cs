@@ -19,6 +19,7 @@ namespace Planet.Service.Network
 		private IPAddress[] _ipAddresses;
 		private int _port;
 		private TcpClient _tcpClient;
+		private TcpClient _connectingClient;
 
 		public override int SocketHandle
 		{
@@ -105,9 +106,19 @@ namespace Planet.Service.Network
 				}
 				catch (Exception ex)
 				{
-					// Same rule: stay silent while other addresses remain, so only one failure
-					// reaches the state machine.
-					if (_index < _ipAddresses.Length - 1) return;
+					// While other addresses remain, move on to the next one unless the timeout thread
+					// already closed this socket and advanced (then EndConnect throws a cancelled
+					// SocketException); only one failure reaches the state machine.
+					if (_index < _ipAddresses.Length - 1)
+					{
+						if (ar.AsyncState == _connectingClient)
+						{
+							((TcpClient) ar.AsyncState).Close();
+							_index++;
+							TryConnect();
+						}
+						return;
+					}
 					SLogger.LogError(_hostName, false);
 					SLogger.LogException(ex, false);
 					OnConnectionFailed();
@@ -127,6 +138,7 @@ namespace Planet.Service.Network
 				SendTimeout = SendTimeout,
 				NoDelay = true
 			};
+			_connectingClient = socket;
 			SLogger.Log(SLogger.LogComponents.Network, () => "Create TCP socket: " + socket.Client.Handle + " AddressFamily: " + _ipAddresses[_index].AddressFamily, false);
 			SLogger.LogToReport(SLogger.LogComponents.Network, "Create TCP socket: " + socket.Client.Handle + " AddressFamily: " + _ipAddresses[_index].AddressFamily);
 			try
