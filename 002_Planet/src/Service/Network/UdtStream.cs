@@ -97,11 +97,16 @@ namespace Planet.Service.Network
                 throw new IOException("Read on closed socket not available");
 			}
 
-		    // At most WriteBufferSize bytes (5000) are copied and sent per call; with count 8000
-		    // only the first 5000 go out.
-		    int writeLength = Math.Min(count, WriteBufferSize);
-		    Marshal.Copy(buffer, offset, _writeBuffer, writeLength);
-            UDTWrapper.UDTWrapper._SendData(_udtHandle, _writeBuffer, writeLength);
+		    // At most WriteBufferSize bytes (5000) are copied and sent per chunk; larger
+		    // counts go out in several chunks.
+		    while (count > 0)
+		    {
+		        int writeLength = Math.Min(count, WriteBufferSize);
+		        Marshal.Copy(buffer, offset, _writeBuffer, writeLength);
+                UDTWrapper.UDTWrapper._SendData(_udtHandle, _writeBuffer, writeLength);
+		        offset += writeLength;
+		        count -= writeLength;
+		    }
         }
 	}
 }
