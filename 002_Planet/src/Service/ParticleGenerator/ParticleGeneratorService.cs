@@ -86,10 +86,13 @@ namespace Planet.Service.ParticleGenerator
 				particle.ParticleSystems[0].Play();
 				// The delay is the duration plus one second in milliseconds, e.g. a 2.5 s system
 				// is recycled after 3500 ms.
-				_delayedStartLauncher.PerformAction(() => { DestroyParticle(particle); },
-					(int)((particle.ParticleSystems[0].main.duration + 1) * 1000));
-				// Throws if another effect already sits at this position, because no duplicate
-				// check runs on this path.
+				ScheduleDestroy(particle);
+				// An effect already at this position is recycled before the new one is keyed.
+				IParticle existing;
+				if (_activeParticlePositions.TryGetValue(particle.Position, out existing) && existing != particle)
+				{
+					DestroyParticle(existing);
+				}
 				_activeParticlePositions.Add(particle.Position, particle);
 			}
 		}
@@ -131,8 +134,7 @@ namespace Planet.Service.ParticleGenerator
 			particle.Rotation = yaw;
 
 			particle.ParticleSystems[0].Play();
-			_delayedStartLauncher.PerformAction(() => { DestroyParticle(particle); },
-				(int)((particle.ParticleSystems[0].main.duration + 1) * 1000));
+			ScheduleDestroy(particle);
 			_activeParticlePositions.Add(particle.Position, particle);
 		}
 
@@ -155,8 +157,7 @@ namespace Planet.Service.ParticleGenerator
 				splash.SetColor(metadata);
 
 				splash.ParticleSystems[0].Play();
-				_delayedStartLauncher.PerformAction(() => { DestroyParticle(splash); },
-					(int)((splash.ParticleSystems[0].main.duration + 1) * 1000));
+				ScheduleDestroy(splash);
 				_activeParticlePositions.Add(splash.Position, splash);
 			}
 		}
@@ -337,10 +338,27 @@ namespace Planet.Service.ParticleGenerator
 				particle.Position = ppPos;
 				particle.Rotation = particleProperty.Rotation;
 				particle.ParticleSystems[0].Play();
-				_delayedStartLauncher.PerformAction(() => { DestroyParticle(particle); },
-					(int)((particle.ParticleSystems[0].main.duration + 1) * 1000));
+				ScheduleDestroy(particle);
 				_activeParticlePositions.Add(particle.Position, particle);
 			}
+		}
+
+		private readonly Dictionary<IParticle, int> _destroyGenerations = new Dictionary<IParticle, int>();
+		private int _destroyGeneration;
+
+		private void ScheduleDestroy(IParticle particle)
+		{
+			var generation = ++_destroyGeneration;
+			_destroyGenerations[particle] = generation;
+			_delayedStartLauncher.PerformAction(() =>
+				{
+					int current;
+					if (_destroyGenerations.TryGetValue(particle, out current) && current == generation)
+					{
+						DestroyParticle(particle);
+					}
+				},
+				(int)((particle.ParticleSystems[0].main.duration + 1) * 1000));
 		}
 
 		/// <summary>
