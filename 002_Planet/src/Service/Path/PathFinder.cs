@@ -249,7 +249,7 @@ namespace Planet.Service.Path
             var distance = 0;
             byte stepHeight = 0;
             // A step up of one block is only tried when the cell above the current point is clear.
-            var upperCollideBlockType = GetCollideBlockType(entity, -currentPoint.X, currentPoint.Y + 1, currentPoint.Z, pathPoint1);
+            var upperCollideBlockType = GetCollideBlockType(entity, currentPoint.X, currentPoint.Y + 1, currentPoint.Z, pathPoint1);
             if (upperCollideBlockType == 1)
                 stepHeight = 1;
 
@@ -278,7 +278,7 @@ namespace Planet.Service.Path
         private PathPoint GetSafePoint(ISingleplayerEntity entity, int x, int y, int z, PathPoint pathPoint, int distance)
         {
             PathPoint safePoint = null;
-            var collideBlockType = GetCollideBlockType(entity, -x, y, z, pathPoint);
+            var collideBlockType = GetCollideBlockType(entity, x, y, z, pathPoint);
             // A cell touching water is returned at once, with no step-up or fall check.
             if (collideBlockType == 2)
                 return OpenPoint(x, y, z);
@@ -287,7 +287,7 @@ namespace Planet.Service.Path
                 safePoint = OpenPoint(x, y, z);
 
             // When the cell is blocked, tries the cell raised by the step height instead.
-            if (safePoint == null && distance > 0 && collideBlockType != -3 && collideBlockType != -4 && GetCollideBlockType(entity, -x, y + distance, z, pathPoint) == 1)
+            if (safePoint == null && distance > 0 && collideBlockType != -3 && collideBlockType != -4 && GetCollideBlockType(entity, x, y + distance, z, pathPoint) == 1)
             {
                 safePoint = OpenPoint(x, y + distance, z);
                 y += distance;
@@ -302,7 +302,7 @@ namespace Planet.Service.Path
                 // rejects the point.
                 while (y > 0)
                 {
-                    belowCollideBlockType = GetCollideBlockType(entity, -x, y - 1, z, pathPoint);
+                    belowCollideBlockType = GetCollideBlockType(entity, x, y - 1, z, pathPoint);
                     if (_isPathingInWater && belowCollideBlockType == -1)
                         return null;
                     
