@@ -231,6 +231,7 @@ namespace Planet.Service.Rate
             _windowsService.FancyMessageWindowController.Closed -= SendBadFeedbackMailErrorWindowControllerOnClosed;
 
             _windowsService.BadReviewInputWindowController.ShowInput(_multipleInputWindowModel);
+            _windowsService.BadReviewInputWindowController.Closed += BadReviewOnClosed;
             _multipleInputWindowModel = null;
         }
 
