@@ -41,12 +41,13 @@ namespace Planet.Service.Rewards
         public void PerformAction(IRewardStoreItem item)
         {
             // Only one action is tracked at a time; a second call before focus returns overwrites
-            // the type and subscribes the focus handler again.
+            // the type, and the focus handler stays attached only once.
             this._currentActionType = item.RewardStoreItemType;
             if (this._currentActionType != RewardStoreItemType.RewardedVideo)
             {
                 // Social actions leave the app, so success is taken from the next focus gain, not
                 // from any confirmation by the network.
+                this._applicationEventsService.ApplicationFocus -= this.ApplicationEventsServiceOnApplicationFocus;
                 this._applicationEventsService.ApplicationFocus += this.ApplicationEventsServiceOnApplicationFocus;
             }
 
