@@ -91,7 +91,7 @@ namespace Planet.Service.Singleplayer.AITask
                         _blaze.SetOnFire(false);
                     }
                     // The wind-up step (_burningTicks 1) fires nothing; steps 2-5 each shoot once.
-                    if (_burningTicks > 1)
+                    if (_burningTicks != 1)
                     {
                         ((IRangedAttackMob) _blaze).AttackEntityWithRangedAttack(attackTarget);
                     }
