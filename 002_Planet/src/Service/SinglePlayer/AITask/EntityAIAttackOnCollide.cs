@@ -96,9 +96,8 @@ namespace Planet.Service.Singleplayer.AITask
             {
                 return;
             }
-            // Repaths every 4-10 updates; Range(0, 7) for ints never returns 7. In find mode the
-            // path set at start is not refreshed.
-            if (!_findIfCantSeen && --_changePathCounter <= 0)
+            // Repaths every 4-10 updates; Range(0, 7) for ints never returns 7.
+            if (--_changePathCounter <= 0)
             {
                 _changePathCounter = 4 + UnityEngine.Random.Range(0, 7);
                 Mob.PathNavigate.TryMoveToEntityLiving(_entityTarget, Mob.Speed);
