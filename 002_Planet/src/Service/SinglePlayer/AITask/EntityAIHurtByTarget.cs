@@ -62,7 +62,7 @@ namespace Planet.Service.Singleplayer.AITask
                 // The box is a one-block cube at the mob, widened by TargetDistance horizontally
                 // and by 10 vertically; with 16, it spans about 33 by 21 by 33.
                 entitySize.SetMinMax(Mob.Position, Mob.Position + Vector3.one);
-                entitySize.Expand(new Vector3(TargetDistance, 10, TargetDistance));
+                entitySize.Expand(new Vector3(TargetDistance, 10, TargetDistance) * 2f);
 
                 // Get all nearby entities of that type (eg. zombiePigmans)
                 List<Model.Entity.IEntity> nearbyEntities =
