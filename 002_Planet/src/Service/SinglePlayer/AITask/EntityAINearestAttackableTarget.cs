@@ -53,7 +53,7 @@ namespace Planet.Service.Singleplayer.AITask
             {
                 var searchBox = Mob.BoundingBox;
                 // Vertical reach is fixed at 4 in each direction, whatever TargetDistance is.
-                searchBox.Expand(new Vector3(TargetDistance, 4f, TargetDistance));
+                searchBox.Expand(new Vector3(TargetDistance * 2f, 8f, TargetDistance * 2f));
 
                 var entities = _collisionEntityService.GetEntitiesWithinAABBAddingPlayer(_targetType,
                     searchBox,
