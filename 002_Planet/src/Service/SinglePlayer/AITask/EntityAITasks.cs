@@ -116,8 +116,8 @@ namespace Planet.Service.Singleplayer.AITask
 
         /// <summary>
         /// Lower Priority numbers win. A task is blocked by an equal or more urgent running task
-        /// that it conflicts with. It is also blocked by a less urgent running task that does not
-        /// conflict with it but cannot be interrupted.
+        /// that it conflicts with. It is also blocked by a less urgent running task that conflicts
+        /// with it and cannot be interrupted.
         /// </summary>
         private bool CanUse(IEntityAITaskEntry aiTask)
         {
@@ -133,7 +133,7 @@ namespace Planet.Service.Singleplayer.AITask
                             return false;
                         }
                     }
-                    else if (AreTasksCompatible(aiTask, entityAITaskEntry) &&
+                    else if (!AreTasksCompatible(aiTask, entityAITaskEntry) &&
                              !entityAITaskEntry.Action.IsInterruptible)
                     {
                         return false;
