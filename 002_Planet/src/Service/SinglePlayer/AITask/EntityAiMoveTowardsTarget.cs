@@ -45,9 +45,9 @@ namespace Planet.Service.Singleplayer.AITask
         {
             targetEntity = Mob.AttackTarget;
             if (targetEntity == null) return false;
-            // Fall distance is compared against the squared maximum; with a maximum of 16, a fall
-            // up to 256 still passes.
-            if (Mob.FallDistance > maxTargetDistance * maxTargetDistance) return false;
+            // Squared distance to the target is compared against the squared maximum.
+            if (targetEntity.GetDistanceSqr(Mob.Position.x, Mob.Position.y, Mob.Position.z) >
+                maxTargetDistance * maxTargetDistance) return false;
 
             Vector3? vec3 =
                 _randomPositionGenerator.FindRandomTargetBlockTowards(Mob, 16, 7, targetEntity.Position, true);
