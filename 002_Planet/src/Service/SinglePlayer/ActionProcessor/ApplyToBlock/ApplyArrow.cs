@@ -46,10 +46,10 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
             // drops by one level.
             var size = blockData.Metadata != 3 ? UnityEngine.MathU.Min(currentItem.StackSize, CountArrowToPotion) : currentItem.StackSize;
             var blockMetadata = blockData.Metadata != 3 ? blockData.Metadata - 1 : 0;
-            // The cast assumes a cauldron tile entity exists; the inventory is changed during the
+            // The cast runs only once a cauldron tile entity is confirmed; the inventory is changed during the
             // condition, before the block is updated.
-            if (currentItem.Item.Id == 262 && ((SingleplayerCauldronTileEntity)entity).Metadata > 0 &&
-                blockData.Id == 118 && blockData.Metadata > 0 &&
+            if (currentItem.Item.Id == 262 && blockData.Id == 118 && entity is SingleplayerCauldronTileEntity &&
+                ((SingleplayerCauldronTileEntity)entity).Metadata > 0 && blockData.Metadata > 0 &&
                 ChangeInventory(262, (byte)size, ((SingleplayerCauldronTileEntity)entity).Metadata))
             {
                 ChangeBlock(localPos, chunkPosition, 118, blockMetadata);
