@@ -252,6 +252,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
                     var pos = new Vector3i(localPos.X, localPos.Y + i, localPos.Z);
                     var bd = Map.GetBlockData(chunkPosition.ToWorldPosition(pos));
                     if (bd.Id == (byte) BlockIdsEnum.SugarCane) continue;
+                    if (!bd.IsEmpty) break;
                     PutBlockService.PutBlockData((byte) BlockIdsEnum.SugarCane, 0, chunkPosition.ToWorldPosition(pos));
                     currentCount += 1;
 
