@@ -63,6 +63,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
             {
                 //lava
                 ChangeBlock(localPos, chunkPosition, 0);
+                changedChunks.Add(chunkPosition);
                 result = true;
             }
             else if (stack.Item.Id == (short) ItemIdsEnum.LavaBucket && ChangeInventory((short) ItemIdsEnum.Bucket))
@@ -70,6 +71,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
                 //lava
                 PutBlockService.CreateDroppableItemFromBlock(chunkPosition.ToWorldPosition(localPos), _blockSet[blockData.Id]);
                 ChangeBlock(localPos, chunkPosition, (byte) BlockIdsEnum.Lava);
+                changedChunks.Add(chunkPosition);
                 result = true;
             }
             else if (stack.Item.Id == (short) ItemIdsEnum.WaterBucket)
