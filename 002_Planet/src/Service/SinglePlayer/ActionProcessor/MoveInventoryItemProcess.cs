@@ -150,9 +150,10 @@ namespace Planet.Service.Singleplayer.ActionProcessor
                 {
                     // Merging into an occupied slot happens only if the total fits. For example,
                     // 60 + 10 against a maximum of 64 does nothing and the player keeps all 70.
-                    // The item ids are not compared.
+                    // The item ids must also match.
                     var newStackSize = itemStack.StackSize + count;
-                    if (inventoryTileEntity[targetSlot].MaxStackSize >= newStackSize)
+                    if (inventoryTileEntity[targetSlot].MaxStackSize >= newStackSize
+                        && itemStack.Item.Id == inventoryItemStack.Item.Id)
                     {
                         inventoryTileEntity[targetSlot].SetStackSize((byte) (itemStack.StackSize + count));
                         isResultComplete = true;
