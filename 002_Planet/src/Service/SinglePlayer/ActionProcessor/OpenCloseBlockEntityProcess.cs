@@ -82,9 +82,14 @@ namespace Planet.Service.Singleplayer.ActionProcessor
         {
             var chunkPosition = new Vector2i(closeBlockEntityAction.chunk_position.x, closeBlockEntityAction.chunk_position.z);
             Vector3i pos      = TDLBlockParser.ExtractPosition(closeBlockEntityAction.block_index);
-            // Unlike opening, closing does not check for a missing tile entity. A null here throws
-            // at the Type access.
+            // Unlike opening, closing sends no failure event for a missing tile entity; it only
+            // logs and returns null.
             var tileEntity = _tileEntityService.Get(chunkPosition, pos);
+            if (tileEntity == null)
+            {
+                SLogger.LogError($"Block entity not found: {pos}");
+                return null;
+            }
 
             // The type-specific processor is optional. Anything with an inventory also goes
             // through the shared "Inventory" processor.
