@@ -99,10 +99,6 @@ namespace Planet.Service.Singleplayer.ActionProcessor
                 {
                     _mapController.Rebuild();
 
-                    // Pitch and yaw are scaled a second time here, so a 90 degree rotation arrives
-                    // as 45.
-                    pPlayerInfo.position.pitch = (int)(pPlayerInfo.position.pitch * 0.71147174f);
-                    pPlayerInfo.position.yaw = (int)(pPlayerInfo.position.yaw * 0.71147174f);
                     ProcessEventService.ProcessMyPlayerUpdatedEvent(pPlayerInfo);
 
                     ProcessEventService.ProcessInventoryUpdatedEvent(slots, items, false);
