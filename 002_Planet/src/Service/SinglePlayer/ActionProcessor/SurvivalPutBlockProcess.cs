@@ -222,6 +222,8 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             else if (currentItemStack.IsEmpty || durability >= currentItemStack.MaxDurability)
             {
                 slots[slotIndex] = ItemStack.Empty;
+                size = 0;
+                durability = 0;
             }
             else
             {
