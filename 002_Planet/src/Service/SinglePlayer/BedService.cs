@@ -87,10 +87,10 @@ namespace Planet.Service.Singleplayer
             {
                 Bounds playerBounds = _singleplayerPlayer.BoundingBox.TranslateEntityBB(tempBedPosition);
 
-                // Only cells whose placed player bounds pass CollidedWithBlocks are candidates;
+                // Only cells whose placed player bounds do not collide with blocks are candidates;
                 // when none pass, it falls back to the player's own correction of the stored
                 // spawn.
-                if (_map.CollidedWithBlocks(playerBounds))
+                if (!_map.CollidedWithBlocks(playerBounds))
                 {
                     if (nearestPosition == null ||
                         MathU.Abs(tempBedPosition.Y - bedPosition.Y) < MathU.Abs(nearestPosition.Value.Y - bedPosition.Y))
