@@ -172,6 +172,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             // -1 means no surface has been met yet, or air was met again, so the next stone starts
             // a new surface.
             int deviationHeight = -1;
+            bool fillerExtended = false;
 
             // Filler depth grows with noise: noise 6 gives 6/3 + 3 plus at most 0.25, which
             // truncates to 5.
@@ -225,6 +226,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
                             }
 
                             deviationHeight = thickness;
+                            fillerExtended = false;
 
                             // Only surfaces at or above seaLevel - 1 get the top block; deeper
                             // surfaces get filler or gravel.
@@ -259,8 +261,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 
                             // Under sand the filler run is extended by 0 to 3 blocks more, plus
                             // one per layer above 63.
-                            if ((deviationHeight == 0) && (fillerBlock.Id == (byte)(BlockType.Sand)))
+                            if ((deviationHeight == 0) && !fillerExtended && (fillerBlock.Id == (byte)(BlockType.Sand)))
                             {
+                                fillerExtended = true;
                                 deviationHeight = random.Next(4) + MathU.Max(0, i - 63);
                             }
                         }
