@@ -13,7 +13,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         public BiomeGenColdBeach(IBlockDataFactory blockDataFactory, IBlockSet blockSet, IDecoratorFactory decoratorFactory, byte id, float baseHeight, float heightVariation, float rainfall) : 
             base(blockDataFactory, blockSet, decoratorFactory, id, baseHeight, heightVariation, rainfall)
         {
-            Temperature = 0.5f;
+            Temperature = 0.05f;
             IsCanPrecipitate = true;
             SpawnableCreatureList.Clear();
             // Snow on top and as filler, so the surface is snow all the way down to stone.
