@@ -19,8 +19,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
         private readonly IDecorator _silverfishGenerator = new WorldGenMinable((int) BlockType.Stoneblock, 9, 0);
 
         /// <summary>
-        /// Own generator seeded from the clock, so these veins differ between runs even with the
-        /// same world seed.
+        /// Own generator seeded from the clock; the veins use the random passed to Decorate so
+        /// they follow the world seed.
         /// </summary>
         protected System.Random Rand;
 
@@ -49,11 +49,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
             // 64 layers.
             for (var i = 0; i < 7; ++i)
             {
-                var xOffset = Rand.Next(16);
-                var yOffset = Rand.Next(64);
-                var zOffset = Rand.Next(16);
+                var xOffset = random.Next(16);
+                var yOffset = random.Next(64);
+                var zOffset = random.Next(16);
 
-                _silverfishGenerator.Decorate(chunkContent.Blocks, chunkContent.HeightMap, chunkContent.Biomes, Rand, xOffset, yOffset, zOffset, BlockDataFactory);
+                _silverfishGenerator.Decorate(chunkContent.Blocks, chunkContent.HeightMap, chunkContent.Biomes, random, xOffset, yOffset, zOffset, BlockDataFactory);
             }
         }
     }
