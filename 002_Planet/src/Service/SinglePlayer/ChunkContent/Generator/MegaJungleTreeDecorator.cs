@@ -163,12 +163,13 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 
                     // If nothing solid lies below, this loop depends on GetBlock eventually
                     // returning a non-empty block.
+                    var vineY = y;
                     while (blockData.IsEmpty)
                     {
-                        blocksList.Add(new Vector3i(x + leafBlockOffset.X, y, z + leafBlockOffset.Z));
-                        SetBlockData(x + leafBlockOffset.X, y, z + leafBlockOffset.Z, 106, id);
-                        y--;
-                        blockData = GetBlock(x + leafBlockOffset.X, y, z + leafBlockOffset.Z);
+                        blocksList.Add(new Vector3i(x + leafBlockOffset.X, vineY, z + leafBlockOffset.Z));
+                        SetBlockData(x + leafBlockOffset.X, vineY, z + leafBlockOffset.Z, 106, id);
+                        vineY--;
+                        blockData = GetBlock(x + leafBlockOffset.X, vineY, z + leafBlockOffset.Z);
                     }
                 }
             }
