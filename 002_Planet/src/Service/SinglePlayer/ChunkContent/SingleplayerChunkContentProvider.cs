@@ -158,7 +158,7 @@ namespace Planet.Service.Singleplayer.ChunkContent
             {
                 for (int z = 0; z < 16; z++)
                 {
-                    for (int y = 0; y <= Planet.Model.Map.Chunk.SIZE_Y; y++)
+                    for (int y = 0; y < Planet.Model.Map.Chunk.SIZE_Y; y++)
                     {
                         int blockId = chunk.GetBlockId(x, y, z);
                         if (blockId != 0)
