@@ -306,6 +306,7 @@ namespace Planet.Service.Singleplayer
                 if (Vector3i.DistanceSquared(worldPosition, _singleplayerPlayerHolder.Player.Position3I) <
                     MinMobGenerationDistanceSqr)
                 {
+                    generator.ReleaseMob();
                     iterationCount++;
                     if (iterationCount >= MaxIterations) // Сам себя игрок может заспавнить
                     {
