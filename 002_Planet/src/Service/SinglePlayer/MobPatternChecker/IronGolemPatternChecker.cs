@@ -37,8 +37,8 @@ namespace Planet.Service.SinglePlayer.MobPatternChecker
             };
 
         /// <summary>
-        /// Only the Y of this default is read, as the spawn offset from the checked block; a
-        /// successful Check overwrites it.
+        /// Holds the last spawn position; a successful Check overwrites it, and the spawn offset
+        /// from the checked block is a fixed 2 along the body.
         /// </summary>
         private Vector3 _mobSpawnPosition = new Vector3(0, 2, 0);
 
@@ -62,8 +62,8 @@ namespace Planet.Service.SinglePlayer.MobPatternChecker
 
         public bool Check(Vector3i worldPosition)
         {
-            // A fresh list per call, but a failed orientation leaves its partial matches in it, so
-            // the list only means "blocks to remove" when Check returns true.
+            // A fresh list per call; a failed orientation clears its partial matches, so the list
+            // is empty when Check returns false.
             BlocksForRemove = new List<Vector3i>();
 
             return CheckPattern(worldPosition);
@@ -138,12 +138,14 @@ namespace Planet.Service.SinglePlayer.MobPatternChecker
                     // The checked block itself belongs to the shape, so it is removed as well.
                     BlocksForRemove.Add(worldPosition);
 
-                    // Reads the current spawn Y before replacing it, so repeated successes keep
-                    // scaling the previous value rather than the default of 2.
-                    MobSpawnPosition = new Vector3(worldPosition.X, (worldPosition.Y - MobSpawnPosition.y*rotate.Y), worldPosition.Z);
+                    // Offsets the spawn Y by a fixed 2 along the body, independent of earlier
+                    // successes.
+                    MobSpawnPosition = new Vector3(worldPosition.X, (worldPosition.Y - 2*rotate.Y), worldPosition.Z);
 
                     return true;
                 } 
+
+                BlocksForRemove.Clear();
             }
 
             return false;
