@@ -101,7 +101,7 @@ namespace Planet.Service.Singleplayer
                                 // When the block lies almost straight ahead (within 5 degrees),
                                 // the push is turned towards a circle-intersection point, so the
                                 // mob goes around the block instead of stopping head-on.
-                                if (Vector3.Angle(vec.normalized, nextvec) <= 5) // По своей оси
+                                if (Vector3.Angle(-vec.normalized, nextvec) <= 5) // По своей оси
                                 {
                                     Vector3 testpos = Entity.Position - vec / 2;
                                     Vector3 p1, p2;
@@ -137,8 +137,8 @@ namespace Planet.Service.Singleplayer
                     Entity.MoveStrafing = Speed;
                 }
 
-                // The mob first turns on the spot. Once it is facing the target, StartMoving locks
-                // in the final heading and no further turning happens for this target.
+                // The mob first turns on the spot. Once it is facing the target, StartMoving is set
+                // and the heading keeps following the steered direction while it walks.
                 if (Quaternion.Angle(thisEntityRotation, destinationRotation) >= 0.1f && !StartMoving)
                 {
                     Quaternion next = Quaternion.RotateTowards(thisEntityRotation, destinationRotation, RotationSpeed * Time.deltaTime);
@@ -147,11 +147,9 @@ namespace Planet.Service.Singleplayer
                 }
                 else
                 {
-                    if (!StartMoving)
-                    {
-                        StartMoving = true;
-                        Entity.Rotation = Rotation;
-                    }
+                    StartMoving = true;
+                    Quaternion next = Quaternion.RotateTowards(thisEntityRotation, destinationRotation, RotationSpeed * Time.deltaTime);
+                    Entity.Rotation = new Vector3(0, next.eulerAngles.y, 0);
                 }
             }
         }
