@@ -112,9 +112,12 @@ namespace Planet.Service.Singleplayer.TickBlocksService
         {
             if (_blocksWithTickOnChunks.TryGetValue(position, out var blockPositions))
             {
-                for (var i = 0; i < blockPositions.Count; i++)
+                lock (blockPositions)
                 {
-                    _blocksWithTick.TryRemove(blockPositions[i], out _);
+                    for (var i = 0; i < blockPositions.Count; i++)
+                    {
+                        _blocksWithTick.TryRemove(blockPositions[i], out _);
+                    }
                 }
 
                 _blocksWithTickOnChunks.TryRemove(position, out _);
@@ -205,15 +208,15 @@ namespace Planet.Service.Singleplayer.TickBlocksService
 
             var chunkPosition = Chunk.ToChunkPosition(position);
 
-            if (!_blocksWithTickOnChunks.ContainsKey(chunkPosition))
-            {
-                _blocksWithTickOnChunks.TryAdd(chunkPosition, new List<Vector3i>());
-            }
+            var chunkBlockPositions = _blocksWithTickOnChunks.GetOrAdd(chunkPosition, _ => new List<Vector3i>());
 
             // The chunk list is appended to on every subscribe, so re-subscribing a position
             // already tracked adds a duplicate entry; clearing a chunk tolerates this because
             // TryRemove on an absent key does nothing.
-            _blocksWithTickOnChunks[chunkPosition].Add(position);
+            lock (chunkBlockPositions)
+            {
+                chunkBlockPositions.Add(position);
+            }
         }
 
         private void TickBlockProcess()
