@@ -303,9 +303,9 @@ namespace Planet.Service.Skin
         public bool IsSkinFromDefaultSkinPack(long skinId)
         {
             var skinPack =  GetSkinPackBySkinProductId(skinId);
-            // Throws when GetSkinPackBySkinProductId returns null, which happens whenever the
-            // service is uninitialized.
-            return skinPack.ProductId == DefaultSkinPackId;
+            // GetSkinPackBySkinProductId returns null whenever the service is uninitialized; like
+            // the other lookups, that falls back to the default pack.
+            return skinPack == null || skinPack.ProductId == DefaultSkinPackId;
         }
 
         public void UnloadSkinTextures()
