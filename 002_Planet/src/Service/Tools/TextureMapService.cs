@@ -81,8 +81,8 @@ namespace Planet.Service.Tools
 			Color32[][] pixelMap = _textureMaps[(int)map].ColorMatrix;
 
 			// Maps uv from 0 to 1 onto pixel centres: on a 64-wide map, u = 0.5 gives round(31.5)
-			// = 32. The x index is not clamped before the row lookup.
-			int xPos = MathU.RoundToInt(uv.x * (pixelMap.Length - 1));
+			// = 32. The x index is clamped before the row lookup.
+			int xPos = MathU.Clamp(MathU.RoundToInt(uv.x * (pixelMap.Length - 1)), 0, pixelMap.Length - 1);
 			Vector2Int pixelPos = new Vector2Int(xPos, MathU.RoundToInt(uv.y * (pixelMap[xPos].Length - 1)));
 
 			return GetPixel(map, pixelPos);
