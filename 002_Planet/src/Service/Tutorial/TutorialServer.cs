@@ -565,10 +565,11 @@ namespace Planet.Service.Tutorial {
 			};
 			ProcessEventService.ProcessMapEntityUpdatedEvent(new MapEntityUpdatedEvent(mapEntityUpdatedEvent));
 
-			// The source slot is always sent as empty, with item id, damage and size all 0,
-			// whatever count was dropped.
+			// The source slot is sent with what remains in it. When nothing remains it is sent as
+			// empty, with item id, damage and size all 0.
+			var v = InventorySurvival[dropItemAction.slot].StackSize - dropItemAction.count;
 			ProcessEventService.ProcessInventoryUpdatedEvent(new List<int> {dropItemAction.slot},
-				new List<pItemStack> {EventServiceFactory.CreatePItemStack(0, 0, 0)});
+				new List<pItemStack> {EventServiceFactory.CreatePItemStack(v > 0 ? InventorySurvival[dropItemAction.slot].Item.Id : 0, v > 0 ? InventorySurvival[dropItemAction.slot].ItemDamage : 0, v > 0 ? v : 0)});
 		}
 
 		void OnHand(ProtoAction protoAction) {
@@ -707,6 +708,7 @@ namespace Planet.Service.Tutorial {
 							EventServiceFactory.CreatePItemStack(v > 0 ? itemStack.Item.Id : 0, v > 0? itemStack.ItemDamage : 0, v > 0 ? v : 0)
 						});
 
+					var furnaceEntity = ActiveTileEntity;
 					// After 10 seconds this adds one smelted item to slot 2, removes one item from
 					// slot 0, and then sends the furnace with both timers stopped.
 					DelayedStartLauncher.PerformAction(() => {
@@ -720,7 +722,7 @@ namespace Planet.Service.Tutorial {
 						var v2 = (furnaceTileEntity[0].StackSize - 1);
 						ProcessEventService.ProcessInventoryUpdatedEvent(new List<int> {0},
 							new List<pItemStack> {
-							EventServiceFactory.CreatePItemStack(v2 > 0 ? moveInventoryItem.item_type : 0, v2 > 0 ? furnaceTileEntity[0].ItemDamage : 0, v2 > 0 ? v2 : 0)
+							EventServiceFactory.CreatePItemStack(v2 > 0 ? furnaceTileEntity[0].Item.Id : 0, v2 > 0 ? furnaceTileEntity[0].ItemDamage : 0, v2 > 0 ? v2 : 0)
 						});
 
 						var itemStackList2 = new List<pItemStack>();
@@ -731,10 +733,10 @@ namespace Planet.Service.Tutorial {
 						var inventory2 = new pInventory();
 						inventory2.item_stacks.AddRange(itemStackList2);
 						ProcessEventService.ProcessBlockEntityUpdatedEvent(new pBlockEntity {
-							block_index = ActiveTileEntity.BlockPosition.PackPos(),
+							block_index = furnaceEntity.BlockPosition.PackPos(),
 							chunk_position = new pChunkPosition {
-								x = ActiveTileEntity.ChunkPosition.X,
-								z = ActiveTileEntity.ChunkPosition.Z
+								x = furnaceEntity.ChunkPosition.X,
+								z = furnaceEntity.ChunkPosition.Z
 							},
 							type = pBlockEntityType.FURNACE,
 							furnace = new pFurnace() {
