@@ -51,9 +51,9 @@ namespace Planet.Service.UserInput.Benchmark
                 Serialize(writer);
                 writer.Write(position.x);
                 writer.Write(position.y);
-                // GetBuffer returns the whole internal array, which can be longer than the written
-                // bytes; readers stop after the fields they need, so trailing zeros are ignored.
-                return outStream.GetBuffer();
+                // ToArray returns only the written bytes, so each record ends right after its
+                // fields and records can be stored back to back.
+                return outStream.ToArray();
             }
         }
     }
@@ -87,7 +87,7 @@ namespace Planet.Service.UserInput.Benchmark
                 writer.Write(position.y);
                 writer.Write(digEventArgs.TimeDigStart);
                 writer.Write(digEventArgs.DigTimeDelay);
-                return outStream.GetBuffer();
+                return outStream.ToArray();
             }
         }
     }
@@ -112,7 +112,7 @@ namespace Planet.Service.UserInput.Benchmark
             {
                 Serialize(writer);
                 writer.Write(obj);
-                return outStream.GetBuffer();
+                return outStream.ToArray();
             }
         }
     }
@@ -157,7 +157,7 @@ namespace Planet.Service.UserInput.Benchmark
                 writer.Write(eulerAngles.x);
                 writer.Write(eulerAngles.y);
                 writer.Write(eulerAngles.z);
-                return outStream.GetBuffer();
+                return outStream.ToArray();
             }
         }
     }
@@ -189,7 +189,7 @@ namespace Planet.Service.UserInput.Benchmark
             using (BinaryWriter writer = new BinaryWriter(outStream))
             {
                 Serialize(writer);
-                return outStream.GetBuffer();
+                return outStream.ToArray();
             }
         }
     }
@@ -220,7 +220,7 @@ namespace Planet.Service.UserInput.Benchmark
                 writer.Write(isSelect);
                 writer.Write(position.x);
                 writer.Write(position.y);
-                return outStream.GetBuffer();
+                return outStream.ToArray();
             }
         }
     }
