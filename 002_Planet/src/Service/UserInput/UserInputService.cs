@@ -232,6 +232,9 @@ namespace Planet.Service.UserInput
 
 		private void InputControllerOnPinchMove(Vector2 position, float delta)
 		{
+			if (!_isZooming)
+				return;
+
             _zoomDeltaTotal += delta;
 
             // Fires only when the scaled total crosses an integer boundary. The direction comes
@@ -442,7 +445,8 @@ namespace Planet.Service.UserInput
 		    else
 		    {
                 ToolsService.TimeController.Tick -= TimeControllerOnTick;
-		        // Calls OnSelect directly, so _selectPosition is left unchanged here.
+		        // Calls OnSelect directly, so _selectPosition is cleared here as well.
+		        _selectPosition = null;
 		        OnSelect(false, Vector3.zero);
 		    }
 
