@@ -28,6 +28,8 @@ namespace Planet.Tools.Engine.CoroutineExecutor
 
 		bool _stop;
 
+		int _generation;
+
 		public CoroutineExecutor([Specify("Scripts")] TestableGameObject obj, IThreadController threadController) : base(obj)
 		{
 			_threadController = threadController;
@@ -37,13 +39,14 @@ namespace Planet.Tools.Engine.CoroutineExecutor
 		{
 			// Clears an earlier StopAll, so coroutines can start again after a stop.
 			_stop = false;
+			int generation = _generation;
 
 			_threadController
 				.AddTaskToMainThread(() =>
 				{
 					// Checked when the queued task runs, so a StopAll made after queuing but
 					// before execution cancels the start.
-					if (!_stop)
+					if (!_stop && generation == _generation)
 					{
 						_executorHelper.Execute(coroutine);
 					}
@@ -53,6 +56,7 @@ namespace Planet.Tools.Engine.CoroutineExecutor
 		public void StopAll()
 		{
 			_stop = true;
+			_generation++;
 			_executorHelper.StopAllCoroutines();
 		}
 	}
