@@ -250,7 +250,7 @@ namespace Planet.Tools.Extensions
 
         public static void SetAfter(this MonoBehaviour mb, SetAfterDirection direction, MonoBehaviour lastItem, float offset)
         {
-            mb.gameObject.SetAfter(direction, lastItem.gameObject, offset);
+            mb.gameObject.SetAfter(direction, lastItem != null ? lastItem.gameObject : null, offset);
         }
 
         public static void SetAfter(this GameObject go, SetAfterDirection direction, GameObject lastItem, float offset)
