@@ -181,8 +181,8 @@ namespace Planet.Tools.FileProcessing
 
             if (firstFile.Contains<NbtString>("//Data/GeneratorVersion"))
             {
-                // The generator version is always written as "v1", whatever was loaded.
-                firstFile.Query<NbtString>("//Data/GeneratorVersion").Value = "v1";
+                // The loaded generator version is written back, or "v1" when none was loaded.
+                firstFile.Query<NbtString>("//Data/GeneratorVersion").Value = GeneratorVersion ?? "v1";
             }
             else
             {
