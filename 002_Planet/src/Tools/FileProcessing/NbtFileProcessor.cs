@@ -162,7 +162,12 @@ namespace Planet.Tools.FileProcessing
 
                 var type = file.ReadByte();
                 // In compressed mode the same stream is reused for every position, so each
-                // iteration reads the next tag tree in sequence.
+                // iteration reads the next tag tree in sequence until the stream ends.
+                if (compressed && type == -1)
+                {
+                    break;
+                }
+
                 if (type != 10) // TAG_Compound
                 {
                     throw new Exception("File format does not start with a TAG_Compound: " + p);
@@ -406,7 +411,7 @@ namespace Planet.Tools.FileProcessing
                 {
                     SLogger.Log(SLogger.LogComponents.IO,
                         () => "SaveFile GetSaveStream fileName - locked: " + rosfn, false);
-                    if (NbtFiles.ContainsKey(p))
+                    if (NbtFiles.ContainsKey(p) && NbtFiles[p].RootTag != null)
                     {
                         try
                         {
