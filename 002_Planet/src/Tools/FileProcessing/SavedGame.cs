@@ -112,9 +112,8 @@ namespace Planet.Tools.FileProcessing
 
         public override int GetHashCode()
         {
-            // The hash comes from the DirectoryInfo instance, while equality compares path
-            // strings.
-            return _path?.GetHashCode() ?? 0;
+            // The hash comes from the path string, as equality compares path strings.
+            return _path?.ToString()?.GetHashCode() ?? 0;
         }
 
         public override string ToString()
