@@ -71,7 +71,7 @@ namespace Planet.Tools.Light
 
             // Bubble toward the front to keep descending order, but never past the cursor, so
             // visited entries are not reordered.
-            while (targetIndex > 0 && targetIndex > this._index && this.GetLight(targetIndex) > this.GetLight(targetIndex - 1))
+            while (targetIndex > 0 && targetIndex - 1 > this._index && this.GetLight(targetIndex) > this.GetLight(targetIndex - 1))
             {
                 var t = this._lightUpdateQueue[targetIndex - 1];
                 this._lightUpdateQueue[targetIndex - 1] = this._lightUpdateQueue[targetIndex];
