@@ -78,8 +78,8 @@ namespace Planet.Tools
 
                 // Number of steps in the walk; if the sample is the entity's own column this is 0
                 // and the walk is skipped.
-                var dist = MathU.CeilToInt(MathU.Sqrt(MathU.Pow(rx - livingEntity.Position3I.X, 2) +
-                                                      MathU.Pow(ry - livingEntity.Position3I.Z, 2)));
+                var dist = Mathf.Max(MathU.Abs(rx - livingEntity.Position3I.X),
+                                     MathU.Abs(ry - livingEntity.Position3I.Z));
                 var dir = new Vector2i((int)MathU.Sign(rx - livingEntity.Position3I.X),
                     (int)MathU.Sign(ry - livingEntity.Position3I.Z));
                 var dif = new Vector3i(rx, rz, ry) - livingEntity.Position3I;
@@ -88,9 +88,9 @@ namespace Planet.Tools
                 // slope. Example: offset (4, 2) gives diff (1, 0.5) and dir (1, 1), so step 2 is
                 // at +2, +1.
                 if (MathU.Abs(dif.X) > MathU.Abs(dif.Z))
-                    diff = new Vector2(1, (float)dif.Z / dif.X);
+                    diff = new Vector2(1, (float)MathU.Abs(dif.Z) / MathU.Abs(dif.X));
                 else
-                    diff = new Vector2((float)dif.X / dif.Z, 1);
+                    diff = new Vector2((float)MathU.Abs(dif.X) / MathU.Abs(dif.Z), 1);
 
                 for (var j = 1; j <= dist; j++)
                 {
