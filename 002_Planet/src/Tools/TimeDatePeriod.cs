@@ -69,6 +69,7 @@ namespace Planet.Tools
 				// stop 2000 gives stop 26000; ticks 23000 gives 0.5.
 				if (stopTicks < startTicks)
 				{
+					if (ticks <= stopTicks) { ticks += TimeDate.TicksPerDay; }
 					stopTicks += TimeDate.TicksPerDay;
 				}
 			} 
