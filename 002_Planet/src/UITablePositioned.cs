@@ -290,7 +290,7 @@ public class UITablePositioned : UIWidgetContainer
             else
             {
                 pos.y = height + bound.extents.y - bound.center.y;
-                pos.y += (bound.max.y - bound.min.y - max2.max.y + max2.min.y)*0.5f - padding.y;
+                pos.y -= (bound.max.y - bound.min.y - max2.max.y + max2.min.y)*0.5f - padding.y;
             }
 
             // Each column advances x by its widest child plus padding on both sides.
