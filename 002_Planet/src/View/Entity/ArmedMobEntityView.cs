@@ -295,7 +295,7 @@ namespace Planet.View.Entity
     {
       // Guard against restarting the draw on repeated Attack updates, which would replay the
       // pulling sound.
-      if (!Animator.isInitialized || Animator.GetBool(_isAiming)) return;
+      if (!IsBowInHand || !Animator.isInitialized || Animator.GetBool(_isAiming)) return;
 
       AudioSource.PlayOneShot(Audio.PullingBow, Options.SoundVolume);
       Animator.SetBool(_isAiming, true);
