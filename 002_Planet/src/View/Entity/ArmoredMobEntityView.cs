@@ -148,9 +148,9 @@ namespace Planet.View.Entity
     protected override void UpdateInventory(List<pItemStack> items)
     {
       _armorInventory.Clear();
-      // Reads slots 1 up to at least 4, padding missing or null slots with an empty item so each
+      // Reads slots 1 to 4, padding missing or null slots with an empty item so each
       // armor type always has an entry.
-      for (int i = 1; i < MathU.Max(items.Count, MaxInventoryItemCount); i++)
+      for (int i = 1; i < MaxInventoryItemCount; i++)
         _armorInventory.Add(items.Count <= i || items[i].item == null ? new pItem() : items[i].item);
 
       base.UpdateInventory(items);
