@@ -27,9 +27,9 @@ namespace Planet.View.Entity
 
         public override int DelayTimeBeforeRemoval
         {
-            // The cast binds before the multiply, so the lifetime is cut to whole seconds first.
-            // Example: 1.9 seconds gives 1000 ms.
-            get { return (int) _lightningParticleSystem.main.startLifetimeMultiplier * 1000; }
+            // The multiply happens before the cast, so fractional seconds are kept in milliseconds.
+            // Example: 1.9 seconds gives 1900 ms.
+            get { return (int) (_lightningParticleSystem.main.startLifetimeMultiplier * 1000); }
         }
 
         public override void Initialize(protocol.pMapEntity mapEntity)
