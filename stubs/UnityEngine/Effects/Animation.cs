@@ -120,6 +120,8 @@ namespace UnityEngine
 
         public float length { get; set; }
 
+        public AnimationEvent[] events => m_Events.ToArray();
+
         public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 

@@ -122,8 +122,11 @@ namespace Planet.View.Entity
 
             // Fires the die event at the end of the death clip.
             DieAnimationEvent.time = DeathAnimLength;
-            // AddEvent modifies the clip itself, so each Initialize call adds another event to it.
-            _animation.clip.AddEvent(DieAnimationEvent);
+            // AddEvent modifies the shared clip itself, so the event is added only once.
+            if (!System.Array.Exists(_animation.clip.events, e => e.functionName == DieAnimationEvent.functionName))
+            {
+                _animation.clip.AddEvent(DieAnimationEvent);
+            }
 
             foreach (var meshRenderer in _deathModelGO.GetComponentsInChildren<MeshRenderer>())
             {
