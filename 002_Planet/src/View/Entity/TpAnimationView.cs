@@ -656,7 +656,7 @@ namespace Planet.View.Entity
             // Items that aren't ItemArmor take their armour type from the slot index. This assumes
             // slot order matches the ArmorType values. These items hide the armour models and
             // instead drive the head item (ids 86, 397) or the elytra (id 443). The head item is
-            // cleared only when this branch handles the slot whose type is Boots, and the elytra
+            // cleared only when this branch handles the slot whose type is Helmet, and the elytra
             // is cleared only for the ChestPlate slot.
             if (armorItem == null || armorItem.Id == 0)
             {
@@ -666,7 +666,7 @@ namespace Planet.View.Entity
                 {
                     EquipHeadItem(needRender, armor);
                 }
-                else if (type == ArmorType.Boots)
+                else if (type == ArmorType.Helmet)
                 {
                     EquipHeadItem(false);
                 }
