@@ -39,10 +39,10 @@ namespace Planet.View.Factory.CraftListItemFactory {
         public Dictionary<ItemCategory, List<ICraftListItem>> ItemsByCategory { get; private set; }
 
         /// <summary>
-        /// Counts categories, not items: two categories holding five rows each give 2.
+        /// Counts items across all categories: two categories holding five rows each give 10.
         /// </summary>
         public int Length {
-            get { return ItemsByCategory.Count; }
+            get { return ItemsByCategory.Sum(r => r.Value.Count); }
         }
 
         /// <summary>
