@@ -177,7 +177,7 @@ namespace Planet.View.Friendship.FriendshipItemsList
       //из-за завязки всех компонентов списка юзеров на идентификаторы юзеров
       //явно не стоит хранить в структуре данных эл-ты, отсуствующие в модели
       //это нужно для МЕТОДА ScrollToBottom
-      _items = _items.Skip(_items.Count - count).ToDictionary(t => t.Key, t => t.Value);
+      _items = _items.Skip(count).ToDictionary(t => t.Key, t => t.Value);
 
       base.PutFirst(count);
     }
