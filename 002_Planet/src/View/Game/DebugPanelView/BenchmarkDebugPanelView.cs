@@ -48,6 +48,7 @@ namespace Planet.View.Game.DebugPanelView
                 // The writer must be closed first so that buffered lines are on disk before the
                 // file is read back.
                 _textWriter.Close();
+                _textWriter = null;
                 var timeString = string.Format("{0}.{1}.{2}.{3}", DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute,
                     DateTime.Now.Second);
                 var path = Path.Combine(Path.Combine(_dataPath, FolderName), FileName);
@@ -143,9 +144,12 @@ namespace Planet.View.Game.DebugPanelView
         protected override void ShowFPS(float fps)
         {
             base.ShowFPS(fps);
-            // The writer exists only after BenchmarkStart; an FPS update before that would fail
-            // here.
-            _textWriter.WriteLine("{0:0.00}", fps);
+            // The writer exists only between BenchmarkStart and BenchmarkFinish; FPS updates
+            // outside a run are not recorded.
+            if (_textWriter != null)
+            {
+                _textWriter.WriteLine("{0:0.00}", fps);
+            }
         }
     }
 }
