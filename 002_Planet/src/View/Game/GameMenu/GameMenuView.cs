@@ -111,6 +111,11 @@ namespace Planet.View.Game.GameMenu
                     {GameMenuButtonType.Options, _optionsButton},
                     {GameMenuButtonType.Achievement, AchievementButton}
                 };
+            foreach (var keyValuePair in _buttons)
+            {
+                var buttonType = keyValuePair.Key;
+                keyValuePair.Value.Clicked += () => OnButtonClicked(buttonType);
+            }
             _blockingCollider.SetUnifiedAnchor(uiRoot.Transform);
             // A click anywhere on the blocking collider outside the menu acts like the Back
             // button.
@@ -298,9 +303,6 @@ namespace Planet.View.Game.GameMenu
                 if (_enabledButtons.HasFlagFast(type))
                 {
                     button.Enabled = true;
-                    // Subscribing again each time this runs adds another handler to an enabled
-                    // button.
-                    button.Clicked += () => OnButtonClicked(type);
                 }
                 else button.Enabled = false;
             }
