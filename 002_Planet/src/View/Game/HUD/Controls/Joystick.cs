@@ -46,6 +46,8 @@ namespace Planet.View.Game.HUD.Controls
 		/// by SetScale.
 		/// </summary>
 		private readonly int[] _leftHanded = new[] { -275, -1, 1, 275 };
+		private readonly int[] _leftHandedOriginal = new[] { -275, -1, 1, 275 };
+		private int _offset;
 
 		private readonly IOptions _options;
 		private readonly int[] _rightHanded = new[] { 1, 275, 1, 275 };
@@ -209,6 +211,7 @@ namespace Planet.View.Game.HUD.Controls
 		{
 			// DeadArea is cleared so late subscribers wait for the next widget change.
 			this.DeadArea = default(Rect);
+			_offset = offset;
 			CalculateStartLimit(offset);
 			_widget.onChange += WidgetOnChange;
 			_widget.SetVerticalOffset(_originalAnchors, offset, false, OffsetDirection.Bottom);
@@ -218,12 +221,12 @@ namespace Planet.View.Game.HUD.Controls
 		{
 			// Local scale is the inverse of the scale value; a scale of 2 halves the joystick.
 			this.SetLocalScale(1f / scale);
-			CalculateStartLimit();
+			CalculateStartLimit(_offset);
 
 			// Example at scale 2: the first value -275 becomes -137, then the second value -1
-			// grows by 275 - 137 = 138 to 137. Repeated calls keep compounding.
-			_leftHanded[0] = (int)(_leftHanded[0] / scale);
-			_leftHanded[1] += Mathf.Abs(_leftHanded[3]) - Mathf.Abs(_leftHanded[0]);
+			// grows by 275 - 137 = 138 to 137. Each call starts from the original values.
+			_leftHanded[0] = (int)(_leftHandedOriginal[0] / scale);
+			_leftHanded[1] = _leftHandedOriginal[1] + Mathf.Abs(_leftHanded[3]) - Mathf.Abs(_leftHanded[0]);
 		}
 
 		public void Stop()
