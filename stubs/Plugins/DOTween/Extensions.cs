@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): the extension methods that set tweens up (ease, delay, callbacks, update
+// Stand-in for DOTween (DG.Tweening): the extension methods that set tweens up (ease, delay, target, callbacks, update
 // kind), control them (Kill, IsPlaying) and start tweens of a transform (move, scale, rotate).
 using UnityEngine;
 
@@ -21,6 +21,13 @@ namespace DG.Tweening
         {
             if (!t.started)
                 t.delay = delay;
+            return t;
+        }
+
+        // The object DOTween.Kill(target) finds the tween by.
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            t.target = target;
             return t;
         }
 

@@ -55,7 +55,7 @@ namespace Planet.View.Game.HUD.Notifications
 			_centerLabel.gameObject.transform.localScale = Vector3.zero;
 			_centerLabel.enabled = true;
 
-			_centerLabel.gameObject.transform.DOScale(Vector3.one, 1f).OnComplete(
+			_centerLabel.gameObject.transform.DOScale(Vector3.one, 1f).SetTarget(_centerLabel).OnComplete(
 				() =>
 					{
 						_centerLabel.enabled = false;
@@ -79,6 +79,7 @@ namespace Planet.View.Game.HUD.Notifications
 				// Holds full color for 3 seconds, then fades alpha to 0 over 1 second; IsFade
 				// becomes true only when the fade finishes.
 				DOTween.To(() => _topLabel.color, x => _topLabel.color = x, new Color(_topLabel.color.r, _topLabel.color.g, _topLabel.color.b, 0), 1f)
+					.SetTarget(_topLabel)
 					.SetDelay(3f)
 					.OnComplete(() => { IsFade = true; });
 			}
@@ -96,6 +97,8 @@ namespace Planet.View.Game.HUD.Notifications
 			if (_isFading)
 			{
 				_topLabel.enabled = false;
+				// The killed fade can no longer report its end, so the hidden message counts as faded.
+				IsFade = true;
 			}
 		}
 	}
