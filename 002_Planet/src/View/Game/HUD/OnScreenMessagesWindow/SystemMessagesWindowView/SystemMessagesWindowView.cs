@@ -98,6 +98,7 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.SystemMessagesWindowView
             // Iterates over a copy because CacheMessage takes entries out of MessageInUse.
             foreach (IOnScreenMessage onScreenMessage in new List<IOnScreenMessage>(MessageInUse.Values))
             {
+                onScreenMessage.StopAllDelayedInvocations ();
                 CacheMessage(onScreenMessage);
             }
         }
@@ -206,10 +207,8 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.SystemMessagesWindowView
 					IOnScreenMessage msg = message;
 					// Every visible notice gets a new hide timer when the window is shown again,
 					// so notices added while hidden still vanish.
-					_delayedStartLauncher.PerformAction(() =>
-					{
-						CacheMessage (msg);
-					}, _showTimeInSecs * 1000, true, false);
+					msg.StopAllDelayedInvocations ();
+					msg.Cache (CacheMessage, _showTimeInSecs * 1000);
 				}
 			}
 
