@@ -86,8 +86,9 @@ namespace Planet.View.Game.HUD.Stats.OxygenStats
             {
                 _lastIndex = i;
 
-                // The handler subscribes each time a partial icon appears. It unsubscribes only
-                // once, on the fifth tick.
+                // The handler subscribes when a partial icon appears, at most once at a time. It
+                // unsubscribes on the fifth tick.
+                _toolsService.TimeController.Tick -= TimeControllerOnTick;
                 _toolsService.TimeController.Tick += TimeControllerOnTick;
                 Sprites[_lastIndex].spriteName = halfName;
                 i--;
