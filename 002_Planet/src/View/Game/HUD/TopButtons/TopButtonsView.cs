@@ -335,8 +335,15 @@ namespace Planet.View.Game.HUD.TopButtons
 				_toggleChatButton.Background.ResetAndUpdateAnchors();
 				_teleportButton.Background.ResetAndUpdateAnchors();
 
-				_toggleChatButton.Background.onChange += ToggleChatButtonBackgroundOnChange;
-				_teleportButton.Background.onChange += TeleportButtonBackgroundOnChange;
+				if (HasFlagFast(ReadyFlags.Toggle))
+				{
+					_toggleChatButton.Background.onChange += ToggleChatButtonBackgroundOnChange;
+				}
+
+				if (HasFlagFast(ReadyFlags.Teleport))
+				{
+					_teleportButton.Background.onChange += TeleportButtonBackgroundOnChange;
+				}
 			};
 
 			if (DeviceInfo.IsStandalone)
@@ -346,7 +353,10 @@ namespace Planet.View.Game.HUD.TopButtons
 					HelpButtonBackgroundOnChange();
 
 					_storeStandButton.Background.ResetAndUpdateAnchors();
-					_storeStandButton.Background.onChange += StoreStandButtonBackgroundOnChange;
+					if (HasFlagFast(ReadyFlags.StoreStand))
+					{
+						_storeStandButton.Background.onChange += StoreStandButtonBackgroundOnChange;
+					}
 				};
 			}
 			else
@@ -356,7 +366,10 @@ namespace Planet.View.Game.HUD.TopButtons
 					MenuButtonBackgroundOnChange();
 
 					_storeButton.Background.ResetAndUpdateAnchors();
-					_storeButton.Background.onChange += StoreButtonBackgroundOnChange;
+					if (HasFlagFast(ReadyFlags.Store))
+					{
+						_storeButton.Background.onChange += StoreButtonBackgroundOnChange;
+					}
 
 					_cameraButton.ResetAndUpdateAnchors();
 				};
