@@ -395,6 +395,7 @@ namespace Planet.View.Game.HotbarView
         /// </summary>
         private void BackgroundOnChange()
         {
+            _background.onChange -= BackgroundOnChange;
             if (_instantiatedButtons.Count == 0)
             {
                 // The number of whole cells that fit, scaled, minus the inventory button cells,
