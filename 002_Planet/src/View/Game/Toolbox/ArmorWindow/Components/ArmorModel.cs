@@ -61,7 +61,7 @@ namespace Planet.View.Game.Toolbox.ArmorWindow.Components
         {
             if (!_material.HasProperty(OutlineColor))
                 return false;
-            _material.SetColor(OutlineColor, Color.red);
+            _material.SetColor(OutlineColor, color);
             return true;
         }
 	}
