@@ -136,7 +136,7 @@ namespace Planet.View.Game.Toolbox.BrewingWindow
 			ItemStack updatedItem = itemStack;
 			if (slot == _selectedSlot)
 			{
-				UpdateDescription(updatedItem, _selectedSlot);
+				UpdateDescription(updatedItem ?? ItemStack.Empty, _selectedSlot);
 			}
 			if (updatedItem != null)
 			{
