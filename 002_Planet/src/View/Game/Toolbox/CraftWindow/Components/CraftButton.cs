@@ -122,9 +122,9 @@ namespace Planet.View.Game.Toolbox.CraftWindow.Components
             }
             else
             {
-                // Two rows: columns is half the ingredient count, so five gives two columns and
-                // icons are sized to half the height.
-                _table.columns = model.Count / 2;
+                // Two rows: columns is half the ingredient count rounded up, so five gives three
+                // columns and icons are sized to half the height.
+                _table.columns = (model.Count + 1) / 2;
                 sideSize = (Scale.y - _table.padding.y * 2f) / 2f;
             }
 
