@@ -288,8 +288,8 @@ namespace Planet.View.Game.Windows.ListWindows.ItemsList
                     $"Index [{index}] cannot be greater than amount of items [{Model.Items.Count}] in list");
             }
 
-            // Sets SkipCount to the index within its page, not to the page number.
-            SkipCount = index % MaxVisibleItems; 
+            // Sets SkipCount to the number of pages up to and including the one holding the index.
+            SkipCount = index / MaxVisibleItems + 1; 
             Refresh();
             ResetPosition();
         }
@@ -326,10 +326,9 @@ namespace Planet.View.Game.Windows.ListWindows.ItemsList
             {
                 PutFirst(_listItemFactory.Count - countToRemove);
             }
-            else
+            else if (IsOnLastPage)
             {
-                // Reaching this with nothing trimmed means no more pages were added beyond what
-                // fits, so all items are loaded.
+                // Reaching this on the last page with nothing trimmed means all items are loaded.
                 OnAllItemsAdded();
             }
         }
