@@ -108,6 +108,7 @@ namespace Planet.View.MainMenu.GDPRConsentWindow
             // The yes button is reused as OK: its consent handler is swapped for the close
             // handler, and the No controls are hidden.
             _yesButton.Clicked -= PositiveButtonOnClick;
+            _yesButton.Clicked -= OkButtonOnClicked;
             _yesButton.Clicked += OkButtonOnClicked;
             _noButton.gameObject.SetActive(false);
             _yesLabel.gameObject.SetActive(false);
