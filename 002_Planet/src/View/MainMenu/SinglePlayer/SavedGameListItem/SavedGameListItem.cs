@@ -81,11 +81,15 @@ namespace Planet.View.MainMenu.Singleplayer.SavedGameListItem
             _uploadOnlineButton.Label.text = LangResources.SinglePlayer.UploadOnline;
             // Difficulty value 0 shows as Normal and any other value shows as Peaceful.
             _difficultyLabel.text = (int)savedGame.Difficulty == 0 ? LangResources.SinglePlayer.Normal : LangResources.SinglePlayer.Peaceful;
-            // Creative worlds hide the difficulty label. Nothing here makes it visible again, so a
-            // pooled card that once showed a creative world keeps it hidden.
+            // Creative worlds hide the difficulty label and every other world shows it, so a
+            // pooled card that once showed a creative world shows it again.
             if (savedGame.GameType == GameType.SingleplayerCreative)
             {
                 _difficultyLabel.gameObject.SetActive(false);
+            }
+            else
+            {
+                _difficultyLabel.gameObject.SetActive(true);
             }
 
             _screenshotTexture.mainTexture = screenshot;
