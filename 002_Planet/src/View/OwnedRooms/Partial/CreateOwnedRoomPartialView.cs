@@ -258,6 +258,7 @@ namespace Planet.View.OwnedRooms.Partial
         {
             _currentRoom.join_privilege = GetMapPrivilegeByEditAccessString(itemName);
             SetAccessType(itemName);
+            _currentRoom.edit_privilege = GetMapPrivilegeByEditAccessString(_modifyDropDown.Value);
             _accessDropDown.Close();
         }
 
