@@ -121,7 +121,7 @@ namespace Planet.View.Shared.OnScreenMessage
             {
                 // The x offset is the negative of half of (width minus sprite width). For example,
                 // a width of 300 and a sprite width of 20 give -140.
-                _prefixSprite.SetLocalPosition(new UnityEngine.Vector3(-(messageWith - _prefixSprite.width) * 0.5f, _prefixSprite.transform.position.y, _prefixSprite.transform.position.z));
+                _prefixSprite.SetLocalPosition(new UnityEngine.Vector3(-(messageWith - _prefixSprite.width) * 0.5f, _prefixSprite.transform.localPosition.y, _prefixSprite.transform.localPosition.z));
                 _background.pivot = pivot;
             }
             _background.enabled = withBackground;
