@@ -106,11 +106,11 @@ namespace Planet.View.Shared.TopNotification
                 return;
             }
 
-            // A positive offset is added to the anchor on top of whatever is already applied. Zero
+            // A positive offset replaces whatever offset is already applied to the anchor. Zero
             // or a negative value removes the previously applied offset.
             if (offset > 0)
             {
-                _notificationBackground.topAnchor.absolute += offset;
+                _notificationBackground.topAnchor.absolute += offset - Math.Max(_currentOffset, 0);
             }
             else
             {
