@@ -195,7 +195,7 @@ namespace Planet.View.Shared.Windows.MultipleInputWindow
         {
             // Return in a field moves to the next empty field before submitting. The window closes
             // as positive only when no later enabled field is empty.
-            if (FirstInput.isSelected && string.IsNullOrEmpty(_secondInput.value))
+            if (FirstInput.isSelected && string.IsNullOrEmpty(_secondInput.value) && _secondInput.Enabled)
             {
                 SecondInput.isSelected = true;
                 return;
