@@ -64,6 +64,7 @@ namespace Planet.View.Shared.Windows.ReportProblemView
         {
             _messageInput.value = initialMessage;
             _emailFeedbackLabel.text = emailLabelString;
+            Input.value = initialEmail ?? string.Empty;
         }
 
         public void SetParameters(string windowName, string message, string emailLabel,
