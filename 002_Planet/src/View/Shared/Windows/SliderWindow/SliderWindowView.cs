@@ -83,7 +83,8 @@ namespace Planet.View.Shared.Windows.SliderWindow
             _coinsLabelRight.text = LangResources.Common.Coins;
 
             // The slider has one step per whole value; minValue 1 and maxValue 10 give 10 steps
-            // and a step of 1/9. Equal min and max gives one step and divides by zero.
+            // and a step of 1/9. Equal min and max gives one step and an infinite step value,
+            // so every slider position maps back to minValue.
             var steps = _maxValue - _minValue + 1;
             _slider.numberOfSteps = steps;
             _oneStepValue = 1f/(steps - 1);
@@ -138,7 +139,7 @@ namespace Planet.View.Shared.Windows.SliderWindow
         /// </summary>
         private float ToSliderValue(int currentValue)
         {
-            return ((float)currentValue - _minValue) / (_maxValue - _minValue);
+            return _maxValue == _minValue ? 0f : ((float)currentValue - _minValue) / (_maxValue - _minValue);
         }
         
         /// <summary>
