@@ -38,14 +38,13 @@ namespace Planet.View.Shared.Windows.ThreeButtonsCheckboxDialogWindow
         public void SetParameters(string windowName, string messageText, string checkboxText = "",
             string positiveButton = null, string negativeButton = null, string neutralButton = null)
         {
-            // Only the negative text is passed on, in the positive slot; the positive, negative
-            // and neutral arguments given here are not used for their own buttons.
+            // Each button text is passed to its own slot; the negative button falls back to Cancel.
             base.SetParameters(
                 windowName,
                 messageText,
+                positiveButton,
                 negativeButton ?? LangResources.Windows.Cancel,
-                null,
-                null);
+                neutralButton);
 
             // An empty default leaves the checkbox label blank.
             _checkboxLabel.text = checkboxText;
