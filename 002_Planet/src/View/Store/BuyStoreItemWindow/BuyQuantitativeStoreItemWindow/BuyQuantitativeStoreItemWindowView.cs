@@ -55,6 +55,7 @@ namespace Planet.View.Store.BuyStoreItemWindow.BuyQuantitativeStoreItemWindow
             PriceLabel.SetLocalPositionX(MaxValue != MinValue ? _priceInitialPosX : 0);
 
             ShowInventoryItemIcon(productStoreItem);
+            SetAmountAndPrice(amount);
         }
 
         protected override void OnClosed(WindowButtonType result)
