@@ -16,6 +16,7 @@ namespace Planet.View {
     public abstract class View : TestableComponent, IView {
         private readonly Transform _transform;
         private string _currentLanguageCode;
+        private int _appliedDepthAdjustment;
 
         protected View(TestableGameObject obj, ILocalizationService localizationService) : base(obj) {
             LocalizationService = localizationService;
@@ -80,12 +81,13 @@ namespace Planet.View {
 
         /// <summary>
         /// Each z level adds 100 to every widget depth, so layers stay apart while a view uses
-        /// fewer than 100 depths. Depths add up, so showing again shifts them further.
+        /// fewer than 100 depths. Depths are offset from their original values, so showing again does not shift them further.
         /// </summary>
         public virtual void Show(int zIndex) {
             Show();
 
-            AdjustDepth(zIndex * 100);
+            AdjustDepth(zIndex * 100 - _appliedDepthAdjustment);
+            _appliedDepthAdjustment = zIndex * 100;
         }
 
         private void LocalizationServiceOnLocalizationChanged() {
