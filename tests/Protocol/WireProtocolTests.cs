@@ -1,6 +1,7 @@
 using System.IO;
 using Planet.Model.Network.Protobuf.Action;
 using Planet.Service.Network;
+using Planet.View.Entity;
 using ProtoBuf;
 using protocol;
 using Xunit;
@@ -91,6 +92,19 @@ namespace Planet.Tests.Protocol
 			Assert.Equal(3, room.template_id);
 			Assert.False(room.idSpecified);
 			Assert.Equal(bytes, Frame(received));
+		}
+
+		[Fact]
+		public void MoveWithTheHeadAboveWaterKeepsTheBodyInWater()
+		{
+			// Body in water (present 4, value 8); head out of it (present 64, value 128 clear).
+			var stream = new MemoryStream();
+			ProtoMessageSerializer.Serialize(stream, new PlayerMoveAction(new PlayerMoveActionData { BodyContactsData = 4 | 8 | 64 }));
+
+			var contacts = ProtoMessageSerializer.Deserialize(new MemoryStream(stream.ToArray())).player_move_action.bodyContacts;
+
+			Assert.True(contacts.in_water);
+			Assert.False(contacts.head_in_water);
 		}
 
 		[Fact]

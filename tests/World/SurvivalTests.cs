@@ -1,5 +1,6 @@
 using Planet.Controller;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Service.Tools;
 using Planet.Model.Singleplayer.StatusEffects;
 using Planet.Tools.Map;
@@ -154,6 +155,19 @@ namespace Planet.Tests.World
 			Assert.Equal((Vector3) bed, player.SpawnPosition);
 			Assert.True(GameHarness.RunUntil(() => time.DayTicks >= 23458, 10), "the night went on");
 			Assert.InRange(time.DayTicks, 23458, 23458 + 40);
+		}
+
+		/// <summary>
+		/// The foot of a south-facing bed, whose head lies toward -z, collides over both cells of the bed.
+		/// </summary>
+		[Fact]
+		public void TheFootOfASouthFacingBedCollidesOverBothCells()
+		{
+			var foot = _world.Player.Position3I + new Vector3i(-2, 0, 0);
+			_world.Put(foot, 26);
+			var box = Assert.Single(_world.Resolve<IBlockSet>()[26].GetCollisionBoundingBoxes(foot, 0));
+			Assert.True(box.Contains((Vector3) foot + new Vector3(0.5f, 0.3f, 0.5f)), "not over the foot's cell");
+			Assert.True(box.Contains((Vector3) foot + new Vector3(0.5f, 0.3f, -0.5f)), "not over the head's cell");
 		}
 	}
 }
