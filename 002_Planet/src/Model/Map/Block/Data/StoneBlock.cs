@@ -13,8 +13,7 @@ namespace Planet.Model.Map.Block.Data
     {
         /// <summary>
         /// Every stone variant uses the one stone texture; only metadata 0 is valid, so any other
-        /// variant falls back to the missing-block texture and the name at index 1, which is
-        /// Granite.
+        /// variant falls back to the missing-block texture but keeps its own name.
         /// </summary>
         private static readonly string[] StoneTypes =
             {
@@ -49,7 +48,7 @@ namespace Planet.Model.Map.Block.Data
         
         public override string GetName(byte metadata = 0)
         {
-            return IsValidMetadata(metadata) ? StoneNames[metadata] : StoneNames[MissingBlockTextureIndex];
+            return metadata < StoneNames.Length ? StoneNames[metadata] : TexturesName[MissingBlockTextureIndex];
         }
         
         public override bool IsValidMetadata(short metadata)
