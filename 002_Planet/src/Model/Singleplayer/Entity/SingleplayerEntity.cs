@@ -249,11 +249,11 @@ namespace Planet.Model.Singleplayer.Entity
         public virtual void WriteEntity(NbtCompound nbtCompound)
         {
             nbtCompound.Tags.Add(new NbtList("Pos",
-                Extensions.ToNbtList(Position.x, Position.y, Position.z).Tags, NbtTagType.Compound));
+                Extensions.ToNbtList(Position.x, Position.y, Position.z).Tags, NbtTagType.Float));
             nbtCompound.Tags.Add(new NbtList("Motion",
-                Extensions.ToNbtList(Motion.x, Motion.y, Motion.z).Tags, NbtTagType.Compound));
+                Extensions.ToNbtList(Motion.x, Motion.y, Motion.z).Tags, NbtTagType.Float));
             nbtCompound.Tags.Add(new NbtList("Rotation",
-                Extensions.ToNbtList(Rotation.x, Rotation.y).Tags, NbtTagType.Compound));
+                Extensions.ToNbtList(Rotation.x, Rotation.y).Tags, NbtTagType.Float));
 
             nbtCompound.Tags.Add(new NbtByte("OnGround", (byte) (IsGravity ? 1 : 0)));
             nbtCompound.Tags.Add(new NbtFloat("FallDistance", FallDistance));
