@@ -165,6 +165,27 @@ namespace Planet.Tests.SinglePlayer
 		}
 
 		/// <summary>
+		/// One blaze powder pays for ten brews: a brewing stand fuelled with one brews a water bottle
+		/// into an awkward potion with nether wart ten times, the tenth as well.
+		/// </summary>
+		[Fact]
+		public void OneBlazePowderBrewsTenTimes()
+		{
+			using var world = new SurvivalWorld();
+			var items = world.Resolve<IItemStackFactory>();
+			var stand = new SingleplayerBrewingStandTileEntity(world.Resolve<IBrewingRecipesService>(), items);
+			stand[4] = items.CreateItemStack(377, 1);
+			for (var brew = 1; brew <= 10; brew++)
+			{
+				stand[0] = items.CreateItemStack(372, 1);
+				stand[1] = items.CreateItemStack(373, 1, 0);
+				for (var tick = 0; tick < 200; tick++)
+					stand.Update();
+				Assert.True(stand[1].ItemDamage == 16 && stand[0].IsEmpty, "brew " + brew + " did not finish");
+			}
+		}
+
+		/// <summary>
 		/// A wall sign put against a stone opens the sign window; the text typed and submitted there
 		/// is the placed sign's title and is drawn on the sign (its text mesh is made), with no error
 		/// logged for the sign's update.
