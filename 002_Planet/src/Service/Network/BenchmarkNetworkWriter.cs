@@ -47,13 +47,14 @@ namespace Planet.Service.Network
 
         private void Write()
         {
-            while ( _shouldRun )
+            while ( _shouldRun && _thread == Thread.CurrentThread )
             {
                 // The queue is drained fully before the thread waits again.
                 while ( _queue.Count > 0 )
                 {
-                    if ( !_shouldRun )
+                    if ( !_shouldRun || _thread != Thread.CurrentThread )
                     {
+                        _waitSync.Set();
                         return;
                     }
 
@@ -134,6 +135,9 @@ namespace Planet.Service.Network
                 // signal.
                 _waitSync.WaitOne();
             }
+
+            // Passes the signal on in case a newer writer thread was meant to receive it.
+            _waitSync.Set();
         }
 
         public void Start()
