@@ -107,6 +107,28 @@ namespace Planet.Tests.Online
 		}
 
 		/// <summary>
+		/// Every dropped connection is restored, however many came before: a successful reconnect
+		/// gives the next drop its full number of attempts again.
+		/// </summary>
+		[Fact]
+		public void EveryDroppedConnectionIsRestored()
+		{
+			var game = BootOnline();
+			var actions = game.Resolve<IProcessActionService>();
+			var id = game.Resolve<IAccount>().PlayerId;
+			for (var drop = 1; drop <= 4; drop++)
+			{
+				GameServer.Session session;
+				lock (GameServer.Server.World.Sync)
+				{
+					session = GameServer.Server.World.Accounts[id].Session;
+				}
+				session.Close();
+				Assert.True(RunUntil(() => actions.IsOnline && GameServer.Server.World.Accounts[id].Session is { } now && now != session, 30), "drop " + drop + " was not restored");
+			}
+		}
+
+		/// <summary>
 		/// A nickname is checked by the game (bad words) before it is sent and by the server (taken by
 		/// another account) after: either way the nickname stays and the input window opens again.
 		/// </summary>
