@@ -141,6 +141,27 @@ namespace Planet.Tests.SinglePlayer
 		}
 
 		/// <summary>
+		/// A chest broken while its window is open: the window's close button still closes the
+		/// window, and nothing is thrown for the chest's block entity that is gone.
+		/// </summary>
+		[Fact]
+		public void AChestBrokenWhileOpenLetsItsWindowClose()
+		{
+			using var world = new SurvivalWorld();
+			var ahead = ClearAhead(world);
+			Give(world, Chest, 1);
+			PlaceAndOpen(world, ahead, Chest);
+			var window = Window("ChestWindow");
+			var exceptions = GameHarness.LoggedExceptions();
+			world.Put(ahead, 0);
+			Assert.True(GameHarness.RunUntil(() => world.Resolve<ITileEntityService>().Get(Chunk.ToChunkPosition(ahead), Chunk.ToLocalPosition(ahead)) == null, 15), "the chest's block entity stayed");
+			GameHarness.Click(window.transform.Find("BackgroundInner/TopStrip/CloseButton").gameObject);
+			GameHarness.RunFrames(5);
+			Assert.False(window.activeInHierarchy, "the window stayed open");
+			Assert.Empty(exceptions);
+		}
+
+		/// <summary>
 		/// A brewing stand the player places opens the brewing window; once it is closed and the
 		/// stand broken, a dropper placed in its cell opens the dropper window.
 		/// </summary>

@@ -6,6 +6,7 @@ using Planet.Model.Singleplayer.Entity.Mobs;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Model.Map;
 using Planet.Service.Environment;
+using Planet.Service.Map;
 using Planet.Service.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
@@ -101,6 +102,30 @@ namespace Planet.Tests.World
 
 			_world.Use(326, start + new Vector3i(6, 0, 0));
 			Assert.True(GameHarness.RunUntil(() => map.GetBlockData(lavaEnd).Id == 4, 15), "no cobblestone where the water met the lava");
+		}
+
+		/// <summary>
+		/// Bone meal on a sugar cane one block high, with a stone two cells over it, grows the cane
+		/// into the air between and leaves the stone.
+		/// </summary>
+		[Fact]
+		public void BoneMealGrowsSugarCaneUpToTheStoneOverIt()
+		{
+			var map = _world.Resolve<IMap>();
+			var cane = Aloft(4, -4);
+			var water = cane + new Vector3i(1, -1, 0);
+			foreach (var side in new[] {Vector3i.Down, Vector3i.Right, Vector3i.Forward, Vector3i.Back})
+				_world.Put(water + side, 1);
+			_world.Put(cane + Vector3i.Down, 3);
+			_world.Put(water, 9);
+			_world.Put(cane, 83);
+			_world.Put(cane + new Vector3i(0, 2, 0), 1);
+			_world.Hold(351, 1, 15);
+			_world.Resolve<IBlocksProcessService>().ApplyItemToBlock(cane, new protocol.pItem {type = 351, metadata = 15}, 83);
+			GameHarness.RunFrames(2);
+
+			Assert.Equal(83, map.GetBlockData(cane + Vector3i.Up).Id);
+			Assert.Equal(1, map.GetBlockData(cane + new Vector3i(0, 2, 0)).Id);
 		}
 
 		/// <summary>
