@@ -71,7 +71,7 @@ namespace Planet.Service.Singleplayer.AITask
             var flag = false;
             var bounds = Mob.BoundingBox;
             // The search box reaches 3 blocks up and down, and the distance horizontally.
-            bounds.Expand(new Vector3(_distance, 3, _distance));
+            bounds.Expand(new Vector3(_distance, 3, _distance) * 2f);
             // For the player type the single local player is used directly, without any box
             // search; the distance check below still applies.
             _closestEntity = _watchedClassType == typeof(ISingleplayerPlayer)

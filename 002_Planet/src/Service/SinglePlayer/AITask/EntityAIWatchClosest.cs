@@ -64,7 +64,7 @@ namespace Planet.Service.Singleplayer.AITask
 			{
 				var watchArea = Mob.BoundingBox;
 				// The box grows by the watch distance horizontally but only by 3 vertically.
-				watchArea.Expand(new Vector3(_distance, 3, _distance));
+				watchArea.Expand(new Vector3(_distance, 3, _distance) * 2f);
 				ClosestEntity =
 					_entityPhysicsService.FindNearestEntityWithinAABB(_watchedClassType, watchArea, Mob) as
 						ILivingEntity;
