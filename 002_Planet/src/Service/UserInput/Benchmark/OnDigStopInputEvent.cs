@@ -15,7 +15,7 @@ namespace Planet.Service.UserInput.Benchmark
 				// The base serializer writes this event's fields into the stream before its buffer
 				// is returned.
 				Serialize(data);
-				return stream.GetBuffer();
+				return stream.ToArray();
 			}
 		}
 	}
