@@ -149,6 +149,62 @@ namespace Planet.Tests.World
 			physics.RemoveEntity(pig.Id);
 		}
 
+		/// <summary>
+		/// An iron golem built with a pumpkin rises from its blocks; an iron block put beside its
+		/// body before is not taken with them.
+		/// </summary>
+		[Fact]
+		public void AnIronGolemTakesOnlyItsOwnBlocks()
+		{
+			var head = IronGolemBody(-4, 0);
+			var beside = head + new Vector3i(-1, -1, 0);
+			_world.Put(beside, 42);
+			RaiseIronGolem(head);
+			Assert.Equal(42, _world.Resolve<IMap>().GetBlockData(beside).Id);
+		}
+
+		/// <summary>A second iron golem rises where it was built, as the first does.</summary>
+		[Fact]
+		public void EveryIronGolemRisesWhereItWasBuilt()
+		{
+			foreach (var dx in new[] {0, 4})
+			{
+				var head = IronGolemBody(dx, 4);
+				var golem = RaiseIronGolem(head);
+				var built = new Vector3(head.X, head.Y - 2, head.Z);
+				Assert.True(Vector3.Distance(golem.Position, built) < 1.5f, "built at " + built + ", rose at " + golem.Position);
+			}
+		}
+
+		/// <summary>
+		/// Builds the iron blocks of a golem on a stone floor beside the player (near enough that it
+		/// does not follow the player), its arms along z, in cleared air; returns where its head goes.
+		/// </summary>
+		private Vector3i IronGolemBody(int dx, int dz)
+		{
+			var p = _world.Player.Position3I;
+			var head = new Vector3i(p.X + dx, p.Y + 2, p.Z + dz);
+			for (var x = -1; x <= 1; x++)
+				for (var z = -1; z <= 1; z++)
+					for (var y = -3; y <= 1; y++)
+						_world.Put(head + new Vector3i(x, y, z), (byte) (y == -3 ? 1 : 0));
+			foreach (var body in new[] {new Vector3i(0, -2, 0), new Vector3i(0, -1, -1), new Vector3i(0, -1, 0), new Vector3i(0, -1, 1)})
+				_world.Put(head + body, 42);
+			return head;
+		}
+
+		/// <summary>Puts the pumpkin on a golem's body and returns the golem that rises, taken out of the world again.</summary>
+		private IMob RaiseIronGolem(Vector3i head)
+		{
+			var present = new System.Collections.Generic.HashSet<long>(_world.Mobs().Select(m => m.Id));
+			_world.Put(head, 86);
+			IMob golem = null;
+			Assert.True(GameHarness.RunUntil(() => (golem = _world.Mobs().FirstOrDefault(m => m is Planet.Model.Singleplayer.Entity.Mobs.IIronGolem && !present.Contains(m.Id))) != null, 5), "no iron golem rose");
+			Assert.Equal(0, _world.Resolve<IMap>().GetBlockData(head + new Vector3i(0, -1, 0)).Id);
+			_world.Resolve<IEntityPhysicsService>().RemoveEntity(golem.Id);
+			return golem;
+		}
+
 		/// <summary>TNT lit with flint and steel explodes after its fuse and breaks the blocks around it.</summary>
 		[Fact]
 		public void LitTntExplodesAndBreaksTheGroundAround()
