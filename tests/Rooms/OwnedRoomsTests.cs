@@ -83,6 +83,40 @@ namespace Planet.Tests.Rooms
 			}
 		}
 
+		/// <summary>Access narrowed to the owner after modify was set to all: the room keeps what the modify drop-down shows.</summary>
+		[Fact]
+		public void NarrowingTheAccessNarrowsTheSavedModifyPrivilege()
+		{
+			var container = BootOnline();
+			try
+			{
+				var account = container.Resolve<IAccount>();
+				OpenOwnedRooms(container);
+				Click(Rooms + "Background/Tabs/OwnMapsButton");
+				RunFrames(5);
+				Click(Rooms + "Background/InnerBackground/OwnMapsPartial/ActionButton");
+				RunFrames(5);
+
+				Click(Create + "AccessDropDown");
+				Click(GameObject.Find(Create + "AccessDropDown/Items/Background/Grey/LightGrey/List").transform.GetChild(2).gameObject);
+				Click(Create + "ModifyDropDown");
+				Click(GameObject.Find(Create + "ModifyDropDown/Items/Background/Grey/LightGrey/List").transform.GetChild(2).gameObject);
+				Click(Create + "AccessDropDown");
+				Click(GameObject.Find(Create + "AccessDropDown/Items/Background/Grey/LightGrey/List").transform.GetChild(0).gameObject);
+				GameObject.Find(Create + "NameInput").GetComponent<UIInput>().value = "Mine";
+				Click(Create + "CreateButton");
+
+				OwnedRoom owned = null;
+				Assert.True(RunUntil(() => { lock (Server.World.Sync) return (owned = Server.World.Rooms.Keys.Select(RoomHandlers.Find).FirstOrDefault(r => r?.OwnerId == account.PlayerId)) != null; }, 30), "no room was created");
+				Assert.Equal(pMapPrivilege.OWNER, owned.JoinPrivilege);
+				Assert.Equal(pMapPrivilege.OWNER, owned.EditPrivilege);
+			}
+			finally
+			{
+				Server.Stop();
+			}
+		}
+
 		[Fact]
 		public void AFriendsRoomIsJoinedFromTheFriendsRoomsAndThenListedUnderRecent()
 		{
