@@ -193,7 +193,8 @@ namespace Planet.Tests.Online
 			Assert.EndsWith("Hello there", heard);
 
 			RunFrames(50);
-			var spot = new Vector3i(9, Room.GroundHeight, 9);
+			// Beside where the walk ended, within the server's reach: the walk's frames are timed by the clock.
+			var spot = new Vector3i(9, Room.GroundHeight, Math.Min(15, (int) ServerZ()));
 			game.Resolve<IBlocksProcessService>().PutBlockData(Column.Stone, 0, spot);
 			Assert.True(RunUntil(() => ServerBlock(player, spot) == Column.Stone, 10), "the connection dropped");
 		}
