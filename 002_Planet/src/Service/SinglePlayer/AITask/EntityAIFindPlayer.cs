@@ -127,8 +127,8 @@ namespace Planet.Service.Singleplayer.AITask
         bool ShouldAttackPlayer()
         {
             bool flag = false;
-            ItemStack itemStack = this.EntityPlayer.SingleplayerInventory.ArmorInventory[3];
-            // When armour slot 3 holds item 86, the look check is skipped and this returns false.
+            ItemStack itemStack = this.EntityPlayer.SingleplayerInventory.ArmorInventory[(int) Planet.Enums.ArmorType.Helmet];
+            // When the helmet slot holds item 86, the look check is skipped and this returns false.
             if (itemStack.IsEmpty || itemStack.Item.Id != 86)
             {
                 // Vector from the player's raised point to the mob's. It counts as looking when
