@@ -33,6 +33,7 @@ namespace Planet.Tests.SinglePlayer
 		private const int Sign = 323;
 		private const int Coal = 263;
 		private const int IronChestplate = 307;
+		private const int Pumpkin = 86;
 		private const string Palette = "BackgroundInner/Palette/ScrollView/ItemsGrid/";
 		private const string FurnaceSlots = "BackgroundInner/RightSection/FurnaceSlots/";
 
@@ -300,6 +301,33 @@ namespace Planet.Tests.SinglePlayer
 			GameHarness.RunFrames(5);
 			GameHarness.Click(window.transform.Find(Palette + "0000/BackgroundSprite").gameObject);
 			Assert.True(GameHarness.RunUntil(Worn, 15), "the chestplate was not put on again");
+		}
+
+		/// <summary>
+		/// A pumpkin put on from the armour window's palette, with the boots slot empty, is worn on
+		/// the head of the player seen in third person, and is gone from it once taken off again.
+		/// </summary>
+		[Fact]
+		public void PumpkinPutOnIsWornOnTheHeadUntilTakenOff()
+		{
+			using var world = new SurvivalWorld();
+			var inventory = world.Resolve<IPlayerController>().InventoryController.Inventory;
+			Land(world);
+			GameHarness.Click("UIRoot/Game/HUD/TopButtons(Clone)/CameraButton");
+			GameHarness.RunFrames(5);
+			var head = GameObject.Find("Player(Clone)/PlayerModel(Clone)").transform.Find("model/spin/body_spinner/head/head_item").gameObject;
+			Give(world, Pumpkin, 1);
+			GameHarness.Click("UIRoot/Game/Toolbox/Hotbar(Clone)/InnerBackground/ShowInventoryButton");
+			GameHarness.RunFrames(5);
+			GameHarness.Click("UIRoot/Game/Toolbox/SurvivalInventoryWindow(Clone)/BackgroundInner/Buttons/ArmorButton");
+			var window = Window("ArmorWindow", false);
+			GameHarness.Click(window.transform.Find(Palette + "0000/BackgroundSprite").gameObject);
+			Assert.True(GameHarness.RunUntil(() => inventory.ArmorInventory[0]?.Item?.Id == Pumpkin && head.activeSelf, 15), "the pumpkin is not worn on the head");
+			GameHarness.RunFrames(5);
+			GameHarness.Click(window.transform.Find("BackgroundInner/Icons/Table/0/BackgroundSprite").gameObject);
+			Assert.True(GameHarness.RunUntil(() => inventory.ArmorInventory[0].IsEmpty && Count(world, Pumpkin) == 1, 15), "the pumpkin was not taken off");
+			GameHarness.RunFrames(5);
+			Assert.False(head.activeSelf, "the pumpkin stayed on the head");
 		}
 
 		/// <summary>Gives the player items as the single-player server's give command does (its chat action).</summary>
