@@ -47,7 +47,7 @@ namespace Planet.Service.Network
 
         private void Read()
         {
-            while (_shouldRun)
+            while (_shouldRun && _thread == Thread.CurrentThread)
             {
                 ProtoEvent protoEvent = null;
                 try
@@ -58,6 +58,8 @@ namespace Planet.Service.Network
                         break;
 
                     protoEvent = _protoEventParser.Parse(_stream);
+                    if (_thread != Thread.CurrentThread)
+                        break;
 
                     if (protoEvent != null)
                     {
@@ -77,6 +79,8 @@ namespace Planet.Service.Network
                 }
                 catch
                 {
+                    if (_thread != Thread.CurrentThread)
+                        break;
                     IOFailed?.Invoke();
                     Stop();
                 }
