@@ -269,8 +269,11 @@ namespace Planet.Service.Network
         public void Stop()
         {
             SLogger.LogForcibly( "Stop and disable Replay" );
-            _benchmark.BenchmarkStart -= StartReplay;
-            _benchmark.BenchmarkFinish -= BenchmarkOnBenchmarkFinish;
+            if ( _benchmark != null )
+            {
+                _benchmark.BenchmarkStart -= StartReplay;
+                _benchmark.BenchmarkFinish -= BenchmarkOnBenchmarkFinish;
+            }
             _shouldRun = false;
             _stream    = null;
         }
