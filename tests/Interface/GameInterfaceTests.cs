@@ -10,7 +10,7 @@ using Xunit;
 namespace Planet.Tests.Interface
 {
 	/// <summary>
-	/// Job 20, and the camera of job 18: the HUD of a single-player survival world, its game menu
+	/// The HUD of a single-player survival world, its game menu
 	/// and its camera button.
 	/// </summary>
 	public class GameInterfaceTests

@@ -12,7 +12,7 @@ using static Planet.Tests.Interface.InterfaceFlow;
 namespace Planet.Tests.Interface
 {
 	/// <summary>
-	/// Job 19: the map window of a creative room, from the game menu: its zones, Back and Teleport.
+	/// The map window of a creative room, from the game menu: its zones, Back and Teleport.
 	/// </summary>
 	public class MapWindowTests
 	{

@@ -7,7 +7,7 @@ using static Planet.Tests.Interface.InterfaceFlow;
 namespace Planet.Tests.Interface
 {
 	/// <summary>
-	/// Job 18: the options window (graphics, sound, controls, camera, texture pack) and the main
+	/// The options window (graphics, sound, controls, camera, texture pack) and the main
 	/// menu's language list.
 	/// </summary>
 	public class OptionsTests

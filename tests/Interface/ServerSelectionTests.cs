@@ -9,7 +9,7 @@ using static Planet.Tests.Interface.InterfaceFlow;
 namespace Planet.Tests.Interface
 {
 	/// <summary>
-	/// Job 2: a debug build asks for the server before connecting and offers a change of server
+	/// A debug build asks for the server before connecting and offers a change of server
 	/// from the main menu.
 	/// </summary>
 	public class ServerSelectionTests

@@ -14,7 +14,7 @@ using static Planet.Tests.GameHarness;
 namespace Planet.Tests.Online
 {
 	/// <summary>
-	/// Job 19: the regions map of an online survival map, opened by walking into a portal.
+	/// The regions map of an online survival map, opened by walking into a portal.
 	/// </summary>
 	public class RegionsMapTests : System.IDisposable
 	{

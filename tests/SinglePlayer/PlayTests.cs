@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Planet.Tests.SinglePlayer
 {
-	/// <summary>Job 11: playing a single-player survival world.</summary>
+	/// <summary>Playing a single-player survival world.</summary>
 	public class PlayTests
 	{
 		private const string ForwardButton = "UIRoot/Game/Joystick(Clone)/Buttons/2.ForwardButton";

@@ -16,7 +16,7 @@ using Xunit;
 namespace Planet.Tests.SinglePlayer
 {
 	/// <summary>
-	/// Job 12: the crafting, furnace, brewing stand, dropper, chest, sign and armour windows' work in a
+	/// The crafting, furnace, brewing stand, dropper, chest, sign and armour windows' work in a
 	/// single-player survival world; the creative inventory window and the hotbar in a creative one.
 	/// </summary>
 	public class WindowsTests

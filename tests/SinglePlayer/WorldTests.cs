@@ -14,7 +14,7 @@ using Zenject;
 
 namespace Planet.Tests.SinglePlayer
 {
-	/// <summary>Job 10: single-player worlds, from the main menu's single-player entry.</summary>
+	/// <summary>Single-player worlds, from the main menu's single-player entry.</summary>
 	public class WorldTests
 	{
 		private const string MenuButton = "UIRoot/Game/HUD/TopButtons(Clone)/MenuButton";

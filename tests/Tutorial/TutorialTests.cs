@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Planet.Tests.Tutorial
 {
-	/// <summary>Job 16: the tutorial, started from the main menu on a first start.</summary>
+	/// <summary>The tutorial, started from the main menu on a first start.</summary>
 	public class TutorialTests : IDisposable
 	{
 		private const string Greetings = "UIRoot/ModalWindowsPanel/MessageWindow(Clone)";

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Planet.Tests.World
 {
-	/// <summary>Job 14: mobs in a survival world entered from the main menu.</summary>
+	/// <summary>Mobs in a survival world entered from the main menu.</summary>
 	public class MobTests : IClassFixture<SurvivalWorld>
 	{
 		private readonly SurvivalWorld _world;

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Planet.Tests.World
 {
-	/// <summary>Job 13: survival rules in a survival world entered from the main menu.</summary>
+	/// <summary>Survival rules in a survival world entered from the main menu.</summary>
 	public class SurvivalTests : IClassFixture<SurvivalWorld>
 	{
 		private const string DieWindow = "UIRoot/ModalWindowsPanel/DieWindow";

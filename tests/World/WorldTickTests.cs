@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Planet.Tests.World
 {
-	/// <summary>Job 15: the world's ticks in a survival world entered from the main menu.</summary>
+	/// <summary>The world's ticks in a survival world entered from the main menu.</summary>
 	public class WorldTickTests : IClassFixture<SurvivalWorld>
 	{
 		private readonly SurvivalWorld _world;
