@@ -19,29 +19,29 @@ namespace Planet.Service.Singleplayer.ChunkContent
 				_simplexNoiseGeneratorArray[i] = new NoiseGeneratorSimplex(random);
 		}
 
-		public float[] func_151599_a(float[] p_151599_1_, float p_151599_2_, float p_151599_4_, int p_151599_6_,
-			int p_151599_7_, float p_151599_8_, float p_151599_10_, float p_151599_12_)
+		public float[] GenerateNoiseArray(float[] noiseArray, float xOrigin, float zOrigin, int xSize,
+			int zSize, float xScale, float zScale, float scaleFactor)
 		{
-			return func_151600_a(p_151599_1_, p_151599_2_, p_151599_4_, p_151599_6_, p_151599_7_, p_151599_8_,
-				p_151599_10_, p_151599_12_, 0.5F);
+			return GenerateNoiseArray(noiseArray, xOrigin, zOrigin, xSize, zSize, xScale,
+				zScale, scaleFactor, 0.5F);
 		}
 
-		public float[] func_151600_a(float[] p_151600_1_, float p_151600_2_, float p_151600_4_, int p_151600_6_,
-			int p_151600_7_, float p_151600_8_, float p_151600_10_, float p_151600_12_, float p_151600_14_)
+		public float[] GenerateNoiseArray(float[] noiseArray, float xOrigin, float zOrigin, int xSize,
+			int zSize, float xScale, float zScale, float scaleFactor, float frequencyFactor)
 		{
 			float d2;
 			float d3;
 
 			// A buffer that is too small or null is replaced, so the caller must use the returned
 			// array.
-			if (p_151600_1_ != null && p_151600_1_.Length >= p_151600_6_ * p_151600_7_)
+			if (noiseArray != null && noiseArray.Length >= xSize * zSize)
 			{
-				for (var i = 0; i < p_151600_1_.Length; i++)
-					p_151600_1_[i] = 0.0F;
+				for (var i = 0; i < noiseArray.Length; i++)
+					noiseArray[i] = 0.0F;
 			}
 			else
 			{
-				p_151600_1_ = new float[p_151600_6_ * p_151600_7_];
+				noiseArray = new float[xSize * zSize];
 			}
 
 			d2 = 1.0F;
@@ -49,19 +49,19 @@ namespace Planet.Service.Singleplayer.ChunkContent
 
 			for (var j = 0; j < _octaves; j++)
 			{
-				// The scale shrinks by the factor p_151600_12_ each octave. The amplitude is
+				// The scale shrinks by the factor scaleFactor each octave. The amplitude is
 				// 0.55/d2, so with the default of 0.5, d2 halves and the amplitude doubles: 0.55,
 				// 1.1, 2.2, and so on.
-				_simplexNoiseGeneratorArray[j].func_151606_a(p_151600_1_, p_151600_2_, p_151600_4_, p_151600_6_,
-					p_151600_7_, p_151600_8_ * d3 * d2, p_151600_10_ * d3 * d2, 0.55F / d2);
-				d3 *= p_151600_12_;
-				d2 *= p_151600_14_;
+				_simplexNoiseGeneratorArray[j].AddToNoiseArray(noiseArray, xOrigin, zOrigin, xSize,
+					zSize, xScale * d3 * d2, zScale * d3 * d2, 0.55F / d2);
+				d3 *= scaleFactor;
+				d2 *= frequencyFactor;
 			}
 
-			return p_151600_1_;
+			return noiseArray;
 		}
 
-		public float func_151601_a(float p_151601_1_, float p_151601_3_)
+		public float NoiseAt(float x, float z)
 		{
 			var d2 = 0.0F;
 			var d3 = 1.0F;
@@ -70,7 +70,7 @@ namespace Planet.Service.Singleplayer.ChunkContent
 			{
 				// The point version scales in the opposite direction: higher octaves are sampled
 				// at half frequency and added at double weight.
-				d2 += _simplexNoiseGeneratorArray[i].func_151605_a(p_151601_1_ * d3, p_151601_3_ * d3) / d3;
+				d2 += _simplexNoiseGeneratorArray[i].NoiseAt(x * d3, z * d3) / d3;
 				d3 /= 2.0F;
 			}
 

@@ -7,9 +7,9 @@ namespace Planet.Service.Singleplayer.ChunkContent
 		/// <summary>
 		/// With sqrt(3) the 2D skew is (sqrt3-1)/2 ≈ 0.366 and the unskew is (3-sqrt3)/6 ≈ 0.211.
 		/// </summary>
-		public static float field_151614_a = MathU.Sqrt(3.0F);
+		public static float SquareRootOfThree = MathU.Sqrt(3.0F);
 
-		private static readonly float Skew = 0.5F * (field_151614_a - 1.0F);
+		private static readonly float Skew = 0.5F * (SquareRootOfThree - 1.0F);
 
 		/// <summary>
 		/// Only the first two components are read by Dot. The index is a hash mod 12.
@@ -20,7 +20,7 @@ namespace Planet.Service.Singleplayer.ChunkContent
 			new[] {1, 0, 1}, new[] {-1, 0, 1}, new[] {1, 0, -1}, new[] {-1, 0, -1},
 			new[] {0, 1, 1}, new[] {0, -1, 1}, new[] {0, 1, -1}, new[] {0, -1, -1}
 		};
-		private static readonly float Unskew = (3.0F - field_151614_a) / 6.0F;
+		private static readonly float Unskew = (3.0F - SquareRootOfThree) / 6.0F;
 
 		private readonly float _xOffset;
 		private readonly float _yOffset;
@@ -52,18 +52,18 @@ namespace Planet.Service.Singleplayer.ChunkContent
 			}
 		}
 
-		public float func_151605_a(float p_151605_1_, float p_151605_3_)
+		public float NoiseAt(float x, float y)
 		{
-			var f2 = 0.5F * (field_151614_a - 1.0F);
-			var f3 = (p_151605_1_ + p_151605_3_) * f2;
-			var i = Floor(p_151605_1_ + f3);
-			var j = Floor(p_151605_3_ + f3);
-			var f4 = (3.0F - field_151614_a) / 6.0F;
+			var f2 = 0.5F * (SquareRootOfThree - 1.0F);
+			var f3 = (x + y) * f2;
+			var i = Floor(x + f3);
+			var j = Floor(y + f3);
+			var f4 = (3.0F - SquareRootOfThree) / 6.0F;
 			var f5 = (i + j) * f4;
 			var f6 = i - f5;
 			var f7 = j - f5;
-			var f8 = p_151605_1_ - f6;
-			var f9 = p_151605_3_ - f7;
+			var f8 = x - f6;
+			var f9 = y - f7;
 			int i1, j1;
 
 			// Picks the middle corner of the simplex triangle from whichever offset is larger.
@@ -132,21 +132,21 @@ namespace Planet.Service.Singleplayer.ChunkContent
 		}
 
 		/// <summary>
-		/// Adds into the array in row order, with x fastest across p_151606_6_ columns and
-		/// p_151606_7_ rows, weighted by p_151606_12_.
+		/// Adds into the array in row order, with x fastest across xSize columns and
+		/// ySize rows, weighted by amplitude.
 		/// </summary>
-		public void func_151606_a(float[] p_151606_1_, float p_151606_2_, float p_151606_4_, int p_151606_6_,
-			int p_151606_7_, float p_151606_8_, float p_151606_10_, float p_151606_12_)
+		public void AddToNoiseArray(float[] noiseArray, float xOrigin, float yOrigin, int xSize,
+			int ySize, float xScale, float yScale, float amplitude)
 		{
 			var k = 0;
 
-			for (var l = 0; l < p_151606_7_; l++)
+			for (var l = 0; l < ySize; l++)
 			{
-				var d3 = (p_151606_4_ + l) * p_151606_10_ + _yOffset;
+				var d3 = (yOrigin + l) * yScale + _yOffset;
 
-				for (var i1 = 0; i1 < p_151606_6_; i1++)
+				for (var i1 = 0; i1 < xSize; i1++)
 				{
-					var d2 = (p_151606_2_ + i1) * p_151606_8_ + _xOffset;
+					var d2 = (xOrigin + i1) * xScale + _xOffset;
 					var d4 = (d2 + d3) * Skew;
 					var j1 = Floor(d2 + d4);
 					var k1 = Floor(d3 + d4);
@@ -217,7 +217,7 @@ namespace Planet.Service.Singleplayer.ChunkContent
 					}
 
 					var l3 = k++;
-					p_151606_1_[l3] += 70.0F * (d1 + d16 + d18) * p_151606_12_;
+					noiseArray[l3] += 70.0F * (d1 + d16 + d18) * amplitude;
 				}
 			}
 		}

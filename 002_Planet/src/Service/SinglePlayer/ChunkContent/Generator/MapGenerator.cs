@@ -539,7 +539,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
             }
 
             // The surface noise varies the depth of the top layers from column to column.
-            _surfaceNoise = _surfaceNoiseGen.func_151599_a(_surfaceNoise, position.X * 16, position.Z * 16, 16, 16, 0.0625f, 0.0625f, 1f);
+            _surfaceNoise = _surfaceNoiseGen.GenerateNoiseArray(_surfaceNoise, position.X * 16, position.Z * 16, 16, 16, 0.0625f, 0.0625f, 1f);
             var random = new System.Random(unchecked(position.X * 341873128 + position.Z * 132897987 ^ _seed));
 
             for (var x = 0; x < 16; ++x)
