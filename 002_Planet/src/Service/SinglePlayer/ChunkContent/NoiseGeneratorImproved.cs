@@ -53,21 +53,21 @@ namespace Planet.Service.Singleplayer.ChunkContent
 		/// <summary>
 		/// 2D gradient dot product, using the same 16-row table with the y term dropped.
 		/// </summary>
-		public float func_76309_a(int p_76309_1_, float p_76309_2_, float p_76309_4_)
+		public float Grad2D(int hash, float x, float z)
 		{
-			var i = p_76309_1_ & 15;
-			return Gradient2DX[i] * p_76309_2_ + Gradient2DZ[i] * p_76309_4_;
+			var i = hash & 15;
+			return Gradient2DX[i] * x + Gradient2DZ[i] * z;
 		}
 
-		public float Grad(int p_76310_1_, float p_76310_2_, float p_76310_4_, float p_76310_6_)
+		public float Grad(int hash, float x, float y, float z)
 		{
-			var i = p_76310_1_ & 15;
-			return GradientX[i] * p_76310_2_ + GradientY[i] * p_76310_4_ + GradientZ[i] * p_76310_6_;
+			var i = hash & 15;
+			return GradientX[i] * x + GradientY[i] * y + GradientZ[i] * z;
 		}
 
-		public float Lerp(float p_76311_1_, float p_76311_3_, float p_76311_5_)
+		public float Lerp(float amount, float start, float end)
 		{
-			return p_76311_3_ + p_76311_1_ * (p_76311_5_ - p_76311_3_);
+			return start + amount * (end - start);
 		}
 
 		/// <summary>
@@ -134,7 +134,7 @@ namespace Planet.Service.Singleplayer.ChunkContent
 						l = _permutations[j] + l5;
 						i3 = _permutations[i5 + 1];
 						k3_1 = _permutations[i3] + l5;
-						h3 = Lerp(h4, func_76309_a(_permutations[l], j4, j5_1),
+						h3 = Lerp(h4, Grad2D(_permutations[l], j4, j5_1),
 							Grad(_permutations[k3_1], j4 - 1.0F, 0.0F, j5_1));
 						i3_1 = Lerp(h4, Grad(_permutations[l + 1], j4, 0.0F, j5_1 - 1.0F),
 							Grad(_permutations[k3_1 + 1], j4 - 1.0F, 0.0F, j5_1 - 1.0F));

@@ -64,10 +64,10 @@ namespace Planet.Service.Singleplayer.ChunkContent
 		}
 
 		/// <summary>
-		/// The 2D form uses a fixed yOffset of 10 and one Y layer. p_76305_10_ is ignored.
+		/// The 2D form uses a fixed yOffset of 10 and one Y layer. unusedValue is ignored.
 		/// </summary>
 		public float[] GenerateNoiseOctaves(float[] noiseArray, int xOffset, int zOffset, int xSize, int zSize,
-			float xScale, float zScale, float p_76305_10_)
+			float xScale, float zScale, float unusedValue)
 		{
 			return GenerateNoiseOctaves(noiseArray, xOffset, 10, zOffset, xSize, 1, zSize, xScale, 1.0F, zScale);
 		}
