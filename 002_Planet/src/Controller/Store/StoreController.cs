@@ -442,6 +442,7 @@ namespace Planet.Controller.Store
 
         private void StoreErrorMessageWindowOnClosed()
         {
+            WindowsService.MessageWindowController.Closed -= StoreErrorMessageWindowOnClosed;
             Close();
         }
 

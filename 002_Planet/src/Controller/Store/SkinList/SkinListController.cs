@@ -247,6 +247,7 @@ namespace Planet.Controller.Store.SkinList
 
         protected override void InsufficientFundsDialogWindowControllerOnClosed(WindowButtonType windowButtonType)
         {
+            WindowsService.DialogWindowController.Closed -= InsufficientFundsDialogWindowControllerOnClosed;
             // Counts the dialog answer as user activity.
             ProcessActionService.Value.UserActivity();
             switch (windowButtonType)
