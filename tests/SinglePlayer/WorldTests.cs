@@ -4,6 +4,7 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer;
+using Planet.Service.Singleplayer.Difficulty;
 using Planet.Service.Tools;
 using Planet.Tests.World;
 using Planet.Tools.Map;
@@ -56,6 +57,33 @@ namespace Planet.Tests.SinglePlayer
 			GameHarness.RunFrames(2);
 			Assert.Empty(ListItems(container));
 			Assert.Empty(container.Resolve<INbtFileService>().GetSavedGames());
+		}
+
+		/// <summary>
+		/// A new world made with a saved world's name and the other difficulty replaces it, once the
+		/// overwrite is confirmed, with the difficulty chosen.
+		/// </summary>
+		[Fact]
+		public void AWorldMadeOverASavedOneHasTheDifficultyChosen()
+		{
+			const string NewGame = "UIRoot/MainMenu/CreateNewGame(Clone)/";
+			using var world = new SurvivalWorld();
+			var container = world.Container;
+			QuitToWorldList(container);
+
+			GameHarness.Click("UIRoot/MainMenu/Singleplayer/CreateButton");
+			// The window keeps the name last given.
+			GameObject.Find(NewGame + "TextInput").GetComponent<UIInput>().value = "World";
+			GameHarness.Click(NewGame + "DropDown");
+			GameHarness.Click(NewGame + "DropDown/Items/Background/Grey/LightGrey/List/Peaceful");
+			GameHarness.Click(NewGame + "PositiveButton");
+			GameHarness.RunUntil(() => GameObject.Find("UIRoot/ModalWindowsPanel/DialogWindow(Clone)")?.activeInHierarchy == true, 5);
+			GameHarness.Click("UIRoot/ModalWindowsPanel/DialogWindow(Clone)/PositiveButton");
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "the new world did not open");
+			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
+			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the new world did not open");
+			Assert.Equal(DifficultyType.Peaceful, container.Resolve<IGameDifficulty>().CurrentDifficulty);
 		}
 
 		internal static Vector3i Cell(Vector3 position)
