@@ -3,6 +3,7 @@ using GameServer;
 using Planet.Enums;
 using Planet.Model.Options;
 using Planet.Service.Friendship;
+using Planet.Service.Network;
 using protocol;
 using UnityEngine;
 using Xunit;
@@ -138,6 +139,50 @@ namespace Planet.Tests.Rooms
 
 					Assert.True(RunUntil(() => { lock (Server.World.Sync) return Server.World.Accounts[account.PlayerId].Player.Position.chunk_position.x == 2; }, 15), "not beside Bobby");
 				}
+			}
+			finally
+			{
+				Server.Stop();
+			}
+		}
+
+		/// <summary>
+		/// A friend who doesn't let the player teleport to him invites him to play: the dialog offers
+		/// to ask him for that permission, and its Yes asks him.
+		/// </summary>
+		[Fact]
+		public void AnInvitationToPlayFromAFriendWhoForbidsTeleportAsksHimForIt()
+		{
+			var container = BootOnline();
+			try
+			{
+				var account = container.Resolve<IAccount>();
+				var friends = container.Resolve<IFriendshipService>();
+				var bob = NewAccount("Bobby");
+				lock (Server.World.Sync)
+				{
+					var player = Server.World.Accounts[account.PlayerId];
+					FriendHandlers.Invite(bob, player, 0);
+					FriendHandlers.Answer(player, bob.Id, true, 0);
+				}
+				Assert.True(RunUntil(() => friends.GetFriendshipStatus(bob.Id) == FriendshipStatus.Approved, 10), "not friends");
+				lock (Server.World.Sync)
+				{
+					Assert.True(FriendHandlers.Chat(bob, new pFriendChatAction { friend_id = account.PlayerId, message = "come", invites_to_play = true }));
+				}
+				Assert.True(RunUntil(() => friends.AllUsers.TryGetValue(bob.Id, out var user) && user.IsInvitingToPlay, 10), "no invitation to play");
+				long asked = 0;
+				container.Resolve<IProcessEventService>().FriendUpdated += (friend, alert) => asked = friend.user.id;
+
+				OpenFriendship();
+				Assert.True(RunUntil(() => GameObject.Find(Window + "Players/List/ScrollView/Container/Bobby") != null, 10), "Bobby is not listed");
+				Click(Window + "Players/List/ScrollView/Container/Bobby");
+				RunFrames(2);
+				Click(Window + "Players/List/ScrollView/Container/Bobby/ActionButton");
+				GameObject dialog = null;
+				Assert.True(RunUntil(() => (dialog = Shown(Modal, "DialogWindow")) != null, 10), "no dialog");
+				Click(dialog.transform.Find("PositiveButton").gameObject);
+				Assert.True(RunUntil(() => asked == bob.Id, 10), "Bobby was not asked for the permission");
 			}
 			finally
 			{
