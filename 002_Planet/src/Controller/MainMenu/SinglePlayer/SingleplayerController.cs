@@ -184,17 +184,19 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             ISavedGame game = NbtFileService.CreateSavedGame(worldName, _createdGameType, value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful);
             if (game.Exists)
             {
-                // This lambda is never removed here, so it stays on the dialog's Closed event for
-                // later uses of that dialog.
+                // The handler removes itself when it runs, so it stays off later uses of that dialog.
                 DifficultyType difficulty = value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful;
-                _windowsService.DialogWindowController.Closed += t =>
+                Action<WindowButtonType> overwriteDialogOnClosed = null;
+                overwriteDialogOnClosed = t =>
                 {
+                    _windowsService.DialogWindowController.Closed -= overwriteDialogOnClosed;
                     if (t == WindowButtonType.Positive)
                     {
                         _gameDifficulty.SetCurrentDifficultyType(difficulty);
                     }
                     OverwriteRoomDialogWindowControllerOnClosed(t, game);
                 };
+                _windowsService.DialogWindowController.Closed += overwriteDialogOnClosed;
                 _windowsService.DialogWindowController.ShowOverwriteSavedGameDialog(worldName);
             }
             else
@@ -220,7 +222,13 @@ namespace Planet.Controller.MainMenu.SinglePlayer
                     _windowsService.DialogWindowController.ShowDeleteSavedGameDialog();
                     // Subscribed after the dialog is shown; the handler relies on a later close
                     // event.
-                    _windowsService.DialogWindowController.Closed += t => DeleteSavedGameDialogWindowControllerOnClosed(t, (ISavedGameListItem) listItem);
+                    Action<WindowButtonType> deleteDialogOnClosed = null;
+                    deleteDialogOnClosed = t =>
+                    {
+                        _windowsService.DialogWindowController.Closed -= deleteDialogOnClosed;
+                        DeleteSavedGameDialogWindowControllerOnClosed(t, (ISavedGameListItem) listItem);
+                    };
+                    _windowsService.DialogWindowController.Closed += deleteDialogOnClosed;
                     break;
                 case SavedGameListItemActionType.UploadOnline:
                     break;
