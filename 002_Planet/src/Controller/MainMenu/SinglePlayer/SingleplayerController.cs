@@ -180,7 +180,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
 
             _chunkProviderSettings.Initialize(chunkBiomeOverride, biomeSize, 63, riverSize);
 
-            // Any difficulty label other than Normal maps to Hard.
+            // Any difficulty label other than Normal maps to Peaceful.
             ISavedGame game = NbtFileService.CreateSavedGame(worldName, _createdGameType, value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful);
             if (game.Exists)
             {
