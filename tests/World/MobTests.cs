@@ -178,7 +178,8 @@ namespace Planet.Tests.World
 
 		/// <summary>
 		/// Builds the iron blocks of a golem on a stone floor beside the player (near enough that it
-		/// does not follow the player), its arms along z, in cleared air; returns where its head goes.
+		/// does not follow the player), its arms along z, in cleared air under a stone roof (cleared
+		/// from the top down, so no sand above falls in); returns where its head goes.
 		/// </summary>
 		private Vector3i IronGolemBody(int dx, int dz)
 		{
@@ -186,8 +187,8 @@ namespace Planet.Tests.World
 			var head = new Vector3i(p.X + dx, p.Y + 2, p.Z + dz);
 			for (var x = -1; x <= 1; x++)
 				for (var z = -1; z <= 1; z++)
-					for (var y = -3; y <= 1; y++)
-						_world.Put(head + new Vector3i(x, y, z), (byte) (y == -3 ? 1 : 0));
+					for (var y = 2; y >= -3; y--)
+						_world.Put(head + new Vector3i(x, y, z), (byte) (y == -3 || y == 2 ? 1 : 0));
 			foreach (var body in new[] {new Vector3i(0, -2, 0), new Vector3i(0, -1, -1), new Vector3i(0, -1, 0), new Vector3i(0, -1, 1)})
 				_world.Put(head + body, 42);
 			return head;
