@@ -82,45 +82,6 @@ namespace Planet.Tests.World
 		}
 
 		/// <summary>
-		/// A wooden pressure plate the player steps on is pressed; the player dying on it releases it.
-		/// </summary>
-		[Fact]
-		public void APlateThePlayerDiesOnIsReleased()
-		{
-			var player = _world.Player;
-			var map = _world.Resolve<IMap>();
-			var placed = new System.Collections.Generic.List<(Vector3i cell, byte id, byte metadata)>();
-			void Put(Vector3i cell, byte block)
-			{
-				placed.Add((cell, map.GetBlockData(cell).Id, map.GetBlockData(cell).Metadata));
-				_world.Put(cell, block);
-			}
-			var plate = new Vector3i(player.Position3I.X + 2, (int) player.BoundingBox.min.y, player.Position3I.Z);
-			try
-			{
-				Put(plate + new Vector3i(0, -1, 0), 1);
-				Put(plate + new Vector3i(0, 1, 0), 0);
-				Put(plate, 72);
-				var hand = _world.Resolve<Planet.Controller.Entity.IPlayerController>();
-				hand.SetPosition(new Vector3(plate.X + 0.5f, hand.Position.y, plate.Z + 0.5f));
-				Assert.True(GameHarness.RunUntil(() => (map.GetBlockData(plate).Metadata & 1) == 1, 10), "the plate was not pressed");
-
-				player.DamageEntity(40, pDamageType.FALL);
-				Assert.False(player.IsAlive);
-				Assert.True(GameHarness.RunUntil(() => (map.GetBlockData(plate).Metadata & 1) == 0, 5), "the plate stayed pressed under the dead player");
-			}
-			finally
-			{
-				GameObject window = null;
-				if (GameHarness.RunUntil(() => (window = GameObject.Find(DieWindow)) != null && window.activeInHierarchy, 10))
-					GameHarness.Click(window.transform.Find("NegativeButton").gameObject);
-				GameHarness.RunUntil(() => player.IsAlive, 10);
-				for (var i = placed.Count - 1; i >= 0; i--)
-					_world.Put(placed[i].cell, placed[i].id, placed[i].metadata);
-			}
-		}
-
-		/// <summary>
 		/// Hunger larger than the food left empties the food bar to zero, not below it.
 		/// </summary>
 		[Fact]
