@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using Planet.Controller.Game;
@@ -81,6 +82,60 @@ namespace Planet.Tests.Rooms
 				input.Find("TextInput").GetComponent<UIInput>().value = "Home";
 				Click(input.Find("PositiveButton").gameObject);
 				Assert.True(RunUntil(() => { lock (Server.World.Sync) return RentHandlers.Find(RentableRoom, chunk).Title == "Home"; }, 10), "the title did not reach the server");
+			}
+			finally
+			{
+				Server.Stop();
+			}
+		}
+
+		[Fact]
+		public void CoinsArrivingWhileARenewalsDaysAreChosenLeaveTheRenewalItsOwn()
+		{
+			var container = BootOnline();
+			try
+			{
+				var account = container.Resolve<IAccount>();
+				var chunk = new ChunkKey(0, 0);
+				lock (Server.World.Sync)
+				{
+					RentHandlers.Rent(Server.World.Accounts[account.PlayerId], Server.World.Rooms[RentableRoom], chunk, 5);
+				}
+				GiveCoins(account.PlayerId, 50);
+				JoinRentableRoom(container);
+				DateTime until;
+				lock (Server.World.Sync)
+				{
+					until = RentHandlers.Find(RentableRoom, chunk).Until;
+				}
+				var sentByRentWindow = 0;
+				container.Resolve<IRentChunkWindowController>().RentChunksClicked += (d, c) => sentByRentWindow++;
+
+				// The rented chunks list, reached from the rent window, renews the chunk: its days window
+				// offers the 5 days the 50 coins pay for.
+				Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
+				GameObject menu = null;
+				Assert.True(RunUntil(() => (menu = Shown("UIRoot/Game/Windows", "GameMenu")) != null, 10), "no game menu");
+				Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
+				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "ChunkListButton") != null, 10), "no chunk list button in the rent window");
+				Click(RentWindow + "ChunkListButton");
+				Assert.True(RunUntil(() => GameObject.Find(Windows + "RentedChunksList/List/ScrollView/Container/0:0/Rent") != null, 10), "the chunk is not listed");
+				Click(Windows + "RentedChunksList/List/ScrollView/Container/0:0/Rent");
+				GameObject days = null;
+				Assert.True(RunUntil(() => (days = Shown(Modal, "Slider")) != null, 10), "no renewal days window");
+				Assert.Equal("5", days.transform.Find("TextInput").GetComponent<UIInput>().value);
+
+				// Coins arriving meanwhile are no business of the closed rent window: the days confirmed
+				// renew the listed chunk.
+				GiveCoins(account.PlayerId, 100);
+				Assert.True(RunUntil(() => account.Coins == 100, 10), "the coins did not arrive");
+				Click(days.transform.Find("PositiveButton").gameObject);
+				Assert.True(RunUntil(() => { lock (Server.World.Sync) return Server.World.Accounts[account.PlayerId].Coins == 50; }, 10), "the renewal was not paid");
+				lock (Server.World.Sync)
+				{
+					Assert.Equal(until.AddDays(5), RentHandlers.Find(RentableRoom, chunk).Until);
+				}
+				Assert.Equal(0, sentByRentWindow);
 			}
 			finally
 			{

@@ -214,9 +214,9 @@ namespace Planet.Controller.Game.RentChunk
 
             _view.UpdateRentPriceLegend(_account.Coins, false);
 
-            // A coin change alters how many days are affordable, so an open slider is rebuilt with
-            // the new balance.
-            if (_windowsService.SliderWindowController.IsShown)
+            // A coin change alters how many days are affordable, so this window's open slider is
+            // rebuilt with the new balance.
+            if (_view.IsShown && _windowsService.SliderWindowController.IsShown)
             {
                 ShowSlider();
             }
