@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using Planet.Controller.Environment;
 using Planet.Controller;
 using Planet.Enums;
 using Planet.Model.Singleplayer.Entity;
@@ -55,6 +57,39 @@ namespace Planet.Tests.World
 			}
 			finally
 			{
+				EngineLoop.FixedStep = 0f;
+			}
+		}
+
+		/// <summary>
+		/// Rain set while the player's chunk can't precipitate shows nothing there; once the chunk
+		/// can, the precipitation fades in from clear (the fade starts every layer transparent).
+		/// </summary>
+		[Fact]
+		public void RainSetWhereItCantFallFadesInOnceItCan()
+		{
+			var weather = _world.Resolve<IWeatherController>();
+			var chunk = _world.Resolve<IMap>().GetChunk(_world.Player.ChunkPosition);
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			var content = (IChunkContent) typeof(Chunk).GetField("_content", flags).GetValue(chunk);
+			var open = content.CanPrecipitate;
+			var view = typeof(WeatherController).GetField("_weatherView", flags).GetValue(weather);
+			var snow = ((MeshRenderer) typeof(Planet.View.Environment.WeatherView).GetField("_snowRenderer", flags).GetValue(view)).sharedMaterial;
+			EngineLoop.FixedStep = 0.01f;
+			try
+			{
+				content.CanPrecipitate = false;
+				_world.Resolve<IEnvironmentController>().ToggleWeatherState(protocol.pWeatherState.PRECIPITATION);
+				GameHarness.RunFrames(5);
+				snow.color = Color.white;
+				content.CanPrecipitate = true;
+				Assert.True(GameHarness.RunUntil(() => weather.CurrentWeatherState == protocol.pWeatherState.PRECIPITATION && snow.color.a < 0.35f, 5), "the precipitation did not fade in");
+			}
+			finally
+			{
+				content.CanPrecipitate = open;
+				_world.Resolve<IEnvironmentController>().ToggleWeatherState(protocol.pWeatherState.CLEAR);
+				GameHarness.RunUntil(() => weather.CurrentWeatherState == protocol.pWeatherState.CLEAR, 10);
 				EngineLoop.FixedStep = 0f;
 			}
 		}

@@ -445,7 +445,7 @@ namespace Planet.Controller.Environment
 			if (!_map.GetChunk(_playerController.ChunkPosition).CanPrecipitate &&
 			    newWeatherState != protocol.pWeatherState.CLEAR)
 			{
-				CurrentWeatherState = newWeatherState;
+				_worldWeatherState = newWeatherState;
 				_needToUpdateWeatherIfPossible = true;
 				return;
 			}
