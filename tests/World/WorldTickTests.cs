@@ -7,6 +7,7 @@ using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Service.Environment;
 using Planet.Service.Map;
 using Planet.Service.Tools;
@@ -161,6 +162,28 @@ namespace Planet.Tests.World
 
 			Assert.Equal(83, map.GetBlockData(cane + Vector3i.Up).Id);
 			Assert.Equal(1, map.GetBlockData(cane + new Vector3i(0, 2, 0)).Id);
+		}
+
+		/// <summary>
+		/// A young pumpkin stem, with no fruit beside it, is built within its own cell, standing on
+		/// the farmland, each time its cell is built.
+		/// </summary>
+		[Fact]
+		public void AYoungStemIsBuiltStandingInItsCell()
+		{
+			var map = _world.Resolve<IMap>();
+			var stem = Aloft(-4, 8);
+			_world.Put(stem + Vector3i.Down, 60);
+			_world.Put(stem, 104);
+			var data = map.GetBlockData(stem);
+			data.FacesMask = 1;
+			var block = _world.Resolve<IBlockSet>()[104];
+			for (var build = 0; build < 2; build++)
+			{
+				var mesh = _world.Resolve<IMeshDataFactory>().Create();
+				Assert.True(block.Build(Vector3i.Zero, stem, mesh, false, data, block));
+				Assert.All(mesh.Vertices, v => Assert.InRange(v.y, 0f, 1f));
+			}
 		}
 
 		/// <summary>

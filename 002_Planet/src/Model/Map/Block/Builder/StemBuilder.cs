@@ -41,8 +41,8 @@ namespace Planet.Model.Map.Block.Builder
             rgb = BlockColors.PackColor(color);
 
             // This edits the inherited Vertices in place, moving them up by 0.5 so they line up
-            // with the side quad's 0..1 height range. They are moved back only when connection !=
-            // -1. Without the restore, repeated calls would leave them shifted.
+            // with the side quad's 0..1 height range. They are moved back before the cross is
+            // built, whatever the connection, so repeated calls don't leave them shifted.
             for (var i = 0; i < Vertices.Length; i++)
             {
                 if (MathU.Approximately(Vertices[i].y, 0.5f))
@@ -81,17 +81,17 @@ namespace Planet.Model.Map.Block.Builder
                 var alphaCoord = worldPos + block.GetAlphaCoords(CubeFace.Front);
                 // The side quad is lit as Top but takes its light sample from the Front neighbour.
                 BuildFaceLight(CubeFace.Top, alphaCoord, mesh, color, _sideVertices.Length);
+            }
 
-                for (var i = 0; i < Vertices.Length; i++)
+            for (var i = 0; i < Vertices.Length; i++)
+            {
+                if (MathU.Approximately(Vertices[i].y, 1f))
                 {
-                    if (MathU.Approximately(Vertices[i].y, 1f))
-                    {
-                        Vertices[i] = new Vector3(Vertices[i].x, 0.5f, Vertices[i].z);
-                    }
-                    else if (MathU.Approximately(Vertices[i].y, 0f))
-                    {
-                        Vertices[i] = new Vector3(Vertices[i].x, -0.5f, Vertices[i].z);
-                    }
+                    Vertices[i] = new Vector3(Vertices[i].x, 0.5f, Vertices[i].z);
+                }
+                else if (MathU.Approximately(Vertices[i].y, 0f))
+                {
+                    Vertices[i] = new Vector3(Vertices[i].x, -0.5f, Vertices[i].z);
                 }
             }
 
