@@ -33,7 +33,7 @@ namespace Planet.Service.Mail
                 var smtpClient = new SmtpClient();
                 smtpClient.Host = "smtp.gmail.com";
                 smtpClient.Port = 587;
-                smtpClient.Credentials = new NetworkCredential("recovery@mailer.example", "<SMTP_PASSWORD>");
+                smtpClient.Credentials = new NetworkCredential(System.Environment.GetEnvironmentVariable("PLANET_SMTP_LOGIN"), System.Environment.GetEnvironmentVariable("PLANET_SMTP_PASSWORD"));
                 smtpClient.EnableSsl = true;
                 smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
                 smtpClient.UseDefaultCredentials = false;
