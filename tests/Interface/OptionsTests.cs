@@ -1,5 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Options;
+using Planet.Service.Options;
 using UnityEngine;
 using Xunit;
 using static Planet.Tests.Interface.InterfaceFlow;
@@ -53,6 +54,23 @@ namespace Planet.Tests.Interface
 			Assert.Equal(TexturePack.Tron, options.TexturePack);
 			Assert.Equal("de", options.CurrentLanguage);
 			Assert.Equal("Deutsch", GameObject.Find(MainMenuPath + "DropDown/Label").GetComponent<UILabel>().text);
+		}
+
+		/// <summary>
+		/// A sound volume above the window's 0.3, which the options service takes, is the same
+		/// after a restart.
+		/// </summary>
+		[Fact]
+		public void ALouderSoundVolumeIsKeptAfterARestart()
+		{
+			var container = GameHarness.Boot();
+			GameHarness.ReachMainMenu(container);
+			container.Resolve<IOptionsService>().SetSoundVolume(0.8f);
+
+			container = GameHarness.Restart();
+			GameHarness.ReachMainMenu(container);
+
+			Assert.Equal(0.8f, container.Resolve<IOptions>().SoundVolume);
 		}
 
 		/// <summary>

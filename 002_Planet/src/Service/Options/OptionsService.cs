@@ -689,7 +689,7 @@ namespace Planet.Service.Options
 			_options.SetIsFirstApplicationStartToday(IsFirstGameStartToday());
 			_options.SetHorizontalMovementMode(PlayerPrefs.GetInt("HorizontalMovementMode", 1) == 1);
 			_options.SetMusicVolume(PlayerPrefs.GetFloat("MusicValue", 0.8f));
-			_options.SetSoundVolume(Mathf.Clamp(PlayerPrefs.GetFloat("SoundValue", 0.3f), 0f, 0.3f));
+			_options.SetSoundVolume(Mathf.Clamp(PlayerPrefs.GetFloat("SoundValue", 0.3f), 0f, 1f));
 
 			var nickname = PlayerPrefs.GetString("PlayerName");
 			_options.SetNickname(string.IsNullOrEmpty(nickname) ? "Player" + DateTime.Now.Ticks : nickname);
