@@ -166,6 +166,21 @@ namespace Planet.Tests.Online
 			Assert.Equal(name, GameServer.Server.World.Accounts[account.PlayerId].Nickname);
 		}
 
+		/// <summary>
+		/// Coins set on the account (as the start sets the saved ones) are shown at once by the
+		/// main menu's coins label, which listens to the account's Updated.
+		/// </summary>
+		[Fact]
+		public void CoinsSetOnTheAccountAreShownInTheMainMenu()
+		{
+			var game = Boot();
+			ReachMainMenu(game);
+
+			game.Resolve<IAccount>().SetCoins(70);
+
+			Assert.Equal("70", GameObject.Find(MainMenu + "Buttons/MoreCoins/CoinsLabel/Label").GetComponent<UILabel>().text);
+		}
+
 		private static void LogOutTo(string email, string password)
 		{
 			Click(MainMenu + "Account/LogOutButton");

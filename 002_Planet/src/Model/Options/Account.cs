@@ -8,7 +8,7 @@ namespace Planet.Model.Options
 {
 	/// <summary>
 	/// Player account state filled from server pUserAccount messages; Updated fires after a full
-	/// update or a skin change.
+	/// update, a coins set or a skin change.
 	/// </summary>
 	public class Account : IAccount
 	{
@@ -91,6 +91,7 @@ namespace Planet.Model.Options
 		public void SetCoins( long coins )
 		{
 			Coins = coins;
+			OnUpdated();
 		}
 
 		public void UpdateInfo( pUserAccount userAccountInfo, long? sessionSecret = null )
