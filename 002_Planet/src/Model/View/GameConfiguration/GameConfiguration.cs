@@ -349,7 +349,7 @@ namespace Planet.Model.View.GameConfiguration
                 new GameConfigurationMode
                 {
                     Id = Constants.IsUndergroundBuild ? 12 : 2,
-                    ServerId = Constants.IsUndergroundBuild ? 3 : 4,
+                    ServerId = 4,
                     RoomId = Constants.IsUndergroundBuild ? 1 : 3,
                     Type = GlobalGameType.CreativeRenewable,
                     ThirdPersonCameraDistance = 5,
