@@ -1,5 +1,7 @@
+using Planet.Controller;
 using Planet.Enums;
 using Planet.Model.Options;
+using Planet.Service.ModalWindowsService;
 using Planet.Service.Options;
 using UnityEngine;
 using Xunit;
@@ -97,6 +99,28 @@ namespace Planet.Tests.Interface
 
 			Assert.Equal(cloudsAfter, options.EnableClouds);
 			Assert.Equal(identifier, options.UniqueIdentifier);
+		}
+
+		/// <summary>
+		/// A parental-control code still awaited opens the code window; its Send again closes it
+		/// (off the modal stack) for the window that asks where to send.
+		/// </summary>
+		[Fact]
+		public void SendAgainClosesTheParentalControlCodeWindow()
+		{
+			var container = GameHarness.Boot();
+			GameHarness.ReachMainMenu(container);
+			container.Resolve<IOptionsService>().SetParentalControlConfirmationCode(1234);
+			var codeWindow = container.Resolve<IWindowsService>().MultipleInputWindowController;
+
+			GameHarness.Click(MainMenuPath + "Buttons/Options");
+			GameHarness.Click(GroupButtonsPath + "ProfileGroupButton");
+			GameHarness.Click(GroupsPath + "ProfileGroup/ParentalControl");
+			Assert.True(codeWindow.IsShown);
+			GameHarness.Click("UIRoot/ModalWindowsPanel/MultipleInputWindow(Clone)/NeutralButton");
+
+			Assert.NotNull(GameHarness.Shown("UIRoot/ModalWindowsPanel", "InputWindow"));
+			Assert.False(container.Resolve<IModalViewStack>().Contains(codeWindow));
 		}
 	}
 }

@@ -192,6 +192,11 @@ namespace Planet.Controller.MultipleInputWindow
                 _multipleInputWindowViewModel.Initialize(_view.FirstInput.value, _view.SecondInput.value, _view.ThirdInput.value, Errors.Ok);
                 Close();
             }
+            else if (windowButtonType == WindowButtonType.Neutral)
+            {
+                // Negative closes through the escape path; the neutral button has no other close.
+                Close();
+            }
             // Removes the email-to-nickname handler so it cannot run while another configuration
             // is shown.
             _view.FirstInput.onChange = null;
