@@ -224,10 +224,11 @@ namespace Planet.Service.UserInput
 
         public void SetLeftHandMode(bool isLeftHand)
         {
-            _controlsView.SetLeftHandMode(isLeftHand);
             // Layout changes rebuild the view, so the handler is hooked again to refresh dead
-            // areas once it is ready.
+            // areas once it is ready; hooked before the call so a Ready raised during it is not
+            // missed.
             _controlsView.Ready += ControlsViewOnReady;
+            _controlsView.SetLeftHandMode(isLeftHand);
         }
 
         public void SetOffset(int offset)

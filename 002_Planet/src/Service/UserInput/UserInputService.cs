@@ -414,8 +414,8 @@ namespace Planet.Service.UserInput
             _isLeftHand = isLeftHand;
 			if (TouchInputController != null)
 			{
-				TouchInputController.SetLeftHandMode(isLeftHand);
 			    TouchInputController.Ready += TouchInputControllerOnReady;
+				TouchInputController.SetLeftHandMode(isLeftHand);
 			}
 		}
 
