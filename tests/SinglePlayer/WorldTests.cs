@@ -3,7 +3,9 @@ using Planet.Controller.MainMenu.SinglePlayer;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
+using Planet.Scripts.Enums;
 using Planet.Service.Singleplayer;
+using Planet.Service.Singleplayer.ChunkContent;
 using Planet.Service.Singleplayer.Difficulty;
 using Planet.Service.Tools;
 using Planet.Tests.World;
@@ -84,6 +86,24 @@ namespace Planet.Tests.SinglePlayer
 			var player = container.Resolve<ISingleplayerPlayerHolder>().Player;
 			Assert.True(GameHarness.RunUntil(() => player.IsActive, 40), "the new world did not open");
 			Assert.Equal(DifficultyType.Peaceful, container.Resolve<IGameDifficulty>().CurrentDifficulty);
+		}
+
+		/// <summary>A biome chosen by its label in the new world's list is the one the world is made of.</summary>
+		[Fact]
+		public void ANewWorldIsMadeOfTheBiomeChosen()
+		{
+			const string NewGame = "UIRoot/MainMenu/CreateNewGame(Clone)/";
+			var container = GameHarness.Boot();
+			ShowWorldList(container);
+			GameHarness.Click("UIRoot/MainMenu/Singleplayer/CreateButton");
+			GameObject.Find(NewGame + "TextInput").GetComponent<UIInput>().Insert("Cold");
+			GameHarness.Click(NewGame + "DropDownBiome");
+			GameHarness.Click(NewGame + "DropDownBiome/Items/Background/Grey/LightGrey/List/" + BiomeType.IcePlains.ToLocalizedString());
+			GameHarness.Click(NewGame + "PositiveButton");
+			var state = container.Resolve<IToolsService>().ApplicationStateManager;
+			Assert.True(GameHarness.RunUntil(() => state.IsOnMap(), 30), "the new world did not open");
+
+			Assert.Equal((int) BiomeType.IcePlains, container.Resolve<IChunkProviderSettings>().FixedBiome);
 		}
 
 		internal static Vector3i Cell(Vector3 position)

@@ -63,8 +63,8 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             }
 
             var biomeItem = _dropDownItemFactory.Create();
-            // The first biome entry means all biomes; its text cannot be parsed as a BiomeType,
-            // and the caller relies on that.
+            // The first biome entry means all biomes; its text is no biome's label, and the
+            // caller relies on that.
             string randomBiome = LanguageWrapper.Get("All", "Biomes");
             biomeItem.Initialize(_view.DropDownBiomeTransform, randomBiome, randomBiome, null);
             biomeDropDown.Add(biomeItem);

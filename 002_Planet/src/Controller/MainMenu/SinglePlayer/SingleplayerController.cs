@@ -169,13 +169,16 @@ namespace Planet.Controller.MainMenu.SinglePlayer
                 return;
             }
 
-            // -1 means no biome override; it is kept when the "All" entry, which does not parse,
-            // is chosen.
+            // -1 means no biome override; it is kept when the "All" entry, which is no biome's
+            // label, is chosen. The list shows each biome's localized label, so it is matched back
+            // the same way.
             int chunkBiomeOverride = -1;
-            BiomeType chosenBiomeType;
-            if (Enum.TryParse(biomeValue, out chosenBiomeType))
+            foreach (BiomeType chosenBiomeType in Enum.GetValues(typeof(BiomeType)))
             {
-                chunkBiomeOverride = (int) chosenBiomeType;
+                if (chosenBiomeType.ToLocalizedString() == biomeValue)
+                {
+                    chunkBiomeOverride = (int) chosenBiomeType;
+                }
             }
 
             _chunkProviderSettings.Initialize(chunkBiomeOverride, biomeSize, 63, riverSize);
