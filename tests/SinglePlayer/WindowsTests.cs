@@ -60,6 +60,30 @@ namespace Planet.Tests.SinglePlayer
 		}
 
 		/// <summary>
+		/// A recipe crafted (as the window's craft button sends it) from its ingredients, given as
+		/// id and count pairs, uses them up and gives its own count: one flint and steel from an iron
+		/// ingot and a flint.
+		/// </summary>
+		[Theory]
+		[InlineData(259, 1, new[] {265, 1, 318, 1})]
+		public void RecipeGivesItsCountFromItsIngredients(int result, int made, int[] ingredients)
+		{
+			using var world = new SurvivalWorld();
+			for (var i = 0; i < ingredients.Length; i += 2)
+				Give(world, ingredients[i], ingredients[i + 1]);
+			var inventory = world.Resolve<IPlayerController>().InventoryController;
+			var recipes = world.Resolve<ICraftRecipesService>();
+			var recipe = recipes.AllRecipes.First(r => r.CraftingResult.Item.Id == result);
+			Assert.True(GameHarness.RunUntil(() => recipe.CanBeCrafted(inventory), 15), "the ingredients don't make " + result + " craftable");
+			recipes.Craft(recipe);
+			Assert.True(GameHarness.RunUntil(() => Count(world, result) > 0, 15), "nothing crafted");
+			GameHarness.RunFrames(5);
+			Assert.Equal(made, Count(world, result));
+			for (var i = 0; i < ingredients.Length; i += 2)
+				Assert.Equal(0, Count(world, ingredients[i]));
+		}
+
+		/// <summary>
 		/// A furnace the player places and opens takes a cobblestone into its source slot and a coal
 		/// into its fuel slot from the window's palette, smelts the stone, and hands it over when
 		/// its result slot is tapped.

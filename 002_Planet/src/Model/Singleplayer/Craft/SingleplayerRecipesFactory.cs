@@ -196,7 +196,7 @@ namespace Planet.Model.Singleplayer.Craft {
             AddCraftRecipe(273, new CraftIngredient(280, 2), new CraftIngredient(4)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(274, new CraftIngredient(280, 2), new CraftIngredient(4, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(272, new CraftIngredient(280), new CraftIngredient(4, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
-            AddCraftRecipe(259, new CraftIngredient(265), new CraftIngredient(318)).ResultSize(4).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
+            AddCraftRecipe(259, new CraftIngredient(265), new CraftIngredient(318)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(258, new CraftIngredient(280, 2), new CraftIngredient(265, 3)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(292, new CraftIngredient(280, 2), new CraftIngredient(265, 2)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(256, new CraftIngredient(280, 2), new CraftIngredient(265)).Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
