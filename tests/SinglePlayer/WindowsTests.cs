@@ -62,10 +62,11 @@ namespace Planet.Tests.SinglePlayer
 		/// <summary>
 		/// A recipe crafted (as the window's craft button sends it) from its ingredients, given as
 		/// id and count pairs, uses them up and gives its own count: one flint and steel from an iron
-		/// ingot and a flint.
+		/// ingot and a flint, three ladders from seven sticks.
 		/// </summary>
 		[Theory]
 		[InlineData(259, 1, new[] {265, 1, 318, 1})]
+		[InlineData(65, 3, new[] {280, 7})]
 		public void RecipeGivesItsCountFromItsIngredients(int result, int made, int[] ingredients)
 		{
 			using var world = new SurvivalWorld();

@@ -72,7 +72,7 @@ namespace Planet.Model.Singleplayer.Craft {
             // result is item 351 with metadata 15.
             AddCraftRecipe(351, ColorCountLastIndex, new CraftIngredient(352)).ResultSize(3).Inventory().Category(pCraftingRecipeCategory.RECIPE_CATEGORY_MISCELLANEOUS);
             AddCraftRecipe(280, new CraftIngredient(5, 2)).ResultSize(4).Inventory();
-            AddCraftRecipe(65, new CraftIngredient(5, 7)).ResultSize(3);
+            AddCraftRecipe(65, new CraftIngredient(280, 7)).ResultSize(3);
             AddCraftRecipe(61, new CraftIngredient(4, 8));
             AddCraftRecipe(102, new CraftIngredient(20, 6)).ResultSize(16);
             // The result metadata runs opposite to the dye metadata. Dye 0 gives result 15 and dye
