@@ -85,6 +85,24 @@ namespace Planet.Tests.World
 				_world.Player.SingleplayerInventory.MainInventory.Any(i => i != null && !i.IsEmpty && (i.Item.Id == 363 || i.Item.Id == 364)), 5), "no meat dropped");
 		}
 
+		/// <summary>A wolf tamed with a bone joins its owner's attack: the cow the player hits becomes its target.</summary>
+		[Fact]
+		public void ATamedWolfTakesOnTheCowItsOwnerHits()
+		{
+			var wolf = (ITameableEntity) _world.Spawn(EntityType.Wolf, NearThePlayer(-1.5f, 0));
+			_world.Hold(352);
+			_world.Actions.ApplyItemToEntityAction(wolf.Id, wolf.ChunkPosition, new pItem {type = 352});
+			Assert.True(GameHarness.RunUntil(() => wolf.Tame.IsTamed, 5), "the wolf was not tamed");
+			var cow = (ILivingEntity) _world.Spawn(EntityType.Cow, NearThePlayer(1.5f, 0));
+			_world.Hold(280);
+			_world.Actions.HitEntityAction(cow.Id, cow.ChunkPosition);
+			Assert.True(GameHarness.RunUntil(() => wolf.AttackTarget == cow, 10), "the wolf did not take on the cow");
+			var physics = _world.Resolve<IEntityPhysicsService>();
+			foreach (var mob in new[] {wolf.Id, cow.Id})
+				if (physics.GetEntity(mob) != null)
+					physics.RemoveEntity(mob);
+		}
+
 		/// <summary>An arrow shot from the bow at a cow flies and wounds it, and uses an arrow up.</summary>
 		[Fact]
 		public void AnArrowShotFromTheBowWoundsACow()

@@ -12,9 +12,9 @@ namespace Planet.Service.Singleplayer.AITask
             // Untamed mobs have no owner to defend, so MobOwner is only read after this check.
             if (!_tameableEntity.Tame.IsTamed) return false;
 
-            // The owner's revenge target is cached here for StartExecuting, which assigns it
-            // without checking it again.
-            _target = _tameableEntity.Tame.MobOwner.RevengeTarget;
+            // The entity the owner last attacked is cached here for StartExecuting, which assigns
+            // it without checking it again.
+            _target = _tameableEntity.Tame.MobOwner.AttackTarget;
             return _target != null && IsSuitableTarget(_target, false) && _tameableEntity.ShouldAttackEntity(_target);
         }
 
