@@ -141,6 +141,52 @@ namespace Planet.Tests.World
 		}
 
 		/// <summary>
+		/// In a chunk made cold, still water kept in stone freezes as the world ticks: the water
+		/// cells of a checkerboard over the chunk (above all else there, on a stone floor) each have
+		/// a shore on every side.
+		/// </summary>
+		[Fact]
+		public void StillWaterByAShoreFreezesInTheCold()
+		{
+			var map = _world.Resolve<IMap>();
+			var at = Chunk.ToChunkPosition(_world.Player.Position3I) + new Vector2i(2, 0);
+			var chunk = map.GetChunk(at.X, at.Z);
+			Assert.True(chunk != null && !chunk.IsStub, "the chunk is not loaded");
+			var y = chunk.PrecipitationHeightMap.SelectMany(c => c).Max() + 1;
+			var water = new System.Collections.Generic.List<Vector3i>();
+			// Put as the world's Put does, the frames after them run once for all.
+			var blocks = _world.Resolve<IBlocksProcessService>();
+			for (var x = 0; x < 16; x++)
+				for (var z = 0; z < 16; z++)
+				{
+					var cell = Chunk.ToWorldPosition(at, new Vector3i(x, y, z));
+					if ((x + z) % 2 == 0 && x > 0 && x < 15 && z > 0 && z < 15)
+						water.Add(cell);
+					else
+						blocks.PutBlockData(1, 0, cell);
+				}
+			foreach (var cell in water)
+				blocks.PutBlockData(1, 0, cell + Vector3i.Down);
+			foreach (var cell in water)
+				blocks.PutBlockData(9, 0, cell);
+			GameHarness.RunFrames(10);
+			Assert.All(water, c => Assert.Equal(9, map.GetBlockData(c).Id));
+			var content = (IChunkContent) typeof(Chunk).GetField("_content", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(chunk);
+			var temperature = content.Temperature;
+			content.Temperature = -0.5f;
+			EngineLoop.FixedStep = 0.25f;
+			try
+			{
+				Assert.True(GameHarness.RunUntil(() => water.Any(c => map.GetBlockData(c).Id == 79), 20), "no water froze");
+			}
+			finally
+			{
+				EngineLoop.FixedStep = 0f;
+				content.Temperature = temperature;
+			}
+		}
+
+		/// <summary>
 		/// Bone meal on a sugar cane one block high, with a stone two cells over it, grows the cane
 		/// into the air between and leaves the stone.
 		/// </summary>

@@ -123,10 +123,10 @@ namespace Planet.Service.Singleplayer.UpdateBlockService
             if (!noWaterAdj)
                 return true;
 
-            // Freezes only when all four horizontal neighbours are water, so an isolated cell or a
-            // shore cell never freezes here.
-            if (IsWater(newPosition + Vector3i.Left) && IsWater(newPosition + Vector3i.Right) &&
-				IsWater(newPosition + Vector3i.Back) && IsWater(newPosition + Vector3i.Forward))
+            // Freezes only when some horizontal neighbour is not water (a shore, or ice already
+            // there), so ice grows inward from the edges of the water.
+            if (!(IsWater(newPosition + Vector3i.Left) && IsWater(newPosition + Vector3i.Right) &&
+				IsWater(newPosition + Vector3i.Back) && IsWater(newPosition + Vector3i.Forward)))
 	            return true;
 
             return false;
