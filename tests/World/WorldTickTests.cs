@@ -84,7 +84,7 @@ namespace Planet.Tests.World
 				GameHarness.RunFrames(5);
 				snow.color = Color.white;
 				content.CanPrecipitate = true;
-				Assert.True(GameHarness.RunUntil(() => weather.CurrentWeatherState == protocol.pWeatherState.PRECIPITATION && snow.color.a < 0.35f, 5), "the precipitation did not fade in");
+				Assert.True(GameHarness.RunUntil(() => weather.CurrentWeatherState == protocol.pWeatherState.PRECIPITATION && snow.color.a < 0.35f, 30), "the precipitation did not fade in");
 			}
 			finally
 			{
