@@ -37,10 +37,7 @@ namespace Planet.Tests.Rooms
 				var sent = 0;
 				container.Resolve<IRentChunkWindowController>().RentChunksClicked += (d, c) => sent++;
 
-				Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
-				GameObject menu = null;
-				Assert.True(RunUntil(() => (menu = Shown("UIRoot/Game/Windows", "GameMenu")) != null, 10), "no game menu");
-				Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
+				OpenRentWindow();
 				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "Map/Buttons/(0, 0)") != null, 10), "no chunk map in the rent window");
 				Click(RentWindow + "Map/Buttons/(0, 0)");
 				Assert.StartsWith($"Price: {RentHandlers.DailyRentPrice} /", GameObject.Find(RentWindow + "PriceLegend").GetComponent<UILabel>().text);
@@ -113,10 +110,7 @@ namespace Planet.Tests.Rooms
 
 				// The rented chunks list, reached from the rent window, renews the chunk: its days window
 				// offers the 5 days the 50 coins pay for.
-				Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
-				GameObject menu = null;
-				Assert.True(RunUntil(() => (menu = Shown("UIRoot/Game/Windows", "GameMenu")) != null, 10), "no game menu");
-				Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
+				OpenRentWindow();
 				Assert.True(RunUntil(() => GameObject.Find(RentWindow + "ChunkListButton") != null, 10), "no chunk list button in the rent window");
 				Click(RentWindow + "ChunkListButton");
 				Assert.True(RunUntil(() => GameObject.Find(Windows + "RentedChunksList/List/ScrollView/Container/0:0/Rent") != null, 10), "the chunk is not listed");
@@ -175,6 +169,15 @@ namespace Planet.Tests.Rooms
 			{
 				Server.Stop();
 			}
+		}
+
+		/// <summary>The rent window, opened from the game menu as the player opens it.</summary>
+		private static void OpenRentWindow()
+		{
+			Click("UIRoot/Game/HUD/TopButtons(Clone)/MenuButton");
+			GameObject menu = null;
+			Assert.True(RunUntil(() => (menu = Shown("UIRoot/Game/Windows", "GameMenu")) != null, 10), "no game menu");
+			Click(menu.transform.Find("Content/3.BuyChunkButton").gameObject);
 		}
 
 		/// <summary>The rent button's days window, once shown.</summary>

@@ -34,6 +34,12 @@ namespace Planet.Tests.World
 			return new Vector3i(p.X + dx, p.Y + 24, p.Z + dz);
 		}
 
+		/// <summary>A chunk's content, where its temperature and precipitation are kept.</summary>
+		private static IChunkContent ContentOf(object chunk)
+		{
+			return (IChunkContent) typeof(Chunk).GetField("_content", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chunk);
+		}
+
 		/// <summary>The world's time runs on: the day turns to night and the sunlight dims.</summary>
 		[Fact]
 		public void TheDayTurnsToNightAndTheSunlightDims()
@@ -72,7 +78,7 @@ namespace Planet.Tests.World
 			var weather = _world.Resolve<IWeatherController>();
 			var chunk = _world.Resolve<IMap>().GetChunk(_world.Player.ChunkPosition);
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-			var content = (IChunkContent) typeof(Chunk).GetField("_content", flags).GetValue(chunk);
+			var content = ContentOf(chunk);
 			var open = content.CanPrecipitate;
 			var view = typeof(WeatherController).GetField("_weatherView", flags).GetValue(weather);
 			var snow = ((MeshRenderer) typeof(Planet.View.Environment.WeatherView).GetField("_snowRenderer", flags).GetValue(view)).sharedMaterial;
@@ -171,7 +177,7 @@ namespace Planet.Tests.World
 				blocks.PutBlockData(9, 0, cell);
 			GameHarness.RunFrames(10);
 			Assert.All(water, c => Assert.Equal(9, map.GetBlockData(c).Id));
-			var content = (IChunkContent) typeof(Chunk).GetField("_content", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(chunk);
+			var content = ContentOf(chunk);
 			var temperature = content.Temperature;
 			content.Temperature = -0.5f;
 			EngineLoop.FixedStep = 0.25f;
